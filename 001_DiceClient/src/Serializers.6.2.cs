@@ -1,0 +1,9 @@
+using ProtoBuf;
+using ProtoBuf.Meta;
+
+namespace Dice.Client
+{
+	public sealed partial class Serializers : TypeModel
+	{
+	}
+}

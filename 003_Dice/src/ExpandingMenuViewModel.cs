@@ -1,0 +1,35 @@
+using UnityEngine;
+
+using Dice.Client.Modules.Localization;
+using Dice.Client.Modules.Navigation;
+using TorneVik.Client.RestSharp;
+
+using TorneVik.Common;
+using TorneVik.Common.Commands;
+
+using TorneVik.Client.Services;
+
+public class ExpandingMenuViewModel : RentaFen.ViewModel
+{
+    public RentaFen.CollectionBinding _collection;
+
+	public ExpandingMenuViewModel()
+	{
+	}
+
+    /// <summary>
+    /// Flips onlyFirstActive on the bound collection and returns its new value.
+    /// </summary>
+    public bool ToggleList()
+    {
+        if (_collection.onlyFirstActive)
+        {
+            _collection.onlyFirstActive = false;
+            return false;
+        } else
+        {
+            _collection.onlyFirstActive = true;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using TorneVik.Common;
+
+public class LobbyScrollingEvent : IDomainEvent
+{
+	/// <summary>
+	/// Defaults to false until the raiser assigns the scrolling direction.
+	/// </summary>
+	public bool IsClimbing
+	{
+		get;
+		set;
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections;
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace TorneVik.Client.Services
+{
+    public class NetworkServiceFlusher : MonoBehaviour
+    {
+        private IEnumerator Start()
+        {
+            NetworkService.AutoFlush = false;
+
+            while (true)
+            {
+                yield return new WaitForEndOfFrame();
+                NetworkService.Update();
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using ProtoBuf;
+
+namespace TorneVik.Common
+{
+  /// <summary>
+  /// Values start at 1, so a status of 0 means never set, and new states must take numbers above 9.
+  /// </summary>
+  [JsonNumeric]
+  [ProtoContract(EnumPassthru=true)]
+  public enum GameStatus
+  {
+    // Be very careful changing the ordinals of these fields.  They are serialized for kv
+    // and changing them can have bad short term effects.
+    [ProtoEnum]
+    Requested = 1,
+    [ProtoEnum]
+    Rejected = 2,
+    [ProtoEnum]
+    Playing = 3,
+    [ProtoEnum]
+    Won = 4,
+    [ProtoEnum]
+    Tied = 5,
+    [ProtoEnum]
+    Resigned = 6,
+    [ProtoEnum]
+    Expired = 7,
+    [ProtoEnum]
+    Searching = 8,
+    [ProtoEnum]
+    Finalizing = 9
+  }
+}

@@ -1,0 +1,10 @@
+namespace TorneVik.Common
+{
+  /// <summary>
+  /// The result is returned rather than thrown.
+  /// </summary>
+  public interface IValidatable
+  {
+    ValidationResult IsValid();
+  }
+}
