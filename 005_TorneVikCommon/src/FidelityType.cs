@@ -13,6 +13,8 @@ namespace TorneVik.Common
     [ProtoEnum]
     Low = 1,
     [ProtoEnum]
-    ExtraHigh = 2
+    ExtraHigh = 2,
+    RETINA = High,
+    NONRETINA = Low
   }
 }

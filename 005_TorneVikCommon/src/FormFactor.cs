@@ -24,6 +24,7 @@ namespace TorneVik.Common
     [ProtoEnum]
     Console = 6,
     [ProtoEnum]
-    Phablet = 7
+    Phablet = 7,
+    Mobile = Smartphone
   }
 }

@@ -9,6 +9,22 @@ namespace TorneVik.Common
         /// Without a ProtoMember attribute, Id is not serialized, so lessons arrive with Id zero.
         /// </summary>
         public int Id { get; set; }
+        [ProtoBuf.ProtoMember(2)]
+        public string Name { get; set; }
+        [ProtoBuf.ProtoMember(3)]
+        public ScreenTrigger ScreenTrigger { get; set; }
+        [ProtoBuf.ProtoMember(4)]
+        public int Priority { get; set; }
+        [ProtoBuf.ProtoMember(5)]
+        public int MinPlayerLevel { get; set; }
+        [ProtoBuf.ProtoMember(6)]
+        public int MaxDaysSinceInstall { get; set; }
+        [ProtoBuf.ProtoMember(7)]
+        public string IntroImageUrl { get; set; }
+        [ProtoBuf.ProtoMember(8)]
+        public string MinClientVersion { get; set; }
+        [ProtoBuf.ProtoMember(9)]
+        public List<FtueLessonSlideModel> Slides { get; set; }
 
     }
     [ProtoBuf.ProtoContract]

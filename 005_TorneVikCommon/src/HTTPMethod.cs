@@ -18,6 +18,10 @@ namespace TorneVik.Common
     [ProtoEnum]
     Delete = 4,
     [ProtoEnum]
-    Patch = 5
+    Patch = 5,
+    GET = Get,
+    POST = Post,
+    PUT = Put,
+    DELETE = Delete
   }
 }

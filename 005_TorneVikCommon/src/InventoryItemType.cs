@@ -12,6 +12,7 @@ namespace TorneVik.Common
     [ProtoEnum]
     Own = 0,
     [ProtoEnum]
-    Giftable = 1
+    Giftable = 1,
+    Basic = Own
   }
 }

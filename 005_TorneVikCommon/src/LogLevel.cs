@@ -11,5 +11,6 @@ namespace TorneVik.Common
     Warn,
     Error,
     Fatal,
+    DEBUG = Debug,
   }
 }

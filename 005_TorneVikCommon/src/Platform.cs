@@ -47,6 +47,7 @@ namespace TorneVik.Common
     [ProtoEnum]
     Server = 100,
     [ProtoEnum]
-    All = 999999
+    All = 999999,
+    Windows8 = Windows
   }
 }

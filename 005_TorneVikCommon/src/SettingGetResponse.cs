@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TorneVik.Core.Interfaces.EventLog;
 using ProtoBuf;
 
 namespace TorneVik.Common

@@ -28,6 +28,8 @@ namespace TorneVik.Common
         GooglePlayGame = 5,
 
         [ProtoEnum]
-        GameCenter = 6
+        GameCenter = 6,
+
+        GooglePlus = Google
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace TorneVik.Common
 {
     /// <summary>

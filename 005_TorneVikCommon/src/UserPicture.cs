@@ -1,5 +1,4 @@
 using ProtoBuf;
-using TorneVik.Core.Interfaces.EventLog;
 
 namespace TorneVik.Common
 {

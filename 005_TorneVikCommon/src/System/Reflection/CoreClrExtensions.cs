@@ -7,7 +7,7 @@ namespace System.Reflection
   /// </summary>
   internal static class CoreClrExtensions
   {
-    public static Type GetTypeInfo(this Type type) {
+    public static Type GetTypeInfo(Type type) {
       return type;
     }
   }

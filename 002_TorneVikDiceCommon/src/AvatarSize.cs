@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace TorneVik.Dice.Common
+{
+    [ProtoContract]
+    public enum AvatarSize
+    {
+        Normal = 0,
+        Large = 1
+    }
+}

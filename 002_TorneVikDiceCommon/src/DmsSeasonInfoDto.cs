@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+using TorneVik.Common;
+
+namespace TorneVik.Dice.Common
+{
+    /// <summary>
+    /// A dice master season: its name and dates, the commodity it ranks players by and the
+    /// rewards for each rank.
+    /// </summary>
+    [ProtoContract]
+    public class DmsSeasonInfoDto
+    {
+        [ProtoMember(1)]
+        public string Name { get; set; }
+
+        [ProtoMember(2)]
+        public string Subtitle { get; set; }
+
+        [ProtoMember(3)]
+        public string SeasonKey { get; set; }
+
+        [ProtoMember(4)]
+        public DateTime StartDate { get; set; }
+
+        [ProtoMember(5)]
+        public DateTime EndDate { get; set; }
+
+        [ProtoMember(6)]
+        public string TrackedCommodityKey { get; set; }
+
+        [ProtoMember(7)]
+        public List<RankRewardModel> RankRewards { get; set; }
+    }
+}

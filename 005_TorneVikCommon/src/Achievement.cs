@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace TorneVik.Common
+{
+	/// <summary>
+	/// An achievement definition: what is tracked, how much completes it and what it rewards.
+	/// </summary>
+	[ProtoContract]
+	[ProtoInclude(100, typeof(AchievementWithProgress))]
+	public class Achievement
+	{
+		[ProtoMember(1)]
+		public int Id { get; set; }
+		[ProtoMember(2)]
+		public string Title { get; set; }
+		[ProtoMember(3)]
+		public string Description { get; set; }
+		[ProtoMember(4)]
+		public AchievementType Type { get; set; }
+		[ProtoMember(5)]
+		public AchievementScope Scope { get; set; }
+		[ProtoMember(6)]
+		public AchievementTrackingMethod TrackingMethod { get; set; }
+		[ProtoMember(7)]
+		public AchievementIncrementMode IncrementMode { get; set; }
+		[ProtoMember(8)]
+		public string Metric { get; set; }
+		[ProtoMember(9)]
+		public int MetricQuantity { get; set; }
+		[ProtoMember(10)]
+		public bool ShowProgress { get; set; }
+		[ProtoMember(11)]
+		public int Order { get; set; }
+		[ProtoMember(12)]
+		public DateTime? DailyAchievementDate { get; set; }
+		[ProtoMember(13)]
+		public int? DailyAchievementSequence { get; set; }
+		[ProtoMember(14)]
+		public List<AchievementReward> AchievementRewards { get; set; }
+		[ProtoMember(15)]
+		public string Metadata { get; set; }
+		[ProtoMember(16)]
+		public DateTime? StartDate { get; set; }
+		[ProtoMember(17)]
+		public DateTime? EndDate { get; set; }
+	}
+}

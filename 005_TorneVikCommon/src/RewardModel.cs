@@ -1,0 +1,18 @@
+using ProtoBuf;
+
+namespace TorneVik.Common
+{
+	/// <summary>
+	/// A quantity of a commodity given as a reward.
+	/// </summary>
+	[ProtoContract]
+	[ProtoInclude(100, typeof(GrantedRewardDto))]
+	public class RewardModel : ICommodityReward
+	{
+		[ProtoMember(1)]
+		public string CommodityKey { get; set; }
+
+		[ProtoMember(2)]
+		public int Quantity { get; set; }
+	}
+}

@@ -1,0 +1,32 @@
+using ProtoBuf;
+
+namespace TorneVik.Common
+{
+    /// <summary>
+    /// A play-style trait the server assigns to a user.
+    /// </summary>
+    [ProtoContract]
+    public class UserBehaviorDto
+    {
+        [ProtoMember(1)]
+        public string Behavior { get; set; }
+
+        [ProtoMember(2)]
+        public string DisplayName { get; set; }
+
+        [ProtoMember(3)]
+        public string Description { get; set; }
+
+        [ProtoMember(4)]
+        public string NewGameImage { get; set; }
+
+        [ProtoMember(5)]
+        public string MainMenuImage { get; set; }
+
+        [ProtoMember(6)]
+        public int Weight { get; set; }
+
+        [ProtoMember(7)]
+        public string TrackingMetric { get; set; }
+    }
+}

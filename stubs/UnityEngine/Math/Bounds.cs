@@ -1,0 +1,26 @@
+// Stands in for the Unity engine: UnityEngine.Bounds, an axis-aligned box from a centre and a size.
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 extents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            extents = size * 0.5f;
+        }
+
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+
+        public void Encapsulate(Vector3 point)
+        {
+            var lo = new Vector3(Mathf.Min(min.x, point.x), Mathf.Min(min.y, point.y), Mathf.Min(min.z, point.z));
+            var hi = new Vector3(Mathf.Max(max.x, point.x), Mathf.Max(max.y, point.y), Mathf.Max(max.z, point.z));
+            center = (lo + hi) * 0.5f;
+            extents = (hi - lo) * 0.5f;
+        }
+    }
+}
