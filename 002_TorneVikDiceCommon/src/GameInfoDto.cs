@@ -14,6 +14,48 @@ namespace TorneVik.Dice.Common
     [ProtoContract]
     public class GameInfoDto
     {
+        public GameInfoDto()
+        {
+        }
+
+        /// <summary>
+        /// Takes the fields a summary shares with the full game; the tournament fields, whose turn
+        /// it is and the opponent fields are left for the caller and Populate.
+        /// </summary>
+        public GameInfoDto(GameDto game)
+        {
+            GameId = game.GameId;
+            Player1 = ToPlayerInfo(game.Player1);
+            Player2 = ToPlayerInfo(game.Player2);
+            UsersTurn = game.CurrentPlayerId;
+            CreatedDate = game.CreatedDate;
+            Status = game.Status;
+            LastMove = game.LastMove;
+            LastMoveDate = game.LastMoveDate;
+            LastRoll = game.LastRoll;
+            Version = game.Version;
+            StartContext = game.StartContext;
+            WinningPlayerId = game.WinningPlayerId;
+            ResigningPlayerId = game.ResigningPlayerId;
+            GameOverDate = game.GameOverDate;
+            Expiration = game.Expiration;
+            SitAndGoTierId = game.SitAndGoTierId;
+            SitAndGoRoomId = game.SitAndGoRoomId;
+            PhantomUserType = game.PhantomUserType;
+            PhantomUserId = game.PhantomUserId;
+            IsRanked = game.IsRanked;
+            PlayerCreatedRankedPlayAnteRewards = game.PlayerCreatedRankedPlayAnteRewards;
+            Player2RankedPlayAnteRewards = game.Player2RankedPlayAnteRewards;
+            TurnTimeLimitMinutes = game.TurnTimeLimitMinutes;
+            TimeLimitLastTurnDate = game.TimeLimitLastTurnDate;
+            PvPWageringTier = game.PvPWageringTier;
+            Player1Gift = game.Player1Gift;
+            Player2Gift = game.Player2Gift;
+            TreeClimbKey = game.TreeClimbKey;
+            Outcome = game.Outcome;
+            IsRandom = game.IsRandom;
+        }
+
         [ProtoMember(1)]
         public string GameId { get; set; }
 
@@ -142,5 +184,111 @@ namespace TorneVik.Dice.Common
 
         [ProtoMember(45)]
         public RivalryDto Rivalry { get; set; }
+
+        /// <summary>
+        /// Local games carry their end only in Status, so it is read from there rather than from
+        /// GameOverDate.
+        /// </summary>
+        public bool IsGameOver
+        {
+            get { return Status != GameStatus.Requested && Status != GameStatus.Playing && Status != GameStatus.Searching; }
+        }
+
+        public bool IsGiftingGame
+        {
+            get { return Player1Gift != null || Player2Gift != null; }
+        }
+
+        public bool IsGiftGame()
+        {
+            return IsGiftingGame;
+        }
+
+        public bool IsPVP()
+        {
+            return !IsLocalGame() && !IsTournament() && !IsFastPlay();
+        }
+
+        public bool HasOpponentDeclined()
+        {
+            return Status == GameStatus.Rejected;
+        }
+
+        /// <summary>
+        /// Fills the opponent fields from the other seat: when it is the player's turn the
+        /// opponent is the seat whose turn it is not, otherwise the seat whose turn it is.
+        /// </summary>
+        public void Populate()
+        {
+            var opponent = Player1 != null && (Player1.UserId == UsersTurn) != IsYourTurn ? Player1 : Player2;
+            if (opponent == null)
+                return;
+
+            OpponentUserId = opponent.UserId;
+            OpponentName = opponent.Name;
+            OpponentDisplayName = opponent.DisplayName;
+            OpponentPictureUrlSmall = opponent.PictureUrlSmall;
+            OpponentPictureUrlMedium = opponent.PictureUrlMedium;
+        }
+
+        /// <summary>
+        /// Pass-and-play summaries are built with OpponentUserId -1.
+        /// </summary>
+        public bool IsLocalGame()
+        {
+            return OpponentUserId == -1;
+        }
+
+        public bool IsFastPlay()
+        {
+            return SitAndGoTierId.HasValue;
+        }
+
+        public bool IsTournament()
+        {
+            return TournamentId != null && !IsFastPlay();
+        }
+
+        public PlayerInfoDto GetOpponentPlayerInfo()
+        {
+            return Player1 != null && Player1.UserId == OpponentUserId ? Player1 : Player2;
+        }
+
+        private static PlayerInfoDto ToPlayerInfo(PlayerDto player)
+        {
+            if (player == null)
+                return null;
+
+            return new PlayerInfoDto
+            {
+                UserId = player.UserId,
+                Name = player.Name,
+                DisplayName = player.DisplayName,
+                Score = player.Score,
+                PictureUrlSmall = player.PictureUrlSmall,
+                PictureUrlMedium = player.PictureUrlMedium,
+                PictureUrlLarge = player.PictureUrlLarge,
+                Level = player.Level,
+                EquippedVanityItems = player.EquippedVanityItems,
+                RankedPlayRank = player.RankedPlayRank,
+                LastRoll = player.LastRoll,
+                TurnCount = player.State == null ? 0 : player.State.TurnCount,
+                Presence = player.Presence,
+                UserPicture = player.UserPicture
+            };
+        }
+
+        /// <summary>
+        /// Copies every settable property onto target, so objects that already hold target see the
+        /// new values.
+        /// </summary>
+        public void MemberwiseCloneTo(GameInfoDto target)
+        {
+            foreach (var property in typeof(GameInfoDto).GetProperties())
+            {
+                if (property.CanWrite)
+                    property.SetValue(target, property.GetValue(this));
+            }
+        }
     }
 }

@@ -9,6 +9,18 @@ namespace TorneVik.Dice.Common
     [ProtoContract]
     public class LastRollDto
     {
+        public LastRollDto()
+        {
+        }
+
+        public LastRollDto(RollCategoryWithPoints roll)
+        {
+            Category = roll.Category;
+            Points = roll.Points;
+            Dice = roll.Dice;
+            ActiveBuffIds = roll.ActiveBuffIds;
+        }
+
         [ProtoMember(1)]
         public RollCategory Category { get; set; }
 

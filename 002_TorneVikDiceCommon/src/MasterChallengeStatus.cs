@@ -10,6 +10,8 @@ namespace TorneVik.Dice.Common
         Defeated = 2,
         Failed = 3,
         Expired = 4,
-        Locked = 5
+        Locked = 5,
+
+        NEVER_ATTEMPTED = NotStarted
     }
 }

@@ -2,7 +2,7 @@ namespace TorneVik.Dice.Common
 {
     /// <summary>
     /// Score categories; each value is also the category's cell index on the game board, upper
-    /// section first.
+    /// section first. The names after Chance are other names for the same categories.
     /// </summary>
     public enum RollCategory
     {
@@ -19,6 +19,24 @@ namespace TorneVik.Dice.Common
         SmallStraight = 9,
         LargeStraight = 10,
         FiveOfAKind = 11,
-        Chance = 12
+        Chance = 12,
+
+        DiceAces = Ones,
+        DiceTwos = Twos,
+        DiceThrees = Threes,
+        DiceFours = Fours,
+        DiceFives = Fives,
+        FIVES = Fives,
+        DiceSixes = Sixes,
+        SIXES = Sixes,
+        ThreeKind = ThreeOfAKind,
+        FourKind = FourOfAKind,
+        FOUR_KIND_SUM = FourOfAKind,
+        FULL_HOUSE_SUM = FullHouse,
+        SMALL_STRAIGHT = SmallStraight,
+        BigStraight = LargeStraight,
+        LARGE_STRAIGHT = LargeStraight,
+        Yahtzee = FiveOfAKind,
+        YAHTZEE = FiveOfAKind
     }
 }

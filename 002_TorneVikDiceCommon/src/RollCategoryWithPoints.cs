@@ -6,6 +6,16 @@ namespace TorneVik.Dice.Common
     [ProtoContract]
     public class RollCategoryWithPoints
     {
+        public RollCategoryWithPoints()
+        {
+        }
+
+        public RollCategoryWithPoints(RollCategory category, int points)
+        {
+            Category = category;
+            Points = points;
+        }
+
         [ProtoMember(1)]
         public RollCategory Category { get; set; }
 

@@ -18,6 +18,10 @@ namespace TorneVik.Dice.Common
         PromotedUser = 7,
         AdvertisedPlayer = 8,
         Bot = 9,
-        SuggestedUser = 10
+        SuggestedUser = 10,
+
+        FBFriends = Friend,
+        Buddies = InGameBuddies,
+        TaglineMatching = SmartMatch
     }
 }

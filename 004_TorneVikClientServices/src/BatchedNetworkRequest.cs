@@ -14,6 +14,26 @@ namespace TorneVik.Client.Services
 		
 		private IList<NetworkRequest> Requests { get; }
 
+		/// <summary>
+		/// Serializes each request and packs it, in queue order, into one call to the batch route.
+		/// </summary>
+		public BatchedNetworkRequest(IEnumerable<NetworkRequest> requests)
+			: base(NetworkService.Routes[NetworkingRoutes.Batching], null, HttpMethod.Post)
+		{
+			Requests = new List<NetworkRequest>(requests);
+			_batchedRequests = new List<BatchedRequest>();
+			foreach (var req in Requests)
+			{
+				req.SerializeRequest();
+				_batchedRequests.Add(new BatchedRequest
+				{
+					MethodName = req.MethodName,
+					Method = req.Method,
+					Content = req.Content == null ? null : new List<byte>(req.Content)
+				});
+			}
+		}
+
 		[QA(enumeratesTo="Batch Serialized Request - " +
 				"Logged when serializing a request for batch sending " +
 				"along with the requests")]

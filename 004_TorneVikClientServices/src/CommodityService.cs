@@ -60,7 +60,7 @@ namespace TorneVik.Client.Services
                         (CommodityManifest == null))
                     {
                         Logger.Debug("Commodity manifest version difference or existing was null, so setting");
-                        CommodityManifest = new CommodityManifest<T>(response);
+                        CommodityManifest = new CommodityManifest<T>(response.Data);
                         // The version is stored only after the manifest itself is saved, so a
                         // failure in between leaves an older version that forces a refetch.
                         DiskBasedCache.Set(CacheKeys.CommodityManifestVersionKey, new ResponseVersion(response.Data.Version));

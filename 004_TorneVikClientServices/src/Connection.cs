@@ -92,7 +92,7 @@ namespace TorneVik.Client.Services
 
             if (Websocket.ReadyState != WebSocketState.Closed && Websocket.ReadyState != WebSocketState.Closing)
             {
-                Websocket.Dispose();
+                ((IDisposable)Websocket).Dispose();
             }
 
             Websocket = null;

@@ -158,6 +158,11 @@ namespace TorneVik.Client.Services
             }
         }
 
+        public static void Raise<T>() where T : class, IDomainEvent, new()
+        {
+            Raise(new T());
+        }
+
         /// <summary>
         /// One handler can serve several event types, one for each IDomainEventHandler&lt;T&gt; it
         /// implements.

@@ -86,7 +86,7 @@ namespace TorneVik.Client.Services
                 {
                     if (response != null && response.IsSuccess)
                     {
-                        DiskBasedCache.Set<FeatureManifestResponse>(CacheKeys.FeatureManifestResponseKey, response.Data);
+                        DiskBasedCache.Set(CacheKeys.FeatureManifestResponseKey, response.Data);
                         if (response.Data?.Manifest?.Count > 0)
                         {
                             // Raises the event only when the set really changes, so an identical

@@ -26,7 +26,7 @@ namespace TorneVik.Client.Services
             get { return _backgroundWork.HasWorkRemaining; }
         }
 
-        public static void SaveObjectAsync([NotNull] string filePath, [CanBeNull] object obj, [CanBeNull] Action callback)
+        public static void SaveObjectAsync([NotNull] string filePath, [CanBeNull] object obj, [CanBeNull] Action callback = null)
         {
             if (TorneVikServices.IsFilePersistenceEnabled)
             {

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using TorneVik.Common;
-using TorneVik.Common.Attributes;
-using TorneVik.Common.Extensions;
-using TorneVik.Common.Services;
-using TorneVik.Common.Services.Inventory;
 
 namespace TorneVik.Client.Services
 {

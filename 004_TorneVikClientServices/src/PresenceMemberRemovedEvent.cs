@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MiniJSON;
 using TorneVik.Common;
 
 namespace TorneVik.Client.Services

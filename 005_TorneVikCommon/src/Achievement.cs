@@ -45,5 +45,7 @@ namespace TorneVik.Common
 		public DateTime? StartDate { get; set; }
 		[ProtoMember(17)]
 		public DateTime? EndDate { get; set; }
+		[ProtoMember(18)]
+		public int TimeStamp { get; set; }
 	}
 }

@@ -19,6 +19,11 @@ namespace TorneVik.Common
     [ProtoEnum]
     Seasonal = 3,
     [ProtoEnum]
-    Event = 4
+    Event = 4,
+    Level,
+    Master,
+    Meta,
+    Permanent,
+    Standard
   }
 }

@@ -19,6 +19,18 @@ namespace TorneVik.Common
     [ProtoEnum]
     Complete = 2,
     [ProtoEnum]
-    ClientMarkedReadyForCompletion = 15
+    ClientMarkedReadyForCompletion = 15,
+    Available,
+    Awarded,
+    CLAIMED,
+    Collectable,
+    CollectableProcessing,
+    Earned,
+    HasBeenClaimed,
+    Popped,
+    Rewarded,
+    UNLOCKED,
+    Unavailable,
+    Completed = Complete
   }
 }

@@ -18,6 +18,8 @@ namespace TorneVik.Common
     [ProtoEnum]
     CymetecAchievement = 3,
     [ProtoEnum]
-    Level = 4
+    Level = 4,
+    Daily,
+    Meta = MetaAchievement
   }
 }

@@ -18,6 +18,7 @@ namespace TorneVik.Common
     [ProtoEnum]
     Production = 2,
     [ProtoEnum]
-    Internal = 3
+    Internal = 3,
+    Release
   }
 }

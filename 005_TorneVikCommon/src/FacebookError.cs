@@ -26,7 +26,7 @@ namespace TorneVik.Common
         /// <summary>
         /// For serializer use only
         /// </summary>
-        [Obsolete("For serializer use only", true)]
+        [Obsolete("For serializer use only")]
         public FacebookError()
         {
         }

@@ -25,6 +25,7 @@ namespace TorneVik.Common
     Console = 6,
     [ProtoEnum]
     Phablet = 7,
+    iPad2,
     Mobile = Smartphone
   }
 }

@@ -23,6 +23,10 @@ namespace TorneVik.Common
     [ProtoEnum]
     BossChallenge = 5,
     [ProtoEnum]
-    TreeClimb = 6
+    TreeClimb = 6,
+    ComputerGame,
+    FaceOff,
+    Freeroll,
+    Pvp = PvP
   }
 }

@@ -14,6 +14,9 @@ namespace TorneVik.Common
     [ProtoEnum]
     Top = 1,
     [ProtoEnum]
-    TopAndAroundMe = 2
+    TopAndAroundMe = 2,
+    DEFAULT,
+    SeedHeadMoreTail,
+    SeedTailMoreHead
   }
 }

@@ -12,6 +12,9 @@ namespace TorneVik.Common
     [ProtoEnum]
     Fixed = 0,
     [ProtoEnum]
-    Percentage = 1
+    Percentage = 1,
+    Count,
+    Rank,
+    PercentRank = Percentage
   }
 }

@@ -63,7 +63,7 @@ namespace TorneVik.Common
         /// fields below. It must be compared with == or Equals, never by reference, and it is not
         /// added to the lookups.
         /// </summary>
-        [Obsolete("For serializer use only", true)]
+        [Obsolete("For serializer use only")]
         public LedgerEntryType()
         {
         }

@@ -16,6 +16,9 @@ namespace TorneVik.Common
     [ProtoEnum]
     SMS = 2,
     [ProtoEnum]
-    Email = 3
+    Email = 3,
+    Guest,
+    Phantom,
+    Wild
   }
 }

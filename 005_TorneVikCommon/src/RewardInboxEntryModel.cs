@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ProtoBuf;
 
@@ -14,15 +15,18 @@ namespace TorneVik.Common
         public string RewardId { get; set; }
 
         [ProtoMember(2)]
-        public RewardInboxItemType ItemType { get; set; }
-
-        [ProtoMember(3)]
         public string Title { get; set; }
 
+        [ProtoMember(3)]
+        public string Metadata { get; set; }
+
         [ProtoMember(4)]
-        public List<RewardModel> Rewards { get; set; }
+        public RewardInboxItemType ItemType { get; set; }
 
         [ProtoMember(5)]
-        public string Metadata { get; set; }
+        public List<RewardModel> Rewards { get; set; }
+
+        [ProtoMember(6)]
+        public DateTime Created { get; set; }
     }
 }

@@ -72,6 +72,20 @@ namespace TorneVik.Common
     [ProtoEnum]
     ClubTierCompleted = 22,
     [ProtoEnum]
-    ClubPointsRewardedToUser = 23
+    ClubPointsRewardedToUser = 23,
+    Arena,
+    AvatarFrame,
+    Commodity,
+    Currency,
+    Dice,
+    FastPlay,
+    FtueDice,
+    GivenCommodity,
+    SNGTierDemotion,
+    SNGTierPromotion,
+    Tournament,
+    TournamentReward,
+    TripleReplay,
+    VictoryLap
   }
 }

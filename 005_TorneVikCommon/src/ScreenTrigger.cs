@@ -97,6 +97,23 @@ namespace TorneVik.Common
         ScratchersV2,
 
         [ProtoBuf.ProtoEnum]
-        MazeShards
+        MazeShards,
+        DMSMenu,
+        DMSTower,
+        DiceDuelsDisplayed,
+        EnteredFastPlayGameBoard,
+        EnteredTournamentGameBoard,
+        GameBoard,
+        OpenAwardsMenu,
+        OpenDiceCollection,
+        OpenFramesCollection,
+        RevampMainMenu,
+        ShowMainMenu,
+        ShowingArenas,
+        Tournament,
+        ViewWeeklyChallenge,
+        WeeklyChallenge,
+        WeeklyChallengeVisited,
+        Gameboard = GameBoard
     }
 }

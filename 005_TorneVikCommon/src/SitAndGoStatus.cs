@@ -30,6 +30,10 @@ namespace TorneVik.Common
         /// This is a special case for matches that are no long shown to the user.
         /// </summary>
         [ProtoEnum]
-        Hidden
+        Hidden,
+        Active,
+        InProgress,
+        Results,
+        Complete = Completed
     }
 }

@@ -29,7 +29,9 @@ namespace TorneVik.Common
 
         [ProtoEnum]
         GameCenter = 6,
+        GooglePlaySilent,
 
-        GooglePlus = Google
+        GooglePlus = Google,
+        GooglePlayGames = GooglePlayGame
     }
 }

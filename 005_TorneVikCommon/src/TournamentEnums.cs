@@ -18,6 +18,7 @@ namespace TorneVik.Common
 
         [ProtoEnum]
         Championship,
+        Free
     }
 
     [JsonNumeric]
@@ -44,7 +45,18 @@ namespace TorneVik.Common
         Leveled,
 
         [ProtoEnum]
-        Premium
+        Premium,
+        BigTop,
+        Deluxe,
+        FreeDaily,
+        FreemiumDaily,
+        HSPremiumTier,
+        PremiumSitAndGo,
+        Pro,
+        DAILY = Daily,
+        WEEKLY = Weekly,
+        MONTHLY = Monthly,
+        PREMIUM = Premium
     }
 
     /// <summary>
@@ -71,7 +83,9 @@ namespace TorneVik.Common
         Ended,
 
         [ProtoEnum]
-        Archived
+        Archived,
+        Completed,
+        Final
     }
 
     [JsonNumeric]

@@ -132,5 +132,20 @@ namespace Dice.Tests
             Assert.False(new DiceCreatePvPGameRequest { OpponentName = "  " }.IsValid().IsValid);
             Assert.True(new DiceCreatePvPGameRequest { OpponentUserId = 0 }.IsValid().IsValid);
         }
+
+        [Fact]
+        public void GameSummaryTakesTheOpponentFromTheOtherSeat()
+        {
+            var game = new GameDto { CurrentPlayerId = 1, Status = TorneVik.Common.GameStatus.Playing, Player1 = new PlayerDto { UserId = 1 }, Player2 = new PlayerDto { UserId = 2, Name = "two" } };
+            var summary = new GameInfoDto(game) { IsYourTurn = true };
+            summary.Populate();
+            Assert.Equal(2, summary.OpponentUserId);
+            Assert.Same(summary.Player2, summary.GetOpponentPlayerInfo());
+            Assert.False(summary.IsGameOver);
+
+            summary.IsYourTurn = false;
+            summary.Populate();
+            Assert.Equal(1, summary.OpponentUserId);
+        }
     }
 }

@@ -4,7 +4,7 @@ using TorneVik.Common;
 namespace TorneVik.Dice.Common.TreeClimb
 {
     /// <summary>
-    /// Raised when a climb game ends; Won is null for a tie.
+    /// Raised when a game played for a tree climb ends, with both scores.
     /// </summary>
     [ProtoContract]
     [ServerEventData]

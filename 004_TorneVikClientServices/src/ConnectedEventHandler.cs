@@ -1,0 +1,4 @@
+namespace TorneVik.Client.Services
+{
+    delegate void ConnectedEventHandler(object sender);
+}

@@ -1,0 +1,11 @@
+namespace TorneVik.Client.Services
+{
+    public enum ConnectionState
+    {
+        Disconnected,
+        Connecting,
+        Connected,
+        Disconnecting,
+        WaitingToReconnect
+    }
+}

@@ -1,0 +1,4 @@
+namespace TorneVik.Client.Services
+{
+    delegate void ConnectionStateChangedEventHandler(object sender, ConnectionState state);
+}

@@ -1,0 +1,4 @@
+namespace TorneVik.Client.Services
+{
+    public delegate void NetworkRequestFinishedHandler(NetworkRequestFinishedEventArgs args);
+}
