@@ -105,10 +105,10 @@ namespace Dice.Client {
 			// RivalUserId, Level and WinStreak are always written, even when zero, so they are
 			// present on the wire for every rivalry.
 			int num0 = message.RivalUserId;
-			ProtoWriter.WriteFieldHeader (1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader (1, WireType.Variant, writer);
 			ProtoWriter.WriteInt32 (num0, writer);
 			int num1 = message.Level;
-			ProtoWriter.WriteFieldHeader (2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader (2, WireType.Variant, writer);
 			ProtoWriter.WriteInt32 (num1, writer);
 			List<RivalryTrackDto> rivalryTrackDtoList = message.Track;
 			// A null list writes nothing. An empty list also writes nothing, so after a round trip
@@ -145,7 +145,7 @@ namespace Dice.Client {
 				BclHelpers.WriteDateTime (num2, writer);
 			}
 			int num3 = message.WinStreak;
-			ProtoWriter.WriteFieldHeader (6, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader (6, WireType.Variant, writer);
 			ProtoWriter.WriteInt32 (num3, writer);
 		}
 
@@ -290,7 +290,7 @@ namespace Dice.Client {
 				ProtoWriter.EndSubItem (num, writer);
 			}
 			bool flag = message.IsSuccess;
-			ProtoWriter.WriteFieldHeader (2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader (2, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean (flag, writer);
 			string trace = message.Trace;
 			if (trace != null) {
@@ -515,7 +515,7 @@ namespace Dice.Client {
 			GameOutcome? gameOutcomeNullableType = message.Outcome;
 			if (gameOutcomeNullableType.HasValue) {
 				GameOutcome gameOutcome = gameOutcomeNullableType.GetValueOrDefault ();
-				ProtoWriter.WriteFieldHeader (1, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader (1, WireType.Variant, writer);
 				ProtoWriter.WriteInt32 ((int) gameOutcome, writer);
 			}
 			LineItemAdjustmentDto lineItemAdjustmentDto = message.Reward;

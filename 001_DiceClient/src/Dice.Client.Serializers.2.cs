@@ -518,11 +518,11 @@ namespace Dice.Client
                     ProtoWriter.WriteInt32(0, b);
                     break;
 
-                case TorneVik.Common.Enums.ClubMembershipRoles.Manager:
+                case TorneVik.Common.Enums.ClubMembershipRoles.CoLeader:
                     ProtoWriter.WriteInt32(1, b);
                     break;
 
-                case TorneVik.Common.Enums.ClubMembershipRoles.Owner:
+                case TorneVik.Common.Enums.ClubMembershipRoles.Leader:
                     ProtoWriter.WriteInt32(2, b);
                     break;
 
@@ -583,11 +583,11 @@ namespace Dice.Client
                             break;
 
                         case 1:
-                            a.Role = TorneVik.Common.Enums.ClubMembershipRoles.Manager;
+                            a.Role = TorneVik.Common.Enums.ClubMembershipRoles.CoLeader;
                             break;
 
                         case 2:
-                            a.Role = TorneVik.Common.Enums.ClubMembershipRoles.Owner;
+                            a.Role = TorneVik.Common.Enums.ClubMembershipRoles.Leader;
                             break;
 
                         default:

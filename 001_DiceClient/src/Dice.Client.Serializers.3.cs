@@ -11,7 +11,7 @@ namespace Dice.Client
       global::System.Int32 userId = value.UserId;
       // UserId is always written, even when it is 0, so a receiver never falls back to its own
       // default for this field.
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteInt32(userId, writer);
       global::System.String subscriptionId = value.SubscriptionId;
       if (subscriptionId != null)
@@ -21,7 +21,7 @@ namespace Dice.Client
       }
 
       global::System.Boolean active = value.Active;
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteBoolean(active, writer);
       global::System.DateTime startTime = value.StartTime;
       // StartTime and ExpiresOn are non-nullable and always written. BclHelpers encodes each
@@ -42,7 +42,7 @@ namespace Dice.Client
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.String, writer);
       global::ProtoBuf.BclHelpers.WriteDateTime(expiresOn, writer);
       global::System.Boolean autoRenewal = value.AutoRenewal;
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteBoolean(autoRenewal, writer);
       global::TorneVik.Common.Subscriptions.SubscriptionReceiptInfoDto receiptInfo = value.ReceiptInfo;
       if (receiptInfo != null)
@@ -224,7 +224,7 @@ namespace Dice.Client
       // IsSuccess is always written, so false is sent explicitly and is not inferred from an
       // absent field.
       global::System.Boolean isSuccess = ((global::TorneVik.Common.Response) value).IsSuccess;
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteBoolean(isSuccess, writer);
       global::System.String trace = ((global::TorneVik.Common.Response) value).Trace;
       // Trace is sent only when it is non-null; a null Trace is simply omitted.
@@ -386,7 +386,7 @@ namespace Dice.Client
     {
       if (((object) value).GetType() != typeof(global::TorneVik.Common.TournamentSeasons.TournamentSeasonCommunityDto)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::TorneVik.Common.TournamentSeasons.TournamentSeasonCommunityDto), ((object) value).GetType());
       global::System.Int32 totalMatchesPlayed = value.TotalMatchesPlayed;
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteInt32(totalMatchesPlayed, writer);
     }
 
@@ -775,10 +775,10 @@ namespace Dice.Client
       // TotalEntries and TotalRewards are Int32 varints, and both are always written, including 0.
       // A negative value takes ten bytes on the wire.
       global::System.Int32 totalEntries = value.TotalEntries;
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteInt32(totalEntries, writer);
       global::System.Int32 totalRewards = value.TotalRewards;
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteInt32(totalRewards, writer);
       // AverageScore is written as a raw 8-byte double, so the header must be Fixed64. Changing
       // this to Varint would corrupt every field that follows it.
@@ -788,7 +788,7 @@ namespace Dice.Client
       // Rank is an Int64 varint. A negative value would be encoded as ten bytes, because
       // WriteInt64 does not zigzag-encode.
       global::System.Int64 rank = value.Rank;
-      global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
       global::ProtoBuf.ProtoWriter.WriteInt64(rank, writer);
     }
   }

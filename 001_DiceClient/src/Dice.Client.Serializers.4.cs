@@ -52,11 +52,11 @@ namespace Dice.Client
                         switch ((num3 = source.ReadInt32()))
                         {
                             case 1:
-                                requestType = TorneVik.Dice.Common.FacebookRequestType.Accepted;
+                                requestType = TorneVik.Dice.Common.FacebookRequestType.Gift;
                                 break;
 
                             case 2:
-                                requestType = TorneVik.Dice.Common.FacebookRequestType.Sent;
+                                requestType = TorneVik.Dice.Common.FacebookRequestType.Invite;
                                 break;
 
                             default:

@@ -358,7 +358,7 @@ namespace Dice.Client
             // IsSuccess is always written, even when false. Because it is not omitted, a reader
             // can always see it explicitly.
             bool __tmp301 = value.IsSuccess;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
             ProtoWriter.WriteBoolean(__tmp301, dest);
             string __tmp302 = value.Trace;
             if (__tmp302 != null)

@@ -145,10 +145,10 @@ namespace Dice.Client
 			// flag is sent explicitly.
 			if(obj.GetType() != typeof(Roll)) TypeModel.ThrowUnexpectedSubtype(typeof(Roll), obj.GetType());
 			int die = obj.Die;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(die, writer);
 			bool kept = obj.Kept;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(kept, writer);
 		}
 		static TorneVik.Dice.Common.Roll Read(TorneVik.Dice.Common.Roll obj, ProtoReader reader) {
@@ -174,7 +174,7 @@ namespace Dice.Client
 		/// The enum is written as its underlying int, wrapped in field 1.
 		/// </summary>
 		static void Write(RollCategory obj, ProtoWriter writer) {
-			{ int tmp = (int)obj; ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer); ProtoWriter.WriteInt32(tmp, writer); }
+			{ int tmp = (int)obj; ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer); ProtoWriter.WriteInt32(tmp, writer); }
 		}
 		static RollCategory Read(RollCategory obj, ProtoReader reader) {
 			// Any int is cast straight to RollCategory, so values with no named member pass
@@ -188,15 +188,15 @@ namespace Dice.Client
 		static void Write(TorneVik.Dice.Common.RollCategoryWithPoints obj, ProtoWriter writer) {
 			if(obj.GetType() != typeof(RollCategoryWithPoints)) TypeModel.ThrowUnexpectedSubtype(typeof(RollCategoryWithPoints), obj.GetType());
 			RollCategory category = obj.Category;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			ProtoWriter.WriteInt32((int)category, writer);
 			int points = obj.Points;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(points, writer);
 			int deviceCount = obj.DeviceCount;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(deviceCount, writer);
-			if(obj.Dice != null) foreach(int die in obj.Dice) { ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer); ProtoWriter.WriteInt32(die, writer); }
+			if(obj.Dice != null) foreach(int die in obj.Dice) { ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer); ProtoWriter.WriteInt32(die, writer); }
 			if(obj.ActiveBuffIds != null) foreach(string buffId in obj.ActiveBuffIds) { ProtoWriter.WriteFieldHeader(5, WireType.String, writer); ProtoWriter.WriteString(buffId, writer); }
 		}
 		static TorneVik.Dice.Common.RollCategoryWithPoints Read(TorneVik.Dice.Common.RollCategoryWithPoints obj, ProtoReader reader) {
@@ -221,7 +221,7 @@ namespace Dice.Client
 						// followed by 3 incoming values becomes a new array of length 5. The array
 						// is always reallocated rather than grown in place.
 						if (obj == null) { var t_obj = new RollCategoryWithPoints(); ProtoReader.NoteObject(t_obj, reader); obj = t_obj; }
-						{ int[] existing = obj.Dice; int[] combined; List<int> values = new List<int>(); if(reader.WireType == WireType.String) { SubItemToken token = ProtoReader.StartSubItem(reader); while(ProtoReader.HasSubValue(WireType.Varint, reader)) { values.Add(reader.ReadInt32()); } ProtoReader.EndSubItem(token, reader); } else { int num = reader.FieldNumber; do { values.Add(reader.ReadInt32()); } while (reader.TryReadFieldHeader(num)); } int size = existing == null ? 0 : existing.Length; int oldSize = size; combined = new int[size + values.Count]; if(oldSize != 0) existing.CopyTo(combined, 0); values.CopyTo(combined, size); existing = combined; if(existing != null) obj.Dice = existing; }
+						{ int[] existing = obj.Dice; int[] combined; List<int> values = new List<int>(); if(reader.WireType == WireType.String) { SubItemToken token = ProtoReader.StartSubItem(reader); while(ProtoReader.HasSubValue(WireType.Variant, reader)) { values.Add(reader.ReadInt32()); } ProtoReader.EndSubItem(token, reader); } else { int num = reader.FieldNumber; do { values.Add(reader.ReadInt32()); } while (reader.TryReadFieldHeader(num)); } int size = existing == null ? 0 : existing.Length; int oldSize = size; combined = new int[size + values.Count]; if(oldSize != 0) existing.CopyTo(combined, 0); values.CopyTo(combined, size); existing = combined; if(existing != null) obj.Dice = existing; }
 						break;
 					case 5:
 						if (obj == null) { var t_obj = new RollCategoryWithPoints(); ProtoReader.NoteObject(t_obj, reader); obj = t_obj; }
@@ -252,7 +252,7 @@ namespace Dice.Client
 		static void Write(TorneVik.Dice.Common.Turn obj, ProtoWriter writer) {
 			if(obj.GetType() != typeof(Turn)) TypeModel.ThrowUnexpectedSubtype(typeof(Turn), obj.GetType());
 			int userId = obj.UserId;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(userId, writer);
 			DateTime timestamp = obj.Timestamp;
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
@@ -285,10 +285,10 @@ namespace Dice.Client
 			if(obj.GetType() != typeof(TurnCreateRequest)) TypeModel.ThrowUnexpectedSubtype(typeof(TurnCreateRequest), obj.GetType());
 			if(obj.GameId != null) { ProtoWriter.WriteFieldHeader(1, WireType.String, writer); ProtoWriter.WriteString(obj.GameId, writer); }
 			int userId = obj.UserId;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(userId, writer);
 			bool isBotMove = obj.IsBotMove;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(isBotMove, writer);
 			// The nested game state is written only when present. On the wire, an absent State and
 			// one never set cannot be told apart.
@@ -301,25 +301,25 @@ namespace Dice.Client
 			// The boolean flags from Accepted through DisableRollValidation are always written, so
 			// false is sent explicitly rather than omitted.
 			bool accepted = obj.Accepted;
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(accepted, writer);
 			bool declined = obj.Declined;
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(declined, writer);
 			bool resigned = obj.Resigned;
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(resigned, writer);
 			bool usedBonusRoll = obj.UsedBonusRoll;
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(usedBonusRoll, writer);
 			bool allowNullVersion = obj.AllowNullVersion;
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(allowNullVersion, writer);
 			// Skins are optional strings. A null skin writes no field 12 or 13 at all.
 			if(obj.Player1Skin != null) { ProtoWriter.WriteFieldHeader(12, WireType.String, writer); ProtoWriter.WriteString(obj.Player1Skin, writer); }
 			if(obj.Player2Skin != null) { ProtoWriter.WriteFieldHeader(13, WireType.String, writer); ProtoWriter.WriteString(obj.Player2Skin, writer); }
 			bool disableRollValidation = obj.DisableRollValidation;
-			ProtoWriter.WriteFieldHeader(14, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(14, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(disableRollValidation, writer);
 		}
 	}

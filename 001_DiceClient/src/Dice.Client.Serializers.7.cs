@@ -343,13 +343,13 @@ namespace Dice.Client {
         private static void Write(global::TorneVik.Dice.Common.Maze.MazeCellStatus value, global::ProtoBuf.ProtoWriter writer) {
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         switch (value) {
-        case global::TorneVik.Dice.Common.Maze.MazeCellStatus.Unknown:
+        case global::TorneVik.Dice.Common.Maze.MazeCellStatus.Hidden:
             global::ProtoBuf.ProtoWriter.WriteInt32(((int)(0)), writer);
             break;
-        case global::TorneVik.Dice.Common.Maze.MazeCellStatus.Available:
+        case global::TorneVik.Dice.Common.Maze.MazeCellStatus.Explorable:
             global::ProtoBuf.ProtoWriter.WriteInt32(((int)(1)), writer);
             break;
-        case global::TorneVik.Dice.Common.Maze.MazeCellStatus.Blocked:
+        case global::TorneVik.Dice.Common.Maze.MazeCellStatus.Explored:
             global::ProtoBuf.ProtoWriter.WriteInt32(((int)(2)), writer);
             break;
         // A status outside the three mapped members throws rather than sending a number the other
@@ -368,13 +368,13 @@ namespace Dice.Client {
             int key = reader.ReadInt32();
             switch (key) {
             case ((int)(0)):
-                result = global::TorneVik.Dice.Common.Maze.MazeCellStatus.Unknown;
+                result = global::TorneVik.Dice.Common.Maze.MazeCellStatus.Hidden;
                 break;
             case ((int)(1)):
-                result = global::TorneVik.Dice.Common.Maze.MazeCellStatus.Available;
+                result = global::TorneVik.Dice.Common.Maze.MazeCellStatus.Explorable;
                 break;
             case ((int)(2)):
-                result = global::TorneVik.Dice.Common.Maze.MazeCellStatus.Blocked;
+                result = global::TorneVik.Dice.Common.Maze.MazeCellStatus.Explored;
                 break;
             // An unmapped wire number throws. The assignment below only satisfies definite
             // assignment and is not reached when the throw happens.

@@ -547,13 +547,13 @@ namespace Dice.Client
         default:
           ProtoBuf.ProtoWriter.ThrowEnumException(dest, playerType);
           break;
-        case global::TorneVik.Common.PlayerType.UserInvite:
+        case global::TorneVik.Common.PlayerType.Human:
           ProtoBuf.ProtoWriter.WriteInt32(0, dest);
           break;
-        case global::TorneVik.Common.PlayerType.Pending:
+        case global::TorneVik.Common.PlayerType.Bot:
           ProtoBuf.ProtoWriter.WriteInt32(1, dest);
           break;
-        case global::TorneVik.Common.PlayerType.CurrentUser:
+        case global::TorneVik.Common.PlayerType.Supernatural:
           ProtoBuf.ProtoWriter.WriteInt32(2, dest);
           break;
       }

@@ -416,23 +416,41 @@ namespace Dice.Client
                     // member needs its own case here.
                     switch (item)
                     {
-                        case global::TorneVik.Common.TournamentType.Ladder:
+                        case global::TorneVik.Common.TournamentType.Unknown:
                             global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.Referral:
+                        case global::TorneVik.Common.TournamentType.Daily:
                             global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.WithAnyone:
+                        case global::TorneVik.Common.TournamentType.Weekly:
                             global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.Reverse:
+                        case global::TorneVik.Common.TournamentType.Monthly:
                             global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.QuickFire:
-                            global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
-                            break;
-                        case global::TorneVik.Common.TournamentType.ReferFriends:
+                        case global::TorneVik.Common.TournamentType.Premium:
                             global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.BigTop:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.Deluxe:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.FreeDaily:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.FreemiumDaily:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.HSPremiumTier:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.PremiumSitAndGo:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.Pro:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
                             break;
                         default:
                             // A value outside the mapped members throws, so an out-of-range cast
@@ -459,23 +477,41 @@ namespace Dice.Client
                     global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
                     switch (item)
                     {
-                        case global::TorneVik.Common.TournamentType.Ladder:
+                        case global::TorneVik.Common.TournamentType.Unknown:
                             global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.Referral:
+                        case global::TorneVik.Common.TournamentType.Daily:
                             global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.WithAnyone:
+                        case global::TorneVik.Common.TournamentType.Weekly:
                             global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.Reverse:
+                        case global::TorneVik.Common.TournamentType.Monthly:
                             global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                             break;
-                        case global::TorneVik.Common.TournamentType.QuickFire:
-                            global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
-                            break;
-                        case global::TorneVik.Common.TournamentType.ReferFriends:
+                        case global::TorneVik.Common.TournamentType.Premium:
                             global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.BigTop:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.Deluxe:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.FreeDaily:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.FreemiumDaily:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.HSPremiumTier:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.PremiumSitAndGo:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
+                            break;
+                        case global::TorneVik.Common.TournamentType.Pro:
+                            global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
                             break;
                         default:
                             global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, item);

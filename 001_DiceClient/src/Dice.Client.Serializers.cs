@@ -94,7 +94,7 @@ namespace Dice.Client
                             token = ProtoReader.StartSubItem(reader);
                             // Each element is read from scratch, so one element's data never
                             // merges into another's.
-                            UserBuffDto item = Serializers.Read(null, reader);
+                            UserBuffDto item = Serializers.Read((UserBuffDto)null, reader);
                             ProtoReader.EndSubItem(token, reader);
                             data.Add(item);
                         } while (reader.TryReadFieldHeader(fieldNumber));

@@ -377,8 +377,8 @@ namespace Dice.Client
             // the listed cases throws instead of being sent.
             switch (type)
             {
-            case TorneVik.Common.Enums.ClubTypes.Open: global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer); break;
-            case TorneVik.Common.Enums.ClubTypes.Closed: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
+            case TorneVik.Common.Enums.ClubTypes.Public: global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer); break;
+            case TorneVik.Common.Enums.ClubTypes.Private: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
             default: global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, type); break;
             }
             string image = obj.Image;
@@ -392,9 +392,9 @@ namespace Dice.Client
             // a role requires a new case here and in the matching Read, or writing it throws.
             switch (role)
             {
-            case TorneVik.Common.Enums.ClubMembershipRoles.None: global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer); break;
-            case TorneVik.Common.Enums.ClubMembershipRoles.ClubMember: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
-            case TorneVik.Common.Enums.ClubMembershipRoles.ClubOwner: global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer); break;
+            case TorneVik.Common.Enums.ClubMembershipRoles.Member: global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer); break;
+            case TorneVik.Common.Enums.ClubMembershipRoles.CoLeader: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
+            case TorneVik.Common.Enums.ClubMembershipRoles.Leader: global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer); break;
             default: global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, role); break;
             }
         }
@@ -435,8 +435,8 @@ namespace Dice.Client
                     // Incoming values are mapped back through the same table; an unrecognised
                     // number such as 2 throws rather than producing an undefined ClubTypes value.
                     switch (typeValue) {
-                    case 0: obj.Type = TorneVik.Common.Enums.ClubTypes.Open; break;
-                    case 1: obj.Type = TorneVik.Common.Enums.ClubTypes.Closed; break;
+                    case 0: obj.Type = TorneVik.Common.Enums.ClubTypes.Public; break;
+                    case 1: obj.Type = TorneVik.Common.Enums.ClubTypes.Private; break;
                     default: reader.ThrowEnumException(typeof(TorneVik.Common.Enums.ClubTypes), typeValue); break;
                     }
                     continue;
@@ -461,9 +461,9 @@ namespace Dice.Client
                     // Roles outside 0-2 are rejected on read, mirroring the writer, so both sides
                     // must be extended together when a role is added.
                     switch (roleValue) {
-                    case 0: obj.Role = TorneVik.Common.Enums.ClubMembershipRoles.None; break;
-                    case 1: obj.Role = TorneVik.Common.Enums.ClubMembershipRoles.ClubMember; break;
-                    case 2: obj.Role = TorneVik.Common.Enums.ClubMembershipRoles.ClubOwner; break;
+                    case 0: obj.Role = TorneVik.Common.Enums.ClubMembershipRoles.Member; break;
+                    case 1: obj.Role = TorneVik.Common.Enums.ClubMembershipRoles.CoLeader; break;
+                    case 2: obj.Role = TorneVik.Common.Enums.ClubMembershipRoles.Leader; break;
                     default: reader.ThrowEnumException(typeof(TorneVik.Common.Enums.ClubMembershipRoles), roleValue); break;
                     }
                     continue;
@@ -504,9 +504,9 @@ namespace Dice.Client
             // and the reader rejects the same set.
             switch (status)
             {
-            case TorneVik.Common.Enums.ClubRequestStatuses.None: global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer); break;
-            case TorneVik.Common.Enums.ClubRequestStatuses.Pending: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
-            case TorneVik.Common.Enums.ClubRequestStatuses.Approved: global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer); break;
+            case TorneVik.Common.Enums.ClubRequestStatuses.PendingApproval: global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer); break;
+            case TorneVik.Common.Enums.ClubRequestStatuses.Approved: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
+            case TorneVik.Common.Enums.ClubRequestStatuses.Denied: global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer); break;
             default: global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, status); break;
             }
             System.DateTime date = obj.Date;
@@ -565,9 +565,9 @@ namespace Dice.Client
                     }
                     int statusValue = reader.ReadInt32();
                     switch (statusValue) {
-                    case 0: obj.Status = TorneVik.Common.Enums.ClubRequestStatuses.None; break;
-                    case 1: obj.Status = TorneVik.Common.Enums.ClubRequestStatuses.Pending; break;
-                    case 2: obj.Status = TorneVik.Common.Enums.ClubRequestStatuses.Approved; break;
+                    case 0: obj.Status = TorneVik.Common.Enums.ClubRequestStatuses.PendingApproval; break;
+                    case 1: obj.Status = TorneVik.Common.Enums.ClubRequestStatuses.Approved; break;
+                    case 2: obj.Status = TorneVik.Common.Enums.ClubRequestStatuses.Denied; break;
                     default: reader.ThrowEnumException(typeof(TorneVik.Common.Enums.ClubRequestStatuses), statusValue); break;
                     }
                     continue;

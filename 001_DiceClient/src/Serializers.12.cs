@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dice.Common;
 using TorneVik.Common;
 using TorneVik.Common.Modules.Clubs;
 

@@ -9,7 +9,6 @@ using TorneVik.Common.Enums;
 using TorneVik.Common.Modules.Clubs;
 using TorneVik.Client.Services;
 
-using Dice.Common;
 
 namespace Dice.Client {
     /// <summary>
@@ -17,7 +16,7 @@ namespace Dice.Client {
     /// field-number order and a Read that accepts them in any order. The field numbers here must
     /// match the peer on the other end of the wire.
     /// </summary>
-    public sealed class Serializers : TypeModel {
+    public sealed partial class Serializers : TypeModel {
         #pragma warning disable CS0675 // bitwise-or on signed
         #pragma warning disable CS0169 // never used fields
         #pragma warning disable CS0649 // never assigned field
@@ -220,16 +219,16 @@ namespace Dice.Client {
                 // The wire numbers are AddUsers=0, DeleteUsers=1, Join=2, Leave=3. Read maps the
                 // same numbers back, so both switches must change together.
                 switch (__val) { // Action - (enum-as-int)
-                    case ClubMembershipUpdates.AddUsers:
+                    case ClubMembershipUpdates.None:
                         ProtoWriter.WriteInt32((int)0, writer);
                         break;
-                    case ClubMembershipUpdates.DeleteUsers:
+                    case ClubMembershipUpdates.Promote:
                         ProtoWriter.WriteInt32((int)1, writer);
                         break;
-                    case ClubMembershipUpdates.Join:
+                    case ClubMembershipUpdates.Demote:
                         ProtoWriter.WriteInt32((int)2, writer);
                         break;
-                    case ClubMembershipUpdates.Leave:
+                    case ClubMembershipUpdates.Remove:
                         ProtoWriter.WriteInt32((int)3, writer);
                         break;
                     default:
@@ -270,10 +269,10 @@ namespace Dice.Client {
                     var __val = obj.Action;
                         var __tmp = reader.ReadInt32();
                         switch ((int)__tmp) { // enum-as-int
-                            case (int)0: __calc_Action = ClubMembershipUpdates.AddUsers; break;
-                            case (int)1: __calc_Action = ClubMembershipUpdates.DeleteUsers; break;
-                            case (int)2: __calc_Action = ClubMembershipUpdates.Join; break;
-                            case (int)3: __calc_Action = ClubMembershipUpdates.Leave; break;
+                            case (int)0: __calc_Action = ClubMembershipUpdates.None; break;
+                            case (int)1: __calc_Action = ClubMembershipUpdates.Promote; break;
+                            case (int)2: __calc_Action = ClubMembershipUpdates.Demote; break;
+                            case (int)3: __calc_Action = ClubMembershipUpdates.Remove; break;
                             default: reader.ThrowEnumException(typeof(ClubMembershipUpdates), (int)__tmp); break;
                         }
                     __val = (ClubMembershipUpdates)__calc_Action; // enum-as-int

@@ -502,60 +502,60 @@ namespace Dice.Client
 				default:
 					global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, item);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_IOS:
+				case global::TorneVik.Common.Platform.Unknown:
 					global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_IOS_IPAD:
+				case global::TorneVik.Common.Platform.iOS:
 					global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_ANDROID:
+				case global::TorneVik.Common.Platform.Android:
 					global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_ANDROID_TABLET:
+				case global::TorneVik.Common.Platform.Blackberry:
 					global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_FACEBOOK:
+				case global::TorneVik.Common.Platform.WindowsPhone:
 					global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_BLACKBERRY:
+				case global::TorneVik.Common.Platform.WindowsCE:
 					global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_WEBOS:
+				case global::TorneVik.Common.Platform.SymbianOS:
 					global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_SMS:
+				case global::TorneVik.Common.Platform.NokiaOS:
 					global::ProtoBuf.ProtoWriter.WriteInt32(7, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_EMAIL:
+				case global::TorneVik.Common.Platform.WebOS:
 					global::ProtoBuf.ProtoWriter.WriteInt32(8, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_FACEBOOK_CONNECT:
+				case global::TorneVik.Common.Platform.Meego:
 					global::ProtoBuf.ProtoWriter.WriteInt32(9, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_FACEBOOK_CONNECT_INVITE:
+				case global::TorneVik.Common.Platform.Bada:
 					global::ProtoBuf.ProtoWriter.WriteInt32(10, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_PS3:
+				case global::TorneVik.Common.Platform.Windows:
 					global::ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_BING:
+				case global::TorneVik.Common.Platform.Mac:
 					global::ProtoBuf.ProtoWriter.WriteInt32(12, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_AMAZON_KINDLE_FIRE:
+				case global::TorneVik.Common.Platform.Other:
 					global::ProtoBuf.ProtoWriter.WriteInt32(13, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_PUSH:
+				case global::TorneVik.Common.Platform.Linux:
 					// Wire numbers 14 and 15 are not used, and this jump to 16 must be matched in
 					// the reader below.
 					global::ProtoBuf.ProtoWriter.WriteInt32(16, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_MICROSOFT_MOBILE:
+				case global::TorneVik.Common.Platform.Facebook:
 					global::ProtoBuf.ProtoWriter.WriteInt32(17, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_NOTAPPLICABLE:
+				case global::TorneVik.Common.Platform.Server:
 					global::ProtoBuf.ProtoWriter.WriteInt32(100, writer);
 					break;
-				case global::TorneVik.Common.Platform.PLATFORM_MISSING:
+				case global::TorneVik.Common.Platform.All:
 					// 999999 is written as a three-byte varint, like any int32 in the range 16384
 					// to 2097151.
 					global::ProtoBuf.ProtoWriter.WriteInt32(999999, writer);
@@ -581,58 +581,58 @@ namespace Dice.Client
 					reader.ThrowEnumException(typeof(global::TorneVik.Common.Platform), value);
 					break;
 				case 0:
-					result = global::TorneVik.Common.Platform.PLATFORM_IOS;
+					result = global::TorneVik.Common.Platform.Unknown;
 					break;
 				case 1:
-					result = global::TorneVik.Common.Platform.PLATFORM_IOS_IPAD;
+					result = global::TorneVik.Common.Platform.iOS;
 					break;
 				case 2:
-					result = global::TorneVik.Common.Platform.PLATFORM_ANDROID;
+					result = global::TorneVik.Common.Platform.Android;
 					break;
 				case 3:
-					result = global::TorneVik.Common.Platform.PLATFORM_ANDROID_TABLET;
+					result = global::TorneVik.Common.Platform.Blackberry;
 					break;
 				case 4:
-					result = global::TorneVik.Common.Platform.PLATFORM_FACEBOOK;
+					result = global::TorneVik.Common.Platform.WindowsPhone;
 					break;
 				case 5:
-					result = global::TorneVik.Common.Platform.PLATFORM_BLACKBERRY;
+					result = global::TorneVik.Common.Platform.WindowsCE;
 					break;
 				case 6:
-					result = global::TorneVik.Common.Platform.PLATFORM_WEBOS;
+					result = global::TorneVik.Common.Platform.SymbianOS;
 					break;
 				case 7:
-					result = global::TorneVik.Common.Platform.PLATFORM_SMS;
+					result = global::TorneVik.Common.Platform.NokiaOS;
 					break;
 				case 8:
-					result = global::TorneVik.Common.Platform.PLATFORM_EMAIL;
+					result = global::TorneVik.Common.Platform.WebOS;
 					break;
 				case 9:
-					result = global::TorneVik.Common.Platform.PLATFORM_FACEBOOK_CONNECT;
+					result = global::TorneVik.Common.Platform.Meego;
 					break;
 				case 10:
-					result = global::TorneVik.Common.Platform.PLATFORM_FACEBOOK_CONNECT_INVITE;
+					result = global::TorneVik.Common.Platform.Bada;
 					break;
 				case 11:
-					result = global::TorneVik.Common.Platform.PLATFORM_PS3;
+					result = global::TorneVik.Common.Platform.Windows;
 					break;
 				case 12:
-					result = global::TorneVik.Common.Platform.PLATFORM_BING;
+					result = global::TorneVik.Common.Platform.Mac;
 					break;
 				case 13:
-					result = global::TorneVik.Common.Platform.PLATFORM_AMAZON_KINDLE_FIRE;
+					result = global::TorneVik.Common.Platform.Other;
 					break;
 				case 16:
-					result = global::TorneVik.Common.Platform.PLATFORM_PUSH;
+					result = global::TorneVik.Common.Platform.Linux;
 					break;
 				case 17:
-					result = global::TorneVik.Common.Platform.PLATFORM_MICROSOFT_MOBILE;
+					result = global::TorneVik.Common.Platform.Facebook;
 					break;
 				case 100:
-					result = global::TorneVik.Common.Platform.PLATFORM_NOTAPPLICABLE;
+					result = global::TorneVik.Common.Platform.Server;
 					break;
 				case 999999:
-					result = global::TorneVik.Common.Platform.PLATFORM_MISSING;
+					result = global::TorneVik.Common.Platform.All;
 					break;
 			}
 			return result;
@@ -650,22 +650,22 @@ namespace Dice.Client
 				default:
 					global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, item);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ITUNES:
+				case global::TorneVik.Common.PlatformStore.Unknown:
 					global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ANDROID_MARKET:
+				case global::TorneVik.Common.PlatformStore.AppleAppStore:
 					global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_AMAZON_EXPERIENCE:
+				case global::TorneVik.Common.PlatformStore.GoogleCheckout:
 					global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_FACEBOOK_CREDITS:
+				case global::TorneVik.Common.PlatformStore.AmazonMarketplace:
 					global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_BING:
+				case global::TorneVik.Common.PlatformStore.Facebook:
 					global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_MICROSOFT_MOBILE:
+				case global::TorneVik.Common.PlatformStore.Flexion:
 					global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
 			}
@@ -678,7 +678,7 @@ namespace Dice.Client
 		private static global::TorneVik.Common.PlatformStore Read(global::TorneVik.Common.PlatformStore item, global::ProtoBuf.ProtoReader reader)
 		{
 			// do nothing with the input object
-			global::TorneVik.Common.PlatformStore result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ITUNES;
+			global::TorneVik.Common.PlatformStore result = global::TorneVik.Common.PlatformStore.Unknown;
 			int value = reader.ReadInt32();
 			switch (value)
 			{
@@ -686,22 +686,22 @@ namespace Dice.Client
 					reader.ThrowEnumException(typeof(global::TorneVik.Common.PlatformStore), value);
 					break;
 				case 0:
-					result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ITUNES;
+					result = global::TorneVik.Common.PlatformStore.Unknown;
 					break;
 				case 1:
-					result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ANDROID_MARKET;
+					result = global::TorneVik.Common.PlatformStore.AppleAppStore;
 					break;
 				case 2:
-					result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_AMAZON_EXPERIENCE;
+					result = global::TorneVik.Common.PlatformStore.GoogleCheckout;
 					break;
 				case 3:
-					result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_FACEBOOK_CREDITS;
+					result = global::TorneVik.Common.PlatformStore.AmazonMarketplace;
 					break;
 				case 4:
-					result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_BING;
+					result = global::TorneVik.Common.PlatformStore.Facebook;
 					break;
 				case 5:
-					result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_MICROSOFT_MOBILE;
+					result = global::TorneVik.Common.PlatformStore.Flexion;
 					break;
 			}
 			return result;
@@ -742,22 +742,22 @@ namespace Dice.Client
 				default:
 					global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, store);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ITUNES:
+				case global::TorneVik.Common.PlatformStore.Unknown:
 					global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ANDROID_MARKET:
+				case global::TorneVik.Common.PlatformStore.AppleAppStore:
 					global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_AMAZON_EXPERIENCE:
+				case global::TorneVik.Common.PlatformStore.GoogleCheckout:
 					global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_FACEBOOK_CREDITS:
+				case global::TorneVik.Common.PlatformStore.AmazonMarketplace:
 					global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_BING:
+				case global::TorneVik.Common.PlatformStore.Facebook:
 					global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case global::TorneVik.Common.PlatformStore.PLATFORM_STORE_MICROSOFT_MOBILE:
+				case global::TorneVik.Common.PlatformStore.Flexion:
 					global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
 			}
@@ -788,7 +788,7 @@ namespace Dice.Client
 		{
 			// This is declared outside the loop, so it carries over between iterations. It is
 			// always overwritten before use, because field 3 either maps a known value or throws.
-			global::TorneVik.Common.PlatformStore result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ITUNES;
+			global::TorneVik.Common.PlatformStore result = global::TorneVik.Common.PlatformStore.Unknown;
 			for (int field; (field = reader.ReadFieldHeader()) > 0; )
 			{
 				bool isDebug;
@@ -843,22 +843,22 @@ namespace Dice.Client
 									reader.ThrowEnumException(typeof(global::TorneVik.Common.PlatformStore), index);
 									break;
 								case 0:
-									result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ITUNES;
+									result = global::TorneVik.Common.PlatformStore.Unknown;
 									break;
 								case 1:
-									result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_ANDROID_MARKET;
+									result = global::TorneVik.Common.PlatformStore.AppleAppStore;
 									break;
 								case 2:
-									result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_AMAZON_EXPERIENCE;
+									result = global::TorneVik.Common.PlatformStore.GoogleCheckout;
 									break;
 								case 3:
-									result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_FACEBOOK_CREDITS;
+									result = global::TorneVik.Common.PlatformStore.AmazonMarketplace;
 									break;
 								case 4:
-									result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_BING;
+									result = global::TorneVik.Common.PlatformStore.Facebook;
 									break;
 								case 5:
-									result = global::TorneVik.Common.PlatformStore.PLATFORM_STORE_MICROSOFT_MOBILE;
+									result = global::TorneVik.Common.PlatformStore.Flexion;
 									break;
 							}
 							item.Store = result;

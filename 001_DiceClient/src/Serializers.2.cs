@@ -33,7 +33,7 @@ namespace Dice.Client
 		static Serializers ()
 		{
 			knownTypes = new Dictionary<Type, int>(678);
-			knownTypes.Add (typeof(FacebookError), 13);
+			knownTypes.Add (typeof(FacebookError), 0);
 			knownTypes.Add (typeof(ClubMembershipRoles), 1);
 			knownTypes.Add (typeof(ClubMembershipUpdates), 2);
 			knownTypes.Add (typeof(ClubPerkFlags), 3);

@@ -97,92 +97,140 @@ namespace Dice.Client
             // without a case here falls into the default and makes the write throw. Example:
             // GameBaord is written as header (3 << 3 | 0) = 0x18, then value 28 = 0x1C.
             switch (__fieldScreenTrigger) {
-                    case global::TorneVik.Common.ScreenTrigger.Unknown:
+                    case global::TorneVik.Common.ScreenTrigger.MainMenu:
                         ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.AllGamesView:
+                    case global::TorneVik.Common.ScreenTrigger.EventsHub:
                         ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GameCenterView:
+                    case global::TorneVik.Common.ScreenTrigger.Achievements:
                         ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GamesRightMenu:
+                    case global::TorneVik.Common.ScreenTrigger.DMSHub:
                         ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.SelectFriendView:
+                    case global::TorneVik.Common.ScreenTrigger.Store:
                         ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.PlayButtonFromPublic:
+                    case global::TorneVik.Common.ScreenTrigger.PvPGameboard:
                         ProtoBuf.ProtoWriter.WriteInt32(5, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.PlayButtonRandomOpponent:
+                    case global::TorneVik.Common.ScreenTrigger.TournamentGameboard:
                         ProtoBuf.ProtoWriter.WriteInt32(6, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.BoardQualification:
+                    case global::TorneVik.Common.ScreenTrigger.SitNGoGameboard:
                         ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GameResults:
+                    case global::TorneVik.Common.ScreenTrigger.RankedPlayGameboard:
                         ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.UnreadBanner:
+                    case global::TorneVik.Common.ScreenTrigger.DMSGameboard:
                         ProtoBuf.ProtoWriter.WriteInt32(9, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.EmptyBoard:
+                    case global::TorneVik.Common.ScreenTrigger.CommunityEvent:
                         ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.BoardTutorial:
+                    case global::TorneVik.Common.ScreenTrigger.Scratchers:
                         ProtoBuf.ProtoWriter.WriteInt32(11, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.PopToaster:
+                    case global::TorneVik.Common.ScreenTrigger.VanityFrames:
                         ProtoBuf.ProtoWriter.WriteInt32(12, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GamesEmptyView:
+                    case global::TorneVik.Common.ScreenTrigger.VanityDice:
                         ProtoBuf.ProtoWriter.WriteInt32(13, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GamesNewGame:
+                    case global::TorneVik.Common.ScreenTrigger.NewGameScreen:
                         ProtoBuf.ProtoWriter.WriteInt32(14, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GamesEraseGame:
+                    case global::TorneVik.Common.ScreenTrigger.RankedPlayHub:
                         ProtoBuf.ProtoWriter.WriteInt32(15, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.BoardNewGame:
+                    case global::TorneVik.Common.ScreenTrigger.DoOver:
                         ProtoBuf.ProtoWriter.WriteInt32(16, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.EmailDeeplink:
+                    case global::TorneVik.Common.ScreenTrigger.Stats:
                         ProtoBuf.ProtoWriter.WriteInt32(17, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GamePlayOnResumeApp:
+                    case global::TorneVik.Common.ScreenTrigger.TournamentLobby:
                         ProtoBuf.ProtoWriter.WriteInt32(18, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GamePlayOnPushNotification:
+                    case global::TorneVik.Common.ScreenTrigger.DMSLobby:
                         ProtoBuf.ProtoWriter.WriteInt32(19, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.HomeTabSelected:
+                    case global::TorneVik.Common.ScreenTrigger.WeeklyChallengeLobby:
                         ProtoBuf.ProtoWriter.WriteInt32(20, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GamePlayTabSelected:
+                    case global::TorneVik.Common.ScreenTrigger.WeeklyChallengeMenuButton:
                         ProtoBuf.ProtoWriter.WriteInt32(21, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GameCenterTabSelected:
+                    case global::TorneVik.Common.ScreenTrigger.TreeClimbLobby:
                         ProtoBuf.ProtoWriter.WriteInt32(22, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.FriendsTabSelected:
+                    case global::TorneVik.Common.ScreenTrigger.PvpWagering:
                         ProtoBuf.ProtoWriter.WriteInt32(23, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.AccountTabSelected:
+                    case global::TorneVik.Common.ScreenTrigger.TreeClimbLobbyV2:
                         ProtoBuf.ProtoWriter.WriteInt32(24, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.MoreTabSelected:
+                    case global::TorneVik.Common.ScreenTrigger.Maze:
                         ProtoBuf.ProtoWriter.WriteInt32(25, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.QuickturnTabSelected:
+                    case global::TorneVik.Common.ScreenTrigger.ScratchersV2MainMenu:
                         ProtoBuf.ProtoWriter.WriteInt32(26, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.OnRematch:
+                    case global::TorneVik.Common.ScreenTrigger.ScratchersV2:
                         ProtoBuf.ProtoWriter.WriteInt32(27, dest);
                         break;
-                    case global::TorneVik.Common.ScreenTrigger.GameBaord:
+                    case global::TorneVik.Common.ScreenTrigger.MazeShards:
                         ProtoBuf.ProtoWriter.WriteInt32(28, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.DMSMenu:
+                        ProtoBuf.ProtoWriter.WriteInt32(29, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.DMSTower:
+                        ProtoBuf.ProtoWriter.WriteInt32(30, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.DiceDuelsDisplayed:
+                        ProtoBuf.ProtoWriter.WriteInt32(31, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.EnteredFastPlayGameBoard:
+                        ProtoBuf.ProtoWriter.WriteInt32(32, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.EnteredTournamentGameBoard:
+                        ProtoBuf.ProtoWriter.WriteInt32(33, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.GameBoard:
+                        ProtoBuf.ProtoWriter.WriteInt32(34, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.OpenAwardsMenu:
+                        ProtoBuf.ProtoWriter.WriteInt32(35, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.OpenDiceCollection:
+                        ProtoBuf.ProtoWriter.WriteInt32(36, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.OpenFramesCollection:
+                        ProtoBuf.ProtoWriter.WriteInt32(37, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.RevampMainMenu:
+                        ProtoBuf.ProtoWriter.WriteInt32(38, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.ShowMainMenu:
+                        ProtoBuf.ProtoWriter.WriteInt32(39, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.ShowingArenas:
+                        ProtoBuf.ProtoWriter.WriteInt32(40, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.Tournament:
+                        ProtoBuf.ProtoWriter.WriteInt32(41, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.ViewWeeklyChallenge:
+                        ProtoBuf.ProtoWriter.WriteInt32(42, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.WeeklyChallenge:
+                        ProtoBuf.ProtoWriter.WriteInt32(43, dest);
+                        break;
+                    case global::TorneVik.Common.ScreenTrigger.WeeklyChallengeVisited:
+                        ProtoBuf.ProtoWriter.WriteInt32(44, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, __fieldScreenTrigger);
@@ -262,91 +310,139 @@ namespace Dice.Client
                         // Write(ScreenTrigger) must stay identical.
                         switch (__fieldScreenTrigger) {
                             case 0:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.Unknown;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.MainMenu;
                                 break;
                             case 1:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.AllGamesView;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.EventsHub;
                                 break;
                             case 2:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GameCenterView;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.Achievements;
                                 break;
                             case 3:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GamesRightMenu;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.DMSHub;
                                 break;
                             case 4:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.SelectFriendView;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.Store;
                                 break;
                             case 5:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.PlayButtonFromPublic;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.PvPGameboard;
                                 break;
                             case 6:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.PlayButtonRandomOpponent;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.TournamentGameboard;
                                 break;
                             case 7:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.BoardQualification;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.SitNGoGameboard;
                                 break;
                             case 8:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GameResults;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.RankedPlayGameboard;
                                 break;
                             case 9:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.UnreadBanner;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.DMSGameboard;
                                 break;
                             case 10:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.EmptyBoard;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.CommunityEvent;
                                 break;
                             case 11:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.BoardTutorial;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.Scratchers;
                                 break;
                             case 12:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.PopToaster;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.VanityFrames;
                                 break;
                             case 13:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GamesEmptyView;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.VanityDice;
                                 break;
                             case 14:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GamesNewGame;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.NewGameScreen;
                                 break;
                             case 15:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GamesEraseGame;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.RankedPlayHub;
                                 break;
                             case 16:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.BoardNewGame;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.DoOver;
                                 break;
                             case 17:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.EmailDeeplink;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.Stats;
                                 break;
                             case 18:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GamePlayOnResumeApp;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.TournamentLobby;
                                 break;
                             case 19:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GamePlayOnPushNotification;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.DMSLobby;
                                 break;
                             case 20:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.HomeTabSelected;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.WeeklyChallengeLobby;
                                 break;
                             case 21:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GamePlayTabSelected;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.WeeklyChallengeMenuButton;
                                 break;
                             case 22:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GameCenterTabSelected;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.TreeClimbLobby;
                                 break;
                             case 23:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.FriendsTabSelected;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.PvpWagering;
                                 break;
                             case 24:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.AccountTabSelected;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.TreeClimbLobbyV2;
                                 break;
                             case 25:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.MoreTabSelected;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.Maze;
                                 break;
                             case 26:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.QuickturnTabSelected;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.ScratchersV2MainMenu;
                                 break;
                             case 27:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.OnRematch;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.ScratchersV2;
                                 break;
                             case 28:
-                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GameBaord;
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.MazeShards;
+                                break;
+                            case 29:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.DMSMenu;
+                                break;
+                            case 30:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.DMSTower;
+                                break;
+                            case 31:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.DiceDuelsDisplayed;
+                                break;
+                            case 32:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.EnteredFastPlayGameBoard;
+                                break;
+                            case 33:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.EnteredTournamentGameBoard;
+                                break;
+                            case 34:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.GameBoard;
+                                break;
+                            case 35:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.OpenAwardsMenu;
+                                break;
+                            case 36:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.OpenDiceCollection;
+                                break;
+                            case 37:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.OpenFramesCollection;
+                                break;
+                            case 38:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.RevampMainMenu;
+                                break;
+                            case 39:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.ShowMainMenu;
+                                break;
+                            case 40:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.ShowingArenas;
+                                break;
+                            case 41:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.Tournament;
+                                break;
+                            case 42:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.ViewWeeklyChallenge;
+                                break;
+                            case 43:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.WeeklyChallenge;
+                                break;
+                            case 44:
+                                instance.ScreenTrigger = global::TorneVik.Common.ScreenTrigger.WeeklyChallengeVisited;
                                 break;
                             default:
                                 // Any wire value outside 0 to 28 is rejected here rather than cast
@@ -533,92 +629,140 @@ namespace Dice.Client
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
             switch (instance) {
-                case global::TorneVik.Common.ScreenTrigger.Unknown:
+                case global::TorneVik.Common.ScreenTrigger.MainMenu:
                     ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.AllGamesView:
+                case global::TorneVik.Common.ScreenTrigger.EventsHub:
                     ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GameCenterView:
+                case global::TorneVik.Common.ScreenTrigger.Achievements:
                     ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GamesRightMenu:
+                case global::TorneVik.Common.ScreenTrigger.DMSHub:
                     ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.SelectFriendView:
+                case global::TorneVik.Common.ScreenTrigger.Store:
                     ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.PlayButtonFromPublic:
+                case global::TorneVik.Common.ScreenTrigger.PvPGameboard:
                     ProtoBuf.ProtoWriter.WriteInt32(5, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.PlayButtonRandomOpponent:
+                case global::TorneVik.Common.ScreenTrigger.TournamentGameboard:
                     ProtoBuf.ProtoWriter.WriteInt32(6, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.BoardQualification:
+                case global::TorneVik.Common.ScreenTrigger.SitNGoGameboard:
                     ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GameResults:
+                case global::TorneVik.Common.ScreenTrigger.RankedPlayGameboard:
                     ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.UnreadBanner:
+                case global::TorneVik.Common.ScreenTrigger.DMSGameboard:
                     ProtoBuf.ProtoWriter.WriteInt32(9, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.EmptyBoard:
+                case global::TorneVik.Common.ScreenTrigger.CommunityEvent:
                     ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.BoardTutorial:
+                case global::TorneVik.Common.ScreenTrigger.Scratchers:
                     ProtoBuf.ProtoWriter.WriteInt32(11, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.PopToaster:
+                case global::TorneVik.Common.ScreenTrigger.VanityFrames:
                     ProtoBuf.ProtoWriter.WriteInt32(12, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GamesEmptyView:
+                case global::TorneVik.Common.ScreenTrigger.VanityDice:
                     ProtoBuf.ProtoWriter.WriteInt32(13, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GamesNewGame:
+                case global::TorneVik.Common.ScreenTrigger.NewGameScreen:
                     ProtoBuf.ProtoWriter.WriteInt32(14, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GamesEraseGame:
+                case global::TorneVik.Common.ScreenTrigger.RankedPlayHub:
                     ProtoBuf.ProtoWriter.WriteInt32(15, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.BoardNewGame:
+                case global::TorneVik.Common.ScreenTrigger.DoOver:
                     ProtoBuf.ProtoWriter.WriteInt32(16, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.EmailDeeplink:
+                case global::TorneVik.Common.ScreenTrigger.Stats:
                     ProtoBuf.ProtoWriter.WriteInt32(17, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GamePlayOnResumeApp:
+                case global::TorneVik.Common.ScreenTrigger.TournamentLobby:
                     ProtoBuf.ProtoWriter.WriteInt32(18, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GamePlayOnPushNotification:
+                case global::TorneVik.Common.ScreenTrigger.DMSLobby:
                     ProtoBuf.ProtoWriter.WriteInt32(19, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.HomeTabSelected:
+                case global::TorneVik.Common.ScreenTrigger.WeeklyChallengeLobby:
                     ProtoBuf.ProtoWriter.WriteInt32(20, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GamePlayTabSelected:
+                case global::TorneVik.Common.ScreenTrigger.WeeklyChallengeMenuButton:
                     ProtoBuf.ProtoWriter.WriteInt32(21, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GameCenterTabSelected:
+                case global::TorneVik.Common.ScreenTrigger.TreeClimbLobby:
                     ProtoBuf.ProtoWriter.WriteInt32(22, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.FriendsTabSelected:
+                case global::TorneVik.Common.ScreenTrigger.PvpWagering:
                     ProtoBuf.ProtoWriter.WriteInt32(23, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.AccountTabSelected:
+                case global::TorneVik.Common.ScreenTrigger.TreeClimbLobbyV2:
                     ProtoBuf.ProtoWriter.WriteInt32(24, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.MoreTabSelected:
+                case global::TorneVik.Common.ScreenTrigger.Maze:
                     ProtoBuf.ProtoWriter.WriteInt32(25, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.QuickturnTabSelected:
+                case global::TorneVik.Common.ScreenTrigger.ScratchersV2MainMenu:
                     ProtoBuf.ProtoWriter.WriteInt32(26, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.OnRematch:
+                case global::TorneVik.Common.ScreenTrigger.ScratchersV2:
                     ProtoBuf.ProtoWriter.WriteInt32(27, dest);
                     break;
-                case global::TorneVik.Common.ScreenTrigger.GameBaord:
+                case global::TorneVik.Common.ScreenTrigger.MazeShards:
                     ProtoBuf.ProtoWriter.WriteInt32(28, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.DMSMenu:
+                    ProtoBuf.ProtoWriter.WriteInt32(29, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.DMSTower:
+                    ProtoBuf.ProtoWriter.WriteInt32(30, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.DiceDuelsDisplayed:
+                    ProtoBuf.ProtoWriter.WriteInt32(31, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.EnteredFastPlayGameBoard:
+                    ProtoBuf.ProtoWriter.WriteInt32(32, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.EnteredTournamentGameBoard:
+                    ProtoBuf.ProtoWriter.WriteInt32(33, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.GameBoard:
+                    ProtoBuf.ProtoWriter.WriteInt32(34, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.OpenAwardsMenu:
+                    ProtoBuf.ProtoWriter.WriteInt32(35, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.OpenDiceCollection:
+                    ProtoBuf.ProtoWriter.WriteInt32(36, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.OpenFramesCollection:
+                    ProtoBuf.ProtoWriter.WriteInt32(37, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.RevampMainMenu:
+                    ProtoBuf.ProtoWriter.WriteInt32(38, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.ShowMainMenu:
+                    ProtoBuf.ProtoWriter.WriteInt32(39, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.ShowingArenas:
+                    ProtoBuf.ProtoWriter.WriteInt32(40, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.Tournament:
+                    ProtoBuf.ProtoWriter.WriteInt32(41, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.ViewWeeklyChallenge:
+                    ProtoBuf.ProtoWriter.WriteInt32(42, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.WeeklyChallenge:
+                    ProtoBuf.ProtoWriter.WriteInt32(43, dest);
+                    break;
+                case global::TorneVik.Common.ScreenTrigger.WeeklyChallengeVisited:
+                    ProtoBuf.ProtoWriter.WriteInt32(44, dest);
                     break;
                 default:
                     ProtoBuf.ProtoWriter.ThrowEnumException(dest, instance);

@@ -42,16 +42,16 @@ namespace Dice.Client
 			// sides must change together.
 			switch (aggregationMethod)
 			{
-			case TorneVik.Common.AggregationMethod.Max:
+			case TorneVik.Common.AggregationMethod.Add:
 				ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
 			case TorneVik.Common.AggregationMethod.Min:
 				ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case TorneVik.Common.AggregationMethod.Sum:
+			case TorneVik.Common.AggregationMethod.Max:
 				ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case TorneVik.Common.AggregationMethod.Average:
+			case TorneVik.Common.AggregationMethod.Set:
 				ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
 			default:
@@ -64,16 +64,16 @@ namespace Dice.Client
 			ProtoBuf.ProtoWriter.WriteFieldHeader(__fieldNumber4, ProtoBuf.WireType.Variant, writer);
 			switch (condition)
 			{
-			case TorneVik.Common.Condition.All:
+			case TorneVik.Common.Condition.GameOver:
 				ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
-			case TorneVik.Common.Condition.First:
+			case TorneVik.Common.Condition.GameComplete:
 				ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case TorneVik.Common.Condition.Last:
+			case TorneVik.Common.Condition.Win:
 				ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case TorneVik.Common.Condition.Except:
+			case TorneVik.Common.Condition.TurnOver:
 				ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
 			default:
@@ -120,16 +120,16 @@ namespace Dice.Client
 						switch (rawValue)
 						{
 						case 0:
-							aggregationMethod = AggregationMethod.Max;
+							aggregationMethod = AggregationMethod.Add;
 							break;
 						case 1:
 							aggregationMethod = AggregationMethod.Min;
 							break;
 						case 2:
-							aggregationMethod = AggregationMethod.Sum;
+							aggregationMethod = AggregationMethod.Max;
 							break;
 						case 3:
-							aggregationMethod = AggregationMethod.Average;
+							aggregationMethod = AggregationMethod.Set;
 							break;
 						default:
 							reader.ThrowEnumException(typeof(AggregationMethod), rawValue);
@@ -145,16 +145,16 @@ namespace Dice.Client
 						switch (rawValue)
 						{
 						case 0:
-							condition = Condition.All;
+							condition = Condition.GameOver;
 							break;
 						case 1:
-							condition = Condition.First;
+							condition = Condition.GameComplete;
 							break;
 						case 2:
-							condition = Condition.Last;
+							condition = Condition.Win;
 							break;
 						case 3:
-							condition = Condition.Except;
+							condition = Condition.TurnOver;
 							break;
 						default:
 							reader.ThrowEnumException(typeof(Condition), rawValue);
@@ -186,16 +186,16 @@ namespace Dice.Client
 			ProtoBuf.ProtoWriter.WriteFieldHeader(fieldNumber, ProtoBuf.WireType.Variant, writer);
 			switch (obj)
 			{
-			case TorneVik.Common.Condition.All:
+			case TorneVik.Common.Condition.GameOver:
 				ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
-			case TorneVik.Common.Condition.First:
+			case TorneVik.Common.Condition.GameComplete:
 				ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case TorneVik.Common.Condition.Last:
+			case TorneVik.Common.Condition.Win:
 				ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case TorneVik.Common.Condition.Except:
+			case TorneVik.Common.Condition.TurnOver:
 				ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
 			default:
@@ -215,16 +215,16 @@ namespace Dice.Client
 			switch (rawValue)
 			{
 			case 0:
-				x = Condition.All;
+				x = Condition.GameOver;
 				break;
 			case 1:
-				x = Condition.First;
+				x = Condition.GameComplete;
 				break;
 			case 2:
-				x = Condition.Last;
+				x = Condition.Win;
 				break;
 			case 3:
-				x = Condition.Except;
+				x = Condition.TurnOver;
 				break;
 			default:
 				reader.ThrowEnumException(typeof(Condition), rawValue);
@@ -239,16 +239,16 @@ namespace Dice.Client
 			ProtoBuf.ProtoWriter.WriteFieldHeader(fieldNumber, ProtoBuf.WireType.Variant, writer);
 			switch (obj)
 			{
-			case TorneVik.Common.AggregationMethod.Max:
+			case TorneVik.Common.AggregationMethod.Add:
 				ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
 			case TorneVik.Common.AggregationMethod.Min:
 				ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case TorneVik.Common.AggregationMethod.Sum:
+			case TorneVik.Common.AggregationMethod.Max:
 				ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case TorneVik.Common.AggregationMethod.Average:
+			case TorneVik.Common.AggregationMethod.Set:
 				ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
 			default:
@@ -264,16 +264,16 @@ namespace Dice.Client
 			switch (rawValue)
 			{
 			case 0:
-				x = AggregationMethod.Max;
+				x = AggregationMethod.Add;
 				break;
 			case 1:
 				x = AggregationMethod.Min;
 				break;
 			case 2:
-				x = AggregationMethod.Sum;
+				x = AggregationMethod.Max;
 				break;
 			case 3:
-				x = AggregationMethod.Average;
+				x = AggregationMethod.Set;
 				break;
 			default:
 				reader.ThrowEnumException(typeof(AggregationMethod), rawValue);
@@ -356,19 +356,19 @@ namespace Dice.Client
 			ProtoBuf.ProtoWriter.WriteFieldHeader(fieldNumber, ProtoBuf.WireType.Variant, writer);
 			switch (obj)
 			{
-			case TorneVik.Common.TutorialType.aiga:
+			case TorneVik.Common.TutorialType.None:
 				ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
-			case TorneVik.Common.TutorialType.turnbased:
+			case TorneVik.Common.TutorialType.Type1:
 				ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case TorneVik.Common.TutorialType.headtohead:
+			case TorneVik.Common.TutorialType.Type2:
 				ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case TorneVik.Common.TutorialType.tbtutorial:
+			case TorneVik.Common.TutorialType.Type3:
 				ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
-			case TorneVik.Common.TutorialType.game:
+			case TorneVik.Common.TutorialType.Type4:
 				ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 				break;
 			default:
@@ -387,19 +387,19 @@ namespace Dice.Client
 			switch (rawValue)
 			{
 			case 0:
-				x = TutorialType.aiga;
+				x = TutorialType.None;
 				break;
 			case 1:
-				x = TutorialType.turnbased;
+				x = TutorialType.Type1;
 				break;
 			case 2:
-				x = TutorialType.headtohead;
+				x = TutorialType.Type2;
 				break;
 			case 3:
-				x = TutorialType.tbtutorial;
+				x = TutorialType.Type3;
 				break;
 			case 4:
-				x = TutorialType.game;
+				x = TutorialType.Type4;
 				break;
 			default:
 				reader.ThrowEnumException(typeof(TutorialType), rawValue);
@@ -463,10 +463,10 @@ namespace Dice.Client
 			case TorneVik.Common.PlayerType.Human:
 				ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
-			case TorneVik.Common.PlayerType.OpenInvite:
+			case TorneVik.Common.PlayerType.Bot:
 				ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case TorneVik.Common.PlayerType.Closed:
+			case TorneVik.Common.PlayerType.Supernatural:
 				ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
 			default:
@@ -585,10 +585,10 @@ namespace Dice.Client
 							playerType = PlayerType.Human;
 							break;
 						case 1:
-							playerType = PlayerType.OpenInvite;
+							playerType = PlayerType.Bot;
 							break;
 						case 2:
-							playerType = PlayerType.Closed;
+							playerType = PlayerType.Supernatural;
 							break;
 						default:
 							reader.ThrowEnumException(typeof(PlayerType), rawValue);

@@ -371,17 +371,26 @@ namespace Dice.Client
             // must be added here and in the reader, or writing throws.
             switch (status)
             {
-                case SitAndGoStatus.None:
+                case SitAndGoStatus.Playing:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case SitAndGoStatus.InProgress:
+                case SitAndGoStatus.WaitingForPlayers:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case SitAndGoStatus.Won:
+                case SitAndGoStatus.Completed:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case SitAndGoStatus.Bust:
+                case SitAndGoStatus.Hidden:
                     ProtoWriter.WriteInt32(3, writer);
+                    break;
+                case SitAndGoStatus.Active:
+                    ProtoWriter.WriteInt32(4, writer);
+                    break;
+                case SitAndGoStatus.InProgress:
+                    ProtoWriter.WriteInt32(5, writer);
+                    break;
+                case SitAndGoStatus.Results:
+                    ProtoWriter.WriteInt32(6, writer);
                     break;
                 default:
                     ProtoWriter.ThrowEnumException(writer, status);
@@ -443,7 +452,7 @@ namespace Dice.Client
         {
             // Declared outside the loop, so an unknown status value throws before it reaches the
             // instance and never leaves a partial assignment.
-            SitAndGoStatus sitAndGoStatus = SitAndGoStatus.None;
+            SitAndGoStatus sitAndGoStatus = SitAndGoStatus.Playing;
             int field;
             while ((field = reader.ReadFieldHeader()) > 0)
             {
@@ -499,16 +508,25 @@ namespace Dice.Client
                         switch (statusValue)
                         {
                             case 0:
-                                sitAndGoStatus = SitAndGoStatus.None;
+                                sitAndGoStatus = SitAndGoStatus.Playing;
                                 break;
                             case 1:
-                                sitAndGoStatus = SitAndGoStatus.InProgress;
+                                sitAndGoStatus = SitAndGoStatus.WaitingForPlayers;
                                 break;
                             case 2:
-                                sitAndGoStatus = SitAndGoStatus.Won;
+                                sitAndGoStatus = SitAndGoStatus.Completed;
                                 break;
                             case 3:
-                                sitAndGoStatus = SitAndGoStatus.Bust;
+                                sitAndGoStatus = SitAndGoStatus.Hidden;
+                                break;
+                            case 4:
+                                sitAndGoStatus = SitAndGoStatus.Active;
+                                break;
+                            case 5:
+                                sitAndGoStatus = SitAndGoStatus.InProgress;
+                                break;
+                            case 6:
+                                sitAndGoStatus = SitAndGoStatus.Results;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(SitAndGoStatus), statusValue);
@@ -664,11 +682,17 @@ namespace Dice.Client
             // write.
             switch (rankMethod)
             {
-                case LeaderboardRankMethod.StandardCompetition:
+                case LeaderboardRankMethod.Fixed:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case LeaderboardRankMethod.UniqueRank:
+                case LeaderboardRankMethod.Percentage:
                     ProtoWriter.WriteInt32(1, writer);
+                    break;
+                case LeaderboardRankMethod.Count:
+                    ProtoWriter.WriteInt32(2, writer);
+                    break;
+                case LeaderboardRankMethod.Rank:
+                    ProtoWriter.WriteInt32(3, writer);
                     break;
                 default:
                     ProtoWriter.ThrowEnumException(writer, rankMethod);
@@ -684,7 +708,7 @@ namespace Dice.Client
         {
             // Starts at StandardCompetition, the member mapped to wire 0. It is only assigned to
             // the instance after a valid read.
-            LeaderboardRankMethod rankMethod = LeaderboardRankMethod.StandardCompetition;
+            LeaderboardRankMethod rankMethod = LeaderboardRankMethod.Fixed;
             int field;
             while ((field = reader.ReadFieldHeader()) > 0)
             {
@@ -740,10 +764,16 @@ namespace Dice.Client
                         switch (rankMethodValue)
                         {
                             case 0:
-                                rankMethod = LeaderboardRankMethod.StandardCompetition;
+                                rankMethod = LeaderboardRankMethod.Fixed;
                                 break;
                             case 1:
-                                rankMethod = LeaderboardRankMethod.UniqueRank;
+                                rankMethod = LeaderboardRankMethod.Percentage;
+                                break;
+                            case 2:
+                                rankMethod = LeaderboardRankMethod.Count;
+                                break;
+                            case 3:
+                                rankMethod = LeaderboardRankMethod.Rank;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(LeaderboardRankMethod), rankMethodValue);

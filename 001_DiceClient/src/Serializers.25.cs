@@ -213,9 +213,8 @@ namespace Dice.Client
         static void Write(global::TorneVik.Common.SitAndGoStatus instance, ProtoBuf.ProtoWriter dest)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-            // Only the values 0 to 3 can be written. Any other SitAndGoStatus value, for example
-            // one made by casting 7, throws instead of reaching the wire.
-            if ((instance == (global::TorneVik.Common.SitAndGoStatus)0)) { ProtoBuf.ProtoWriter.WriteInt32(0, dest); } else if ((instance == (global::TorneVik.Common.SitAndGoStatus)1)) { ProtoBuf.ProtoWriter.WriteInt32(1, dest); } else if ((instance == (global::TorneVik.Common.SitAndGoStatus)2)) { ProtoBuf.ProtoWriter.WriteInt32(2, dest); } else if ((instance == (global::TorneVik.Common.SitAndGoStatus)3)) { ProtoBuf.ProtoWriter.WriteInt32(3, dest); } else { ProtoBuf.ProtoWriter.ThrowEnumException(dest, instance); }
+            // Values 0 to 3 are listed; any other SitAndGoStatus value goes out as its number.
+            if ((instance == (global::TorneVik.Common.SitAndGoStatus)0)) { ProtoBuf.ProtoWriter.WriteInt32(0, dest); } else if ((instance == (global::TorneVik.Common.SitAndGoStatus)1)) { ProtoBuf.ProtoWriter.WriteInt32(1, dest); } else if ((instance == (global::TorneVik.Common.SitAndGoStatus)2)) { ProtoBuf.ProtoWriter.WriteInt32(2, dest); } else if ((instance == (global::TorneVik.Common.SitAndGoStatus)3)) { ProtoBuf.ProtoWriter.WriteInt32(3, dest); } else { ProtoBuf.ProtoWriter.WriteInt32((int)instance, dest); }
         }
         /// <summary>
         /// An enum has no message body. This reads one varint, and the __instance argument is
@@ -223,14 +222,10 @@ namespace Dice.Client
         /// </summary>
         static global::TorneVik.Common.SitAndGoStatus Read(global::TorneVik.Common.SitAndGoStatus __instance, ProtoBuf.ProtoReader source)
         {
-            // The default is returned only when num is 0. Every other non-matching path has
-            // already thrown.
             global::TorneVik.Common.SitAndGoStatus result = default(global::TorneVik.Common.SitAndGoStatus);
             int num = source.ReadInt32();
-            // Reading is just as strict. A status number outside 0 to 3 from a newer peer throws
-            // instead of yielding an unnamed enum value, so adding a status needs both sides
-            // updated.
-            if ((num == 0)) { result = (global::TorneVik.Common.SitAndGoStatus)0; } else if ((num == 1)) { result = (global::TorneVik.Common.SitAndGoStatus)1; } else if ((num == 2)) { result = (global::TorneVik.Common.SitAndGoStatus)2; } else if ((num == 3)) { result = (global::TorneVik.Common.SitAndGoStatus)3; } else { source.ThrowEnumException(typeof(global::TorneVik.Common.SitAndGoStatus), num); }
+            // A status number outside 0 to 3 is kept as its number.
+            if ((num == 0)) { result = (global::TorneVik.Common.SitAndGoStatus)0; } else if ((num == 1)) { result = (global::TorneVik.Common.SitAndGoStatus)1; } else if ((num == 2)) { result = (global::TorneVik.Common.SitAndGoStatus)2; } else if ((num == 3)) { result = (global::TorneVik.Common.SitAndGoStatus)3; } else { result = (global::TorneVik.Common.SitAndGoStatus)num; }
             return result;
 
         }

@@ -72,22 +72,40 @@ namespace Dice.Client
                         switch (num1)
                         {
                             case 0:
-                                nullable1 = TournamentType.PlayNow;
+                                nullable1 = TournamentType.Unknown;
                                 break;
                             case 1:
-                                nullable1 = TournamentType.Premium;
-                                break;
-                            case 2:
                                 nullable1 = TournamentType.Daily;
                                 break;
-                            case 3:
-                                nullable1 = TournamentType.Sportsbook;
+                            case 2:
+                                nullable1 = TournamentType.Weekly;
                                 break;
-                            case 4:
-                                nullable1 = TournamentType.Advertiser;
+                            case 3:
+                                nullable1 = TournamentType.Monthly;
                                 break;
                             case 5:
-                                nullable1 = TournamentType.Private;
+                                nullable1 = TournamentType.Premium;
+                                break;
+                            case 6:
+                                nullable1 = TournamentType.BigTop;
+                                break;
+                            case 7:
+                                nullable1 = TournamentType.Deluxe;
+                                break;
+                            case 8:
+                                nullable1 = TournamentType.FreeDaily;
+                                break;
+                            case 9:
+                                nullable1 = TournamentType.FreemiumDaily;
+                                break;
+                            case 10:
+                                nullable1 = TournamentType.HSPremiumTier;
+                                break;
+                            case 11:
+                                nullable1 = TournamentType.PremiumSitAndGo;
+                                break;
+                            case 12:
+                                nullable1 = TournamentType.Pro;
                                 break;
                             default:
                                 // Any other number, such as 6, is rejected rather than stored as
@@ -113,13 +131,16 @@ namespace Dice.Client
                         switch (num2)
                         {
                             case 0:
-                                nullable2 = TournamentSubType.StandardFifteen;
+                                nullable2 = TournamentSubType.Unknown;
                                 break;
                             case 1:
-                                nullable2 = TournamentSubType.CombinedFifteen;
+                                nullable2 = TournamentSubType.Standard;
                                 break;
                             case 2:
-                                nullable2 = TournamentSubType.ProductFifteen;
+                                nullable2 = TournamentSubType.Championship;
+                                break;
+                            case 3:
+                                nullable2 = TournamentSubType.Free;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof (TournamentSubType), num2);
@@ -180,23 +201,41 @@ namespace Dice.Client
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch (obj)
             {
-                case TournamentType.PlayNow:
+                case TournamentType.Unknown:
                     ProtoWriter.WriteInt32(0, dest);
                     break;
-                case TournamentType.Premium:
+                case TournamentType.Daily:
                     ProtoWriter.WriteInt32(1, dest);
                     break;
-                case TournamentType.Daily:
+                case TournamentType.Weekly:
                     ProtoWriter.WriteInt32(2, dest);
                     break;
-                case TournamentType.Sportsbook:
+                case TournamentType.Monthly:
                     ProtoWriter.WriteInt32(3, dest);
                     break;
-                case TournamentType.Advertiser:
-                    ProtoWriter.WriteInt32(4, dest);
-                    break;
-                case TournamentType.Private:
+                case TournamentType.Premium:
                     ProtoWriter.WriteInt32(5, dest);
+                    break;
+                case TournamentType.BigTop:
+                    ProtoWriter.WriteInt32(6, dest);
+                    break;
+                case TournamentType.Deluxe:
+                    ProtoWriter.WriteInt32(7, dest);
+                    break;
+                case TournamentType.FreeDaily:
+                    ProtoWriter.WriteInt32(8, dest);
+                    break;
+                case TournamentType.FreemiumDaily:
+                    ProtoWriter.WriteInt32(9, dest);
+                    break;
+                case TournamentType.HSPremiumTier:
+                    ProtoWriter.WriteInt32(10, dest);
+                    break;
+                case TournamentType.PremiumSitAndGo:
+                    ProtoWriter.WriteInt32(11, dest);
+                    break;
+                case TournamentType.Pro:
+                    ProtoWriter.WriteInt32(12, dest);
                     break;
                 default:
                     // A value outside the six named members, for example one cast from an int,
@@ -218,22 +257,40 @@ namespace Dice.Client
             switch (num)
             {
                 case 0:
-                    tournamentType = TournamentType.PlayNow;
+                    tournamentType = TournamentType.Unknown;
                     break;
                 case 1:
-                    tournamentType = TournamentType.Premium;
-                    break;
-                case 2:
                     tournamentType = TournamentType.Daily;
                     break;
-                case 3:
-                    tournamentType = TournamentType.Sportsbook;
+                case 2:
+                    tournamentType = TournamentType.Weekly;
                     break;
-                case 4:
-                    tournamentType = TournamentType.Advertiser;
+                case 3:
+                    tournamentType = TournamentType.Monthly;
                     break;
                 case 5:
-                    tournamentType = TournamentType.Private;
+                    tournamentType = TournamentType.Premium;
+                    break;
+                case 6:
+                    tournamentType = TournamentType.BigTop;
+                    break;
+                case 7:
+                    tournamentType = TournamentType.Deluxe;
+                    break;
+                case 8:
+                    tournamentType = TournamentType.FreeDaily;
+                    break;
+                case 9:
+                    tournamentType = TournamentType.FreemiumDaily;
+                    break;
+                case 10:
+                    tournamentType = TournamentType.HSPremiumTier;
+                    break;
+                case 11:
+                    tournamentType = TournamentType.PremiumSitAndGo;
+                    break;
+                case 12:
+                    tournamentType = TournamentType.Pro;
                     break;
                 default:
                     source.ThrowEnumException(typeof (TournamentType), num);
@@ -255,23 +312,41 @@ namespace Dice.Client
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch (tournamentType)
             {
-                case TournamentType.PlayNow:
+                case TournamentType.Unknown:
                     ProtoWriter.WriteInt32(0, dest);
                     break;
-                case TournamentType.Premium:
+                case TournamentType.Daily:
                     ProtoWriter.WriteInt32(1, dest);
                     break;
-                case TournamentType.Daily:
+                case TournamentType.Weekly:
                     ProtoWriter.WriteInt32(2, dest);
                     break;
-                case TournamentType.Sportsbook:
+                case TournamentType.Monthly:
                     ProtoWriter.WriteInt32(3, dest);
                     break;
-                case TournamentType.Advertiser:
-                    ProtoWriter.WriteInt32(4, dest);
-                    break;
-                case TournamentType.Private:
+                case TournamentType.Premium:
                     ProtoWriter.WriteInt32(5, dest);
+                    break;
+                case TournamentType.BigTop:
+                    ProtoWriter.WriteInt32(6, dest);
+                    break;
+                case TournamentType.Deluxe:
+                    ProtoWriter.WriteInt32(7, dest);
+                    break;
+                case TournamentType.FreeDaily:
+                    ProtoWriter.WriteInt32(8, dest);
+                    break;
+                case TournamentType.FreemiumDaily:
+                    ProtoWriter.WriteInt32(9, dest);
+                    break;
+                case TournamentType.HSPremiumTier:
+                    ProtoWriter.WriteInt32(10, dest);
+                    break;
+                case TournamentType.PremiumSitAndGo:
+                    ProtoWriter.WriteInt32(11, dest);
+                    break;
+                case TournamentType.Pro:
+                    ProtoWriter.WriteInt32(12, dest);
                     break;
                 default:
                     ProtoWriter.ThrowEnumException(dest, tournamentType);
@@ -286,14 +361,17 @@ namespace Dice.Client
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 switch (subType)
                 {
-                    case TournamentSubType.StandardFifteen:
+                    case TournamentSubType.Unknown:
                         ProtoWriter.WriteInt32(0, dest);
                         break;
-                    case TournamentSubType.CombinedFifteen:
+                    case TournamentSubType.Standard:
                         ProtoWriter.WriteInt32(1, dest);
                         break;
-                    case TournamentSubType.ProductFifteen:
+                    case TournamentSubType.Championship:
                         ProtoWriter.WriteInt32(2, dest);
+                        break;
+                    case TournamentSubType.Free:
+                        ProtoWriter.WriteInt32(3, dest);
                         break;
                     default:
                         ProtoWriter.ThrowEnumException(dest, subType);
@@ -331,22 +409,40 @@ namespace Dice.Client
                         switch (num1)
                         {
                             case 0:
-                                tournamentType = TournamentType.PlayNow;
+                                tournamentType = TournamentType.Unknown;
                                 break;
                             case 1:
-                                tournamentType = TournamentType.Premium;
-                                break;
-                            case 2:
                                 tournamentType = TournamentType.Daily;
                                 break;
-                            case 3:
-                                tournamentType = TournamentType.Sportsbook;
+                            case 2:
+                                tournamentType = TournamentType.Weekly;
                                 break;
-                            case 4:
-                                tournamentType = TournamentType.Advertiser;
+                            case 3:
+                                tournamentType = TournamentType.Monthly;
                                 break;
                             case 5:
-                                tournamentType = TournamentType.Private;
+                                tournamentType = TournamentType.Premium;
+                                break;
+                            case 6:
+                                tournamentType = TournamentType.BigTop;
+                                break;
+                            case 7:
+                                tournamentType = TournamentType.Deluxe;
+                                break;
+                            case 8:
+                                tournamentType = TournamentType.FreeDaily;
+                                break;
+                            case 9:
+                                tournamentType = TournamentType.FreemiumDaily;
+                                break;
+                            case 10:
+                                tournamentType = TournamentType.HSPremiumTier;
+                                break;
+                            case 11:
+                                tournamentType = TournamentType.PremiumSitAndGo;
+                                break;
+                            case 12:
+                                tournamentType = TournamentType.Pro;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof (TournamentType), num1);
@@ -366,13 +462,16 @@ namespace Dice.Client
                         switch (num2)
                         {
                             case 0:
-                                nullable1 = TournamentSubType.StandardFifteen;
+                                nullable1 = TournamentSubType.Unknown;
                                 break;
                             case 1:
-                                nullable1 = TournamentSubType.CombinedFifteen;
+                                nullable1 = TournamentSubType.Standard;
                                 break;
                             case 2:
-                                nullable1 = TournamentSubType.ProductFifteen;
+                                nullable1 = TournamentSubType.Championship;
+                                break;
+                            case 3:
+                                nullable1 = TournamentSubType.Free;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof (TournamentSubType), num2);

@@ -1,9 +1,5 @@
 using System;
-using TorneVik.Common.Dto.Device.GameRequests;
-using TorneVik.Common.Dto.Device.GameRequests.Events;
 using ProtoBuf.Meta;
-using TorneVik.Common.Requests;
-using TorneVik.Common.Responses;
 using TorneVik.Common;
 using System.ComponentModel;
 namespace Dice.Client {
@@ -142,13 +138,13 @@ case 101:
                                     // 2, even if the enum's declared values change.
                                     global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
                                     switch(value4) {
-                                        case global::TorneVik.Common.PlayerType.None:
+                                        case global::TorneVik.Common.PlayerType.Human:
                                         global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
                                         break;
-case global::TorneVik.Common.PlayerType.Facebook:
+case global::TorneVik.Common.PlayerType.Bot:
                                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
                                         break;
-case global::TorneVik.Common.PlayerType.Device:
+case global::TorneVik.Common.PlayerType.Supernatural:
                                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
                                         break;
                                         default:
@@ -329,13 +325,13 @@ case 5:
                         int rawEnum = (int)source.ReadInt32();
                          switch(rawEnum) {
                              case 0:
-                                 tmpValue20 = global::TorneVik.Common.PlayerType.None;
+                                 tmpValue20 = global::TorneVik.Common.PlayerType.Human;
                                  break;
 case 1:
-                                 tmpValue20 = global::TorneVik.Common.PlayerType.Facebook;
+                                 tmpValue20 = global::TorneVik.Common.PlayerType.Bot;
                                  break;
 case 2:
-                                 tmpValue20 = global::TorneVik.Common.PlayerType.Device;
+                                 tmpValue20 = global::TorneVik.Common.PlayerType.Supernatural;
                                  break;
                              default:
                                  source.ThrowEnumException(typeof(global::TorneVik.Common.PlayerType), rawEnum);

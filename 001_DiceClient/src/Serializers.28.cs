@@ -1,4 +1,3 @@
-using Dice.Common;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using System;

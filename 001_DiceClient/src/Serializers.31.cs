@@ -470,28 +470,40 @@ namespace Dice.Client
             { 
                 global::TorneVik.Dice.Common.PvEGameStatus val = instance.Status; 
                     ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest); 
-                    // Status values map to fixed wire numbers 0, 3, 4, 5 and 9, not to enum
+                    // Status values map to fixed wire numbers 0 to 8, not to enum
                     // ordinals. The read switch must use the same numbers, or saved statuses will
                     // decode as different values.
                     switch(val) 
                     { 
-                        case global::TorneVik.Dice.Common.PvEGameStatus.NotFound:
+                        case global::TorneVik.Dice.Common.PvEGameStatus.Unknown:
                             ProtoBuf.ProtoWriter.WriteInt32(0, dest); 
                             break; 
-                        case global::TorneVik.Dice.Common.PvEGameStatus.WbLost:
+                        case global::TorneVik.Dice.Common.PvEGameStatus.Available:
+                            ProtoBuf.ProtoWriter.WriteInt32(1, dest); 
+                            break; 
+                        case global::TorneVik.Dice.Common.PvEGameStatus.InProgress:
+                            ProtoBuf.ProtoWriter.WriteInt32(2, dest); 
+                            break; 
+                        case global::TorneVik.Dice.Common.PvEGameStatus.PlayerWon:
                             ProtoBuf.ProtoWriter.WriteInt32(3, dest); 
                             break; 
-                        case global::TorneVik.Dice.Common.PvEGameStatus.WbWon:
+                        case global::TorneVik.Dice.Common.PvEGameStatus.PlayerLost:
                             ProtoBuf.ProtoWriter.WriteInt32(4, dest); 
                             break; 
-                        case global::TorneVik.Dice.Common.PvEGameStatus.Tie:
+                        case global::TorneVik.Dice.Common.PvEGameStatus.Win:
                             ProtoBuf.ProtoWriter.WriteInt32(5, dest); 
                             break; 
-                        case global::TorneVik.Dice.Common.PvEGameStatus.LimitReached:
-                            ProtoBuf.ProtoWriter.WriteInt32(9, dest); 
+                        case global::TorneVik.Dice.Common.PvEGameStatus.Loss:
+                            ProtoBuf.ProtoWriter.WriteInt32(6, dest); 
+                            break; 
+                        case global::TorneVik.Dice.Common.PvEGameStatus.Tie:
+                            ProtoBuf.ProtoWriter.WriteInt32(7, dest); 
+                            break; 
+                        case global::TorneVik.Dice.Common.PvEGameStatus.TowerExpired:
+                            ProtoBuf.ProtoWriter.WriteInt32(8, dest); 
                             break; 
                         default: 
-                            // An enum value outside the five mapped members throws instead of
+                            // An enum value outside the mapped members throws instead of
                             // writing an unmapped number.
                             ProtoBuf.ProtoWriter.ThrowEnumException(dest, val); 
                             break; 
@@ -565,22 +577,34 @@ namespace Dice.Client
                             switch (val) 
                             { 
                                 case 0:
-                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.NotFound;
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.Unknown;
+                                    break; 
+                                case 1:
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.Available;
+                                    break; 
+                                case 2:
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.InProgress;
                                     break; 
                                 case 3:
-                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.WbLost;
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.PlayerWon;
                                     break; 
                                 case 4:
-                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.WbWon;
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.PlayerLost;
                                     break; 
                                 case 5:
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.Win;
+                                    break; 
+                                case 6:
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.Loss;
+                                    break; 
+                                case 7:
                                     instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.Tie;
                                     break; 
-                                case 9:
-                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.LimitReached;
+                                case 8:
+                                    instance.Status = global::TorneVik.Dice.Common.PvEGameStatus.TowerExpired;
                                     break; 
                                 default: 
-                                    // A wire number other than 0, 3, 4, 5 or 9 throws, so an
+                                    // A wire number other than 0 to 8 throws, so an
                                     // unexpected status from the server fails the whole read.
                                     source.ThrowEnumException(typeof(global::TorneVik.Dice.Common.PvEGameStatus), val); 
                                     break; 

@@ -143,7 +143,7 @@ namespace Dice.Client
                             SubItemToken __token = ProtoReader.StartSubItem(reader);
                             // Each item is read into a fresh instance (null is passed), so list
                             // items are never merged into existing objects.
-                            DmcThemedSetDto __x = Read(null, reader);
+                            DmcThemedSetDto __x = Read((DmcThemedSetDto)null, reader);
                             ProtoReader.EndSubItem(__token, reader);
                             __oldValue.Add(__x);
                         }
@@ -224,7 +224,7 @@ namespace Dice.Client
                         do
                         {
                             SubItemToken __token1 = ProtoReader.StartSubItem(reader);
-                            PrizeBoxDto __x1 = Read(null, reader);
+                            PrizeBoxDto __x1 = Read((PrizeBoxDto)null, reader);
                             ProtoReader.EndSubItem(__token1, reader);
                             __oldValue1.Add(__x1);
                         }
@@ -487,7 +487,7 @@ namespace Dice.Client
                         do
                         {
                             SubItemToken __token = ProtoReader.StartSubItem(reader);
-                            DmcCollectibleDto __x = Read(null, reader);
+                            DmcCollectibleDto __x = Read((DmcCollectibleDto)null, reader);
                             ProtoReader.EndSubItem(__token, reader);
                             __oldValue.Add(__x);
                         }
@@ -609,7 +609,7 @@ namespace Dice.Client
                         do
                         {
                             SubItemToken __token = ProtoReader.StartSubItem(reader);
-                            DoOverCost __x = Read(null, reader);
+                            DoOverCost __x = Read((DoOverCost)null, reader);
                             ProtoReader.EndSubItem(__token, reader);
                             __lst4.Add(__x);
                         }

@@ -63,13 +63,13 @@ namespace Dice.Client
 				ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(TorneVik.Dice.Common.DoOverState), ((object)state).GetType());
 			}
 			int gameLimit = state.GameLimit;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(gameLimit, writer);
 			int turnLimit = state.TurnLimit;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(turnLimit, writer);
 			int freeLimit = state.FreeLimit;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(freeLimit, writer);
 			// A null array writes nothing and an empty array also writes nothing, so after a round
 			// trip both come back as null or as the reader's starting array.
@@ -80,7 +80,7 @@ namespace Dice.Client
 				{
 					// Each element is written with its own header in unpacked form. The reader
 					// also accepts the packed form.
-					ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
 					ProtoBuf.ProtoWriter.WriteInt32(turnValue, writer);
 				}
 			}
@@ -89,7 +89,7 @@ namespace Dice.Client
 			{
 				foreach (int turnValue in freeUsedByTurn)
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
 					ProtoBuf.ProtoWriter.WriteInt32(turnValue, writer);
 				}
 			}
@@ -98,7 +98,7 @@ namespace Dice.Client
 			{
 				foreach (int turnValue in bonusRollsUsedByTurn)
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
 					ProtoBuf.ProtoWriter.WriteInt32(turnValue, writer);
 				}
 			}
@@ -107,14 +107,14 @@ namespace Dice.Client
 			{
 				foreach (int turnValue in bonusRollsSpentByTurn)
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
 					ProtoBuf.ProtoWriter.WriteInt32(turnValue, writer);
 				}
 			}
 			// Scalar ints are always written, even when they are zero, unlike the null-guarded
 			// strings and arrays.
 			int globalFreeUsed = state.GlobalFreeUsed;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(globalFreeUsed, writer);
 		}
 
@@ -189,7 +189,7 @@ namespace Dice.Client
 					else
 					{
 						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
 						{
 							values.Add(reader.ReadInt32());
 						}
@@ -233,7 +233,7 @@ namespace Dice.Client
 					else
 					{
 						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
 						{
 							values.Add(reader.ReadInt32());
 						}
@@ -276,7 +276,7 @@ namespace Dice.Client
 					else
 					{
 						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
 						{
 							values.Add(reader.ReadInt32());
 						}
@@ -319,7 +319,7 @@ namespace Dice.Client
 					else
 					{
 						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
 						{
 							values.Add(reader.ReadInt32());
 						}
@@ -394,19 +394,19 @@ namespace Dice.Client
 				ProtoBuf.ProtoWriter.WriteString(costCommodityKey, writer);
 			}
 			int cost = model.Cost;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(cost, writer);
 			int numberAvailable = model.NumberAvailable;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(numberAvailable, writer);
 			int freeNumberAvailable = model.FreeNumberAvailable;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(freeNumberAvailable, writer);
 			int numberRemainingInGame = model.NumberRemainingInGame;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(numberRemainingInGame, writer);
 			bool hasGlobalFreeDoOver = model.HasGlobalFreeDoOver;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteBoolean(hasGlobalFreeDoOver, writer);
 		}
 
@@ -564,7 +564,7 @@ namespace Dice.Client
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			// A null RechargeAmount writes no field 5, so a reader cannot tell null apart from
@@ -573,7 +573,7 @@ namespace Dice.Client
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			TimeSpan? rechargeTime = ((CommodityDto)dto).RechargeTime;
@@ -593,7 +593,7 @@ namespace Dice.Client
 			}
 			// IsExternal is not nullable and is always written, including when it is false.
 			bool isExternal = ((CommodityDto)dto).IsExternal;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteBoolean(isExternal, writer);
 			// Nullable bools from here on share unknownScratcher the same way cap is shared. A
 			// null value writes no field at all, which is different from writing false.
@@ -601,21 +601,21 @@ namespace Dice.Client
 			if (unknownScratcher.HasValue)
 			{
 				bool boolValue = unknownScratcher.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(101, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(101, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteBoolean(boolValue, writer);
 			}
 			cap = dto.FeaturePriority;
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(102, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(102, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			cap = dto.Rarity;
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(103, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(103, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			string frameName = dto.FrameName;
@@ -628,14 +628,14 @@ namespace Dice.Client
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(105, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(105, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			cap = dto.StoreRarity;
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(106, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(106, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			string pluralName = dto.PluralName;
@@ -648,35 +648,35 @@ namespace Dice.Client
 			if (unknownScratcher.HasValue)
 			{
 				bool boolValue = unknownScratcher.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(108, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(108, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteBoolean(boolValue, writer);
 			}
 			cap = dto.VFXColor;
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(109, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(109, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			cap = dto.VFXEmissionRate;
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(110, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(110, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			unknownScratcher = dto.HasOutlineColor;
 			if (unknownScratcher.HasValue)
 			{
 				bool boolValue = unknownScratcher.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(111, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(111, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteBoolean(boolValue, writer);
 			}
 			unknownScratcher = dto.HasOutlineImage;
 			if (unknownScratcher.HasValue)
 			{
 				bool boolValue = unknownScratcher.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(112, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(112, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteBoolean(boolValue, writer);
 			}
 			string topOutlineColor = dto.TopOutlineColor;
@@ -701,7 +701,7 @@ namespace Dice.Client
 			if (cap.HasValue)
 			{
 				int intValue = cap.GetValueOrDefault();
-				ProtoBuf.ProtoWriter.WriteFieldHeader(116, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(116, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(intValue, writer);
 			}
 			string checkmarkColor = dto.CheckmarkColor;

@@ -32,7 +32,7 @@ namespace Dice.Client
                 // IsSuccess is always written, even when false, so the reader always receives an
                 // explicit value.
                 bool subValue = ((TorneVik.Common.Response)obj).IsSuccess;
-                ProtoWriter.WriteFieldHeader(2,WireType.Varint,dest);
+                ProtoWriter.WriteFieldHeader(2,WireType.Variant,dest);
                 ProtoWriter.WriteBoolean(subValue,dest);
             }
             {
@@ -173,13 +173,13 @@ namespace Dice.Client
             }
             {
                 int subValue = ((TorneVik.Dice.Common.LeaderboardDiceUserInfoEntry)obj).UserId;
-                ProtoWriter.WriteFieldHeader(1,WireType.Varint,dest);
+                ProtoWriter.WriteFieldHeader(1,WireType.Variant,dest);
                 ProtoWriter.WriteInt32(subValue,dest);
             }
             {
                 // Rank and Score are always written, even when 0, because they are non-nullable.
                 long subValue = ((TorneVik.Dice.Common.LeaderboardDiceUserInfoEntry)obj).Rank;
-                ProtoWriter.WriteFieldHeader(2,WireType.Varint,dest);
+                ProtoWriter.WriteFieldHeader(2,WireType.Variant,dest);
                 ProtoWriter.WriteInt64(subValue,dest);
             }
             {
@@ -188,13 +188,13 @@ namespace Dice.Client
                 System.Nullable<long> subValue = ((TorneVik.Dice.Common.LeaderboardDiceUserInfoEntry)obj).DisplayRank;
                 if(subValue != null)
                 {
-                    ProtoWriter.WriteFieldHeader(3,WireType.Varint,dest);
+                    ProtoWriter.WriteFieldHeader(3,WireType.Variant,dest);
                     ProtoWriter.WriteInt64(subValue.GetValueOrDefault(),dest);
                 }
             }
             {
                 long subValue = ((TorneVik.Dice.Common.LeaderboardDiceUserInfoEntry)obj).Score;
-                ProtoWriter.WriteFieldHeader(4,WireType.Varint,dest);
+                ProtoWriter.WriteFieldHeader(4,WireType.Variant,dest);
                 ProtoWriter.WriteInt64(subValue,dest);
             }
             {
@@ -411,7 +411,7 @@ namespace Dice.Client
             }
             {
                 bool subValue = ((TorneVik.Common.Response)obj).IsSuccess;
-                ProtoWriter.WriteFieldHeader(2,WireType.Varint,dest);
+                ProtoWriter.WriteFieldHeader(2,WireType.Variant,dest);
                 ProtoWriter.WriteBoolean(subValue,dest);
             }
             {

@@ -202,10 +202,10 @@ namespace Dice.Client {
 			// do not depend on the enum's underlying numbers.
 			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 			switch (type) {
-			case global::TorneVik.Dice.Common.FacebookRequestType.JOIN_DICE:
+			case global::TorneVik.Dice.Common.FacebookRequestType.Gift:
 				ProtoBuf.ProtoWriter.WriteInt32((int) 1, writer);
 				break;
-			case global::TorneVik.Dice.Common.FacebookRequestType.DAILY_BONUS:
+			case global::TorneVik.Dice.Common.FacebookRequestType.Invite:
 				ProtoBuf.ProtoWriter.WriteInt32((int) 2, writer);
 				break;
 			// Any enum value other than the two mapped ones throws. Adding a request kind needs a
@@ -280,8 +280,8 @@ namespace Dice.Client {
 				// The wire value 1 maps to JOIN_DICE and 2 to DAILY_BONUS, the inverse of the
 				// Write switch. Any other number, including 0, throws.
 				switch (rawType) {
-				case 1: callType = global::TorneVik.Dice.Common.FacebookRequestType.JOIN_DICE; break;
-				case 2: callType = global::TorneVik.Dice.Common.FacebookRequestType.DAILY_BONUS; break;
+				case 1: callType = global::TorneVik.Dice.Common.FacebookRequestType.Gift; break;
+				case 2: callType = global::TorneVik.Dice.Common.FacebookRequestType.Invite; break;
 				default:
 					reader.ThrowEnumException(typeof(global::TorneVik.Dice.Common.FacebookRequestType), rawType);
 					break;
@@ -381,10 +381,10 @@ namespace Dice.Client {
 			global::TorneVik.Dice.Common.FacebookRequestType type = ((global::TorneVik.Dice.Common.BaseAidInboxEntry) obj).Type;
 			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 			switch (type) {
-			case global::TorneVik.Dice.Common.FacebookRequestType.JOIN_DICE:
+			case global::TorneVik.Dice.Common.FacebookRequestType.Gift:
 				ProtoBuf.ProtoWriter.WriteInt32((int) 1, writer);
 				break;
-			case global::TorneVik.Dice.Common.FacebookRequestType.DAILY_BONUS:
+			case global::TorneVik.Dice.Common.FacebookRequestType.Invite:
 				ProtoBuf.ProtoWriter.WriteInt32((int) 2, writer);
 				break;
 			default:
@@ -460,8 +460,8 @@ namespace Dice.Client {
 				// The same strict 1/2 mapping as the base Read. A change to FacebookRequestType
 				// has to be made in every copy.
 				switch (rawType) {
-				case 1: callType = global::TorneVik.Dice.Common.FacebookRequestType.JOIN_DICE; break;
-				case 2: callType = global::TorneVik.Dice.Common.FacebookRequestType.DAILY_BONUS; break;
+				case 1: callType = global::TorneVik.Dice.Common.FacebookRequestType.Gift; break;
+				case 2: callType = global::TorneVik.Dice.Common.FacebookRequestType.Invite; break;
 				default:
 					reader.ThrowEnumException(typeof(global::TorneVik.Dice.Common.FacebookRequestType), rawType);
 					break;
@@ -571,10 +571,10 @@ namespace Dice.Client {
 			global::TorneVik.Dice.Common.FacebookRequestType type = ((global::TorneVik.Dice.Common.BaseAidInboxEntry) obj).Type;
 			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 			switch (type) {
-			case global::TorneVik.Dice.Common.FacebookRequestType.JOIN_DICE:
+			case global::TorneVik.Dice.Common.FacebookRequestType.Gift:
 				ProtoBuf.ProtoWriter.WriteInt32((int) 1, writer);
 				break;
-			case global::TorneVik.Dice.Common.FacebookRequestType.DAILY_BONUS:
+			case global::TorneVik.Dice.Common.FacebookRequestType.Invite:
 				ProtoBuf.ProtoWriter.WriteInt32((int) 2, writer);
 				break;
 			default:

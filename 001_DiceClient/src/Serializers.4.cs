@@ -1,4 +1,3 @@
-using Dice.Common;
 using ProtoBuf;
 using System;
 using System.Collections.Generic;
@@ -83,10 +82,10 @@ namespace Dice.Client
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch (obj)
             {
-                case global::TorneVik.Common.AchievementIncrementMode.Absolute:
+                case global::TorneVik.Common.AchievementIncrementMode.Set:
                     global::ProtoBuf.ProtoWriter.WriteInt32((Int32)obj, dest);
                     break;
-                case global::TorneVik.Common.AchievementIncrementMode.Additive:
+                case global::TorneVik.Common.AchievementIncrementMode.Increment:
                     global::ProtoBuf.ProtoWriter.WriteInt32((Int32)obj, dest);
                     break;
                 default:
@@ -104,8 +103,8 @@ namespace Dice.Client
             int num1 = source.ReadInt32();
             switch (num1)
             {
-                case (int)global::TorneVik.Common.AchievementIncrementMode.Absolute: ret = global::TorneVik.Common.AchievementIncrementMode.Absolute; break;
-                case (int)global::TorneVik.Common.AchievementIncrementMode.Additive: ret = global::TorneVik.Common.AchievementIncrementMode.Additive; break;
+                case (int)global::TorneVik.Common.AchievementIncrementMode.Set: ret = global::TorneVik.Common.AchievementIncrementMode.Set; break;
+                case (int)global::TorneVik.Common.AchievementIncrementMode.Increment: ret = global::TorneVik.Common.AchievementIncrementMode.Increment; break;
                 default: source.ThrowEnumException(typeof(global::TorneVik.Common.AchievementIncrementMode), num1); break;
             }
             return ret;
@@ -421,16 +420,49 @@ namespace Dice.Client
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
             switch (tmpStatus)
             {
-                case global::TorneVik.Common.AchievementStatus.None:
+                case global::TorneVik.Common.AchievementStatus.Incomplete:
                     global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
                     break;
-                case global::TorneVik.Common.AchievementStatus.Completed:
+                case global::TorneVik.Common.AchievementStatus.ReadyForCompletion:
                     global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
                     break;
-                case global::TorneVik.Common.AchievementStatus.Expired:
+                case global::TorneVik.Common.AchievementStatus.Complete:
                     global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
                     break;
-                case global::TorneVik.Common.AchievementStatus.InProgress:
+                case global::TorneVik.Common.AchievementStatus.ClientMarkedReadyForCompletion:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Available:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Awarded:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.CLAIMED:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Collectable:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.CollectableProcessing:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Earned:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.HasBeenClaimed:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Popped:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Rewarded:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.UNLOCKED:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Unavailable:
                     global::ProtoBuf.ProtoWriter.WriteInt32((Int32)tmpStatus, dest);
                     break;
                 // A Status outside the four listed values throws after the field 3 header has been
@@ -483,10 +515,21 @@ namespace Dice.Client
                             int num3 = source.ReadInt32();
                             switch (num3)
                             {
-                                case (int)global::TorneVik.Common.AchievementStatus.None: tmpStatus = global::TorneVik.Common.AchievementStatus.None; break;
-                                case (int)global::TorneVik.Common.AchievementStatus.Completed: tmpStatus = global::TorneVik.Common.AchievementStatus.Completed; break;
-                                case (int)global::TorneVik.Common.AchievementStatus.Expired: tmpStatus = global::TorneVik.Common.AchievementStatus.Expired; break;
-                                case (int)global::TorneVik.Common.AchievementStatus.InProgress: tmpStatus = global::TorneVik.Common.AchievementStatus.InProgress; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Incomplete: tmpStatus = global::TorneVik.Common.AchievementStatus.Incomplete; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.ReadyForCompletion: tmpStatus = global::TorneVik.Common.AchievementStatus.ReadyForCompletion; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Complete: tmpStatus = global::TorneVik.Common.AchievementStatus.Complete; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.ClientMarkedReadyForCompletion: tmpStatus = global::TorneVik.Common.AchievementStatus.ClientMarkedReadyForCompletion; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Available: tmpStatus = global::TorneVik.Common.AchievementStatus.Available; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Awarded: tmpStatus = global::TorneVik.Common.AchievementStatus.Awarded; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.CLAIMED: tmpStatus = global::TorneVik.Common.AchievementStatus.CLAIMED; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Collectable: tmpStatus = global::TorneVik.Common.AchievementStatus.Collectable; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.CollectableProcessing: tmpStatus = global::TorneVik.Common.AchievementStatus.CollectableProcessing; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Earned: tmpStatus = global::TorneVik.Common.AchievementStatus.Earned; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.HasBeenClaimed: tmpStatus = global::TorneVik.Common.AchievementStatus.HasBeenClaimed; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Popped: tmpStatus = global::TorneVik.Common.AchievementStatus.Popped; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Rewarded: tmpStatus = global::TorneVik.Common.AchievementStatus.Rewarded; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.UNLOCKED: tmpStatus = global::TorneVik.Common.AchievementStatus.UNLOCKED; break;
+                                case (int)global::TorneVik.Common.AchievementStatus.Unavailable: tmpStatus = global::TorneVik.Common.AchievementStatus.Unavailable; break;
                                 // An unknown status number throws and aborts the whole read. It is
                                 // never mapped to None.
                                 default: source.ThrowEnumException(typeof(global::TorneVik.Common.AchievementStatus), num3); break;

@@ -28,15 +28,15 @@ namespace Dice.Client
 			// so the reader sees them set explicitly. A bool takes one varint byte, 0 or 1, after
 			// the one-byte header (0x08 for field 1).
 			bool isRandom = obj.IsRandom;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(isRandom, dest);
 			int userId = obj.UserId;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			// WriteInt32 sign-extends negative values, so an id of -1 costs 10 bytes on the wire
 			// instead of 1.
 			ProtoWriter.WriteInt32(userId, dest);
 			bool allowDuplicate = obj.AllowDuplicate;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(allowDuplicate, dest);
 			// Reference fields are written only when non-null. The field is then absent, and the
 			// reader keeps the property's default.
@@ -52,14 +52,14 @@ namespace Dice.Client
 			if (opponentUserId.HasValue)
 			{
 				int num = opponentUserId.GetValueOrDefault();
-				ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(num, dest);
 			}
 			bool? femboLust = obj.FembotLust;
 			if (femboLust.HasValue)
 			{
 				bool flag = femboLust.GetValueOrDefault();
-				ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 				ProtoWriter.WriteBoolean(flag, dest);
 			}
 			// The femboLust local is reused for field 7. It must be reassigned before the HasValue
@@ -68,7 +68,7 @@ namespace Dice.Client
 			if (femboLust.HasValue)
 			{
 				bool flag = femboLust.GetValueOrDefault();
-				ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
 				ProtoWriter.WriteBoolean(flag, dest);
 			}
 			// The opponentUserId local is reused here and for fields 11 and 12. Each reassignment
@@ -77,7 +77,7 @@ namespace Dice.Client
 			if (opponentUserId.HasValue)
 			{
 				int num = opponentUserId.GetValueOrDefault();
-				ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(num, dest);
 			}
 			string tournamentId = obj.TournamentId;
@@ -96,18 +96,18 @@ namespace Dice.Client
 			if (opponentUserId.HasValue)
 			{
 				int num = opponentUserId.GetValueOrDefault();
-				ProtoWriter.WriteFieldHeader(11, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(num, dest);
 			}
 			opponentUserId = obj.SitAndGoTierId;
 			if (opponentUserId.HasValue)
 			{
 				int num = opponentUserId.GetValueOrDefault();
-				ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(num, dest);
 			}
 			bool doNotLoadMessages = obj.DoNotLoadMessages;
-			ProtoWriter.WriteFieldHeader(13, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(13, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(doNotLoadMessages, dest);
 			string rankedContext = obj.RankedContext;
 			if (rankedContext != null)
@@ -118,7 +118,7 @@ namespace Dice.Client
 			// The enum is written as its raw int with no range check, and Read casts any int back.
 			// Values outside the declared members pass through unchanged both ways.
 			PhantomUserType phantomUserType = obj.PhantomUserType;
-			ProtoWriter.WriteFieldHeader(15, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
 			ProtoWriter.WriteInt32((int)phantomUserType, dest);
 			string phantomUserId = obj.PhantomUserId;
 			if (phantomUserId != null)
@@ -400,7 +400,7 @@ namespace Dice.Client
 				TypeModel.ThrowUnexpectedSubtype(typeof(global::TorneVik.Dice.Common.DiceUserInfo), obj.GetType());
 			}
 			int userId = obj.UserId;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(userId, dest);
 			string name = obj.Name;
 			if (name != null)
@@ -423,25 +423,25 @@ namespace Dice.Client
 				ProtoWriter.EndSubItem(token, dest);
 			}
 			int totalStarsEarned = obj.TotalStarsEarned;
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(totalStarsEarned, dest);
 			int level = obj.Level;
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(level, dest);
 			// PlayerType is mapped explicitly to 0, 1, 2 rather than cast. Any other value throws
 			// instead of writing an int that Read could not map back.
 			PlayerType playerType = obj.PlayerType;
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
 			PlayerType playerType2 = playerType;
 			switch (playerType2)
 			{
-			case PlayerType.BELONGS_TO_CURRENT_USER:
+			case PlayerType.Human:
 				ProtoWriter.WriteInt32(0, dest);
 				break;
-			case PlayerType.OPPONENT:
+			case PlayerType.Bot:
 				ProtoWriter.WriteInt32(1, dest);
 				break;
-			case PlayerType.SYSTEM:
+			case PlayerType.Supernatural:
 				ProtoWriter.WriteInt32(2, dest);
 				break;
 			default:
@@ -449,7 +449,7 @@ namespace Dice.Client
 				break;
 			}
 			int starLevel = obj.StarLevel;
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(starLevel, dest);
 			EquippedVanityItems equippedVanityItems = obj.EquippedVanityItems;
 			if (equippedVanityItems != null)
@@ -598,13 +598,13 @@ namespace Dice.Client
 					switch (rawPlayerType)
 					{
 					case 0:
-						playerType = PlayerType.BELONGS_TO_CURRENT_USER;
+						playerType = PlayerType.Human;
 						break;
 					case 1:
-						playerType = PlayerType.OPPONENT;
+						playerType = PlayerType.Bot;
 						break;
 					case 2:
-						playerType = PlayerType.SYSTEM;
+						playerType = PlayerType.Supernatural;
 						break;
 					default:
 						source.ThrowEnumException(typeof(PlayerType), rawPlayerType);
@@ -762,7 +762,7 @@ namespace Dice.Client
 			}
 			// Always written, even when 0, as a 64-bit varint.
 			long totalCount = obj.TotalCount;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteInt64(totalCount, dest);
 		}
 	}

@@ -137,23 +137,41 @@ namespace Dice.Client
 				// and throws, failing the whole message instead of sending an unknown number.
 				switch (tournamentType)
 				{
-				case global::TorneVik.Common.TournamentType.None:
+				case global::TorneVik.Common.TournamentType.Unknown:
 					ProtoWriter.WriteInt32(0, dest);
 					break;
-				case global::TorneVik.Common.TournamentType.Cash:
+				case global::TorneVik.Common.TournamentType.Daily:
 					ProtoWriter.WriteInt32(1, dest);
 					break;
-				case global::TorneVik.Common.TournamentType.SpeedRound:
+				case global::TorneVik.Common.TournamentType.Weekly:
 					ProtoWriter.WriteInt32(2, dest);
 					break;
-				case global::TorneVik.Common.TournamentType.Loser:
+				case global::TorneVik.Common.TournamentType.Monthly:
 					ProtoWriter.WriteInt32(3, dest);
 					break;
-				case global::TorneVik.Common.TournamentType.TreeClimb:
-					ProtoWriter.WriteInt32(4, dest);
-					break;
-				case global::TorneVik.Common.TournamentType.SitAndGo:
+				case global::TorneVik.Common.TournamentType.Premium:
 					ProtoWriter.WriteInt32(5, dest);
+					break;
+				case global::TorneVik.Common.TournamentType.BigTop:
+					ProtoWriter.WriteInt32(6, dest);
+					break;
+				case global::TorneVik.Common.TournamentType.Deluxe:
+					ProtoWriter.WriteInt32(7, dest);
+					break;
+				case global::TorneVik.Common.TournamentType.FreeDaily:
+					ProtoWriter.WriteInt32(8, dest);
+					break;
+				case global::TorneVik.Common.TournamentType.FreemiumDaily:
+					ProtoWriter.WriteInt32(9, dest);
+					break;
+				case global::TorneVik.Common.TournamentType.HSPremiumTier:
+					ProtoWriter.WriteInt32(10, dest);
+					break;
+				case global::TorneVik.Common.TournamentType.PremiumSitAndGo:
+					ProtoWriter.WriteInt32(11, dest);
+					break;
+				case global::TorneVik.Common.TournamentType.Pro:
+					ProtoWriter.WriteInt32(12, dest);
 					break;
 				default:
 					ProtoWriter.ThrowEnumException(dest, tournamentType);

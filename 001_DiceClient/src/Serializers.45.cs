@@ -4,6 +4,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
+using GiftingGame = TorneVik.Dice.Common.GiftingGame;
 
 namespace Dice.Client
 {

@@ -196,23 +196,41 @@ namespace Dice.Client
                 // writer's output is unusable after that exception.
                 switch (tournamentType2)
                 {
-                    case TournamentType.Tournament:
+                    case TournamentType.Unknown:
                         ProtoWriter.WriteInt32(0, writer);
                         break;
-                    case TournamentType.Sng50:
+                    case TournamentType.Daily:
                         ProtoWriter.WriteInt32(1, writer);
                         break;
-                    case TournamentType.Sng90:
+                    case TournamentType.Weekly:
                         ProtoWriter.WriteInt32(2, writer);
                         break;
-                    case TournamentType.Sng180:
+                    case TournamentType.Monthly:
                         ProtoWriter.WriteInt32(3, writer);
                         break;
-                    case TournamentType.Sng360:
-                        ProtoWriter.WriteInt32(4, writer);
-                        break;
-                    case TournamentType.Sng4320:
+                    case TournamentType.Premium:
                         ProtoWriter.WriteInt32(5, writer);
+                        break;
+                    case TournamentType.BigTop:
+                        ProtoWriter.WriteInt32(6, writer);
+                        break;
+                    case TournamentType.Deluxe:
+                        ProtoWriter.WriteInt32(7, writer);
+                        break;
+                    case TournamentType.FreeDaily:
+                        ProtoWriter.WriteInt32(8, writer);
+                        break;
+                    case TournamentType.FreemiumDaily:
+                        ProtoWriter.WriteInt32(9, writer);
+                        break;
+                    case TournamentType.HSPremiumTier:
+                        ProtoWriter.WriteInt32(10, writer);
+                        break;
+                    case TournamentType.PremiumSitAndGo:
+                        ProtoWriter.WriteInt32(11, writer);
+                        break;
+                    case TournamentType.Pro:
+                        ProtoWriter.WriteInt32(12, writer);
                         break;
                     default:
                         // This is reached for any value cast into TournamentType that has no case

@@ -415,50 +415,46 @@ namespace Dice.Client
                                 instance = obj;
                             }
                             // Unlike the plain casts elsewhere, the tournament type is checked
-                            // value by value. Wire values 0 to 5 map to Ranked, HighestRollWins,
-                            // HighRoll, SitAndGoNo3, PvP and TimedSitAndGo, in that order. Any
-                            // other number goes to ThrowEnumException instead of storing an
-                            // undefined enum.
+                            // value by value. Wire values 0 to 5 map to Unknown, Daily, Weekly,
+                            // Monthly, 4 and Premium, in that order. Any other number is stored
+                            // as it is.
                             int num = source.ReadInt32();
                             if (num == 0)
                             {
-                                instance.TournamentType = new TournamentType?(TournamentType.Ranked);
+                                instance.TournamentType = new TournamentType?(TournamentType.Unknown);
                                 continue;
                             }
                             else if (num != 1)
                             {
                                 if (num == 2)
                                 {
-                                    instance.TournamentType = new TournamentType?(TournamentType.HighRoll);
+                                    instance.TournamentType = new TournamentType?(TournamentType.Weekly);
                                     continue;
                                 }
                                 else if (num == 3)
                                 {
-                                    instance.TournamentType = new TournamentType?(TournamentType.SitAndGoNo3);
+                                    instance.TournamentType = new TournamentType?(TournamentType.Monthly);
                                     continue;
                                 }
                                 else if (num == 4)
                                 {
-                                    instance.TournamentType = new TournamentType?(TournamentType.PvP);
+                                    instance.TournamentType = new TournamentType?((TournamentType)4);
                                     continue;
                                 }
                                 else if (num == 5)
                                 {
-                                    instance.TournamentType = new TournamentType?(TournamentType.TimedSitAndGo);
+                                    instance.TournamentType = new TournamentType?(TournamentType.Premium);
                                     continue;
                                 }
                                 else
                                 {
-                                    // ThrowEnumException is expected to throw. The continue after
-                                    // it is only reached if it returns, and in that case
-                                    // TournamentType is left unchanged.
-                                    source.ThrowEnumException(typeof(TournamentType), num);
+                                    instance.TournamentType = (TournamentType)num;
                                     continue;
                                 }
                             }
                             else
                             {
-                                instance.TournamentType = new TournamentType?(TournamentType.HighestRollWins);
+                                instance.TournamentType = new TournamentType?(TournamentType.Daily);
                                 continue;
                             }
                         }

@@ -16,7 +16,7 @@ namespace Dice.Client
             if (typed.GetType() != typeof(global::TorneVik.Dice.Common.PlayerDto)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::TorneVik.Dice.Common.PlayerDto), typed.GetType());
             {
                 var val = typed.UserId;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
                 // Int32 values go out as varints. Negative values such as a negative score take
                 // the full ten-byte form, while small non-negative values take one byte.
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
@@ -39,18 +39,18 @@ namespace Dice.Client
             }
             {
                 var val = typed.Score;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
             }
             {
                 var val = typed.HasHiddenGame;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
                 // A Boolean goes out as a varint 0 or 1.
                 global::ProtoBuf.ProtoWriter.WriteBoolean(val, writer);
             }
             {
                 var val = typed.GameBonusRollCount;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
             }
             {
@@ -74,7 +74,7 @@ namespace Dice.Client
                 if (val != null)
                 {
                     var nonNullable = val.GetValueOrDefault();
-                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
                     global::ProtoBuf.ProtoWriter.WriteUInt64(nonNullable, writer);
                 }
             }
@@ -112,7 +112,7 @@ namespace Dice.Client
                     for (int i = 0; i < val.Length; i++)
                     {
                         var item = val[i];
-                        global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, writer);
+                        global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, writer);
                         global::ProtoBuf.ProtoWriter.WriteInt32(item, writer);
                     }
                 }
@@ -131,25 +131,25 @@ namespace Dice.Client
             }
             {
                 var val = typed.Level;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(15, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(15, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
             }
             {
                 var val = typed.PlayerType;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(16, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(16, global::ProtoBuf.WireType.Variant, writer);
                 // Each enum member is written as a fixed wire number, not its underlying value.
                 // This keeps renumbering the enum in code from changing the message format. A
                 // value outside the three listed members throws instead of writing an unknown
                 // number.
                 switch(val)
                 {
-                    case TorneVik.Common.PlayerType.User:
+                    case TorneVik.Common.PlayerType.Human:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer);
                         break;
-                    case TorneVik.Common.PlayerType.Computer:
+                    case TorneVik.Common.PlayerType.Bot:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer);
                         break;
-                    case TorneVik.Common.PlayerType.Virtual:
+                    case TorneVik.Common.PlayerType.Supernatural:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer);
                         break;
                     default:
@@ -327,7 +327,7 @@ namespace Dice.Client
                             if (reader.WireType == global::ProtoBuf.WireType.String)
                             {
                                 var tmpfld = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                                while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, reader)) tmp17.Add(reader.ReadInt32());
+                                while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, reader)) tmp17.Add(reader.ReadInt32());
                                 global::ProtoBuf.ProtoReader.EndSubItem(tmpfld, reader);
                             }
                             else { var tmpfld = reader.FieldNumber; do tmp17.Add(reader.ReadInt32()); while (reader.TryReadFieldHeader(tmpfld));  }
@@ -371,9 +371,9 @@ namespace Dice.Client
                             int tmp23 = reader.ReadInt32();
                             switch (tmp23)
                             {
-                                case 0: playerType = TorneVik.Common.PlayerType.User; break;
-                                case 1: playerType = TorneVik.Common.PlayerType.Computer; break;
-                                case 2: playerType = TorneVik.Common.PlayerType.Virtual; break;
+                                case 0: playerType = TorneVik.Common.PlayerType.Human; break;
+                                case 1: playerType = TorneVik.Common.PlayerType.Bot; break;
+                                case 2: playerType = TorneVik.Common.PlayerType.Supernatural; break;
                                 default:
                                     reader.ThrowEnumException(typeof(TorneVik.Common.PlayerType), tmp23);
                                     break;
@@ -457,7 +457,7 @@ namespace Dice.Client
             if (typed.GetType() != typeof(global::TorneVik.Dice.Common.PlayerInfoDto)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::TorneVik.Dice.Common.PlayerInfoDto), typed.GetType());
             {
                 var val = typed.UserId;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
             }
             {
@@ -478,7 +478,7 @@ namespace Dice.Client
             }
             {
                 var val = typed.Score;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
             }
             {
@@ -517,7 +517,7 @@ namespace Dice.Client
             }
             {
                 var val = typed.Level;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
             }
             {
@@ -554,7 +554,7 @@ namespace Dice.Client
                 // TurnCount is always written, even when zero. A reader therefore sees field 13 on
                 // every summary from this writer.
                 var val = typed.TurnCount;
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
             }
             {

@@ -310,10 +310,10 @@ namespace Dice.Client
                 // Wire values are fixed per member rather than taken from the enum's numeric
                 // value: COMMODITY is 0 and BONUS is 2. Wire 1 has no member, and this mapping
                 // must match the reader's.
-                case global::TorneVik.Common.CommodityItemType.COMMODITY:
+                case global::TorneVik.Common.CommodityItemType.Inventory:
                     global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
-                case global::TorneVik.Common.CommodityItemType.BONUS:
+                case global::TorneVik.Common.CommodityItemType.Giftable:
                     global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
                 default:
@@ -365,10 +365,10 @@ namespace Dice.Client
                         // of producing an undefined enum value.
                         switch (rawItemType) {
                             case 0:
-                                itemType = global::TorneVik.Common.CommodityItemType.COMMODITY;
+                                itemType = global::TorneVik.Common.CommodityItemType.Inventory;
                                 break;
                             case 2:
-                                itemType = global::TorneVik.Common.CommodityItemType.BONUS;
+                                itemType = global::TorneVik.Common.CommodityItemType.Giftable;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(global::TorneVik.Common.CommodityItemType), rawItemType);
@@ -400,10 +400,10 @@ namespace Dice.Client
         private static void Write(global::TorneVik.Common.AchievementRewardType value, global::ProtoBuf.ProtoWriter writer) {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             switch (value) {
-                case global::TorneVik.Common.AchievementRewardType.COMMODITY_BASED:
+                case global::TorneVik.Common.AchievementRewardType.Star:
                     global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
-                case global::TorneVik.Common.AchievementRewardType.RANDOM_BONUS:
+                case global::TorneVik.Common.AchievementRewardType.Commodity:
                     global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
                 default:
@@ -420,10 +420,10 @@ namespace Dice.Client
             int raw = reader.ReadInt32();
             switch (raw) {
                 case 1:
-                    result = global::TorneVik.Common.AchievementRewardType.COMMODITY_BASED;
+                    result = global::TorneVik.Common.AchievementRewardType.Star;
                     break;
                 case 2:
-                    result = global::TorneVik.Common.AchievementRewardType.RANDOM_BONUS;
+                    result = global::TorneVik.Common.AchievementRewardType.Commodity;
                     break;
                 default:
                     reader.ThrowEnumException(typeof(global::TorneVik.Common.AchievementRewardType), raw);
@@ -454,17 +454,50 @@ namespace Dice.Client
         private static void Write(global::TorneVik.Common.AchievementStatus value, global::ProtoBuf.ProtoWriter writer) {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             switch (value) {
-                case global::TorneVik.Common.AchievementStatus.NOT_STARTED:
+                case global::TorneVik.Common.AchievementStatus.Incomplete:
                     global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
-                case global::TorneVik.Common.AchievementStatus.IN_PROGRESS:
+                case global::TorneVik.Common.AchievementStatus.ReadyForCompletion:
                     global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
-                case global::TorneVik.Common.AchievementStatus.COMPLETED:
+                case global::TorneVik.Common.AchievementStatus.Complete:
                     global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
-                case global::TorneVik.Common.AchievementStatus.EXPIRED:
+                case global::TorneVik.Common.AchievementStatus.ClientMarkedReadyForCompletion:
                     global::ProtoBuf.ProtoWriter.WriteInt32(15, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Available:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(16, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Awarded:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(17, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.CLAIMED:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(18, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Collectable:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(19, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.CollectableProcessing:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(20, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Earned:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(21, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.HasBeenClaimed:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(22, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Popped:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(23, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Rewarded:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(24, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.UNLOCKED:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(25, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Unavailable:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(26, writer);
                     break;
                 default:
                     global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, value);
@@ -479,16 +512,49 @@ namespace Dice.Client
             int raw = reader.ReadInt32();
             switch (raw) {
                 case 0:
-                    result = global::TorneVik.Common.AchievementStatus.NOT_STARTED;
+                    result = global::TorneVik.Common.AchievementStatus.Incomplete;
                     break;
                 case 1:
-                    result = global::TorneVik.Common.AchievementStatus.IN_PROGRESS;
+                    result = global::TorneVik.Common.AchievementStatus.ReadyForCompletion;
                     break;
                 case 2:
-                    result = global::TorneVik.Common.AchievementStatus.COMPLETED;
+                    result = global::TorneVik.Common.AchievementStatus.Complete;
                     break;
                 case 15:
-                    result = global::TorneVik.Common.AchievementStatus.EXPIRED;
+                    result = global::TorneVik.Common.AchievementStatus.ClientMarkedReadyForCompletion;
+                    break;
+                case 16:
+                    result = global::TorneVik.Common.AchievementStatus.Available;
+                    break;
+                case 17:
+                    result = global::TorneVik.Common.AchievementStatus.Awarded;
+                    break;
+                case 18:
+                    result = global::TorneVik.Common.AchievementStatus.CLAIMED;
+                    break;
+                case 19:
+                    result = global::TorneVik.Common.AchievementStatus.Collectable;
+                    break;
+                case 20:
+                    result = global::TorneVik.Common.AchievementStatus.CollectableProcessing;
+                    break;
+                case 21:
+                    result = global::TorneVik.Common.AchievementStatus.Earned;
+                    break;
+                case 22:
+                    result = global::TorneVik.Common.AchievementStatus.HasBeenClaimed;
+                    break;
+                case 23:
+                    result = global::TorneVik.Common.AchievementStatus.Popped;
+                    break;
+                case 24:
+                    result = global::TorneVik.Common.AchievementStatus.Rewarded;
+                    break;
+                case 25:
+                    result = global::TorneVik.Common.AchievementStatus.UNLOCKED;
+                    break;
+                case 26:
+                    result = global::TorneVik.Common.AchievementStatus.Unavailable;
                     break;
                 default:
                     reader.ThrowEnumException(typeof(global::TorneVik.Common.AchievementStatus), raw);
@@ -636,10 +702,10 @@ namespace Dice.Client
             global::TorneVik.Common.AchievementIncrementMode incrementMode = obj.IncrementMode;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
             switch (incrementMode) {
-                case global::TorneVik.Common.AchievementIncrementMode.INCREMENT:
+                case global::TorneVik.Common.AchievementIncrementMode.Increment:
                     global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
-                case global::TorneVik.Common.AchievementIncrementMode.SUM:
+                case global::TorneVik.Common.AchievementIncrementMode.Set:
                     global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
                 default:
@@ -717,17 +783,50 @@ namespace Dice.Client
             // Uses the same 0, 1, 2, 15 status mapping as the standalone AchievementStatus writer.
             // Both must change together.
             switch (status) {
-                case global::TorneVik.Common.AchievementStatus.NOT_STARTED:
+                case global::TorneVik.Common.AchievementStatus.Incomplete:
                     global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
-                case global::TorneVik.Common.AchievementStatus.IN_PROGRESS:
+                case global::TorneVik.Common.AchievementStatus.ReadyForCompletion:
                     global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
-                case global::TorneVik.Common.AchievementStatus.COMPLETED:
+                case global::TorneVik.Common.AchievementStatus.Complete:
                     global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
-                case global::TorneVik.Common.AchievementStatus.EXPIRED:
+                case global::TorneVik.Common.AchievementStatus.ClientMarkedReadyForCompletion:
                     global::ProtoBuf.ProtoWriter.WriteInt32(15, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Available:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(16, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Awarded:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(17, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.CLAIMED:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(18, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Collectable:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(19, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.CollectableProcessing:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(20, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Earned:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(21, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.HasBeenClaimed:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(22, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Popped:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(23, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Rewarded:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(24, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.UNLOCKED:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(25, writer);
+                    break;
+                case global::TorneVik.Common.AchievementStatus.Unavailable:
+                    global::ProtoBuf.ProtoWriter.WriteInt32(26, writer);
                     break;
                 default:
                     global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, status);

@@ -183,10 +183,10 @@ namespace Dice.Client
             // Value-type fields are always written, even when zero, so the reader sees them
             // explicitly.
             global::System.Int32 val = obj.TotalMastersDefeated;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
             global::System.Int32 val2 = obj.TotalRewards;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(val2, dest);
             global::System.Double val3 = obj.AverageScore;
             // A double takes 8 fixed bytes (Fixed64), not a varint. Changing one side only would
@@ -196,7 +196,7 @@ namespace Dice.Client
             global::System.Int64 val4 = obj.Rank;
             // Rank is Int64 on the wire. The reader must use ReadInt64, or large ranks would
             // overflow.
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(val4, dest);
         }
         /// <summary>
@@ -398,7 +398,7 @@ namespace Dice.Client
                 global::ProtoBuf.ProtoWriter.EndSubItem(token2, dest);
             }
             global::System.Boolean val2 = obj.IsSuccess;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteBoolean(val2, dest);
             global::System.String val3;
             if ((val3 = obj.Trace) != null)
@@ -529,7 +529,7 @@ namespace Dice.Client
             }
             global::System.Int32 val2 = obj.BonusRollsSpent;
             // The reader expects field number 201, and both sides must change together.
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(201, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(201, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(val2, dest);
         }
         /// <summary>
@@ -773,7 +773,7 @@ namespace Dice.Client
                 global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
             global::System.Int32 val3 = obj.GlobalBonusRollCount;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(val3, dest);
         }
         /// <summary>

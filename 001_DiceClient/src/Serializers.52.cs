@@ -667,24 +667,36 @@ namespace Dice.Client
             {
                 var value = a.Status;
                 ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
-                // Status is always written. Its wire values are 0, 3, 4, 5 and 9, with gaps, and
-                // they must stay fixed for existing data. For example, Lost is sent as 5.
+                // Status is always written. Its wire values are 0 to 8, and
+                // they must stay fixed for existing data. For example, Loss is sent as 6.
                 switch (value)
                 {
-                    case TorneVik.Dice.Common.PvEGameStatus.Challenge:
+                    case TorneVik.Dice.Common.PvEGameStatus.Unknown:
                         ProtoWriter.WriteInt32(0, b);
                         break;
-                    case TorneVik.Dice.Common.PvEGameStatus.OnGoing:
+                    case TorneVik.Dice.Common.PvEGameStatus.Available:
+                        ProtoWriter.WriteInt32(1, b);
+                        break;
+                    case TorneVik.Dice.Common.PvEGameStatus.InProgress:
+                        ProtoWriter.WriteInt32(2, b);
+                        break;
+                    case TorneVik.Dice.Common.PvEGameStatus.PlayerWon:
                         ProtoWriter.WriteInt32(3, b);
                         break;
-                    case TorneVik.Dice.Common.PvEGameStatus.Won:
+                    case TorneVik.Dice.Common.PvEGameStatus.PlayerLost:
                         ProtoWriter.WriteInt32(4, b);
                         break;
-                    case TorneVik.Dice.Common.PvEGameStatus.Lost:
+                    case TorneVik.Dice.Common.PvEGameStatus.Win:
                         ProtoWriter.WriteInt32(5, b);
                         break;
-                    case TorneVik.Dice.Common.PvEGameStatus.Canceled:
-                        ProtoWriter.WriteInt32(9, b);
+                    case TorneVik.Dice.Common.PvEGameStatus.Loss:
+                        ProtoWriter.WriteInt32(6, b);
+                        break;
+                    case TorneVik.Dice.Common.PvEGameStatus.Tie:
+                        ProtoWriter.WriteInt32(7, b);
+                        break;
+                    case TorneVik.Dice.Common.PvEGameStatus.TowerExpired:
+                        ProtoWriter.WriteInt32(8, b);
                         break;
                     default:
                         // A status value without a mapping throws rather than being written as a

@@ -63,8 +63,8 @@ namespace Dice.Client
                             global::ProtoBuf.ProtoReader.NoteObject(game_3 = new global::TorneVik.Dice.Common.GameModel(), source);
                             instance = game_3;
                         }
-                        // Status travels as a raw int32 and is mapped by hand. Only 0, 3, 4, 5 and
-                        // 9 are accepted; any other value, including 1, 2 and 6 to 8, throws
+                        // Status travels as a raw int32 and is mapped by hand. Only 0 to
+                        // 8 are accepted; any other value throws
                         // through ThrowEnumException and no status is stored. If values are added
                         // to PvEGameStatus, this table must be extended, or replies that use them
                         // will fail to deserialize.
@@ -75,19 +75,31 @@ namespace Dice.Client
                                 source.ThrowEnumException(typeof(global::TorneVik.Dice.Common.PvEGameStatus), statusValue);
                                 break;
                             case 0:
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.Unknown;
+                                break;
+                            case 1:
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.Available;
+                                break;
+                            case 2:
                                 newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.InProgress;
                                 break;
                             case 3:
-                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.WaitingOnPlayer;
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.PlayerWon;
                                 break;
                             case 4:
-                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.GameOver;
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.PlayerLost;
                                 break;
                             case 5:
-                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.Forfeit;
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.Win;
                                 break;
-                            case 9:
-                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.Expired;
+                            case 6:
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.Loss;
+                                break;
+                            case 7:
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.Tie;
+                                break;
+                            case 8:
+                                newVal_4 = global::TorneVik.Dice.Common.PvEGameStatus.TowerExpired;
                                 break;
                         }
                         instance.Status = newVal_4;

@@ -272,7 +272,7 @@ namespace Dice.Client
             // C# enum therefore does not change the wire format, but adding a member needs a new
             // case here and in the reader.
             switch(value) {
-                case global::TorneVik.Dice.Common.MasterChallengeStatus.Ready: {
+                case global::TorneVik.Dice.Common.MasterChallengeStatus.NotStarted: {
                     global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
                 }
@@ -280,11 +280,23 @@ namespace Dice.Client
                     global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
-                case global::TorneVik.Dice.Common.MasterChallengeStatus.Complete: {
+                case global::TorneVik.Dice.Common.MasterChallengeStatus.Defeated: {
                     global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
-                // A value outside the three known members cannot be written and throws, instead of
+                case global::TorneVik.Dice.Common.MasterChallengeStatus.Failed: {
+                    global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
+                    break;
+                }
+                case global::TorneVik.Dice.Common.MasterChallengeStatus.Expired: {
+                    global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
+                    break;
+                }
+                case global::TorneVik.Dice.Common.MasterChallengeStatus.Locked: {
+                    global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
+                    break;
+                }
+                // A value outside the known members cannot be written and throws, instead of
                 // being sent as a raw number.
                 default: {
                     global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, value);
@@ -298,7 +310,7 @@ namespace Dice.Client
             number = reader.ReadInt32();
             switch(number) {
                 case 0: {
-                    status = global::TorneVik.Dice.Common.MasterChallengeStatus.Ready;
+                    status = global::TorneVik.Dice.Common.MasterChallengeStatus.NotStarted;
                     break;
                 }
                 case 1: {
@@ -306,7 +318,19 @@ namespace Dice.Client
                     break;
                 }
                 case 2: {
-                    status = global::TorneVik.Dice.Common.MasterChallengeStatus.Complete;
+                    status = global::TorneVik.Dice.Common.MasterChallengeStatus.Defeated;
+                    break;
+                }
+                case 3: {
+                    status = global::TorneVik.Dice.Common.MasterChallengeStatus.Failed;
+                    break;
+                }
+                case 4: {
+                    status = global::TorneVik.Dice.Common.MasterChallengeStatus.Expired;
+                    break;
+                }
+                case 5: {
+                    status = global::TorneVik.Dice.Common.MasterChallengeStatus.Locked;
                     break;
                 }
                 // Unknown wire numbers throw. The assignment after the throw call only satisfies

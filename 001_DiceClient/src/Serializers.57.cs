@@ -36,14 +36,23 @@ namespace Dice.Client
 				case TorneVik.Dice.Common.MasterChallengeStatus.NotStarted:
 					ProtoWriter.WriteInt32(0, writer);
 					break;
-				case TorneVik.Dice.Common.MasterChallengeStatus.ReadyToStart:
+				case TorneVik.Dice.Common.MasterChallengeStatus.InProgress:
 					ProtoWriter.WriteInt32(1, writer);
 					break;
-				case TorneVik.Dice.Common.MasterChallengeStatus.Started:
+				case TorneVik.Dice.Common.MasterChallengeStatus.Defeated:
 					ProtoWriter.WriteInt32(2, writer);
 					break;
+				case TorneVik.Dice.Common.MasterChallengeStatus.Failed:
+					ProtoWriter.WriteInt32(3, writer);
+					break;
+				case TorneVik.Dice.Common.MasterChallengeStatus.Expired:
+					ProtoWriter.WriteInt32(4, writer);
+					break;
+				case TorneVik.Dice.Common.MasterChallengeStatus.Locked:
+					ProtoWriter.WriteInt32(5, writer);
+					break;
 				default:
-					// Any status outside the three known members is rejected, so nothing is ever
+					// Any status outside the known members is rejected, so nothing is ever
 					// sent that Read would reject.
 					ProtoWriter.ThrowEnumException (writer, (object) masterChallengeStatus);
 					break;
@@ -211,10 +220,19 @@ namespace Dice.Client
 								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.NotStarted;
 								break;
 							case 1:
-								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.ReadyToStart;
+								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.InProgress;
 								break;
 							case 2:
-								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.Started;
+								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.Defeated;
+								break;
+							case 3:
+								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.Failed;
+								break;
+							case 4:
+								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.Expired;
+								break;
+							case 5:
+								challengeStatus = TorneVik.Dice.Common.MasterChallengeStatus.Locked;
 								break;
 							default:
 								// An unknown wire value throws, so one the client does not know

@@ -69,19 +69,19 @@ namespace Dice.Client
             // written as its base and losing its extra members.
             if (a.GetType() != typeof(UserMazeCellDto)) TypeModel.ThrowUnexpectedSubtype(typeof(UserMazeCellDto), a.GetType());
             MazeCellStatus value = a.Status;
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, proto);
             // Each enum member maps to a fixed wire number, independent of its numeric value in
             // C#. Reordering or renumbering the C# enum leaves the wire format unchanged, but
             // adding a member needs a case here and in the reader, or both sides throw.
             switch (value)
             {
-                case MazeCellStatus.Locked:
+                case MazeCellStatus.Hidden:
                     ProtoWriter.WriteInt32((int)0, proto);
                     break;
-                case MazeCellStatus.Unlocked:
+                case MazeCellStatus.Explorable:
                     ProtoWriter.WriteInt32((int)1, proto);
                     break;
-                case MazeCellStatus.Claimed:
+                case MazeCellStatus.Explored:
                     ProtoWriter.WriteInt32((int)2, proto);
                     break;
                 default:
@@ -91,7 +91,7 @@ namespace Dice.Client
                     break;
             }
             int CostValue = a.Cost;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, proto);
             ProtoWriter.WriteInt32(CostValue, proto);
             LineItemAdjustmentDto Rewardvalue = a.Reward;
             if (Rewardvalue != null)
@@ -104,10 +104,10 @@ namespace Dice.Client
                 ProtoWriter.EndSubItem(token, proto);
             }
             bool HiddenRewardValue = a.HiddenReward;
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, proto);
             ProtoWriter.WriteBoolean(HiddenRewardValue, proto);
             bool FixedCostValue = a.FixedCost;
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, proto);
             ProtoWriter.WriteBoolean(FixedCostValue, proto);
         }
         /// <summary>
@@ -134,13 +134,13 @@ namespace Dice.Client
                         switch ((int)statustmp)
                         {
                             case 0:
-                                statustmp = MazeCellStatus.Locked;
+                                statustmp = MazeCellStatus.Hidden;
                                 break;
                             case 1:
-                                statustmp = MazeCellStatus.Unlocked;
+                                statustmp = MazeCellStatus.Explorable;
                                 break;
                             case 2:
-                                statustmp = MazeCellStatus.Claimed;
+                                statustmp = MazeCellStatus.Explored;
                                 break;
                             default:
                                 proto.ThrowEnumException(typeof(MazeCellStatus), (int)statustmp);
@@ -257,7 +257,7 @@ namespace Dice.Client
             // The owned amount travels as a plain varint. A negative int32 is still written as a
             // varint and takes ten bytes on the wire.
             int UnlockCostOwnedValue = a.UnlockCostOwned;
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, proto);
             ProtoWriter.WriteInt32(UnlockCostOwnedValue, proto);
             LineItemAdjustmentDto InstantUnlockCostvalue = a.InstantUnlockCost;
             if (InstantUnlockCostvalue != null)
@@ -268,7 +268,7 @@ namespace Dice.Client
                 ProtoWriter.EndSubItem(token_InstantUnlockCostvalue, proto);
             }
             bool ClaimedValue = a.Claimed;
-            ProtoWriter.WriteFieldHeader(7, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(7, WireType.Variant, proto);
             ProtoWriter.WriteBoolean(ClaimedValue, proto);
         }
         /// <summary>
@@ -390,7 +390,7 @@ namespace Dice.Client
         {
             if (a.GetType() != typeof(TorneVik.Dice.Common.Messaging.UnreadMessageSummaryDto)) TypeModel.ThrowUnexpectedSubtype(typeof(TorneVik.Dice.Common.Messaging.UnreadMessageSummaryDto), a.GetType());
             int UnreadCountValue = a.UnreadCount;
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, proto);
             ProtoWriter.WriteInt32(UnreadCountValue, proto);
             string LastUnreadMessagevalue = a.LastUnreadMessage;
             if (LastUnreadMessagevalue != null)
@@ -461,37 +461,49 @@ namespace Dice.Client
                 ProtoWriter.WriteString(Idvalue, proto);
             }
             int CurrentPlayerIdValue = a.CurrentPlayerId;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, proto);
             ProtoWriter.WriteInt32(CurrentPlayerIdValue, proto);
             int? WinningPlayerIdValue = a.WinningPlayerId;
             // WinningPlayerId is written only when it has a value. Because absence means null, a
             // game with no winner round-trips as null and not as 0.
             if (WinningPlayerIdValue != null)
             {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, proto);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, proto);
                 ProtoWriter.WriteInt32(WinningPlayerIdValue.Value, proto);
             }
             TorneVik.Dice.Common.PvEGameStatus StatusValue = a.Status;
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, proto);
-            // Status uses sparse wire numbers 0, 3, 4, 5 and 9. For example, Completed is sent as
-            // 4 and PlayerExpired as 9, whatever the C# enum values are. The reader's switch must
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, proto);
+            // Status uses wire numbers 0 to 8. For example, PlayerLost is sent as
+            // 4 and TowerExpired as 8, whatever the C# enum values are. The reader's switch must
             // list exactly the same numbers.
             switch (StatusValue)
             {
-                case TorneVik.Dice.Common.PvEGameStatus.Initializing:
+                case TorneVik.Dice.Common.PvEGameStatus.Unknown:
                     ProtoWriter.WriteInt32((int)0, proto);
                     break;
+                case TorneVik.Dice.Common.PvEGameStatus.Available:
+                    ProtoWriter.WriteInt32((int)1, proto);
+                    break;
                 case TorneVik.Dice.Common.PvEGameStatus.InProgress:
+                    ProtoWriter.WriteInt32((int)2, proto);
+                    break;
+                case TorneVik.Dice.Common.PvEGameStatus.PlayerWon:
                     ProtoWriter.WriteInt32((int)3, proto);
                     break;
-                case TorneVik.Dice.Common.PvEGameStatus.Completed:
+                case TorneVik.Dice.Common.PvEGameStatus.PlayerLost:
                     ProtoWriter.WriteInt32((int)4, proto);
                     break;
-                case TorneVik.Dice.Common.PvEGameStatus.Error:
+                case TorneVik.Dice.Common.PvEGameStatus.Win:
                     ProtoWriter.WriteInt32((int)5, proto);
                     break;
-                case TorneVik.Dice.Common.PvEGameStatus.PlayerExpired:
-                    ProtoWriter.WriteInt32((int)9, proto);
+                case TorneVik.Dice.Common.PvEGameStatus.Loss:
+                    ProtoWriter.WriteInt32((int)6, proto);
+                    break;
+                case TorneVik.Dice.Common.PvEGameStatus.Tie:
+                    ProtoWriter.WriteInt32((int)7, proto);
+                    break;
+                case TorneVik.Dice.Common.PvEGameStatus.TowerExpired:
+                    ProtoWriter.WriteInt32((int)8, proto);
                     break;
                 default:
                     ProtoWriter.ThrowEnumException(proto, StatusValue);
@@ -500,7 +512,7 @@ namespace Dice.Client
             // StatusOrdinal is a separate int field, written as given with no check against
             // Status.
             int StatusOrdinalValue = a.StatusOrdinal;
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, proto);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, proto);
             ProtoWriter.WriteInt32(StatusOrdinalValue, proto);
             TorneVik.Dice.Common.PvEPlayerModel Playervalue = a.Player;
             if (Playervalue != null)
@@ -604,25 +616,36 @@ namespace Dice.Client
                             a = b;
                         }
                         // The reverse of the writer's status mapping. Any wire number other than
-                        // 0, 3, 4, 5 or 9 throws. For example, 1 and 2 are rejected even though
-                        // they lie inside the used range.
+                        // 0 to 8 throws.
                         statustmp = (TorneVik.Dice.Common.PvEGameStatus)proto.ReadInt32();
                         switch ((int)statustmp)
                         {
                             case 0:
-                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Initializing;
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Unknown;
                                 break;
-                            case 3:
+                            case 1:
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Available;
+                                break;
+                            case 2:
                                 statustmp = TorneVik.Dice.Common.PvEGameStatus.InProgress;
                                 break;
+                            case 3:
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.PlayerWon;
+                                break;
                             case 4:
-                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Completed;
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.PlayerLost;
                                 break;
                             case 5:
-                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Error;
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Win;
                                 break;
-                            case 9:
-                                statustmp = TorneVik.Dice.Common.PvEGameStatus.PlayerExpired;
+                            case 6:
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Loss;
+                                break;
+                            case 7:
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.Tie;
+                                break;
+                            case 8:
+                                statustmp = TorneVik.Dice.Common.PvEGameStatus.TowerExpired;
                                 break;
                             default:
                                 proto.ThrowEnumException(typeof(TorneVik.Dice.Common.PvEGameStatus), (int)statustmp);

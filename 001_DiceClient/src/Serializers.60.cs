@@ -175,20 +175,32 @@ namespace Dice.Client
 			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			switch(obj)
 			{
-				case @global::TorneVik.Dice.Common.PvEGameStatus.PendingSelf:
+				case global::TorneVik.Dice.Common.PvEGameStatus.Unknown:
 					ProtoWriter.WriteInt32(0, writer);
 					break;
-				case @global::TorneVik.Dice.Common.PvEGameStatus.PendingOpponent:
+				case global::TorneVik.Dice.Common.PvEGameStatus.Available:
+					ProtoWriter.WriteInt32(1, writer);
+					break;
+				case global::TorneVik.Dice.Common.PvEGameStatus.InProgress:
+					ProtoWriter.WriteInt32(2, writer);
+					break;
+				case global::TorneVik.Dice.Common.PvEGameStatus.PlayerWon:
 					ProtoWriter.WriteInt32(3, writer);
 					break;
-				case @global::TorneVik.Dice.Common.PvEGameStatus.InProgress:
+				case global::TorneVik.Dice.Common.PvEGameStatus.PlayerLost:
 					ProtoWriter.WriteInt32(4, writer);
 					break;
-				case @global::TorneVik.Dice.Common.PvEGameStatus.Completed:
+				case global::TorneVik.Dice.Common.PvEGameStatus.Win:
 					ProtoWriter.WriteInt32(5, writer);
 					break;
-				case @global::TorneVik.Dice.Common.PvEGameStatus.Archived:
-					ProtoWriter.WriteInt32(9, writer);
+				case global::TorneVik.Dice.Common.PvEGameStatus.Loss:
+					ProtoWriter.WriteInt32(6, writer);
+					break;
+				case global::TorneVik.Dice.Common.PvEGameStatus.Tie:
+					ProtoWriter.WriteInt32(7, writer);
+					break;
+				case global::TorneVik.Dice.Common.PvEGameStatus.TowerExpired:
+					ProtoWriter.WriteInt32(8, writer);
 					break;
 				default:
 					ProtoWriter.ThrowEnumException(writer, obj);
@@ -199,11 +211,15 @@ namespace Dice.Client
 			int value = reader.ReadInt32();
 			switch(value)
 			{
-				case 0: return global::TorneVik.Dice.Common.PvEGameStatus.PendingSelf;
-				case 3: return global::TorneVik.Dice.Common.PvEGameStatus.PendingOpponent;
-				case 4: return global::TorneVik.Dice.Common.PvEGameStatus.InProgress;
-				case 5: return global::TorneVik.Dice.Common.PvEGameStatus.Completed;
-				case 9: return global::TorneVik.Dice.Common.PvEGameStatus.Archived;
+				case 0: return global::TorneVik.Dice.Common.PvEGameStatus.Unknown;
+				case 1: return global::TorneVik.Dice.Common.PvEGameStatus.Available;
+				case 2: return global::TorneVik.Dice.Common.PvEGameStatus.InProgress;
+				case 3: return global::TorneVik.Dice.Common.PvEGameStatus.PlayerWon;
+				case 4: return global::TorneVik.Dice.Common.PvEGameStatus.PlayerLost;
+				case 5: return global::TorneVik.Dice.Common.PvEGameStatus.Win;
+				case 6: return global::TorneVik.Dice.Common.PvEGameStatus.Loss;
+				case 7: return global::TorneVik.Dice.Common.PvEGameStatus.Tie;
+				case 8: return global::TorneVik.Dice.Common.PvEGameStatus.TowerExpired;
 				default: reader.ThrowEnumException(typeof(global::TorneVik.Dice.Common.PvEGameStatus), value); break;
 			}
 			return default(global::TorneVik.Dice.Common.PvEGameStatus);

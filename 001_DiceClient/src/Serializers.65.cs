@@ -45,11 +45,17 @@ switch(raw3) {
 // packed branch below.
 default: reader.ThrowEnumException(typeof(TorneVik.Common.TournamentType), raw3); val3 = default(TorneVik.Common.TournamentType); break;
 case 0: val3 = TorneVik.Common.TournamentType.Unknown; break;
-case 1: val3 = TorneVik.Common.TournamentType.Random; break;
-case 2: val3 = TorneVik.Common.TournamentType.Targeted; break;
-case 3: val3 = TorneVik.Common.TournamentType.CampaignChallenger; break;
-case 4: val3 = TorneVik.Common.TournamentType.CampaignCoop; break;
-case 5: val3 = TorneVik.Common.TournamentType.DieSkins; break;
+case 1: val3 = TorneVik.Common.TournamentType.Daily; break;
+case 2: val3 = TorneVik.Common.TournamentType.Weekly; break;
+case 3: val3 = TorneVik.Common.TournamentType.Monthly; break;
+case 5: val3 = TorneVik.Common.TournamentType.Premium; break;
+case 6: val3 = TorneVik.Common.TournamentType.BigTop; break;
+case 7: val3 = TorneVik.Common.TournamentType.Deluxe; break;
+case 8: val3 = TorneVik.Common.TournamentType.FreeDaily; break;
+case 9: val3 = TorneVik.Common.TournamentType.FreemiumDaily; break;
+case 10: val3 = TorneVik.Common.TournamentType.HSPremiumTier; break;
+case 11: val3 = TorneVik.Common.TournamentType.PremiumSitAndGo; break;
+case 12: val3 = TorneVik.Common.TournamentType.Pro; break;
 }
 value3.Add(val3);
 } while(reader.TryReadFieldHeader(field_num3));
@@ -57,17 +63,23 @@ value3.Add(val3);
 // The packed block is a sub-item, so its token must be closed with EndSubItem. Otherwise the
 // reader's position and limit stay wrong for the fields that follow.
 var tokam_3 = ProtoBuf.ProtoReader.StartSubItem(reader);
-while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader)) {
+while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader)) {
 TorneVik.Common.TournamentType val4;
 var raw4 = reader.ReadInt32();
 switch(raw4) {
 default: reader.ThrowEnumException(typeof(TorneVik.Common.TournamentType), raw4); val4 = default(TorneVik.Common.TournamentType); break;
 case 0: val4 = TorneVik.Common.TournamentType.Unknown; break;
-case 1: val4 = TorneVik.Common.TournamentType.Random; break;
-case 2: val4 = TorneVik.Common.TournamentType.Targeted; break;
-case 3: val4 = TorneVik.Common.TournamentType.CampaignChallenger; break;
-case 4: val4 = TorneVik.Common.TournamentType.CampaignCoop; break;
-case 5: val4 = TorneVik.Common.TournamentType.DieSkins; break;
+case 1: val4 = TorneVik.Common.TournamentType.Daily; break;
+case 2: val4 = TorneVik.Common.TournamentType.Weekly; break;
+case 3: val4 = TorneVik.Common.TournamentType.Monthly; break;
+case 5: val4 = TorneVik.Common.TournamentType.Premium; break;
+case 6: val4 = TorneVik.Common.TournamentType.BigTop; break;
+case 7: val4 = TorneVik.Common.TournamentType.Deluxe; break;
+case 8: val4 = TorneVik.Common.TournamentType.FreeDaily; break;
+case 9: val4 = TorneVik.Common.TournamentType.FreemiumDaily; break;
+case 10: val4 = TorneVik.Common.TournamentType.HSPremiumTier; break;
+case 11: val4 = TorneVik.Common.TournamentType.PremiumSitAndGo; break;
+case 12: val4 = TorneVik.Common.TournamentType.Pro; break;
 }
 value3.Add(val4);
 }
@@ -106,27 +118,39 @@ var raw5 = reader.ReadInt32();
 switch(raw5) {
 default: reader.ThrowEnumException(typeof(TorneVik.Common.TournamentType), raw5); val5 = default(TorneVik.Common.TournamentType); break;
 case 0: val5 = TorneVik.Common.TournamentType.Unknown; break;
-case 1: val5 = TorneVik.Common.TournamentType.Random; break;
-case 2: val5 = TorneVik.Common.TournamentType.Targeted; break;
-case 3: val5 = TorneVik.Common.TournamentType.CampaignChallenger; break;
-case 4: val5 = TorneVik.Common.TournamentType.CampaignCoop; break;
-case 5: val5 = TorneVik.Common.TournamentType.DieSkins; break;
+case 1: val5 = TorneVik.Common.TournamentType.Daily; break;
+case 2: val5 = TorneVik.Common.TournamentType.Weekly; break;
+case 3: val5 = TorneVik.Common.TournamentType.Monthly; break;
+case 5: val5 = TorneVik.Common.TournamentType.Premium; break;
+case 6: val5 = TorneVik.Common.TournamentType.BigTop; break;
+case 7: val5 = TorneVik.Common.TournamentType.Deluxe; break;
+case 8: val5 = TorneVik.Common.TournamentType.FreeDaily; break;
+case 9: val5 = TorneVik.Common.TournamentType.FreemiumDaily; break;
+case 10: val5 = TorneVik.Common.TournamentType.HSPremiumTier; break;
+case 11: val5 = TorneVik.Common.TournamentType.PremiumSitAndGo; break;
+case 12: val5 = TorneVik.Common.TournamentType.Pro; break;
 }
 value7.Add(val5);
 } while(reader.TryReadFieldHeader(field_num7));
 } else {
 var tokam_7 = ProtoBuf.ProtoReader.StartSubItem(reader);
-while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader)) {
+while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader)) {
 TorneVik.Common.TournamentType val6;
 var raw6 = reader.ReadInt32();
 switch(raw6) {
 default: reader.ThrowEnumException(typeof(TorneVik.Common.TournamentType), raw6); val6 = default(TorneVik.Common.TournamentType); break;
 case 0: val6 = TorneVik.Common.TournamentType.Unknown; break;
-case 1: val6 = TorneVik.Common.TournamentType.Random; break;
-case 2: val6 = TorneVik.Common.TournamentType.Targeted; break;
-case 3: val6 = TorneVik.Common.TournamentType.CampaignChallenger; break;
-case 4: val6 = TorneVik.Common.TournamentType.CampaignCoop; break;
-case 5: val6 = TorneVik.Common.TournamentType.DieSkins; break;
+case 1: val6 = TorneVik.Common.TournamentType.Daily; break;
+case 2: val6 = TorneVik.Common.TournamentType.Weekly; break;
+case 3: val6 = TorneVik.Common.TournamentType.Monthly; break;
+case 5: val6 = TorneVik.Common.TournamentType.Premium; break;
+case 6: val6 = TorneVik.Common.TournamentType.BigTop; break;
+case 7: val6 = TorneVik.Common.TournamentType.Deluxe; break;
+case 8: val6 = TorneVik.Common.TournamentType.FreeDaily; break;
+case 9: val6 = TorneVik.Common.TournamentType.FreemiumDaily; break;
+case 10: val6 = TorneVik.Common.TournamentType.HSPremiumTier; break;
+case 11: val6 = TorneVik.Common.TournamentType.PremiumSitAndGo; break;
+case 12: val6 = TorneVik.Common.TournamentType.Pro; break;
 }
 value7.Add(val6);
 }
@@ -286,7 +310,7 @@ ProtoBuf.ProtoWriter.EndSubItem(tokam_1, writer);
 }
 System.Boolean value2 = obj.IsSuccess;
 // IsSuccess is written even when false, so a reader always receives field 2 from this writer.
-ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteBoolean(value2, writer);
 System.String value3 = obj.Trace;
 // Trace is omitted when null; an empty string is still written.
@@ -361,7 +385,7 @@ if(((object)obj).GetType() != typeof(TorneVik.Dice.Common.Rivalry.RivalryConfigD
 System.Int32 value1 = obj.LevelsPerTrack;
 // LevelsPerTrack is always written, zero included. A negative int32 varint takes ten bytes on the
 // wire; for example, -1 costs ten bytes plus the header.
-ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32(value1, writer);
 var value2 = obj.FirstTimeBonus;
 if (value2 != null)
@@ -390,7 +414,7 @@ ProtoBuf.ProtoWriter.EndSubItem(tokam_3, writer);
 System.Int32 value4 = obj.StreakCount;
 // StreakCount is always written, like LevelsPerTrack, so zero survives the round trip as an
 // explicit field.
-ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32(value4, writer);
 }
 static TorneVik.Dice.Common.Rivalry.RivalryConfigDto Read(TorneVik.Dice.Common.Rivalry.RivalryConfigDto obj, ProtoBuf.ProtoReader reader){
@@ -468,7 +492,7 @@ Write(value1, writer);
 ProtoBuf.ProtoWriter.EndSubItem(tokam_1, writer);
 }
 System.Boolean value2 = obj.IsSuccess;
-ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteBoolean(value2, writer);
 System.String value3 = obj.Trace;
 // The null test appears twice, so null is the only value skipped here. An empty Trace is still

@@ -123,7 +123,7 @@ namespace Dice.Client
             // IsSuccess is always written, even when false, unlike the nullable fields, which are
             // omitted when null.
             bool IsSuccess = obj.IsSuccess;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteBoolean(IsSuccess, writer);
 
             var Trace = obj.Trace;
@@ -269,12 +269,12 @@ namespace Dice.Client
 
             // MatchCount and Priority are always written; zero costs one byte each as a varint.
             int MatchCount = obj.MatchCount;
-            ProtoWriter.WriteFieldHeader(101, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(101, WireType.Variant, writer);
             // WriteInt32 encodes a negative value as a ten-byte varint, not a zigzag.
             ProtoWriter.WriteInt32(MatchCount, writer);
 
             int Priority = obj.Priority;
-            ProtoWriter.WriteFieldHeader(102, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(102, WireType.Variant, writer);
             ProtoWriter.WriteInt32(Priority, writer);
         }
 
@@ -392,7 +392,7 @@ namespace Dice.Client
             }
 
             bool IsSuccess = obj.IsSuccess;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteBoolean(IsSuccess, writer);
 
             var Trace = obj.Trace;
@@ -491,7 +491,7 @@ namespace Dice.Client
 
             // FromStore is written even when false, so the reader always sees it set.
             bool FromStore = obj.FromStore;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteBoolean(FromStore, writer);
         }
 

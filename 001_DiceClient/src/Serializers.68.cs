@@ -425,35 +425,41 @@ namespace Dice.Client {
       }
       TorneVik.Dice.Common.SuggestedUserType type = value.Type;
               ProtoWriter.WriteFieldHeader ((Int32) 9, WireType.Variant, writer);
-      // The wire numbers are fixed per member and are not consecutive: Email maps to 3 and Text
-      // maps to 7. Changing any of them breaks compatibility with data already on the wire.
+      // The wire numbers are fixed per member and run 0 to 10: InviteFriend maps to 3 and PromotedUser
+      // to 7. Changing any of them breaks compatibility with data already on the wire.
       switch (type) {
-        case TorneVik.Dice.Common.SuggestedUserType.Facebook:
+        case TorneVik.Dice.Common.SuggestedUserType.Friend:
               ProtoWriter.WriteInt32       ((Int32) 0, writer);
           break;
-        case TorneVik.Dice.Common.SuggestedUserType.Kik:
+        case TorneVik.Dice.Common.SuggestedUserType.InGameBuddies:
               ProtoWriter.WriteInt32       ((Int32) 1, writer);
           break;
-        case TorneVik.Dice.Common.SuggestedUserType.GooglePlus:
+        case TorneVik.Dice.Common.SuggestedUserType.ImplicitAppInvite:
               ProtoWriter.WriteInt32       ((Int32) 2, writer);
           break;
-        case TorneVik.Dice.Common.SuggestedUserType.Email:
+        case TorneVik.Dice.Common.SuggestedUserType.InviteFriend:
               ProtoWriter.WriteInt32       ((Int32) 3, writer);
           break;
-        case TorneVik.Dice.Common.SuggestedUserType.Text:
+        case TorneVik.Dice.Common.SuggestedUserType.MatchOfTheDay:
+              ProtoWriter.WriteInt32       ((Int32) 4, writer);
+          break;
+        case TorneVik.Dice.Common.SuggestedUserType.SmartMatch:
+              ProtoWriter.WriteInt32       ((Int32) 5, writer);
+          break;
+        case TorneVik.Dice.Common.SuggestedUserType.Phantom:
+              ProtoWriter.WriteInt32       ((Int32) 6, writer);
+          break;
+        case TorneVik.Dice.Common.SuggestedUserType.PromotedUser:
               ProtoWriter.WriteInt32       ((Int32) 7, writer);
           break;
-        case TorneVik.Dice.Common.SuggestedUserType.InviteLink:
+        case TorneVik.Dice.Common.SuggestedUserType.AdvertisedPlayer:
               ProtoWriter.WriteInt32       ((Int32) 8, writer);
           break;
-        case TorneVik.Dice.Common.SuggestedUserType.Nearby:
+        case TorneVik.Dice.Common.SuggestedUserType.Bot:
               ProtoWriter.WriteInt32       ((Int32) 9, writer);
           break;
-        case TorneVik.Dice.Common.SuggestedUserType.Behavior:
+        case TorneVik.Dice.Common.SuggestedUserType.SuggestedUser:
               ProtoWriter.WriteInt32       ((Int32) 10, writer);
-          break;
-        case TorneVik.Dice.Common.SuggestedUserType.GameCenter:
-              ProtoWriter.WriteInt32       ((Int32) 11, writer);
           break;
         default:
               // A Type value outside the listed members throws here. Because the field header has

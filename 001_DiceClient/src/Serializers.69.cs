@@ -156,46 +156,57 @@ namespace Dice.Client {
                                 ProtoBuf.ProtoReader.NoteObject(created, reader);
                                 instance = created;
                             }
-                            // The wire numbers are not contiguous: 4 to 6 are absent, so 0..3 and
-                            // 7..11 are the only accepted values. An unlisted number such as 5
+                            // The wire numbers run 0..11, 11 being no member. An unlisted number such as 12
                             // throws instead of being skipped. Write(SuggestedUserType) uses the
                             // same table, so the two must be changed together.
                             int rawType = reader.ReadInt32();
                             if (rawType == 0)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.FacebookFriend;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.Friend;
                             }
                             else if (rawType == 1)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.FacebookPlayingFriend;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.InGameBuddies;
                             }
                             else if (rawType == 2)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.TorneVikFriend;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.ImplicitAppInvite;
                             }
                             else if (rawType == 3)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.PhoneContact;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.InviteFriend;
+                            }
+                            else if (rawType == 4)
+                            {
+                                userType = TorneVik.Dice.Common.SuggestedUserType.MatchOfTheDay;
+                            }
+                            else if (rawType == 5)
+                            {
+                                userType = TorneVik.Dice.Common.SuggestedUserType.SmartMatch;
+                            }
+                            else if (rawType == 6)
+                            {
+                                userType = TorneVik.Dice.Common.SuggestedUserType.Phantom;
                             }
                             else if (rawType == 7)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.NearbyPlayer;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.PromotedUser;
                             }
                             else if (rawType == 8)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.Opponent;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.AdvertisedPlayer;
                             }
                             else if (rawType == 9)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.PublicGamePlayer;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.Bot;
                             }
                             else if (rawType == 10)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.GroupGamePlayerFriend;
+                                userType = TorneVik.Dice.Common.SuggestedUserType.SuggestedUser;
                             }
                             else if (rawType == 11)
                             {
-                                userType = TorneVik.Dice.Common.SuggestedUserType.GroupGamePlayerStranger;
+                                userType = ((TorneVik.Dice.Common.SuggestedUserType)11);
                             }
                             else
                             {
@@ -522,46 +533,58 @@ namespace Dice.Client {
             return instance;
         }
         /// <summary>
-        /// Writes the enum as field 1 using the fixed wire numbers, 0..3 then 7..11. A value
+        /// Writes the enum as field 1 using the fixed wire numbers, 0..11. A value
         /// outside the listed members throws. This table must match both Read(SuggestedUserType)
         /// and the field 9 decoding in Read(SuggestedUser).
         /// </summary>
         private static void Write(TorneVik.Dice.Common.SuggestedUserType value, ProtoBuf.ProtoWriter writer)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-            if (value == TorneVik.Dice.Common.SuggestedUserType.FacebookFriend)
+            if (value == TorneVik.Dice.Common.SuggestedUserType.Friend)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.FacebookPlayingFriend)
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.InGameBuddies)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.TorneVikFriend)
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.ImplicitAppInvite)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.PhoneContact)
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.InviteFriend)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.NearbyPlayer)
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.MatchOfTheDay)
+            {
+                ProtoBuf.ProtoWriter.WriteInt32(4, writer);
+            }
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.SmartMatch)
+            {
+                ProtoBuf.ProtoWriter.WriteInt32(5, writer);
+            }
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.Phantom)
+            {
+                ProtoBuf.ProtoWriter.WriteInt32(6, writer);
+            }
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.PromotedUser)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(7, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.Opponent)
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.AdvertisedPlayer)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(8, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.PublicGamePlayer)
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.Bot)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(9, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.GroupGamePlayerFriend)
+            else if (value == TorneVik.Dice.Common.SuggestedUserType.SuggestedUser)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(10, writer);
             }
-            else if (value == TorneVik.Dice.Common.SuggestedUserType.GroupGamePlayerStranger)
+            else if (value == ((TorneVik.Dice.Common.SuggestedUserType)11))
             {
                 ProtoBuf.ProtoWriter.WriteInt32(11, writer);
             }
@@ -580,39 +603,51 @@ namespace Dice.Client {
             int raw = reader.ReadInt32();
             if (raw == 0)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.FacebookFriend;
+                result = TorneVik.Dice.Common.SuggestedUserType.Friend;
             }
             else if (raw == 1)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.FacebookPlayingFriend;
+                result = TorneVik.Dice.Common.SuggestedUserType.InGameBuddies;
             }
             else if (raw == 2)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.TorneVikFriend;
+                result = TorneVik.Dice.Common.SuggestedUserType.ImplicitAppInvite;
             }
             else if (raw == 3)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.PhoneContact;
+                result = TorneVik.Dice.Common.SuggestedUserType.InviteFriend;
+            }
+            else if (raw == 4)
+            {
+                result = TorneVik.Dice.Common.SuggestedUserType.MatchOfTheDay;
+            }
+            else if (raw == 5)
+            {
+                result = TorneVik.Dice.Common.SuggestedUserType.SmartMatch;
+            }
+            else if (raw == 6)
+            {
+                result = TorneVik.Dice.Common.SuggestedUserType.Phantom;
             }
             else if (raw == 7)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.NearbyPlayer;
+                result = TorneVik.Dice.Common.SuggestedUserType.PromotedUser;
             }
             else if (raw == 8)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.Opponent;
+                result = TorneVik.Dice.Common.SuggestedUserType.AdvertisedPlayer;
             }
             else if (raw == 9)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.PublicGamePlayer;
+                result = TorneVik.Dice.Common.SuggestedUserType.Bot;
             }
             else if (raw == 10)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.GroupGamePlayerFriend;
+                result = TorneVik.Dice.Common.SuggestedUserType.SuggestedUser;
             }
             else if (raw == 11)
             {
-                result = TorneVik.Dice.Common.SuggestedUserType.GroupGamePlayerStranger;
+                result = ((TorneVik.Dice.Common.SuggestedUserType)11);
             }
             else
             {

@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 using TorneVik.Common;
-using TorneVik.Common.Loc;
-using TorneVik.Common.Crypto;
 using ProtoBuf.Meta;
 using ProtoBuf;
 
@@ -418,11 +416,12 @@ obj = tmp10;
             switch(obj)
             {
             case global::TorneVik.Common.SsoType.Facebook: ProtoBuf.ProtoWriter.WriteInt32(1, writer); break;
-            case global::TorneVik.Common.SsoType.GameCenter: ProtoBuf.ProtoWriter.WriteInt32(2, writer); break;
-            case global::TorneVik.Common.SsoType.GameCenter2: ProtoBuf.ProtoWriter.WriteInt32(3, writer); break;
-            case global::TorneVik.Common.SsoType.MacOS: ProtoBuf.ProtoWriter.WriteInt32(4, writer); break;
-            case global::TorneVik.Common.SsoType.Nimble: ProtoBuf.ProtoWriter.WriteInt32(5, writer); break;
-            case global::TorneVik.Common.SsoType.Upsight: ProtoBuf.ProtoWriter.WriteInt32(6, writer); break;
+            case global::TorneVik.Common.SsoType.Google: ProtoBuf.ProtoWriter.WriteInt32(2, writer); break;
+            case global::TorneVik.Common.SsoType.Amazon: ProtoBuf.ProtoWriter.WriteInt32(3, writer); break;
+            case global::TorneVik.Common.SsoType.GoogleNew: ProtoBuf.ProtoWriter.WriteInt32(4, writer); break;
+            case global::TorneVik.Common.SsoType.GooglePlayGame: ProtoBuf.ProtoWriter.WriteInt32(5, writer); break;
+            case global::TorneVik.Common.SsoType.GameCenter: ProtoBuf.ProtoWriter.WriteInt32(6, writer); break;
+            case global::TorneVik.Common.SsoType.GooglePlaySilent: ProtoBuf.ProtoWriter.WriteInt32(7, writer); break;
             // A value outside the six known members, such as a cast integer, throws instead of
             // being written as an unknown number.
             default: ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj); break;
@@ -440,11 +439,12 @@ obj = tmp10;
             switch(num)
             {
             case 1: tmp = global::TorneVik.Common.SsoType.Facebook; break;
-            case 2: tmp = global::TorneVik.Common.SsoType.GameCenter; break;
-            case 3: tmp = global::TorneVik.Common.SsoType.GameCenter2; break;
-            case 4: tmp = global::TorneVik.Common.SsoType.MacOS; break;
-            case 5: tmp = global::TorneVik.Common.SsoType.Nimble; break;
-            case 6: tmp = global::TorneVik.Common.SsoType.Upsight; break;
+            case 2: tmp = global::TorneVik.Common.SsoType.Google; break;
+            case 3: tmp = global::TorneVik.Common.SsoType.Amazon; break;
+            case 4: tmp = global::TorneVik.Common.SsoType.GoogleNew; break;
+            case 5: tmp = global::TorneVik.Common.SsoType.GooglePlayGame; break;
+            case 6: tmp = global::TorneVik.Common.SsoType.GameCenter; break;
+            case 7: tmp = global::TorneVik.Common.SsoType.GooglePlaySilent; break;
             default: reader.ThrowEnumException(typeof(global::TorneVik.Common.SsoType), num); break;
             }
             return tmp;
@@ -485,11 +485,12 @@ obj = tmp10;
             switch(tmp5)
                 {
             case global::TorneVik.Common.SsoType.Facebook: ProtoBuf.ProtoWriter.WriteInt32(1, writer); break;
-            case global::TorneVik.Common.SsoType.GameCenter: ProtoBuf.ProtoWriter.WriteInt32(2, writer); break;
-            case global::TorneVik.Common.SsoType.GameCenter2: ProtoBuf.ProtoWriter.WriteInt32(3, writer); break;
-            case global::TorneVik.Common.SsoType.MacOS: ProtoBuf.ProtoWriter.WriteInt32(4, writer); break;
-            case global::TorneVik.Common.SsoType.Nimble: ProtoBuf.ProtoWriter.WriteInt32(5, writer); break;
-            case global::TorneVik.Common.SsoType.Upsight: ProtoBuf.ProtoWriter.WriteInt32(6, writer); break;
+            case global::TorneVik.Common.SsoType.Google: ProtoBuf.ProtoWriter.WriteInt32(2, writer); break;
+            case global::TorneVik.Common.SsoType.Amazon: ProtoBuf.ProtoWriter.WriteInt32(3, writer); break;
+            case global::TorneVik.Common.SsoType.GoogleNew: ProtoBuf.ProtoWriter.WriteInt32(4, writer); break;
+            case global::TorneVik.Common.SsoType.GooglePlayGame: ProtoBuf.ProtoWriter.WriteInt32(5, writer); break;
+            case global::TorneVik.Common.SsoType.GameCenter: ProtoBuf.ProtoWriter.WriteInt32(6, writer); break;
+            case global::TorneVik.Common.SsoType.GooglePlaySilent: ProtoBuf.ProtoWriter.WriteInt32(7, writer); break;
             default: ProtoBuf.ProtoWriter.ThrowEnumException(writer, tmp5); break;
                 }
             }
@@ -570,11 +571,12 @@ obj = tmp10;
     switch (tmp5)
                         {
     case 1: tmp10 = global::TorneVik.Common.SsoType.Facebook; break;
-    case 2: tmp10 = global::TorneVik.Common.SsoType.GameCenter; break;
-    case 3: tmp10 = global::TorneVik.Common.SsoType.GameCenter2; break;
-    case 4: tmp10 = global::TorneVik.Common.SsoType.MacOS; break;
-    case 5: tmp10 = global::TorneVik.Common.SsoType.Nimble; break;
-    case 6: tmp10 = global::TorneVik.Common.SsoType.Upsight; break;
+    case 2: tmp10 = global::TorneVik.Common.SsoType.Google; break;
+    case 3: tmp10 = global::TorneVik.Common.SsoType.Amazon; break;
+    case 4: tmp10 = global::TorneVik.Common.SsoType.GoogleNew; break;
+    case 5: tmp10 = global::TorneVik.Common.SsoType.GooglePlayGame; break;
+    case 6: tmp10 = global::TorneVik.Common.SsoType.GameCenter; break;
+    case 7: tmp10 = global::TorneVik.Common.SsoType.GooglePlaySilent; break;
     default: reader.ThrowEnumException(typeof(global::TorneVik.Common.SsoType), tmp5); break;
                     }
                     // Any present field 4 yields a non-null SsoType; only an absent field leaves
@@ -673,11 +675,12 @@ obj = tmp16;
             switch(tmp5)
                 {
             case global::TorneVik.Common.SsoType.Facebook: ProtoBuf.ProtoWriter.WriteInt32(1, writer); break;
-            case global::TorneVik.Common.SsoType.GameCenter: ProtoBuf.ProtoWriter.WriteInt32(2, writer); break;
-            case global::TorneVik.Common.SsoType.GameCenter2: ProtoBuf.ProtoWriter.WriteInt32(3, writer); break;
-            case global::TorneVik.Common.SsoType.MacOS: ProtoBuf.ProtoWriter.WriteInt32(4, writer); break;
-            case global::TorneVik.Common.SsoType.Nimble: ProtoBuf.ProtoWriter.WriteInt32(5, writer); break;
-            case global::TorneVik.Common.SsoType.Upsight: ProtoBuf.ProtoWriter.WriteInt32(6, writer); break;
+            case global::TorneVik.Common.SsoType.Google: ProtoBuf.ProtoWriter.WriteInt32(2, writer); break;
+            case global::TorneVik.Common.SsoType.Amazon: ProtoBuf.ProtoWriter.WriteInt32(3, writer); break;
+            case global::TorneVik.Common.SsoType.GoogleNew: ProtoBuf.ProtoWriter.WriteInt32(4, writer); break;
+            case global::TorneVik.Common.SsoType.GooglePlayGame: ProtoBuf.ProtoWriter.WriteInt32(5, writer); break;
+            case global::TorneVik.Common.SsoType.GameCenter: ProtoBuf.ProtoWriter.WriteInt32(6, writer); break;
+            case global::TorneVik.Common.SsoType.GooglePlaySilent: ProtoBuf.ProtoWriter.WriteInt32(7, writer); break;
             default: ProtoBuf.ProtoWriter.ThrowEnumException(writer, tmp5); break;
                 }
             }

@@ -403,15 +403,15 @@ namespace Dice.Client
       global::TorneVik.Common.SsoType key = obj.Key;
       if (key != global::TorneVik.Common.SsoType.Facebook)
       {
-        if (key != global::TorneVik.Common.SsoType.Ivy)
+        if (key != global::TorneVik.Common.SsoType.Google)
         {
-          if (key != global::TorneVik.Common.SsoType.Google)
+          if (key != global::TorneVik.Common.SsoType.Amazon)
           {
-            if (key != global::TorneVik.Common.SsoType.Apple)
+            if (key != global::TorneVik.Common.SsoType.GoogleNew)
             {
-              if (key != global::TorneVik.Common.SsoType.Quickplay)
+              if (key != global::TorneVik.Common.SsoType.GooglePlayGame)
               {
-                if (key != global::TorneVik.Common.SsoType.Microsoft)
+                if (key != global::TorneVik.Common.SsoType.GameCenter)
                   global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) key);
                 else
                   global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
@@ -455,19 +455,22 @@ namespace Dice.Client
                 key = global::TorneVik.Common.SsoType.Facebook;
                 break;
               case 2:
-                key = global::TorneVik.Common.SsoType.Ivy;
-                break;
-              case 3:
                 key = global::TorneVik.Common.SsoType.Google;
                 break;
+              case 3:
+                key = global::TorneVik.Common.SsoType.Amazon;
+                break;
               case 4:
-                key = global::TorneVik.Common.SsoType.Apple;
+                key = global::TorneVik.Common.SsoType.GoogleNew;
                 break;
               case 5:
-                key = global::TorneVik.Common.SsoType.Quickplay;
+                key = global::TorneVik.Common.SsoType.GooglePlayGame;
                 break;
               case 6:
-                key = global::TorneVik.Common.SsoType.Microsoft;
+                key = global::TorneVik.Common.SsoType.GameCenter;
+                break;
+              case 7:
+                key = global::TorneVik.Common.SsoType.GooglePlaySilent;
                 break;
               default:
                 reader.ThrowEnumException(typeof (global::TorneVik.Common.SsoType), ssoValue);
@@ -493,15 +496,15 @@ namespace Dice.Client
       global::TorneVik.Common.SsoType key = obj.Key;
       if (key != global::TorneVik.Common.SsoType.Facebook)
       {
-        if (key != global::TorneVik.Common.SsoType.Ivy)
+        if (key != global::TorneVik.Common.SsoType.Google)
         {
-          if (key != global::TorneVik.Common.SsoType.Google)
+          if (key != global::TorneVik.Common.SsoType.Amazon)
           {
-            if (key != global::TorneVik.Common.SsoType.Apple)
+            if (key != global::TorneVik.Common.SsoType.GoogleNew)
             {
-              if (key != global::TorneVik.Common.SsoType.Quickplay)
+              if (key != global::TorneVik.Common.SsoType.GooglePlayGame)
               {
-                if (key != global::TorneVik.Common.SsoType.Microsoft)
+                if (key != global::TorneVik.Common.SsoType.GameCenter)
                   global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) key);
                 else
                   global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
@@ -546,19 +549,22 @@ namespace Dice.Client
                 key = global::TorneVik.Common.SsoType.Facebook;
                 break;
               case 2:
-                key = global::TorneVik.Common.SsoType.Ivy;
-                break;
-              case 3:
                 key = global::TorneVik.Common.SsoType.Google;
                 break;
+              case 3:
+                key = global::TorneVik.Common.SsoType.Amazon;
+                break;
               case 4:
-                key = global::TorneVik.Common.SsoType.Apple;
+                key = global::TorneVik.Common.SsoType.GoogleNew;
                 break;
               case 5:
-                key = global::TorneVik.Common.SsoType.Quickplay;
+                key = global::TorneVik.Common.SsoType.GooglePlayGame;
                 break;
               case 6:
-                key = global::TorneVik.Common.SsoType.Microsoft;
+                key = global::TorneVik.Common.SsoType.GameCenter;
+                break;
+              case 7:
+                key = global::TorneVik.Common.SsoType.GooglePlaySilent;
                 break;
               default:
                 reader.ThrowEnumException(typeof (global::TorneVik.Common.SsoType), ssoValue);

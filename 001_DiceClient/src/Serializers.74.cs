@@ -25,39 +25,7 @@ namespace Dice.Client
         /// written. Listing the same type twice makes the initializer throw when the class is first
         /// used.
         /// </summary>
-        private static readonly System.Collections.Generic.Dictionary<System.Type, int> knownTypes = new System.Collections.Generic.Dictionary<System.Type, int>{
-			{typeof(TorneVik.Dice.Common.ExperimentConfiguration), 1},
-			{typeof(TorneVik.Dice.Common.AcceptAidResult), 2},
-			{typeof(TorneVik.Dice.Common.IRNJsonResponse), 3},
-			{typeof(TorneVik.Dice.Common.DiceMsg), 4},
-			{typeof(TorneVik.Dice.Common.DieSkin), 5},
-			{typeof(TorneVik.Dice.Common.XPToken), 6},
-			{typeof(TorneVik.Common.AchievementWithProgress), 7},
-			{typeof(TorneVik.Dice.Common.DailyReward), 8},
-			{typeof(TorneVik.Dice.Common.Die), 9},
-			{typeof(TorneVik.Dice.Common.DieAid), 10},
-			{typeof(TorneVik.Dice.Common.DiceUserInfo), 11},
-			{typeof(TorneVik.Dice.Common.RollCategoryStat), 13},
-			{typeof(TorneVik.Dice.Common.Roll), 14},
-			{typeof(TorneVik.Dice.Common.UserRollStats), 15},
-			{typeof(TorneVik.Dice.Common.IMessageResult), 17},
-			{typeof(TorneVik.Dice.Common.UserStatusResumeResult), 18},
-			{typeof(TorneVik.Dice.Common.UserStatusResultV1), 19},
-			{typeof(TorneVik.Dice.Common.UserStatusResultV2), 20},
-			{typeof(TorneVik.Dice.Common.UserMazeStatus), 23},
-			{typeof(TorneVik.Dice.Common.MazeRewardUnlockResponse), 24},
-			{typeof(TorneVik.Dice.Common.RewardPathProgress), 26},
-			{typeof(TorneVik.Dice.Common.TierSummary), 27},
-			{typeof(TorneVik.Dice.Common.RewardColorPath), 28},
-			{typeof(TorneVik.Dice.Common.RewardCell), 30},
-			{typeof(TorneVik.Dice.Common.Maze.UserMazeCellDto), 31},
-			{typeof(TorneVik.Dice.Common.Maze.UserMazeRewardProgressDto), 32},
-			{typeof(TorneVik.Dice.Common.AchievementWallDto), 33},
-			{typeof(TorneVik.Dice.Common.Maze.FogOfWar), 34},
-			{typeof(TorneVik.Dice.Common.MazeRewardUnlockRequest), 36},
-            {typeof(TorneVik.Dice.Common.UserMazeStatusV3), 37},
-            {typeof(TorneVik.Dice.Common.ApiUserDto), 38}
-        };
+        private static readonly System.Collections.Generic.Dictionary<System.Type, int> knownTypes;
         static System.Collections.Generic.KeyValuePair<string, TorneVik.Dice.Common.DiceCommodityDto> Read(System.Collections.Generic.KeyValuePair<string, TorneVik.Dice.Common.DiceCommodityDto> __value, global::ProtoBuf.ProtoReader source)
         {
             string key = __value.Key;
@@ -623,7 +591,7 @@ namespace Dice.Client
         /// Returning false means a DateTime's Kind is not written, so Local or Utc is not carried
         /// across the round trip.
         /// </summary>
-        protected internal override bool SerializeDateTimeKind() { return false; }
+        protected override bool SerializeDateTimeKind() { return false; }
     }
     
 }

@@ -28,7 +28,7 @@ using TorneVik.Dice.Common.TreeClimb;
 
 namespace Dice.Client {
 	public sealed partial class Serializers : global::ProtoBuf.Meta.TypeModel {
-		protected internal override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest) {
+		protected override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest) {
 			switch(key) {
 				case 0: Write((FacebookError)value, dest); break;
 				case 1: Write((ClubMembershipRoles)value, dest); break;

@@ -1,7 +1,7 @@
 using ProtoBuf.Meta;
 namespace Dice.Client  {
     public sealed partial class Serializers : TypeModel {
-		protected internal override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source) {
+		protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source) {
 			switch (key) {
 				case 0: return Read((global::TorneVik.Common.FacebookError) value, source);
 				case 1: return _1(value, source);
@@ -391,7 +391,7 @@ namespace Dice.Client  {
 				case 385: return Read((global::Dice.Client.LocalDtos.TestDto) value, source);
 				case 386: return Read((global::Dice.Client.LocalDtos.UserAttributes) value, source);
 				case 387: return Read((global::Dice.Client.LocalDtos.XP) value, source);
-				case 388: return Read((global::PurchaseState) value, source);
+				case 388: return Read((global::Dice.Client.PurchaseState) value, source);
 				case 389: return Read((global::TorneVik.Dice.Common.GetSettingsResponse) value, source);
 				case 390: return Read((global::TorneVik.Common.Response<global::TorneVik.Dice.Common.GetSettingsResponse>) value, source);
 				case 391: return Read((global::TorneVik.Dice.Common.BossChallengeDto) value, source);

@@ -88,10 +88,11 @@ namespace Dice.Client
                     {
                         case 1: ssoType = SsoType.Facebook; break;
                         case 2: ssoType = SsoType.Google; break;
-                        case 3: ssoType = SsoType.Apple; break;
-                        case 4: ssoType = SsoType.GameCenter; break;
-                        case 5: ssoType = SsoType.Twitter; break;
-                        case 6: ssoType = SsoType.WeDice; break;
+                        case 3: ssoType = SsoType.Amazon; break;
+                        case 4: ssoType = SsoType.GoogleNew; break;
+                        case 5: ssoType = SsoType.GooglePlayGame; break;
+                        case 6: ssoType = SsoType.GameCenter; break;
+                        case 7: ssoType = SsoType.GooglePlaySilent; break;
                         default: reader.ThrowEnumException(typeof (SsoType), rawSsoType); break;
                     }
                     // Assigning through Nullable means a request that carried field 4 always has a
@@ -195,9 +196,9 @@ namespace Dice.Client
             {
                 // PlayerType maps to wire values 0 to 2, unlike SsoType, which starts at 1. The
                 // two tables must be kept separate.
-                case PlayerType.standard: ProtoWriter.WriteInt32(0, writer); break;
-                case PlayerType.mod: ProtoWriter.WriteInt32(1, writer); break;
-                case PlayerType.admin: ProtoWriter.WriteInt32(2, writer); break;
+                case PlayerType.Human: ProtoWriter.WriteInt32(0, writer); break;
+                case PlayerType.Bot: ProtoWriter.WriteInt32(1, writer); break;
+                case PlayerType.Supernatural: ProtoWriter.WriteInt32(2, writer); break;
                 default: ProtoWriter.ThrowEnumException(writer, playerType); break;
             }
             // Email
@@ -412,9 +413,9 @@ namespace Dice.Client
                     // profile that carries a newer player type.
                     switch (number)
                     {
-                        case 0: playerType = PlayerType.standard; break;
-                        case 1: playerType = PlayerType.mod; break;
-                        case 2: playerType = PlayerType.admin; break;
+                        case 0: playerType = PlayerType.Human; break;
+                        case 1: playerType = PlayerType.Bot; break;
+                        case 2: playerType = PlayerType.Supernatural; break;
                         default: reader.ThrowEnumException(typeof (PlayerType), number); break;
                     }
                     response.PlayerType = playerType;

@@ -194,7 +194,7 @@ namespace Dice.Client
             // Value-type fields are written unconditionally, so a zero UserId still goes on the
             // wire. Strings and sub-objects are omitted when null.
             int num0 = obj.UserId;
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             ProtoWriter.WriteInt32(num0, dest);
             string s1 = obj.Name;
             if (s1 != null)
@@ -209,7 +209,7 @@ namespace Dice.Client
                 ProtoWriter.WriteString(s2, dest);
             }
             int num1 = obj.ProjectedScore;
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteInt32(num1, dest);
             EquippedVanityItemsModel s3 = obj.EquippedVanityItems;
             if (s3 != null)
@@ -222,7 +222,7 @@ namespace Dice.Client
                 ProtoWriter.EndSubItem(token0, dest);
             }
             int num2 = obj.Score;
-            ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
             ProtoWriter.WriteInt32(num2, dest);
             ClientGameStateModel s4 = obj.State;
             if (s4 != null)
@@ -241,7 +241,7 @@ namespace Dice.Client
                 ProtoWriter.EndSubItem(token2, dest);
             }
             int num3 = obj.StateVersion;
-            ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
             ProtoWriter.WriteInt32(num3, dest);
             DoOverStatusModel s6 = obj.DoOverStatus;
             if (s6 != null)
@@ -264,7 +264,7 @@ namespace Dice.Client
                 // array order. An empty or null array writes nothing.
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    ProtoWriter.WriteFieldHeader(201, WireType.Varint, dest);
+                    ProtoWriter.WriteFieldHeader(201, WireType.Variant, dest);
                     ProtoWriter.WriteInt32(arr[i], dest);
                 }
             }
@@ -272,7 +272,7 @@ namespace Dice.Client
             // GameBonusRollCount is always written, even when zero. Fields 201 and 202 sit in a
             // separate numbering range from the shared 1–11 player fields.
             int item = obj.GameBonusRollCount;
-            ProtoWriter.WriteFieldHeader(202, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(202, WireType.Variant, dest);
             ProtoWriter.WriteInt32(item, dest);
         }
 
@@ -428,7 +428,7 @@ namespace Dice.Client
             // IsSuccess is always written, so false is explicit on the wire rather than implied by
             // absence.
             var a1 = obj.IsSuccess;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
             ProtoWriter.WriteBoolean(a1, dest);
             var a2 = obj.Trace;
             if (a2 != null)

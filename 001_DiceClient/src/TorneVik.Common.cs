@@ -13,13 +13,13 @@ namespace Dice.Client
         /// </summary>
         private static void Write(global::TorneVik.Common.Presence.PresenceStatus @value, ProtoWriter writer)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             // The mapping is explicit: Online=0, Looking=1, Playing=2, Away=3. Read must use the
             // same table, and a new member needs a line in both methods.
-            if (@value == global::TorneVik.Common.Presence.PresenceStatus.Online) ProtoWriter.WriteInt32(0, writer);
-            else if (@value == global::TorneVik.Common.Presence.PresenceStatus.Looking) ProtoWriter.WriteInt32(1, writer);
-            else if (@value == global::TorneVik.Common.Presence.PresenceStatus.Playing) ProtoWriter.WriteInt32(2, writer);
-            else if (@value == global::TorneVik.Common.Presence.PresenceStatus.Away) ProtoWriter.WriteInt32(3, writer);
+            if (@value == global::TorneVik.Common.Presence.PresenceStatus.Unknown) ProtoWriter.WriteInt32(0, writer);
+            else if (@value == global::TorneVik.Common.Presence.PresenceStatus.None) ProtoWriter.WriteInt32(1, writer);
+            else if (@value == global::TorneVik.Common.Presence.PresenceStatus.Yellow) ProtoWriter.WriteInt32(2, writer);
+            else if (@value == global::TorneVik.Common.Presence.PresenceStatus.Green) ProtoWriter.WriteInt32(3, writer);
             else ProtoWriter.ThrowEnumException(writer, @value);
         }
         /// <summary>
@@ -32,10 +32,10 @@ namespace Dice.Client
             int num = source.ReadInt32();
             switch (num)
             {
-                case 0: result = global::TorneVik.Common.Presence.PresenceStatus.Online; break;
-                case 1: result = global::TorneVik.Common.Presence.PresenceStatus.Looking; break;
-                case 2: result = global::TorneVik.Common.Presence.PresenceStatus.Playing; break;
-                case 3: result = global::TorneVik.Common.Presence.PresenceStatus.Away; break;
+                case 0: result = global::TorneVik.Common.Presence.PresenceStatus.Unknown; break;
+                case 1: result = global::TorneVik.Common.Presence.PresenceStatus.None; break;
+                case 2: result = global::TorneVik.Common.Presence.PresenceStatus.Yellow; break;
+                case 3: result = global::TorneVik.Common.Presence.PresenceStatus.Green; break;
                 default:
                     // Numbers other than 0–3 are reported through ThrowEnumException, so an
                     // unknown status from the wire is not silently turned into the default member.
@@ -71,7 +71,7 @@ namespace Dice.Client
             // Quantity is written unconditionally, so zero is sent explicitly. A negative value
             // goes through WriteInt32 as a sign-extended varint and takes 10 bytes; for example,
             // -1 becomes ten bytes instead of one.
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(tmpQuantity, writer);
             string tmpTag = value.Tag;
             if (tmpTag != null)
@@ -219,7 +219,7 @@ namespace Dice.Client
             bool tmpClaimed = value.Claimed;
             // Claimed is always sent, so false is explicit on the wire rather than implied by
             // absence.
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             ProtoWriter.WriteBoolean(tmpClaimed, writer);
             System.Collections.Generic.List<global::TorneVik.Common.PrizeBoxes.PrizeBoxContentDto> tmpContents = value.Contents;
             if (tmpContents != null)
@@ -348,7 +348,7 @@ namespace Dice.Client
             bool tmpIsSuccess = value.IsSuccess;
             // IsSuccess is always written. Error and Trace are sent only when non-null, so their
             // absence on read leaves the defaults set by the constructor.
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteBoolean(tmpIsSuccess, writer);
             string tmpTrace = value.Trace;
             if (tmpTrace != null)
@@ -474,7 +474,7 @@ namespace Dice.Client
                 ProtoWriter.EndSubItem(token, writer);
             }
             bool tmpIsSuccess = value.IsSuccess;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteBoolean(tmpIsSuccess, writer);
             string tmpTrace = value.Trace;
             if (tmpTrace != null)
@@ -597,10 +597,10 @@ namespace Dice.Client
             int tmpMin = value.Min;
             // Min and Max are always written, including zero, and no order between them is checked
             // here. Both travel as plain varints, so negative values cost 10 bytes each.
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(tmpMin, writer);
             int tmpMax = value.Max;
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteInt32(tmpMax, writer);
             string tmpOverlayPath = value.OverlayPath;
             if (tmpOverlayPath != null)

@@ -63,11 +63,11 @@ namespace Dice.Client
 						AchievementIncrementMode incrementMode = default(AchievementIncrementMode);
 						if (mode == 0)
 						{
-							incrementMode = AchievementIncrementMode.Absolute;
+							incrementMode = AchievementIncrementMode.Increment;
 						}
 						else if (mode == 1)
 						{
-							incrementMode = AchievementIncrementMode.Cumulative;
+							incrementMode = AchievementIncrementMode.Set;
 						}
 						else
 						{

@@ -40,7 +40,7 @@ namespace TorneVik.Dice.Common
         public DateTime? Expiration { get; set; }
 
         [ProtoMember(11)]
-        public int RewindCost { get; set; }
+        public int? RewindCost { get; set; }
 
         [ProtoMember(12)]
         public string RewindCostKey { get; set; }

@@ -6,7 +6,7 @@ namespace TorneVik.Dice.Common
 {
     /// <summary>
     /// Asks for the chat between two players in a game, optionally only messages older than
-    /// BeforeDate.
+    /// BeforeDate or newer than the message AfterId.
     /// </summary>
     [ProtoContract]
     public class MessageConversationRequest : Request
@@ -22,5 +22,8 @@ namespace TorneVik.Dice.Common
 
         [ProtoMember(4)]
         public DateTime? BeforeDate { get; set; }
+
+        [ProtoMember(5)]
+        public long? AfterId { get; set; }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using TorneVik.Client.Services;
 using Dice.Client;
 using TorneVik.Common;
-using Dice.Common;
 using Dice.Client.Analytics;
 using UnityEngine;
 

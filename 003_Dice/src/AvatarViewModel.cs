@@ -8,7 +8,6 @@ using Dice.Client;
 using System;
 using System.Collections.Generic;
 using Dice.Client.Analytics;
-using Dice.Common;
 
 /// <summary>
 /// Shows a player's picture, level badge and vanity frame. Loads are asynchronous, and changes made

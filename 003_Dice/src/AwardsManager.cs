@@ -6,14 +6,9 @@ using System.IO;
 using System.Linq;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using Dice.Shared;
 using Newtonsoft.Json;
-using TorneVik.Client.Services.Web;
 using Facebook.Unity;
 using Dice.Client;
-using Dice.Client.Models.DailyAchievements;
-using Opencoding.Shared;
-using Dice.Client.Modules.CharacterUnlockable;
 using Dice.Client.Modules.Achievements;
 
 [RegisteredSingleton]
@@ -408,7 +403,7 @@ public class AwardsManager : PropertyNotifyingMonoBehaviour
             onComplete();
     }
 
-    public void UpdateAwards(bool force)
+    public void UpdateAwards(bool force = false)
     {
         // Refreshes when nothing is cached yet, when forced, or when the last successful load is
         // more than 30 minutes old by server time.

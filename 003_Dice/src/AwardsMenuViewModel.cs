@@ -7,12 +7,10 @@ using Dice.Client.Modules.Achievements;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.UI;
-using Dice.Common.DTO;
 using RentaFen;
 using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using TorneVik.Common.DTO;
 using TorneVik.Dice.Common;
 
 public class AwardsMenuViewModel : ViewModel
@@ -556,7 +554,7 @@ public class AwardsMenuViewModel : ViewModel
 	{
 		get
 		{
-			foreach (var tournament in _tournamentManager.Tournaments)
+			foreach (var tournament in _tournamentManager.ActiveTournaments)
 			{
 				yield return tournament;
 			}

@@ -25,7 +25,7 @@ public class AwardsPageViewManager : MonoBehaviour
     public void ForceUpdate()
     {
         var awardsManager = CommonServiceFactory.GetService<AwardsManager>();
-        awardsManager.UpdateAwards(forceAwardsUpdate: true);
+        awardsManager.UpdateAwards(force: true);
         // The flag is cleared before the rebuild starts, so callers that poll AwardsListReady wait
         // for fresh lists rather than reading the old ones.
         awardsListReady = false;

@@ -9,7 +9,6 @@ using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
-using TorneVik.GameBoard;
 using Dice.Client.DiceMasters;
 using Dice.Client;
 using RollCategory = TorneVik.Dice.Common.RollCategory;
@@ -18,7 +17,6 @@ using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.UI;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Economy;
-using TorneVik.Dice.Common.LeaderBoard.Graphql;
 using Dice.Client.LocalDtos;
 
 public class BaseGameBoardViewModel : ViewModel

@@ -6,11 +6,7 @@ using UnityEngine.EventSystems;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using RentaFen;
-using Dice.Common;
-using Dice.Client.Utility;
-using Dice.Client.Serialization;
 using Dice.Client;
-using TextButton = Dice.Client.Modules.TextButton; 
 
 public class BlockListViewModel : ViewModel
 {

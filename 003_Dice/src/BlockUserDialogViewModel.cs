@@ -30,7 +30,7 @@ public class BlockUserDialogViewModel : ViewModel
             d.OnOkCallback = OnOkCallback;
             d.OnCancelCallback = OnCancelCallback;
             d.BuddyName = buddyName;
-            CommonServiceFactory.GetService<RootViewStack>().Push(d, modal: true);
+            CommonServiceFactory.GetService<RootViewStack>().Push(d, isIsolated: true);
         }
     }
 

@@ -3,12 +3,9 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 using TorneVik.Common;
-using TorneVik.Core.Modules;
 using TorneVik.Client.Services;
 using TorneVik.Dice.Common;
 using Dice.Client;
-using Dice.Client.Utility;
-using Dice.Client.Serialization;
 using Dice.Client.Modules;
 using Dice.Client.Modules.Game;
 using RentaFen;

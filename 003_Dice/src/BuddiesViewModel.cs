@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Dice.Common;
 using Dice.Client;
 using Dice.Client.Analytics;
 using Dice.Client.Modules;
@@ -15,6 +14,7 @@ using TorneVik.Common;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
+using TorneVik.Common.Presence;
 using Dice.Client.Modules.Localization;
 
 public class BuddiesViewModel : ViewModel
@@ -511,8 +511,8 @@ public class BuddiesViewModel : ViewModel
             // entries follow, newest LastPlayedTogether first. The ToList snapshots _buddiesList
             // when the getter runs.
             var filteredBuddies = _buddiesList.Where(f => !f.IsHidden && ShouldBeInSearchResults(f.Name)).ToList();
-            var friends = filteredBuddies.Where(f => f.Presence != PlayerPresence.Offline && f.Presence != PlayerPresence.Online).OrderByDescending(f => f.LastPlayed);
-            var rivals = filteredBuddies.Where(f => f.Presence == PlayerPresence.Offline || f.Presence == PlayerPresence.Online).OrderByDescending(f => f.LastPlayedTogether);
+            var friends = filteredBuddies.Where(f => f.Presence?.Status != PresenceStatus.Offline && f.Presence?.Status != PresenceStatus.Online).OrderByDescending(f => f.LastPlayed);
+            var rivals = filteredBuddies.Where(f => f.Presence?.Status == PresenceStatus.Offline || f.Presence?.Status == PresenceStatus.Online).OrderByDescending(f => f.LastPlayedTogether);
 
             return friends.Concat<object>(rivals);
         }

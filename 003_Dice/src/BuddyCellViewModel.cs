@@ -4,7 +4,6 @@ using System.Linq;
 using Dice.Client;
 using Dice.Client.Analytics;
 using Dice.Client.Modules;
-using Dice.Client.Modules.Analytics;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
@@ -17,7 +16,6 @@ using RentaFen;
 using UnityEngine;
 
 using TorneVik.Client.Services;
-using TorneVik.Client.Transient;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
 
@@ -472,9 +470,9 @@ public class BuddyCellViewModel : ViewModel
 
         NetworkRequest networkRequest = CommonServiceFactory.GetService<DiceNetworkRequestFactory>().CreatePhantomGame(
             phantomUserId: phantomUserId,
-            phantomUserType: PhantomUserType.Facebook,
+            phantomType: PhantomUserType.Facebook,
             startContext: StartContext.PhantomInvite,
-            onResultBlock: gameResponse =>
+            callback: gameResponse =>
             {
                 popup.ReleaseReservation();
                 EnterGame(gameResponse);

@@ -1,12 +1,9 @@
 using UnityEngine;
 using RentaFen;
 using TorneVik.Common;
-using TorneVik.Core.Modules;
 using Dice.Client;
 using TorneVik.Dice.Common;
 using Dice.Client.Modules.Game;
-using Dice.Client.Utility;
-using Dice.Client.Serialization;
 using Dice.Client.Modules.Localization;
 using TorneVik.Client.Services;
 

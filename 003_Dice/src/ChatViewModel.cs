@@ -11,8 +11,6 @@ using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using UnityEngine.UI;
-using Dice.Client.Utility;
-using Dice.Client.Serialization;
 using System.Linq;
 
 public class ChatViewModel : ViewModel
@@ -123,7 +121,7 @@ public class ChatViewModel : ViewModel
         {
             // ToList takes a snapshot, so messages arriving during enumeration do not disturb the
             // binding.
-            List<MessageDto> list = Game.Conversation.MessagesForGame.ToList();
+            List<MessageDto> list = Game.Conversation.Messages.ToList();
             foreach (var entry in list)
             {
                 yield return entry;

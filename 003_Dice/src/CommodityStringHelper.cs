@@ -6,6 +6,7 @@ using TorneVik.Common;
 using TorneVik.Client.Services;
 using TorneVik.Dice.Common;
 using Dice.Client.Modules.Economy;
+using Presence = TorneVik.Common.Presence;
 
 public static class CommodityStringHelper
 {
@@ -85,7 +86,7 @@ public static class CommodityStringHelper
 	/// the resolved key. The order is: dynamic slot, then tower suffix, then vanity or scratcher
 	/// category, then the key itself.
 	/// </summary>
-	public static string GetSprite( string commodityKey, string tower = null, int? size = null )
+	public static string GetSprite( this string commodityKey, string tower = null, int? size = null )
 	{
 		CommodityManifest<DiceCommodityDto> commodityManifest = CommonServiceFactory.GetService<CommodityService<DiceCommodityDto>>().CommodityManifest;
 
@@ -176,7 +177,7 @@ public static class CommodityStringHelper
 	/// <summary>
 	/// Resolves keys like GetSprite but ignores towers, then adds a color attribute to the tag.
 	/// </summary>
-	public static string GetColoredSprite( string commodityKey, Color color, int? size = null )
+	public static string GetColoredSprite( this string commodityKey, Color color, int? size = null )
 	{
 		CommodityManifest<DiceCommodityDto> commodityManifest = CommonServiceFactory.GetService<CommodityService<DiceCommodityDto>>().CommodityManifest;
 
@@ -235,7 +236,7 @@ public static class CommodityStringHelper
 		return retVal;
 	}
 
-	public static string ColorString( string s, Color color )
+	public static string ColorString( this string s, Color color )
 	{
 		// TMP's short colour tag "<#RRGGBBAA>" is closed by the ordinary </color>.
 		return "<#" + ColorUtility.ToHtmlStringRGBA( color ) + ">" + s + "</color>";
@@ -245,7 +246,7 @@ public static class CommodityStringHelper
 	/// Bold is innermost and underline outermost: "x" with all three flags becomes
 	/// &lt;u&gt;&lt;i&gt;&lt;b&gt;x&lt;/b&gt;&lt;/i&gt;&lt;/u&gt;.
 	/// </summary>
-	public static string FormatString( string s, bool bold, bool italics = false, bool underline = false )
+	public static string FormatString( this string s, bool bold, bool italics = false, bool underline = false )
 	{
 		string retVal = s;
 

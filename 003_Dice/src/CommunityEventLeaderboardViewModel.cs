@@ -9,7 +9,6 @@ using TorneVik.Dice.Common;
 using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Data_Stores;
 
 
 /// <summary>

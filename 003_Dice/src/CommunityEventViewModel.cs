@@ -5,7 +5,6 @@ using TorneVik.Client.Services;
 using System;
 using System.Collections.Generic;
 using RentaFen;
-using Assets.Scripts.ViewModels;
 using Dice.Client;
 using Dice.Client.Modules.Economy;
 using Dice.Client.Modules.Localization;

@@ -57,7 +57,7 @@ public class ComplimentPopupViewModel : ViewModel
 
         // A default sprite is shown straight away. For non-classic items it is replaced when the
         // load below returns.
-        _image = _data.itemType == VanityItem.VanityItemType.Dice 
+        _image = _data.itemType == VanityItem.VanityItemType.VanityDice 
             ? CommonServiceFactory.GetService<StaticImages>().DefaultDieSprite 
             : CommonServiceFactory.GetService<StaticImages>().DefaultVanityFrameSprite;
         
@@ -109,7 +109,7 @@ public class ComplimentPopupViewModel : ViewModel
         }
         
         string message = null;
-        if (_data.itemType == VanityItem.VanityItemType.Dice) {
+        if (_data.itemType == VanityItem.VanityItemType.VanityDice) {
             message = LocalizationManager.GetString("ComplimentMessageDice", "I love your {0} Dice!", "A chat compliment a user can give to another about the dice item named {0}");
         }
         else {

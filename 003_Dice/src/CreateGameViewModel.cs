@@ -1,23 +1,17 @@
 using System.Collections;
-using Boomlagoon.JSON;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Modules.Views;
-using TorneVik.Client.Modules.Analytics;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using Dice.Client.Modules.Game;
 using System;
-using Dice.Client.Modules.Sound;
 using Dice.Client.Modules.UI;
 using RentaFen;
 using UnityEngine;
 using UnityEngine.UI;
 using Opencoding.CommandHandlerSystem;
 using Debug = UnityEngine.Debug;
-using Resources = Dice.Client.Resources;
-using HelpManager = Dice.Client.Modules.Help.HelpManager;
 using TorneVik.Dice.Common;
 
 /// <summary>

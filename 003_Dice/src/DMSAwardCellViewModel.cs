@@ -43,6 +43,6 @@ public class DMSAwardCellViewModel : ViewModel
         RaiseTrigger("OpenTower");
         var dmsTowerView = CommonServiceFactory.GetService<Views>().DMSTowerView;
         dmsTowerView.SetTower(_data);
-        CommonServiceFactory.GetService<RootViewStack>().Push(dmsTowerView, popLoading: true);
+        CommonServiceFactory.GetService<RootViewStack>().Push(dmsTowerView);
     }
 }

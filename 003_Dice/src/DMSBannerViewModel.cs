@@ -2,7 +2,6 @@ using Dice.Client.Modules.Localization;
 using UnityEngine;
 using RentaFen;
 using Dice.Client.Modules.UI;
-using Dice.Client.Modules.Sound;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,8 +1,8 @@
 using System.Collections;
 using RentaFen;
+using Dice.Client;
 using UnityEngine;
 using Dice.Client.Modules.Game;
-using Dice.Client.Modules.AssetManager;
 using Dice.Client.Modules.UI;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.DiceMasters;
@@ -10,7 +10,6 @@ using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice;
 using TorneVik.Dice.Common;
-using TorneVik.Foundation.Common;
 using Dice.Client.DiceMasters;
 using System.Collections.Generic;
 using Dice.Client.Modules;

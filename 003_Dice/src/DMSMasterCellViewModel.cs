@@ -41,7 +41,7 @@ public class DMSMasterCellViewModel : RentaFen.ViewModel
     private TowerMasterImages _masterImages = new TowerMasterImages();
     private TowerSkinColorSettings _colorSettings;
 
-    private DMSElementTarget.State _elementState = DMSElementTarget.State.ToTake;
+    private DMSElementTarget.State _elementState = DMSElementTarget.State.NotYetReached;
 
     protected override void OnEnable()
     {

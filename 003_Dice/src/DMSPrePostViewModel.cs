@@ -23,6 +23,7 @@ public class DMSPrePostViewModel : ViewModel
         /// </summary>
         public enum DisplayState
         {
+            FreshStart = -4,
             None = -3,
             StreakInfo = -2,
             SkipWaitTime = -1,

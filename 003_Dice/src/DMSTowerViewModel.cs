@@ -3,20 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Dice.Client.Challenges;
-using Dice.Client.DailyChallenges;
 using Dice.Client.DiceMasters;
-using Dice.Client.Modules.Colors;
 using Dice.Client.Modules.DiceMasters;
-using Dice.Client.Modules.FreshStart;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Modules.NewUserExperience;
-using Dice.Client.Modules.Tutorials;
 using Dice.Client.Modules.UI;
 using Dice.Client.Modules.Game;
-using Dice.Client.Modules.Utilities;
-using Dice.Common;
 using RentaFen;
 using UnityEngine;
 using Dice.Client;
@@ -1184,7 +1176,7 @@ public class DMSTowerViewModel : ViewModel
                         // use img tag to share localized access time string on pay-ahead button
                         string sprite = _tower.Status.PayAheadCostKey.GetSprite();
 
-                        text += string.Format("<size=30> {0} {1}</size>", _tower.Status.PayAheadCost.ToString().FormatString(), sprite);
+                        text += string.Format("<size=30> {0} {1}</size>", _tower.Status.PayAheadCost.ToString().FormatString(true), sprite);
                     }
                 }
             }

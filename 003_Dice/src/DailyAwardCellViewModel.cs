@@ -137,7 +137,7 @@ public class DailyAwardCellViewModel : ViewModel
         {
             rootStack.Push(views.AwardsView);
             // The awards view is pushed first and then switched to the daily awards state.
-            CommonServiceFactory.GetService<AwardsMenuViewModel>().MenuState = MenuState.DailyAwards;
+            CommonServiceFactory.GetService<AwardsMenuViewModel>().MenuState = (int)AwardsMenuViewModel.AwardMenuState.Awards;
         }
     }
 }

@@ -1,7 +1,6 @@
 using RentaFen;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using TorneVik.Common.Extensions;
 
 public class DailyTournamentCellViewModel : ViewModel
 {

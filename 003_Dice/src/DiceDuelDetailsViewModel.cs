@@ -4,7 +4,6 @@ using Dice.Client.Modules;
 using Dice.Client.Modules.Game;
 using System;
 using Dice.Client.Modules.Localization;
-using TorneVik.Client.Services.Messages;
 using Opencoding.CommandHandlerSystem;
 using TorneVik.Common;
 using TorneVik.Client.Services;

@@ -8,7 +8,6 @@ using Dice.Client.Modules;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using TorneVik.Client.Services;
-using TorneVik.Client.AnalyticsEvents;
 using RentaFen;
 using UnityEngine;
 

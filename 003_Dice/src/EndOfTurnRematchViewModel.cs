@@ -3,7 +3,6 @@ using Dice.Client.Modules.Game;
 using Dice.Client.Modules.UI;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using Dice.Client.Modules.Review;
 using Dice.Client.Modules.Localization;
 using TorneVik.Dice.Common;
 using UnityEngine;

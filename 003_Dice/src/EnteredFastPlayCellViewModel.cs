@@ -1,6 +1,5 @@
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Modules.Sound;
 using RentaFen;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,7 +7,6 @@ using Dice.Client;
 using Dice.Client.Analytics;
 using Dice.Client.Modules.Networking;
 using Facebook;
-using Facebook.MiniJSON;
 using LeanplumSDK;
 using RentaFen;
 using Newtonsoft.Json;
@@ -261,7 +260,7 @@ public class EventManager : PropertyNotifyingMonoBehaviour {
                     Debug.LogError("Error updating inventory after claim: " + error);
                 }
                 CommonServiceFactory.GetService<ScratchersManager>().UpdateScratchers();
-                CommonServiceFactory.GetService<AwardsManager>().UpdateAwards(forceUpdate: true);
+                CommonServiceFactory.GetService<AwardsManager>().UpdateAwards(force: true);
                 CommonServiceFactory.GetService<VanityItemManager>().UpdateVanityItems();
                 
                 UpdateRewards(onComplete);

@@ -4,7 +4,6 @@ using System.Linq;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Modules.Sound;
 using RentaFen;
 using UnityEngine;
 using TorneVik.Client.Services;

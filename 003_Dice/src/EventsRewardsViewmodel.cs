@@ -7,23 +7,13 @@ using Dice.Client.Analytics;
 using Dice.Client.Modules;
 using Dice.Client.Modules.DownloadableContent;
 using Dice.Client.Modules.Game;
-using Dice.Client.Modules.Leanplum;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Modules.Navigation;
-using Dice.CommandHandlers;
-using Dice.Common.DTOs;
 using RentaFen;
 using UnityEngine;
 using TorneVik;
 using TorneVik.Client.Services;
-using TorneVik.Client.Services.CommandHandlers;
 using TorneVik.Common;
-using TorneVik.Common.Leaderboards;
-using TorneVik.Client.Application.MainMenu;
-using TorneVik.Common.LeanplumVariables;
-using TorneVik.Common.Vanity;
 using TorneVik.Dice.Common;
-using TorneVik.Dice.Common.Leaderboards;
 
 /// <summary>
 /// Backs the arenas screen's events and rewards tabs. Every list and flag is read live from manager

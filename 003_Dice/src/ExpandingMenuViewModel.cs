@@ -1,11 +1,8 @@
 using UnityEngine;
 
 using Dice.Client.Modules.Localization;
-using Dice.Client.Modules.Navigation;
-using TorneVik.Client.RestSharp;
 
 using TorneVik.Common;
-using TorneVik.Common.Commands;
 
 using TorneVik.Client.Services;
 

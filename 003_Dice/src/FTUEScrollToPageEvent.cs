@@ -1,8 +1,6 @@
 using TorneVik.Common;
 using Dice.Client.Modules.Game;
-using Dice.Client.Modules.UI.Games;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Modules.Singleplayer;
 
 public class FTUEScrollToPageEvent : IDomainEvent
 {

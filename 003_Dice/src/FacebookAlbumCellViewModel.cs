@@ -1,14 +1,9 @@
 using UnityEngine;
 using TorneVik.Dice.Common;
-using Dice.D20;
 using Dice.Client;
 using RentaFen;
 using Dice.Client.Modules.UI;
-using KeyValueStore = Dice.Client.Modules.KeyValueStore;
-using Dice.Client.Modules.Network;
-using faithlife.facebook.serialization;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Modules.Facebook;
 using TorneVik.Common;
 using System.Linq;
 

@@ -13,6 +13,7 @@ using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using Cymetec;
+using HttpMethod = Facebook.Unity.HttpMethod;
 
 /// <summary>
 /// Registers itself as a service in Start and holds the friend lists, album data and a name cache,

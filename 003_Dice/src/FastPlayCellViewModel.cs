@@ -1,10 +1,7 @@
 using Dice.Client;
 using Dice.Client.Modules.Localization;
-using Dice.CommandHandlers;
-using Dice.Common.DTOs;
 using RentaFen;
 using UnityEngine;
-using TorneVik.CommandHandlers.Client;
 using TorneVik.Common;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using Dice.Client.Modules.Localization;
-using Dice.CommandHandlers;
 using RentaFen;
+using TorneVik.Common;
 
 /// <summary>
 /// Represents the data in the tournament history cells.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using MojoGUI.Graphics2D;
 using TorneVik.Common;
 using TorneVik.Client.Services;
 using Dice.Client;
@@ -136,7 +135,7 @@ public class FastPlayLeaderboardCellViewModel : RentaFen.ViewModel
 		if (!CommonServiceFactory.GetService<RootViewStack>().Current.IsTransitioning) {
 			ServiceUtility.WaitForService<StatsHeaderViewModel>(statsView => {
 				this.RaiseTrigger("HeaderButton");
-				statsView.SetStatsSettings();
+				statsView.SetStatsSettings(false, false, _leaderboardEntry.Player.UserInfoToPlayerDto());
 				CommonServiceFactory.GetService<RootViewStack>().Push(statsView, false, true);
 			});
 		}

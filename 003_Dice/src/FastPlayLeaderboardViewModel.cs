@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using System.Collections;
-using MojoGUI.Graphics2D;
-using MojoGUI.ViewModelStructures;
 using TorneVik.Common;
 using Dice.Client.Modules.Localization;
 using TorneVik.Client.Services;

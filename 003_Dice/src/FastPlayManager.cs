@@ -5,7 +5,6 @@ using System.IO;
 using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using TorneVik.Common.Notifications;
 using Dice.Client;
 using Dice.Client.Modules.Networking;
 using Dice.Client.Modules.Localization;
@@ -405,11 +404,11 @@ public class FastPlayManager : PropertyNotifyingMonoBehaviour
                 });
 
                 InsufficientInventoryViewModel.Show(
-                    shortBy: shortBy,
-                    commodityKey: expectedCommodityKey,
+                    quantityLacking: shortBy,
+                    commodityKeyLacking: expectedCommodityKey,
                     actionText: LocalizationManager.GetString("InsufficientFastPlayInventoryAction", "enter this tournament",
                         "Shown as the action text when the user doesn't have enough inventory to enter a Sit-And-Go tournament"),
-                    storeTab: "BonusRollStore"
+                    storefront: "BonusRollStore"
                 );
             }
             else //Create game
@@ -622,7 +621,7 @@ public class FastPlayManager : PropertyNotifyingMonoBehaviour
             int playerId = CommonServiceFactory.GetService<UserService>().User.Id;
             // Stats are always refetched here rather than served from the StatsManager's own
             // cache. The call is skipped when no StatsManager is registered.
-            statsManager.FetchStatsAndXp(playerId, forceRefresh: true, onGetStatsCallback: OnGetStats);
+            statsManager.FetchStatsAndXp(playerId, force: true, callbackStats: OnGetStats);
         }
     }
 

@@ -8,7 +8,6 @@ using RentaFen;
 using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using TorneVik.Common.Vanity;
 
 /// <summary>
 /// Represents the data in the featured dice cells.

@@ -214,7 +214,7 @@ public class FtueManager : PropertyNotifyingMonoBehaviour
 				}
 				else
 				{
-					HandleLessonsResponse(response);
+					HandleLessonsResponse(response.Data);
 					// Only successful responses are cached.
 					LocalStorage.SaveObjectAsync(CachedLessonsFilename, response.Data);
 				}

@@ -6,11 +6,8 @@ using System.Collections;
 using TorneVik.Client.Services;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Modules.Navigation;
-using TorneVik.Client.RestSharp;
 using RentaFen;
 
-using TorneVik.Common.Commands;
 using TorneVik.Common;
 using Dice.Client.Analytics;
 

@@ -4,7 +4,6 @@ using TorneVik.Common;
 
 
 using Dice.Client;
-using Dice.Client.Modules.Sprites;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Analytics;
 

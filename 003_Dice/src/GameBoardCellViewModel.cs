@@ -1,7 +1,6 @@
 using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Modules.Network;
 using RentaFen;
 using UnityEngine;
 using TorneVik.Common;
@@ -176,7 +175,7 @@ public class GameBoardCellViewModel : ViewModel
 
     public bool ShowYahtzeeLogo
     {
-        get { return _rollCategory == RollCategory.FiveOfAKind && ThemesDatabase.CurrentTheme == ThemesDatabase.Themes.Yahtzee; }
+        get { return _rollCategory == RollCategory.FiveOfAKind && ThemesDatabase.CurrentTheme == ThemesDatabase.Themes.Dice; }
     }
 
     public bool IsNorsavanStyle

@@ -220,7 +220,7 @@ public class GiftDuplicateManager : PropertyNotifyingMonoBehaviour
             // game missing from GameSummaries shows the same error as a failed download.
             GameInfoDto giftingGameSummary = CommonServiceFactory.GetService<GamesManager>().GameSummaries.FirstOrDefault(gameInSummary => gameInSummary.GameId == response.GameId);
             if(giftingGameSummary != null) {
-                CommonServiceFactory.GetService<Views>().RecurringChallengeGiftingGameChallengeRequestViewModel.SetDataVM(giftingGameSummary);
+                CommonServiceFactory.GetService<Views>().RecurringChallengeGiftingGameChallengeRequestViewModel.SetDataVM(giftingGameSummary, null, true);
                 CommonServiceFactory.GetService<Views>().RecurringChallengeGiftingGameChallengeRequestViewModel.Transition();
             } else {
                 DomainEvents.Raise<AlertEvent>(new AlertEvent {

@@ -4,7 +4,6 @@ using RentaFen;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using UnityEngine;
-using StoreListener = Dice.Client.Stores.StoreListener;
 
 public class GoogleAchievementsCellViewModel : ViewModel
 {

@@ -3,7 +3,6 @@ using Dice.Client;
 using RentaFen;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using StoreListener = Dice.Client.Stores.StoreListener;
 
 public class GoogleLoginCellViewModel : ViewModel
 {

@@ -4,11 +4,9 @@ using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using Dice.Client;
-using Dice.Common;
 using Dice.Client.Analytics;
 using Dice.Client.Modules.UI;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Dwarf;
 
 /// <summary>
 /// View model for the top bar. It binds inventory counts, the sale banner, awards and rewards

@@ -1,8 +1,6 @@
 using Dice.Client;
 using Dice.Client.Analytics;
 using Dice.Client.Modules.Localization;
-using Dice.Common;
-using Dice.Common.DTO;
 using RentaFen;
 using System.Collections.Generic;
 using TorneVik.Client.Services;

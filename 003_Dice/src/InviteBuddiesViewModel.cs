@@ -5,7 +5,6 @@ using System.Linq;
 using Dice.Client;
 using Dice.Client.Analytics;
 using Dice.Client.Modules;
-using Dice.Client.Modules.Analytics;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
@@ -180,9 +179,9 @@ public class InviteBuddiesViewModel : ViewModel
         
         NetworkRequest networkRequest = CommonServiceFactory.GetService<DiceNetworkRequestFactory>().CreatePhantomGame(
             phantomUserId: phantomUserId,
-            phantomUserType: PhantomUserType.Facebook,
+            phantomType: PhantomUserType.Facebook,
             startContext: StartContext,
-            onResultBlock: gameResponse =>
+            callback: gameResponse =>
             {
                 popup.ReleaseReservation();
                 EnterGame(gameResponse);

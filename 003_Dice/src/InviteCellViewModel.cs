@@ -1,11 +1,9 @@
 using System.Linq;
-using Boomlagoon.JSON;
 using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
 using Dice.Client.Modules.UI;
-using TorneVik.Client.Modules.Analytics;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
@@ -14,7 +12,6 @@ using RentaFen;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
-using Resources = Dice.Client.Resources;
 
 /// <summary>
 /// Cell for one invitable social-network friend. Tapping it sends an invite, and a returned

@@ -29,7 +29,7 @@ public static class LocalGameDataExtensions
 		return result;
 	}
 
-	public static LocalGameData Create(Game game)
+	public static LocalGameData Create(this Game game)
 	{
         // player1Forfiet is true only when a resigning id exists and equals the signed-in user's
         // id; otherwise the resignation is counted against player 2.
@@ -56,7 +56,7 @@ public static class LocalGameDataExtensions
 	/// The opponent is always shown as the localized "Local Match" with user id -1. In the winner
 	/// and resigner fields, -1 therefore means player 2's seat.
 	/// </summary>
-	public static GameInfoDto GenerateGameSummary(LocalGameData localGameData)
+	public static GameInfoDto GenerateGameSummary(this LocalGameData localGameData)
 	{
 		int player1TurnCount;
 		int player2TurnCount;
@@ -105,6 +105,41 @@ public static class LocalGameDataExtensions
         }
 
         return gameSummary;
+	}
+
+	/// <summary>
+	/// Rebuilds the saved pass-and-play game. Player 1 is the signed-in user and player 2 the local
+	/// opponent (user id -1); the seat to play is the one ParseGameboards finds.
+	/// </summary>
+	public static Game GenerateLocalGameFromData(LocalGameData localGameData)
+	{
+		int player1TurnCount;
+		int player2TurnCount;
+		bool isPlayer1Turn;
+		ParseGameboards(localGameData, out player1TurnCount, out player2TurnCount, out isPlayer1Turn);
+
+		var summary = localGameData.GenerateGameSummary();
+		var user = CommonServiceFactory.GetService<UserService>().User;
+		var player1 = new PlayerDto { UserId = user.Id, Name = user.Name, DisplayName = user.DisplayName, Score = localGameData.player1Score, LastRoll = localGameData.player1LastRoll, State = ClientGameState.Initial() };
+		var player2 = new PlayerDto { UserId = -1, Name = summary.OpponentName, DisplayName = summary.OpponentDisplayName, Score = localGameData.player2Score, LastRoll = localGameData.player2LastRoll, State = ClientGameState.Initial() };
+		player1.State.GameBoard = localGameData.player1Gameboard;
+		player1.State.TurnCount = player1TurnCount;
+		player2.State.GameBoard = localGameData.player2Gameboard;
+		player2.State.TurnCount = player2TurnCount;
+
+		var game = new Game(new GameDto {
+			GameId = localGameData.gameIdString,
+			Status = summary.Status,
+			LastMove = localGameData.lastMove,
+			LastRoll = summary.LastRoll,
+			WinningPlayerId = summary.WinningPlayerId,
+			ResigningPlayerId = summary.ResigningPlayerId,
+			CurrentPlayerId = isPlayer1Turn ? player1.UserId : player2.UserId,
+			Player1 = player1,
+			Player2 = player2
+		});
+		game.SetLocalStatus(true);
+		return game;
 	}
 
     /// <summary>

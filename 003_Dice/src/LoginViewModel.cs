@@ -9,7 +9,6 @@ using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.UI;
 using RentaFen;
 using Opencoding.CommandHandlerSystem;
-using Stores;
 using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;

@@ -15,8 +15,6 @@ using TorneVik.Common;
 using TorneVik.Common.Modules.Buffs;
 using TorneVik.Dice.Common;
 using TorneVik.Dice.Common.Modules;
-using TorneVik.Dice.Common.Modules.Models;
-using TorneVik.Client.Singletons;
 
 [Dice.Client.RegisteredSingleton("DiceUXV5", (string)null)]
 public class LuckyDiceChallengeManager : PropertyNotifyingMonoBehaviour

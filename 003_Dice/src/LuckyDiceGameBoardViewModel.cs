@@ -4,11 +4,10 @@ using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.UI;
-using Dice.Common;
 using TorneVik.Client.Services;
 using UnityEngine;
 using TorneVik.Common;
-using TorneVik.Common.Errors;
+using static TorneVik.Common.Errors;
 using TorneVik.Dice.Common;
 using TorneVik.Dice.Common.Modules;
 

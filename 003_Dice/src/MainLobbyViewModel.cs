@@ -7,8 +7,6 @@ using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
-using TorneVik.Common.Errors;
-using ScreenOrientation = MojoGUI.MojoGUIScreen.ScreenOrientation;
 
 /// <summary>
 /// Lobby view model that drives the onboarding dialogs and inactive indicators from the onboarding

@@ -1,5 +1,4 @@
 using Dice.Client;
-using Dice.Client.Debugging;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using RentaFen;
@@ -10,7 +9,6 @@ using TorneVik.Client;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
-using TorneVik.Dice.Common.Vanity;
 
 /// <summary>
 /// Backs the match-of-the-day cell. The cell deactivates when there is no user and transitions back

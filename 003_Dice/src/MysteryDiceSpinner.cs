@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using TouchScript;
 using TorneVik.Client.Services;
 
 /// <summary>

@@ -2,12 +2,10 @@ using RentaFen;
 using UnityEngine;
 using TorneVik.Common;
 using System.Text;
-using Opencoding.Shared;
 using Dice.Client;
 using Dice.Client.Analytics;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Game;
-using Dice.Common;
 using TorneVik.Client.Services;
 
 public class NewGameOverlayViewModel : ViewModel

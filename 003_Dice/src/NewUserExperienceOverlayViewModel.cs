@@ -5,10 +5,8 @@ using TorneVik.Common;
 using TorneVik.Dice.Common;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
-using Dice.Common;
 using Dice.Client.Modules.UI;
 using TorneVik.Client.Services;
-using Wellezo.Logging;
 
 /// <summary>
 /// Overlay that shades everything except a highlighted target using two strips, one above it and

@@ -1,17 +1,15 @@
 using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using Dice.Common;
 using Dice.Client;
 using Dice.Client.Modules.Game;
 using TorneVik.Dice;
 using TorneVik.Dice.Common;
-using Dice.Client.Modules.Messaging;
-using Dice.Client.Modules.Onboarding;
 using Dice.Client.Modules.Localization;
 using RentaFen;
 using Dice.Client.Modules.UI;
 using System.Collections.Generic;
+using ServiceFactory = TorneVik.Common.CommonServiceFactory;
 
 public class NextGameCellViewModel : ViewModel 
 {
@@ -208,13 +206,13 @@ public class NextGameCellViewModel : ViewModel
 			
 			if (createView != null)
 			{
-				rootView.Remove(views.CreateGameView, isAnimated: false);
-				rootView.Push(createView, isAnimated: false, isPushingReplaceable: true);
+				rootView.Remove(views.CreateGameView, segueRemovedView: false);
+				rootView.Push(createView);
 				
 				ServiceFactory.GetService<GameboardsLoader>().GetPVPGameboardViewModel(delegate(PVPGameBoardViewModel gameboardView)
 				{
 					// Once the create view is pushed, the gameboard view is taken off the stack.
-					rootView.Remove(gameboardView, isAnimated: false);
+					rootView.Remove(gameboardView, segueRemovedView: false);
 				});
 			}			
 		}

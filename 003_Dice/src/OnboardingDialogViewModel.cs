@@ -1,18 +1,14 @@
 using UnityEngine;
 using RentaFen;
 
-using Dice.Common;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Modules.Time;
 
 
 using TorneVik.Common;
 using TorneVik.Client.Services;
 
-using Wellezo.Logging;
 
-using TorneVik.Client.Services.TopicLogger;
 
 /// <summary>
 /// The dialog text and background come either from a special prompt or from the current onboarding
@@ -31,7 +27,8 @@ public class OnboardingDialogViewModel : ViewModel
 	public enum OnboardingDialogType
 	{
 		Default,
-		ButtonBelow
+		ButtonBelow,
+		BottomLeft
 	};
 	
 	private OnboardingDialogType _dialogType;

@@ -809,7 +809,8 @@ public class OnboardingManager : PropertyNotifyingMonoBehaviour
         RecommendedGamesDismissCard,
         RecommendedGamesPlayCard,
         RecommendedGamesPlayTurn,
-        OnboardingCompleted
+        OnboardingCompleted,
+        RequestPushPermission
     }
 
     public enum OnboardingStepState

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Opencoding.CommandHandlerSystem;
 using RentaFen;
-using Dice.Common;
 using Dice.Client;
 using Dice.Client.Analytics;
 using Dice.Client.Modules.UI;
@@ -419,6 +418,21 @@ public class PVPGameBoardViewModel : BaseGameBoardViewModel
 				CommonServiceFactory.GetService<EndOfTurnOverlayPvpViewModel>().Show(false);
 			}
 		}
+	}
+
+	/// <summary>
+	/// Starts a new pass-and-play game on this board (both boards empty, player 1 to play), unless
+	/// keepCurrentGame is set and the board already holds a local game.
+	/// </summary>
+	public void PrepareLocalGame(bool keepCurrentGame = false)
+	{
+		if (keepCurrentGame && _game != null && _game.IsLocalGame())
+		{
+			return;
+		}
+		var emptyBoard = ClientGameState.Initial().GameBoard;
+		var localGame = LocalGameDataExtensions.Create(Guid.NewGuid().ToString(), emptyBoard, emptyBoard, null, null, false, null, 0, 0);
+		PrepareLocalGame(LocalGameDataExtensions.GenerateLocalGameFromData(localGame));
 	}
 
 	public void PrepareLocalGame(Game game)

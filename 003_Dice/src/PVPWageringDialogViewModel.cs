@@ -671,7 +671,7 @@ public class PVPWageringDialogViewModel : ViewModel
             pvpWageringDialogViewModel.OnCancelCallback = OnCancelCallback;
             pvpWageringDialogViewModel.Refresh();
             pvpWageringDialogViewModel.RaiseAllPropertiesChanged();
-            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, overlay: true, ignoreDuplicates: true);
+            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, isIsolated: true);
         }
     }
 
@@ -689,7 +689,7 @@ public class PVPWageringDialogViewModel : ViewModel
             pvpWageringDialogViewModel.OnCancelCallback = OnCancelCallback;
             pvpWageringDialogViewModel.Refresh();
             pvpWageringDialogViewModel.RaiseAllPropertiesChanged();
-            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, overlay: true, ignoreDuplicates: true);
+            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, isIsolated: true);
         }
     }
 
@@ -706,7 +706,7 @@ public class PVPWageringDialogViewModel : ViewModel
             pvpWageringDialogViewModel.OnCancelCallback = OnCancelCallback;
             pvpWageringDialogViewModel.Refresh();
             pvpWageringDialogViewModel.RaiseAllPropertiesChanged();
-            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, overlay: true, ignoreDuplicates: true);
+            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, isIsolated: true);
         }
     }
 
@@ -723,7 +723,7 @@ public class PVPWageringDialogViewModel : ViewModel
             pvpWageringDialogViewModel.OnCancelCallback = OnCancelCallback;
             pvpWageringDialogViewModel.Refresh();
             pvpWageringDialogViewModel.RaiseAllPropertiesChanged();
-            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, overlay: true, ignoreDuplicates: true);
+            CommonServiceFactory.GetService<RootViewStack>().Push(pvpWageringDialogViewModel, isIsolated: true);
         }
     }
 

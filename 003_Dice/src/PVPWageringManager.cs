@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TorneVik.Client.Services;
-using MojoGUI.TemplateScripts;
 using Opencoding.CommandHandlerSystem;
 using UnityEngine;
 using TorneVik.Common;

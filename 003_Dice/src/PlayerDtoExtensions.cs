@@ -1,21 +1,16 @@
-using Dice.Client.Modules.Cosmetics;
-using Dice.Client.Modules.Commodities;
 using Dice.Client.Modules.Localization;
 using RentaFen;
-using MojoGUI.Controls;
-using MojoGUI.UnityQuickGUI;
 using UnityEngine;
 using TorneVik.Common;
 using TorneVik.Client.Services;
 using TorneVik.Dice.Common;
-using TorneVik.Client.Services.v2;
 
 public static class PlayerDtoExtensions {
 
 	/// <summary>
 	/// Picture URLs are null when the user has no picture.
 	/// </summary>
-	public static PlayerDto FromDiceUserInfo(DiceUserInfo user) {
+	public static PlayerDto FromDiceUserInfo(this DiceUserInfo user) {
 		return new PlayerDto {
 			UserId = user.UserId,
 			Name = user.Name,

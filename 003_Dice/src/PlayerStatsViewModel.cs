@@ -346,7 +346,7 @@ public class PlayerStatsViewModel : RentaFen.ViewModel
 				_playerVanityFrame = texture;
 				RaisePropertyChanged("PlayerVanityFrame", this.PlayerVanityFrame);
 			});
-			string diceCommodityKey = Dice.Client.EquippedVanityItemsExtensions.GetCommodityKeyForVanityDice(_playerDto.EquippedVanityItems);
+			string diceCommodityKey = EquippedVanityItemsExtensions.GetCommodityKeyForVanityDice(_playerDto.EquippedVanityItems);
 			// On the device player's own profile, the locally equipped dice item takes the place
 			// of the key carried in the dto.
 			if (IsDevicePlayer)

@@ -506,11 +506,11 @@ using Object = UnityEngine.Object;
                 if (inventoryCount < requiredCount)
                 {
                     InsufficientInventoryViewModel.Show(
-                        shortOfCount: requiredCount - inventoryCount,
-                        commodityKey: commodityKey,
+                        quantityLacking: requiredCount - inventoryCount,
+                        commodityKeyLacking: commodityKey,
                         actionText: LocalizationManager.GetString("StartDiceDuel", "start a Dice Duel game",
                             "Shown on the insufficient inventory popup when player doesn't have enough inventory to start a dice duel game"),
-                        sourceTrackingId: "BonusRollStore"
+                        storefront: "BonusRollStore"
                     );
 
                     return;

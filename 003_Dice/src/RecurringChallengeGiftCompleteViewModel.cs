@@ -6,7 +6,6 @@ using Dice.Client.Modules.Economy;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Opencoding.CommandHandlerSystem;
-using Opencoding.Shared;
 using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;

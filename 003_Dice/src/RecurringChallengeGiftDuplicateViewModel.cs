@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dice.Client;
-using Dice.Client.Modules.Audio;
-using Dice.Client.Modules.Challenges;
 using Dice.Client.Modules.Economy;
-using Dice.Client.Modules.FeatureFlags;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.UI;
@@ -184,7 +181,7 @@ public class RecurringChallengeGiftDuplicateViewModel : ViewModel
     {
         if (!IsFriendSelected)
         {
-            SelectedFriendProfilePicture = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture();
+            SelectedFriendProfilePicture = CommonServiceFactory.GetService<StaticImages>().DefaultProfilePictureSprite;
         }
         else
         {

@@ -1,7 +1,6 @@
 using System;
 using Dice.Client;
 using Dice.Client.Modules.Economy;
-using Dice.Client.Modules.FeatureFlags;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.UI;
@@ -10,6 +9,7 @@ using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
+using Opencoding.CommandHandlerSystem;
 
 /// <summary>
 /// Invite screen for the gift recipient. It is opened either in-app with game info and a start

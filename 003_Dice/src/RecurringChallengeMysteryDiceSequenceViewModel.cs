@@ -2,7 +2,6 @@ using TorneVik.Client.Services;
 using TorneVik.Common;
 using UnityEngine;
 using RentaFen;
-using MojoGUI.Transitions;
 
 
 /// <summary>

@@ -7,20 +7,14 @@ using Dice.Client.Modules.UI;
 using UnityEngine;
 using TorneVik;
 using TorneVik.Client.Services;
-using TorneVik.Client.Services.Analytics;
 using TorneVik.Common;
-using TorneVik.Common.Models;
 using TorneVik.Dice.Common;
-using TorneVik.Dice.Common.Models;
-using TorneVik.Dice.Common.Models.Results;
 using Object = UnityEngine.Object;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
 using System;
 using Dice.Client.Modules.Game;
 using RentaFen;
-using TorneVik.Common.VanityModels;
-using Dice.Client.Modules.Fastpass;
 using Debug = UnityEngine.Debug;
 
 /// <summary>

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Scheduler;
 using RentaFen;
 
 using TorneVik.Common;
@@ -15,7 +14,6 @@ using TorneVik.Client.Services;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Networking;
 using Dice.Client.Modules.UI;
-using Dice.Client.Models.Social;
 
 
 public class RematchBuddyViewModel : ViewModel

@@ -7,7 +7,6 @@ using RentaFen;
 using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using TorneVik.Common.Animation;
 using TorneVik.Dice.Common;
 
 // ReSharper disable once CheckNamespace

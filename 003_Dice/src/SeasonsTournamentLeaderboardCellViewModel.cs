@@ -2,13 +2,9 @@ using System.Text;
 
 using RentaFen;
 
-using TorneVik.Client.Localization;
 using Dice.Client.Modules.Localization;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
-using TorneVik.Dice.Common.Zodiacs;
-using TorneVik.Common.Requests;
-using TorneVik.Common.Responses;
 using UnityEngine;
 
 using Dice.Client.Modules.Game;

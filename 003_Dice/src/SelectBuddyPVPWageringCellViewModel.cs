@@ -1,7 +1,6 @@
 using UnityEngine;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
-using TorneVik.Dice.Common.Mt.Core;
 using Dice.Client;
 
 /// <summary>

@@ -10,9 +10,8 @@ using Dice.Client.Modules.Economy;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System;
-using Dice.Client.Bootstrap;
+using static Dice.Client.Bootstrap;
 using Cymetec;
-using Store;
 using RentaFen;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
-using TorneVik.Client.Modules.Audio;
 using TorneVik.Common;
-using TorneVik.Dice.Client;
 using Dice.Client;
 
 /// <summary>

@@ -5,14 +5,12 @@ using System.Linq;
 using Dice.Client;
 using UnityEngine;
 using RentaFen;
-using MojoGUiUnity;
 using Dice.Client.Modules;
 using TorneVik.Client.Services;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
-using TorneVik.Client.Services.Storage;
 using Dice.Client.Modules.UI;
 using Dice.Client.Modules.Game;
 

@@ -2,7 +2,6 @@ using System.Text;
 
 using RentaFen;
 
-using TorneVik.Client.Localization;
 using Dice.Client.Modules.Localization;
 using TorneVik.Common;
 using TorneVik.Dice.Common;

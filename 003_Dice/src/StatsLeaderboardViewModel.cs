@@ -9,7 +9,6 @@ using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Networking;
 using TorneVik.Client;
-using TorneVik.Client.Resx;
 using TorneVik.Client.Services;
 
 /// <summary>

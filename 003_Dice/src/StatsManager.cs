@@ -5,7 +5,6 @@ using TorneVik.Common;
 using System.IO;
 using Dice.Client.Modules.Networking;
 using Dice.Client;
-using Dice.Common;
 using Dice.Client.LocalDtos;
 using TorneVik.Dice.Common;
 using System.Linq;

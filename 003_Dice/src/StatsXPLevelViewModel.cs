@@ -1,4 +1,3 @@
-using Assets.Scripts.Scripts.Models;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
 using UnityEngine;

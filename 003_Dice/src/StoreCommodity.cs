@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using TorneVik.Client.Services;
+using TorneVik.Common;
 
 /// <summary>
 /// Plain data holder with no logic or defaults. Reference members start null and numbers start at

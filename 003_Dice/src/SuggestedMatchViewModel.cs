@@ -5,9 +5,8 @@ using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Economy;
-using Dice.Client.Modules.Items;
-using Dice.CommandHandlers_Common;
 using TorneVik.Client.Services;
+using TorneVik.Dice.Common;
 
 /// <summary>
 /// Card for one suggested opponent. Images load only while the GameObject is active; otherwise they
@@ -200,7 +199,7 @@ public class SuggestedMatchViewModel : RentaFen.ViewModel
             // Only the first incentive is shown. For example, quantity 50 gives "Earn 50 "
             // followed by the commodity sprite.
             if (_suggestedMatch != null && _suggestedMatch.Incentives != null && _suggestedMatch.Incentives.Length > 0 && _suggestedMatch.Incentives[0] != null)
-                    return string.Format(LocalizationManager.GetString("SuggestedMatchReward", "Earn {0}", "Displays the reward information in the Match of the Day cell"), _suggestedMatch.Incentives[0].Quantity + " " + CommodityStringHelper.GetColoredSprite(_suggestedMatch.Incentives[0].CommodityKey));
+                    return string.Format(LocalizationManager.GetString("SuggestedMatchReward", "Earn {0}", "Displays the reward information in the Match of the Day cell"), _suggestedMatch.Incentives[0].Quantity + " " + CommodityStringHelper.GetSprite(_suggestedMatch.Incentives[0].CommodityKey));
 
             return string.Empty;
         }

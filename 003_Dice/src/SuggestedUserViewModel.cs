@@ -7,8 +7,6 @@ using TorneVik.Common;
 using TorneVik.Client.Services;
 using TorneVik.Dice.Common;
 using Dice.Client;
-using Dice.Client.Models.Social;
-using Dice.Client.Models.Vanity;
 
 
 

@@ -14,9 +14,6 @@ using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
 using Dice.Client.DiceMasters;
-using Dice.Client.Modules.Id;
-using Dice.Client.Modules.Tutorial;
-using TorneVik.Dice.Common.DiceMasters;
 
 
 //////Warning! This class contains a state machine decoupled from the GameObject it is attached to.
@@ -152,7 +149,7 @@ public class SuggestedUsersViewModel : ViewModel
             yield return new WaitForSeconds(1);
             if (_suggestedUsersManager.NextRefresh.Value <= NetworkService.ApproximateServerTime)
             {
-                _suggestedUsersManager.UpdateSuggestedUsers(forceUpdate:false);
+                _suggestedUsersManager.UpdateSuggestedUsers(refresh:false);
                 _updateTimerRoutine = null;
                 yield break;
             }
@@ -370,7 +367,7 @@ public class SuggestedUsersViewModel : ViewModel
         }
         else if (SuggestedUsersNeedReload || !SuggestedUsersAvailable)
         {
-            _suggestedUsersManager.UpdateSuggestedUsers(forceUpdate:true);
+            _suggestedUsersManager.UpdateSuggestedUsers(refresh:true);
         }
     }
 

@@ -1,14 +1,11 @@
 using UnityEngine;
 
 using Dice.Client.Modules.UI;
-using Dice.Client.Modules.Navigation;
 using Dice.Client.Modules.Localization;
 
 using TorneVik.Client.Services;
 
 using TorneVik.Common;
-using TorneVik.Common.Commands;
-using TorneVik.Client.RestSharp;
 using Dice.Client.Analytics;
 
 /// <summary>

@@ -179,7 +179,7 @@ public class TournamentCellViewModel : RentaFen.ViewModel
                 return null;
             }
 
-            return string.Format("{0}{1}", _tournament.TournamentMetadata.EntryCost[0].Quantity, _tournament.TournamentMetadata.EntryCost[0].Key.GetSprite(offset: -5));
+            return string.Format("{0}{1}", _tournament.TournamentMetadata.EntryCost[0].Quantity, _tournament.TournamentMetadata.EntryCost[0].Key.GetSprite());
         }
     }
 
@@ -192,7 +192,7 @@ public class TournamentCellViewModel : RentaFen.ViewModel
                 return null;
             }
 
-            return string.Format("{0}{1}", _tournament.TournamentMetadata.EntryCost[1].Quantity, _tournament.TournamentMetadata.EntryCost[1].Key.GetSprite(offset: -5));
+            return string.Format("{0}{1}", _tournament.TournamentMetadata.EntryCost[1].Quantity, _tournament.TournamentMetadata.EntryCost[1].Key.GetSprite());
         }
     }
 

@@ -2,7 +2,6 @@ using RentaFen;
 using System;
 using TorneVik.Common;
 using TorneVik.Client.Services;
-using TorneVik.Common.Data;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Game;
 using Dice.Client;
@@ -294,7 +293,7 @@ public class TournamentGameBoardViewModel : BaseGameBoardViewModel {
                                 Message = LocalizationManager.GetString("InventoryRefreshErrorMessage", "We ran into an error while updating your account. Please try again in a moment.", "Shown as the body of a popup message when there's an error refreshing the player's inventory")
                             });
                         }
-                    }), NetworkRequestPriority.Normal);
+                    }, NetworkRequestPriority.Normal));
                     DomainEvents.Raise(new EndOfTurnoverlayShownEvent { NumTurnsWaitingOnMe = YourTurnGames.NullSafeCount(), Action = EndOfTurnoverlayShownEvent.EndOfTurnAction.PlayTournamentTurn });
                 }
                 // Cleared on both paths. The error path also clears it before raising its alert.

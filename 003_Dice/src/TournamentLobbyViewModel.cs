@@ -256,7 +256,7 @@ public class TournamentLobbyViewModel : ViewModel
         {
             // Sorted cheapest first. OrderBy is stable, so tournaments with equal cost keep the
             // manager's order. ToList snapshots the list before items are yielded.
-            var sortedTournaments = _tournamentManager.Tournaments
+            var sortedTournaments = _tournamentManager.ActiveTournaments
                 .OrderBy(dto => _tournamentManager.GetTournamentCostQuantity(dto))
                 .ToList();
 

@@ -74,7 +74,7 @@ public class TournamentViewModel : ViewModel
         if (_tm != null && _tournament != null)
         {
             // Entry is requested by metadata Id, not by the DTO.
-            _tm.EnterTournament(_tournament.TournamentMetadata.Id);
+            _tm.EnterTournament(_tournament.TournamentMetadata.Id, StartContext.Tournament);
         }
         else
         {

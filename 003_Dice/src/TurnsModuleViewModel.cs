@@ -249,7 +249,7 @@ public class TurnsModuleViewModel : ViewModel
         if (_rematchBuddiesModel != null) {
             // Tags the buddies view with this class name, so it knows which screen opened it.
             _rematchBuddiesModel.InvokedFrom = typeof(TurnsModuleViewModel).Name;
-            CommonServiceFactory.GetService<RootViewStack>().Push (_rematchBuddiesModel, preCache: true);
+            CommonServiceFactory.GetService<RootViewStack>().Push (_rematchBuddiesModel);
             RaiseTrigger ("GameCellClickSFX");
         }
     }

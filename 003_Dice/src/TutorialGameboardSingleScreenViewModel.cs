@@ -1,4 +1,5 @@
 using RentaFen;
+using Dice.Client;
 using UnityEngine;
 using TorneVik.Common;
 using TorneVik.Dice.Common;

@@ -605,6 +605,18 @@ public class TutorialGameboardViewModel : DMSGameBoardViewModel
 		IsNavigationLocked = true;
 	}
 	
+	/// <summary>
+	/// The tutorial's game: the player against the tutorial opponent, both boards empty, the
+	/// player to roll first.
+	/// </summary>
+	private void CreateBasicGameData() {
+		var user = CommonServiceFactory.GetService<UserService>().User;
+		var player = new PlayerDto { UserId = user.Id, Name = user.Name, DisplayName = user.DisplayName, State = ClientGameState.Initial() };
+		var opponentName = LocalizationManager.GetString("TutorialOpponentName", "Tutor", "Name of the opponent in the tutorial game");
+		var opponent = new PlayerDto { UserId = -1, Name = opponentName, DisplayName = opponentName, State = ClientGameState.Initial() };
+		Game = new Dice.Client.Modules.Game.Game(new GameDto { GameId = "tutorial", Status = GameStatus.Playing, CurrentPlayerId = user.Id, Player1 = player, Player2 = opponent });
+	}
+
 	public override void Show(bool ignoreOngoingTransition=false) {
         CommonServiceFactory.GetService<RootViewStack>().Push(this, false);
 		IsVisible = true;
@@ -728,7 +740,7 @@ public class TutorialGameboardViewModel : DMSGameBoardViewModel
 		if(!user.IsLoggedIn)
 		{
 			CommonServiceFactory.GetService<SceneLoader>().LoadSceneForViewModel<LoginViewModel>( (vm) => {
-				LoginViewModel.Show();
+				LoginViewModel.Show(this, null);
 			});
 			
 			DomainEvents.Raise(new TutorialCompletedEvent(){Skipped = true});

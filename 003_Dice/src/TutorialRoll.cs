@@ -1,4 +1,3 @@
-using Dice.Client.Modules.Tutorial;
 using System;
 using UnityEngine;
 using TorneVik.Dice.Common;

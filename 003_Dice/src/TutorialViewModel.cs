@@ -6,7 +6,6 @@ using TorneVik.Client.Services;
 using System.Collections;
 using System.Collections.Generic;
 using Dice.Client;
-using Dice.Client.ODBuddies.Configuration;
 
 /// <summary>
 /// Landing screen shown to players who are not logged in. For logged-in players it destroys itself
@@ -107,7 +106,7 @@ public class TutorialViewModel : ViewModel
         CommonServiceFactory.GetService<SceneLoader>().LoadSceneForViewModel<LoginViewModel>(
             (vm) =>
             {
-                LoginViewModel.Show();
+                LoginViewModel.Show(this, null);
             });
 
         DomainEvents.Raise(new TutorialCompletedEvent { Skipped = true });

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Dice.Client.CommodityManagement;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.UI;
 using Dice.Client.Modules.Networking;

@@ -1,6 +1,3 @@
-using Dice.Common;
-using Dice.Common.Player;
-using Dice.Client.Message;
 using RentaFen;
 using System.Collections;
 using System.Collections.Generic;

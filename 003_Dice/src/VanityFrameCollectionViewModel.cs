@@ -1,7 +1,4 @@
 using Dice.Client;
-using Dice.Common;
-using Dice.Common.Player;
-using Dice.Client.Message;
 using RentaFen;
 using System.Collections;
 using System.Collections.Generic;

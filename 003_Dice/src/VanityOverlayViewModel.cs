@@ -7,7 +7,6 @@ using UnityEngine;
 using Dice.Client;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using TorneVik.Common.Utils;
 
 /// <summary>
 /// Paged detail overlay. It shows a single starting cell at once, then swaps in the full scroll

@@ -6,7 +6,6 @@ using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Economy;
 using System;
 using TorneVik.Client.Services;
-using Dice.CommandHandlers_Common;
 using TorneVik.Common.RecurringChallenges;
 
 /// <summary>

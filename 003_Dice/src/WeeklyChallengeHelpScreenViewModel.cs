@@ -1,10 +1,8 @@
 using Dice.Client;
-using Dice.Client.Modules.Bootstrap;
 using Dice.Client.Modules.Economy;
 using Dice.Client.Modules.Localization;
 using RentaFen;
 using UnityEngine;
-using UnityEngine.Experimental.UIElements;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Common.PrizeBoxes;

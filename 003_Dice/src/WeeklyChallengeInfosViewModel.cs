@@ -4,17 +4,10 @@ using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Common.RecurringChallenges;
 using TorneVik.Dice.Common;
-using TorneVik.Dice.Common.Inboxes;
-using TorneVik.Dice.Common.Inboxes.Items;
 using Dice.Client;
 using Dice.Client.Modules.Economy;
 using Dice.Client.Modules.Localization;
 using RentaFen;
-using Opencoding.Logging;
-using TorneVik.Dice.Common.Economy;
-using TorneVik.Client.Services.General;
-using Dice.Client.ServiceRouter;
-using TorneVik.Client.Services.Logging;
 
 /// <summary>
 /// View model for the weekly prize dialog. Values reach the view only through RaisePropertyChanged,

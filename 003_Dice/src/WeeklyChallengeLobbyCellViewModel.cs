@@ -2,9 +2,7 @@ using UnityEngine;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
 using RentaFen;
-using TorneVik.Client.GeneralUI;
 using TorneVik.Common;
-using TorneVik.Dice.Common.Progression.Stats;
 using TorneVik.Dice.Common;
 
 /// <summary>

@@ -8,7 +8,6 @@ using TorneVik.Client;
 using Dice.Client;
 using System.Collections.Generic;
 using TorneVik.Client.Services;
-using TorneVik.Client.UI.Language;
 using TorneVik.Common;
 using TorneVik.Common.RecurringChallenges;
 using Opencoding.CommandHandlerSystem;
@@ -30,6 +29,7 @@ public class WeeklyChallengeLobbyViewModel : ScrollableLobbyViewModel<WeeklyChal
 	private Sprite _playerRankSprite;
 	private int _playerRank;
 	private int _previousPlayerIndex = -1;
+	private IndeterminateOperation _op;
 	private int _playerIndex = -1;
 	protected bool _playerAnchorLeft;
 

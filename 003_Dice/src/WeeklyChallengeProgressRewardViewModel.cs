@@ -247,7 +247,7 @@ public class WeeklyChallengeProgressRewardViewModel : ViewModel
                     {
 	                    CommonServiceFactory.GetService<VanityItemManager>().UpdateVanityItems();
                     }
-                }), NetworkRequestPriority.High); // high priority
+                }, NetworkRequestPriority.High)); // high priority
             }
         });
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace TorneVik.Client.Services
 {
     /// <summary>
-    /// Device info read from the engine: platform, store, app version and locale.
+    /// Device info read from the engine: platform, store, OS, device model, app version and locale.
     /// </summary>
     public class UnityDeviceInfo : DeviceInfo
     {
@@ -16,6 +16,8 @@ namespace TorneVik.Client.Services
             BuildType = buildType;
             Version = GetAppVersion(false);
             Locale = GetLocale();
+            OS = SystemInfo.operatingSystem;
+            Device = SystemInfo.deviceModel;
 
             switch (Application.platform)
             {

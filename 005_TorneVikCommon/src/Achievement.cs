@@ -8,7 +8,6 @@ namespace TorneVik.Common
 	/// An achievement definition: what is tracked, how much completes it and what it rewards.
 	/// </summary>
 	[ProtoContract]
-	[ProtoInclude(100, typeof(AchievementWithProgress))]
 	public class Achievement
 	{
 		[ProtoMember(1)]

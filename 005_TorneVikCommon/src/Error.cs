@@ -10,7 +10,6 @@ namespace TorneVik.Common
     /// </summary>
     [Serializable]
     [ProtoContract]
-    [ProtoInclude(100, typeof(FacebookError))]
     public class Error
     {
         [ProtoMember(1)]

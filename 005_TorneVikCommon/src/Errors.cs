@@ -69,6 +69,12 @@ namespace TorneVik.Common
             public static readonly Error TowerExpired = new Error(9002, "The tower has expired.", HttpStatusCode.Gone);
         }
 
+        public static class BossChallenge
+        {
+            public static readonly Error BossChallengeNotFound = new Error(11001, "The challenge was not found.", HttpStatusCode.NotFound);
+            public static readonly Error BossChallengeGameAlreadyActive = new Error(11002, "The challenge already has a game in progress.", HttpStatusCode.Conflict);
+        }
+
         public static class Autologin
         {
             public static readonly Error Aborted = new Error(10001, "The automatic login was aborted.", HttpStatusCode.BadRequest);

@@ -29,5 +29,14 @@ namespace TorneVik.Common
 
         [ProtoMember(7)]
         public string DetailsPageButtonDeepLinkUrl { get; set; }
+
+        [ProtoMember(8)]
+        public string IconUrl { get; set; }
+
+        [ProtoMember(9)]
+        public string ButtonText { get; set; }
+
+        [ProtoMember(10)]
+        public string DeepLinkUrl { get; set; }
     }
 }

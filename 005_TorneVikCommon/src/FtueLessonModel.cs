@@ -6,9 +6,9 @@ namespace TorneVik.Common
     public class FtueLessonModel
     {
         /// <summary>
-        /// Without a ProtoMember attribute, Id is not serialized, so lessons arrive with Id zero.
+        /// Without a ProtoMember attribute, Id is not serialized, so lessons arrive with Id null.
         /// </summary>
-        public int Id { get; set; }
+        public string Id { get; set; }
         [ProtoBuf.ProtoMember(2)]
         public string Name { get; set; }
         [ProtoBuf.ProtoMember(3)]

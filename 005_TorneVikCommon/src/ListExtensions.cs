@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -39,6 +40,39 @@ namespace TorneVik.Common
         public static T Get<T>(this IList<T> list, int index, T defaultValue)
         {
             return list != null && index >= 0 && index < list.Count ? list[index] : defaultValue;
+        }
+
+        /// <summary>
+        /// The element with the largest key; on an empty sequence, default when defaultIfEmpty is
+        /// set, otherwise an InvalidOperationException.
+        /// </summary>
+        public static T MaxBy<T, TKey>(this IEnumerable<T> source, Func<T, TKey> selector, bool defaultIfEmpty)
+        {
+            var comparer = Comparer<TKey>.Default;
+            bool found = false;
+            T best = default(T);
+            TKey bestKey = default(TKey);
+            foreach (var item in source)
+            {
+                var key = selector(item);
+                if (!found || comparer.Compare(key, bestKey) > 0)
+                {
+                    best = item;
+                    bestKey = key;
+                    found = true;
+                }
+            }
+            if (!found && !defaultIfEmpty)
+                throw new InvalidOperationException("Sequence contains no elements");
+            return best;
+        }
+    
+        /// <summary>
+        /// Adds the entry, or replaces the value already under the key.
+        /// </summary>
+        public static void Set<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            dictionary[key] = value;
         }
     }
 }

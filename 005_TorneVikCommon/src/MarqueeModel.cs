@@ -48,5 +48,11 @@ namespace TorneVik.Common
 
         [ProtoMember(13)]
         public List<RewardModel> Rewards { get; set; }
+
+        [ProtoMember(14)]
+        public int HideDuration { get; set; }
+
+        [ProtoMember(15)]
+        public string Metadata { get; set; }
     }
 }

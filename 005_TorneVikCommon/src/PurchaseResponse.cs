@@ -3,11 +3,13 @@ using ProtoBuf;
 namespace TorneVik.Common
 {
     /// <summary>
-    /// The outcome of a store purchase; the client reads only the envelope's error.
+    /// The outcome of a store purchase: the inventory transaction it made.
     /// </summary>
     [ProtoContract]
     [ProtobufGenericType(typeof(Response<>))]
     public class PurchaseResponse
     {
+        [ProtoMember(1)]
+        public InventoryTransactionResponse TransactionResponse { get; set; }
     }
 }

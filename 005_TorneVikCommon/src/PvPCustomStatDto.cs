@@ -8,9 +8,6 @@ namespace TorneVik.Common
     /// games it covers. Subclasses add their values from tag 101.
     /// </summary>
     [ProtoContract]
-    [ProtoInclude(10, typeof(BiggestBlowoutStatDto))]
-    [ProtoInclude(11, typeof(CloseGamesStatDto))]
-    [ProtoInclude(12, typeof(ClosestGameStatDto))]
     public class PvPCustomStatDto
     {
         [ProtoMember(1)]

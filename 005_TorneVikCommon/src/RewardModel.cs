@@ -6,7 +6,6 @@ namespace TorneVik.Common
 	/// A quantity of a commodity given as a reward.
 	/// </summary>
 	[ProtoContract]
-	[ProtoInclude(100, typeof(GrantedRewardDto))]
 	public class RewardModel : ICommodityReward
 	{
 		[ProtoMember(1)]
@@ -14,5 +13,8 @@ namespace TorneVik.Common
 
 		[ProtoMember(2)]
 		public int Quantity { get; set; }
+
+		[ProtoMember(3)]
+		public string CategoryKey { get; set; }
 	}
 }

@@ -6,8 +6,6 @@ namespace TorneVik.Common
 	/// A commodity and its quantity, as a tournament entry cost or prize.
 	/// </summary>
 	[ProtoContract]
-	[ProtoInclude(100, typeof(CappedTournamentCommodity))]
-	[ProtoInclude(200, typeof(RangedTournamentCommodity))]
 	public class TournamentCommodity : ICommodityDecimalReward
 	{
 		[ProtoMember(1)]

@@ -456,6 +456,7 @@ namespace RentaFen {
           RealizeAnimationInstances(fromAnimationTypes, fromAnimations);
 
           RealizeAnimationInstances(extraOutAnimations, fromAnimations);
+          SetAnimationTargets(fromAnimations, From, AnimationDirection.Out);
         }
 
         foreach (var anim in fromAnimations) {
@@ -474,11 +475,31 @@ namespace RentaFen {
           RealizeAnimationInstances(toAnimationTypes, toAnimations);
 
           RealizeAnimationInstances(extraInAnimations, toAnimations);
+          SetAnimationTargets(toAnimations, To, AnimationDirection.In);
         }
 
         foreach (var anim in toAnimations) {
           yield return anim;
         }
+      }
+    }
+
+    /// <summary>
+    /// Each animation moves the view of its side: out for `From`, in for `To`. A side without a
+    /// view has nothing to animate, so its animations are dropped.
+    /// </summary>
+    private void SetAnimationTargets(HashSet<MojoAnimation> animations, ViewModel view, AnimationDirection direction) {
+      if (view == null) {
+        foreach (var anim in animations) {
+          Destroy(anim);
+        }
+        animations.Clear();
+        return;
+      }
+
+      foreach (var anim in animations) {
+        anim.Target = view.GetComponent<RectTransform>();
+        anim.Direction = direction;
       }
     }
 

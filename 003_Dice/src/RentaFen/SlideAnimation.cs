@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using ExtensionMethods;
 
 namespace RentaFen {
     public class SlideAnimation : MojoAnimation {

@@ -31,7 +31,10 @@ namespace TorneVik.Common.Presence
         ///   is interested in playing [now].
         /// </summary>
         [ProtoEnum]
-        Green
+        Green,
+
+        Online = Green,
+        Offline = Yellow
 
     }
 }

@@ -29,6 +29,7 @@ namespace Facebook.Unity
 
     public interface IAppRequestResult : IResult
     {
+        string RequestID { get; }
         IEnumerable<string> To { get; }
     }
 
@@ -37,6 +38,8 @@ namespace Facebook.Unity
         public string Error { get; set; }
 
         public bool Cancelled { get; set; }
+
+        public string RequestID { get; set; }
 
         public string RawResult
         {

@@ -91,6 +91,11 @@ namespace UnityEngine.UI
             }
         }
 
+        public virtual void StopMovement()
+        {
+            velocity = Vector2.zero;
+        }
+
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
         }

@@ -6,7 +6,6 @@ using Dice.Client.Modules;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Modules.Purchasing;
 using Dice.Client.Modules.UI;
 using LeanplumSDK;
 using Opencoding.CommandHandlerSystem;

@@ -1,18 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Dice.Client.Modules.Input;
 using TorneVik.Client.Services;
 using UnityEngine;
 using TorneVik.Common;
 using Opencoding.CommandHandlerSystem;
 using TorneVik.Services.Networking;
 using ProtoBuf.Meta;
-using TorneVik.Common.Cache;
 using RentaFen;
-using Opencoding.Shared;
 using Dice.Client.Modules.Networking;
-using TorneVik.Client.Services.Extensions;
 using TorneVik.Dice.Common;
 using System.Reflection;
 using System.Linq;
@@ -145,7 +141,7 @@ namespace Dice.Client
                     AppConfig.IsTorneVikServicesInitialized = true;
                 });
 
-            var typeModel = (TypeModel)Activator.CreateInstance("Dice.Client.Serializers", "Dice.Client.Serializers").Unwrap();
+            var typeModel = (TypeModel)System.Activator.CreateInstance("Dice.Client.Serializers", "Dice.Client.Serializers").Unwrap();
             if (typeModel == null)
             {
                 Debug.LogError("Failed to load Dice.Client.Local.Serializers.dll - you should generate it with the Tools menu and rebuild - if this is a device build, then ensure it is being included in the build (e.g. check link.xml)");
@@ -404,7 +400,7 @@ namespace Dice.Client
 // "weak" mappings to reduce coupling - this pattern also works in terms of a domain intents architecture
 public static class DataTransferObjectShims
 {
-    public static TorneVik.Dice.Common.PlayerDto UserInfoToPlayerDto(TorneVik.Common.UserInfo userInfo)
+    public static TorneVik.Dice.Common.PlayerDto UserInfoToPlayerDto(this TorneVik.Common.UserInfo userInfo)
     {
         return new TorneVik.Dice.Common.PlayerDto
         {
@@ -419,7 +415,7 @@ public static class DataTransferObjectShims
         };
     }
 
-    public static TorneVik.Dice.Common.PlayerDto GameInfoOpponentToPlayerDto(TorneVik.Dice.Common.GameInfoDto gameData)
+    public static TorneVik.Dice.Common.PlayerDto GameInfoOpponentToPlayerDto(this TorneVik.Dice.Common.GameInfoDto gameData)
     {
         return new TorneVik.Dice.Common.PlayerDto
         {
@@ -434,7 +430,7 @@ public static class DataTransferObjectShims
         };
     }
 
-    public static TorneVik.Dice.Common.PlayerDto DeviceUserInfoToPlayerDto(TorneVik.Common.DeviceUserDto deviceUser)
+    public static TorneVik.Dice.Common.PlayerDto DeviceUserInfoToPlayerDto(this TorneVik.Common.DeviceUserDto deviceUser)
     {
         return new TorneVik.Dice.Common.PlayerDto
         {

@@ -7,6 +7,7 @@ using UnityEngine;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
+using MessageCreateRequest = TorneVik.Dice.Common.MessageCreateRequest;
 
 namespace Dice.Client
 {

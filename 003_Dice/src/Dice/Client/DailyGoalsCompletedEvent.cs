@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dice.Common;
 using TorneVik.Common;
 
 namespace Dice.Client

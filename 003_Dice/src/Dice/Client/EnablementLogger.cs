@@ -1,7 +1,6 @@
 using UnityEngine;
 using TorneVik.Common;
 using TorneVik.Client.Services;
-using Dice.Common;
 
 namespace Dice.Client
 {

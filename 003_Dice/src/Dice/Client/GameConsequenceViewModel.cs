@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using Dice.Common;
 using Dice.Client.Modules.UI;
 using Dice.Client.Modules.Localization;
 

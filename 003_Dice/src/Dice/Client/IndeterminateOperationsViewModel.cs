@@ -1,6 +1,5 @@
 using RentaFen;
 using UnityEngine;
-using TorneVik.Common.Serialization;
 using System.Collections.Generic;
 using TorneVik.Client.Services;
 
@@ -20,7 +19,7 @@ namespace Dice.Client
 			DomainEvents.RegisterDomainEventHandler<IndeterminateOperationChangedEvent>(evt =>
 				{
 					var prevCount = _operations.Count;
-					if(evt.Operation.CurrentStatus == IndeterminateOperation.Status.Ongoing)
+					if(evt.Operation.CurrentStatus == IndeterminateOperation.Status.Underway)
 					{
 						// Using a set means a repeated Ongoing event for the same operation is not
 						// counted twice, and removing an unknown operation does nothing.

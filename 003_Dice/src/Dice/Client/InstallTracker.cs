@@ -1,10 +1,7 @@
 using UnityEngine;
 using TorneVik.Common;
 using TorneVik.Client.Services;
-using Dice.Client.Modules.Metrics;
 using Dice.Client.Modules.Localization;
-using Dice.Client.State;
-using Dice.Client.Modules.Configuration;
 using Cymetec;
 
 namespace Dice.Client

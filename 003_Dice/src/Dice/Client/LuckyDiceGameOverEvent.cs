@@ -3,7 +3,6 @@ using Dice.Client.Modules.Achievements;
 using Dice.Client.Modules.Game;
 using TorneVik.Common.Modules.Buffs;
 using TorneVik.Dice.Common;
-using Dice.Client.Modules.Singleplayer;
 
 namespace Dice.Client
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 using RentaFen;
 
-using Dice.Common;
 using Dice.Client;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Modules.Time;
 
 using System.Collections;
 using System.Collections.Generic;
@@ -12,9 +10,7 @@ using System.Collections.Generic;
 using TorneVik.Common;
 using TorneVik.Client.Services;
 
-using Wellezo.Logging;
 
-using TorneVik.Client.Services.TopicLogger;
 
 namespace Dice.Client
 {

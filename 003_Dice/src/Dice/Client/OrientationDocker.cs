@@ -73,7 +73,7 @@ namespace Dice.Client
 					ViewModel viewModel = GetComponent<ViewModel>();
 					if (viewModel != null)
 					{
-						rootViewStack.Remove(viewModel, setDirty: true);
+						rootViewStack.Remove(viewModel);
 					}
 
 					_rectTransform.SetParent(dockingPort);

@@ -1,4 +1,3 @@
-using Dice.Client.Modules.Login;
 using RentaFen;
 using Cymetec;
 using System.Collections;

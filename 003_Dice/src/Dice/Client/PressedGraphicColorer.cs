@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TorneVik.Client.Services;
 using TorneVik.Common;
-using TorneVik.Common.Logging;
 
 namespace Dice.Client
 {

@@ -4,7 +4,6 @@ using Opencoding.CommandHandlerSystem;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using System.Linq;
-using Dice.Client.Modules.Push;
 
 namespace Dice.Client
 {

@@ -1,17 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TorneVik.Client.Services;
-using TorneVik.Client.Services.Api.Common;
-using TorneVik.Client.Services.Animation;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.UI;
-using Dice.Client.Modules.Input;
 using Dice.Client.Modules.Localization;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Utilities;
-using Dice.Client.Modules.Analytics;
 
 namespace Dice.Client
 {

@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using Dice.Common;
 using RentaFen;
 using Newtonsoft.Json;
 using Cymetec;
 using UnityEngine;
-using TorneVik.Client.Modules.Audio;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;

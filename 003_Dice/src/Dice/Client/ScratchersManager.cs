@@ -201,7 +201,7 @@ namespace Dice.Client
                     scratcherViewModel.ResetScratcher();
                     // forcePush and allowDuplicate let the scratcher view be pushed even if one is
                     // already on the stack.
-                    TorneVik.Common.CommonServiceFactory.GetService<RootViewStack>().Push(scratcherViewModel, forcePush: true, allowDuplicate: true);
+                    TorneVik.Common.CommonServiceFactory.GetService<RootViewStack>().Push(scratcherViewModel, false, true, true);
                 });
         }
 

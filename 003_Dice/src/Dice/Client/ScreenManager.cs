@@ -3,7 +3,6 @@ using RentaFen;
 using UnityEngine;
 using UnityEngine.UI;
 using TorneVik.Common;
-using TorneVik.Common.Logging;
 
 namespace Dice.Client
 {

@@ -1,4 +1,3 @@
-using Dice.Client.Modules.Logging;
 using RentaFen;
 using TorneVik.Client.Services;
 

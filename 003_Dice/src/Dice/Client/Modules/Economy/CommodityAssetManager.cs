@@ -242,7 +242,7 @@ namespace Dice.Client.Modules.Economy
             }
         }
 
-        public void ReleaseDiceTextures(bool opponent)
+        public void ReleaseDiceTextures(bool opponent = false)
         {
         }
     

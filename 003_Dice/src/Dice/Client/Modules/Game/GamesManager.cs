@@ -1,4 +1,3 @@
-using Leanplum;
 using Opencoding.CommandHandlerSystem;
 using System;
 using System.Collections;
@@ -1195,7 +1194,7 @@ namespace Dice.Client.Modules.Game
             }
             else
             {
-                var newGameInfo = new GameInfoDto(game);
+                var newGameInfo = GameInfoDtoExtensions.FromGame(game);
 
                 // Tournament fields are copied only when a new summary is created and only when a
                 // tournament type is set.
@@ -1414,7 +1413,7 @@ namespace Dice.Client.Modules.Game
                 },
 				IsConfirm = true,
                 CustomData = new CustomAlertPayload(
-                    _game.IsGiftingGame ? CustomAlertPayload.AlertType.GiftForfiet : CustomAlertPayload.AlertType.Forfiet,
+                    _game.IsGiftingGame ? CustomAlertPayload.AlertType.GiftForfeit : CustomAlertPayload.AlertType.Default,
                     new Dictionary<string, object>{
                         {"IsGiftGameForfeit", _game.IsGiftingGame },
                         {"IsGiftGameRecipientPlayer", (_game.Player1.UserId != CommonServiceFactory.GetService<UserService>().User.Id)}

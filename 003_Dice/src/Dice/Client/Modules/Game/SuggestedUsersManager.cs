@@ -11,7 +11,6 @@ using TorneVik.Common;
 using TorneVik.Dice.Common;
 using System.Globalization;
 using Dice.Client.Modules.Networking;
-using Dice.Client.Modules.Notifier;
 using Dice.Client.Modules.Localization;
 
 namespace Dice.Client.Modules.Game

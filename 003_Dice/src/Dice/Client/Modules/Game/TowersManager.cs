@@ -8,14 +8,11 @@ using TorneVik.Client.Services;
 using TorneVik.Dice.Common;
 using Dice.Client.Modules.Networking;
 using Dice.Client.Modules.UI;
-using Dice.Client.Notifications.Views;
-using Dice.Client.Modules.Ads;
-using Dice.Client.Modules.Tracking;
 using Dice.Client.Modules.Localization;
-using Dice.Client.Models;
 using System.Linq;
 using Dice.Client.DiceMasters;
 using System.Text;
+using JetBrains.Annotations;
 
 namespace Dice.Client.Modules.Game
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dice.Client.Modules.Analytics;
-using Dice.Client.Modules.Settings;
 using Newtonsoft.Json;
 using Cymetec;
 using UnityEngine;

@@ -8,7 +8,7 @@ namespace Dice.Client.Modules.Localization
     /// </summary>
     public static class RollCategoryLocalizedNames
     {
-		public static string GetLocalizedName(RollCategory cat) {
+		public static string GetLocalizedName(this RollCategory cat) {
 			// Categories with no case below return an empty string.
 			var result = string.Empty;
 			switch (cat) {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Text;
-using Dice.Client.Modules.Buffs;
 using Dice.Client.Modules.Game;
 using UnityEngine;
 using TorneVik.Client.Services;
@@ -12,11 +11,11 @@ using TorneVik.Common.Modules.Buffs;
 using TorneVik.Common.PrizeBoxes;
 using TorneVik.Common.RecurringChallenges;
 using TorneVik.Dice.Common;
-using TorneVik.Dice.Common.Buffs;
 using TorneVik.Dice.Common.GiftingGame;
 using TorneVik.Dice.Common.Modules;
 using CommonServiceFactory = TorneVik.Common.CommonServiceFactory;
 using Game = Dice.Client.Modules.Game.Game;
+using MessageCreateRequest = TorneVik.Dice.Common.MessageCreateRequest;
 using HttpMethod = TorneVik.Common.HttpMethod;
 using TournamentSeasonsResponse = TorneVik.Common.TournamentSeasons.TournamentSeasonsResponse;
 
@@ -236,7 +235,7 @@ namespace Dice.Client.Modules.Networking
         /// Sends one turn for a PvP game. The accepted, declined and resigned flags are sent
         /// exactly as given, and this method does not check that they make sense together.
         /// </summary>
-        public NetworkRequest SubmitTurn(Game game, ClientGameState state, ulong stateVersion, bool accepted, bool declined, bool resigned, bool usedBonusRoll, bool disableRollValidation, Action<Response<GameGetResponse>> callback)
+        public NetworkRequest SubmitTurn(Dice.Client.Modules.Game.Game game, ClientGameState state, ulong stateVersion, bool accepted, bool declined, bool resigned, bool usedBonusRoll, bool disableRollValidation, Action<Response<GameGetResponse>> callback)
         {
             var turn = new TurnCreateRequest
             {

@@ -1,0 +1,9 @@
+namespace Dice.Client
+{
+    public enum FullscreenTransitionState
+    {
+        Idle,
+        In,
+        Out
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+using TorneVik.Dice.Common;
+
+namespace Dice.Client.LocalDtos
+{
+    /// <summary>
+    /// Suggested opponents saved between launches.
+    /// </summary>
+    [ProtoContract]
+    public class SuggestedUsersCache
+    {
+        public SuggestedUsersCache()
+        {
+            LastRefreshed = DateTime.UtcNow;
+        }
+
+        [ProtoMember(1)]
+        public DateTime LastRefreshed { get; set; }
+
+        [ProtoMember(2)]
+        public List<SuggestedUser> SuggestedUsers { get; set; }
+
+        [ProtoMember(3)]
+        public SuggestedUser MatchOfTheDay { get; set; }
+    }
+}

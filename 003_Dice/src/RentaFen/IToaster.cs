@@ -1,0 +1,4 @@
+namespace RentaFen {
+	public interface IToaster {
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of toast shown by the achievement toast view.
+/// </summary>
+public enum ToastType
+{
+    NotSet,
+    Achievement,
+    RankedGameOver,
+    Reward
+}

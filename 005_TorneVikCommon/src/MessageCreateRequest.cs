@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace TorneVik.Common
+{
+    [ProtoContract]
+    public class MessageCreateRequest : Request
+    {
+    }
+}
