@@ -1,4 +1,5 @@
 // Stands in for the Unity engine: the bridge to Java objects, which exists only in an Android player.
+// There is no Android here, so calls do nothing and give default values.
 using System;
 
 namespace UnityEngine
@@ -7,22 +8,20 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args)
         {
-            throw new PlatformNotSupportedException("Java objects exist only on Android.");
         }
 
         public void Call(string methodName, params object[] args)
         {
-            throw new PlatformNotSupportedException("Java objects exist only on Android.");
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
-            throw new PlatformNotSupportedException("Java objects exist only on Android.");
+            return default(T);
         }
 
         public T GetStatic<T>(string fieldName)
         {
-            throw new PlatformNotSupportedException("Java objects exist only on Android.");
+            return default(T);
         }
 
         public void Dispose()
@@ -38,7 +37,7 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            throw new PlatformNotSupportedException("Java objects exist only on Android.");
+            return default(T);
         }
     }
 
@@ -46,7 +45,7 @@ namespace UnityEngine
     {
         public static int AttachCurrentThread()
         {
-            throw new PlatformNotSupportedException("Java objects exist only on Android.");
+            return 0;
         }
     }
 }

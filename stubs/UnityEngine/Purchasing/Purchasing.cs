@@ -1,4 +1,4 @@
-// Stands in for Unity IAP (UnityEngine.Purchasing), the store billing. There is no store here: initialization always
+// Stands in for the Unity engine's in-app purchasing (UnityEngine.Purchasing), the store billing. There is no store here: initialization always
 // fails, so nothing can be bought. A test may call the listener's callbacks itself with products it builds.
 namespace UnityEngine.Purchasing
 {

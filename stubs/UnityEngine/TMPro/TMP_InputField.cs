@@ -1,4 +1,4 @@
-// Stands in for the TextMesh Pro package: TMP_InputField, which holds its text and tells its listeners when it changes.
+// Stands in for the Unity engine's TextMesh Pro: TMP_InputField, which holds its text and tells its listeners when it changes.
 using UnityEngine.Events;
 using UnityEngine.UI;
 

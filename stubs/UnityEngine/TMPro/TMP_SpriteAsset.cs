@@ -1,4 +1,4 @@
-// Stands in for the TextMesh Pro package: TMP_SpriteAsset, the sprite sheet that rich text draws its sprites from.
+// Stands in for the Unity engine's TextMesh Pro: TMP_SpriteAsset, the sprite sheet that rich text draws its sprites from.
 using System.Collections.Generic;
 using UnityEngine;
 

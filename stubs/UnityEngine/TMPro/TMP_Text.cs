@@ -1,4 +1,4 @@
-// Stands in for the TextMesh Pro package: the text components, which hold their text, colours and font material and draw nothing.
+// Stands in for the Unity engine's TextMesh Pro: the text components, which hold their text, colours and font material and draw nothing.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.UI.Image, which holds its sprite and fill.
+// Stands in for the Unity engine: UnityEngine.UI.Image, RawImage and Text, which hold their sprite, texture or text and draw nothing.
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
