@@ -9,6 +9,15 @@ namespace TorneVik.Dice.Common
     [ProtobufGenericType(typeof(Response<>))]
     public class SuggestedUsersResponse
     {
+        /// <summary>
+        /// An empty list is sent as nothing, so a reply without suggestions still reads as an
+        /// empty list rather than null.
+        /// </summary>
+        public SuggestedUsersResponse()
+        {
+            SuggestedUsers = new List<SuggestedUser>();
+        }
+
         [ProtoMember(1)]
         public List<SuggestedUser> SuggestedUsers { get; set; }
 

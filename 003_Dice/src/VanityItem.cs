@@ -65,7 +65,7 @@ public class VanityItem
     {
         // A commodity found in the manifest takes its data from there. Otherwise the inventory's
         // own name is used. Either way, UnlockDate is the inventory's modified date.
-        var commodity = CommonServiceFactory.GetService<CommodityService<DiceCommodityDto>>().CommodityManifest.GetCommodity(inventoryInfo.CommodityKey);
+        var commodity = CommonServiceFactory.GetService<CommodityService<DiceCommodityDto>>().CommodityManifest?.GetCommodity(inventoryInfo.CommodityKey);
         if (commodity != null)
         {
             var item = FromCommodityDto(commodity);

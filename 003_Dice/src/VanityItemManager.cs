@@ -72,7 +72,8 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
     }
 
     /// <summary>
-    /// Reloads every item of both domains, the player's owned items and the equipped ones.
+    /// Reloads every item of both domains (those the commodity manifest lists, once it is
+    /// loaded), the player's owned items and the equipped ones.
     /// </summary>
     public void FetchAllVanityItems()
     {
@@ -83,9 +84,12 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
         {
             var items = _allItems[domain];
             items.Clear();
-            foreach (var commodity in manifest.GetCommoditiesByCategory(domain))
+            if (manifest != null)
             {
-                items[commodity.Key] = VanityItem.FromCommodityDto(commodity);
+                foreach (var commodity in manifest.GetCommoditiesByCategory(domain))
+                {
+                    items[commodity.Key] = VanityItem.FromCommodityDto(commodity);
+                }
             }
 
             var itemDomain = domain;

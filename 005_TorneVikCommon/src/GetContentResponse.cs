@@ -10,6 +10,14 @@ namespace TorneVik.Common
     [ProtobufGenericType(typeof(Response<>))]
     public class GetContentResponse
     {
+        /// <summary>
+        /// An empty list is not sent on the wire, so it starts empty rather than null.
+        /// </summary>
+        public GetContentResponse()
+        {
+            Content = new List<ContentItem>();
+        }
+
         [ProtoMember(1)]
         public List<ContentItem> Content { get; set; }
 

@@ -10,6 +10,14 @@ namespace TorneVik.Common
     [ProtobufGenericType(typeof(Response<>))]
     public class InventoryGetResponse
     {
+        /// <summary>
+        /// An empty list is not sent on the wire, so it starts empty rather than null.
+        /// </summary>
+        public InventoryGetResponse()
+        {
+            Items = new List<InventoryInfo>();
+        }
+
         [ProtoMember(1)]
         public List<InventoryInfo> Items { get; set; }
     }

@@ -10,6 +10,14 @@ namespace TorneVik.Common
     [ProtobufGenericType(typeof(Response<>))]
     public class InventoryResponse
     {
+        /// <summary>
+        /// An empty map is not sent on the wire, so it starts empty rather than null.
+        /// </summary>
+        public InventoryResponse()
+        {
+            OwnedItems = new Dictionary<string, UserInventoryLineItemDto>();
+        }
+
         [ProtoMember(1)]
         public Dictionary<string, UserInventoryLineItemDto> OwnedItems { get; set; }
     }

@@ -20,7 +20,7 @@ namespace Dice.Tests
         [Fact]
         public async Task RequestGoesThroughNetworkServiceAndItsProtobufResponseIsDecoded()
         {
-            var model = RuntimeTypeModel.Default;
+            var model = (TypeModel)System.Activator.CreateInstance("Dice.Client.Serializers", "Dice.Client.Serializers").Unwrap();
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;

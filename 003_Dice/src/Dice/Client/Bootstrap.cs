@@ -275,6 +275,13 @@ namespace Dice.Client
             }
 
             var singletonsGo = new GameObject("Singletons", singletonsToInstantiate.ToArray());
+            foreach (var singleton in singletonsGo.GetComponents<MonoBehaviour>())
+            {
+                if (singleton is RentaFen.ViewModel == false)
+                {
+                    CommandHandlers.RegisterCommandHandlers(singleton);
+                }
+            }
 
             CommonServiceFactory.Register<IRandom>(new UnityRandomImpl());
 

@@ -1,0 +1,106 @@
+// Stands in for the game's server: an ASP.NET Core program on 127.0.0.1 (port from the first argument) that answers
+// the routes the client calls at start-up and log-in. Bodies are protobuf, read and written with the project's DTOs
+// and the Dice.Client.Serializers type model, as NetworkService sends and reads them; every answer is a Response
+// (payload at field 101). The client reaches it as its proxy (http_proxy=http://127.0.0.1:PORT), so requests arrive
+// in absolute form, which Kestrel takes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
+using ProtoBuf.Meta;
+using TorneVik.Client.Services;
+using TorneVik.Common;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        // NetworkService.SessionTokenHeaderKey: the signed-in user's SecretKey.
+        private const string SessionTokenHeader = "X-TorneVik-SessionToken";
+
+        internal static readonly TypeModel Model = new Dice.Client.Serializers();
+
+        public static void Main(string[] args)
+        {
+            Build(int.Parse(args[0])).Run();
+        }
+
+        public static WebApplication Build(int port)
+        {
+            var builder = WebApplication.CreateSlimBuilder();
+            builder.Logging.ClearProviders();
+            builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port));
+            var app = builder.Build();
+            var game = new Game();
+
+            foreach (var route in game.Routes)
+            {
+                app.MapMethods("/" + route.Pattern, new[] { route.Verb }, async context =>
+                    await Send(context, Run(game, route, context, await ReadBody(context))));
+            }
+            // A batch carries several requests (route, method, body) and gets their encoded answers back in order.
+            app.MapPost("/" + NetworkingRoutes.Batching, async context =>
+            {
+                var requests = (List<BatchedRequest>)Model.Deserialize(new MemoryStream(await ReadBody(context)), null, typeof(List<BatchedRequest>));
+                var answers = new List<byte[]>();
+                foreach (var request in requests ?? new List<BatchedRequest>())
+                {
+                    var route = game.Routes.FirstOrDefault(r => r.Verb == request.Method.ToString().ToUpperInvariant() && r.Matches(request.MethodName));
+                    answers.Add(Encode(route == null ? NotServed(request.Method + " " + request.MethodName) : Run(game, route, context, request.Content?.ToArray())));
+                }
+                await Send(context, new BatchedResponse { Data = answers });
+            });
+            // NetworkService.Reconnect reads the heartbeat as text.
+            app.MapGet("/heartbeat", () => "{\"Error\":null,\"IsSuccess\":true}");
+            app.MapFallback(context => Send(context, NotServed(context.Request.Method + " " + context.Request.Path)));
+            return app;
+        }
+
+        private static Response Run(Game game, Route route, HttpContext context, byte[] body)
+        {
+            lock (game)
+            {
+                return route.Handle(new Call
+                {
+                    Body = body,
+                    AppDataId = context.Request.Query["c_app_data_id"],
+                    Account = game.Session(context.Request.Headers[SessionTokenHeader])
+                });
+            }
+        }
+
+        private static async Task<byte[]> ReadBody(HttpContext context)
+        {
+            var body = new MemoryStream();
+            await context.Request.Body.CopyToAsync(body);
+            return body.ToArray();
+        }
+
+        private static Response NotServed(string request)
+        {
+            return Response.Failure(new Error(0, "The server does not serve " + request, HttpStatusCode.NotFound));
+        }
+
+        private static byte[] Encode(Response response)
+        {
+            var stream = new MemoryStream();
+            Model.Serialize(stream, response);
+            return stream.ToArray();
+        }
+
+        private static async Task Send(HttpContext context, Response response)
+        {
+            var bytes = Encode(response);
+            Console.WriteLine(context.Request.Method + " " + context.Request.Path + " -> " + (response.Error == null ? "ok" : response.Error.ToString()));
+            context.Response.StatusCode = response.IsSuccess ? 200 : (int)response.Error.StatusCode;
+            context.Response.ContentType = "application/x-protobuf";
+            await context.Response.Body.WriteAsync(bytes, 0, bytes.Length);
+        }
+    }
+}
