@@ -31,8 +31,12 @@ namespace Dice.Client
 			lock (prepared)
 			{
 				if (prepared.Count == 0)
+				{
+					// As the precompiled methods do, zeros and false are written, so a failure stays one.
+					runtime.UseImplicitZeroDefaults = false;
 					foreach (Type known in knownTypes.Keys)
 						Add(known);
+				}
 				Add(type);
 			}
 		}

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -18,7 +19,7 @@ namespace Dice.Tests
         }
 
         [Fact]
-        public async Task RequestGoesThroughNetworkServiceAndItsProtobufResponseIsDecoded()
+        public async Task RequestGoesThroughNetworkServiceAndItsResponseOrErrorIsDecoded()
         {
             var model = (TypeModel)System.Activator.CreateInstance("Dice.Client.Serializers", "Dice.Client.Serializers").Unwrap();
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -32,15 +33,21 @@ namespace Dice.Tests
                 server.Start();
                 string path = null;
                 PusherAuthRequest sent = null;
+                // The first request is signed; the second one is refused with an error.
                 var serving = Task.Run(() =>
                 {
-                    var context = server.GetContext();
-                    path = context.Request.Url.AbsolutePath;
-                    sent = (PusherAuthRequest)model.Deserialize(context.Request.InputStream, null, typeof(PusherAuthRequest));
-                    var body = new MemoryStream();
-                    model.Serialize(body, new Response<PusherAuthResponse> { Data = new PusherAuthResponse { Auth = "signed:" + sent.SocketId } });
-                    context.Response.OutputStream.Write(body.ToArray(), 0, (int)body.Length);
-                    context.Response.Close();
+                    for (var i = 0; i < 2; i++)
+                    {
+                        var context = server.GetContext();
+                        path = context.Request.Url.AbsolutePath;
+                        sent = (PusherAuthRequest)model.Deserialize(context.Request.InputStream, null, typeof(PusherAuthRequest));
+                        var body = new MemoryStream();
+                        model.Serialize(body, i == 0
+                            ? Response.Success(new PusherAuthResponse { Auth = "signed:" + sent.SocketId })
+                            : Response.Failure<PusherAuthResponse>(new Error(4001, "Not a member of " + sent.ChannelName)));
+                        context.Response.OutputStream.Write(body.ToArray(), 0, (int)body.Length);
+                        context.Response.Close();
+                    }
                 });
 
                 // Wired as Bootstrap.Awake does it.
@@ -54,19 +61,27 @@ namespace Dice.Tests
                 PusherAuthResponse auth = null;
                 Error error = null;
                 var done = false;
-                PusherService.Instance.Authorize("private-7", "12.34", (a, e) => { auth = a; error = e; done = true; });
-                for (var frame = 0; !done && frame < 10000; frame++)
+                Action run = () =>
                 {
-                    Engine.RunFrame();
-                    Thread.Sleep(1);
-                }
-
-                await serving;
+                    for (var frame = 0; !done && frame < 10000; frame++)
+                    {
+                        Engine.RunFrame();
+                        Thread.Sleep(1);
+                    }
+                };
+                PusherService.Instance.Authorize("private-7", "12.34", (a, e) => { auth = a; error = e; done = true; });
+                run();
                 Assert.Equal("/pusher/authenticate", path);
                 Assert.Equal("private-7", sent.ChannelName);
-                Assert.True(done);
                 Assert.Null(error);
                 Assert.Equal("signed:12.34", auth.Auth);
+
+                done = false;
+                PusherService.Instance.Authorize("private-8", "12.34", (a, e) => { auth = a; error = e; done = true; });
+                run();
+                await serving;
+                Assert.Equal(4001, error.ErrorCode);
+                Assert.Equal("Not a member of private-8", error.Message);
             }
         }
     }

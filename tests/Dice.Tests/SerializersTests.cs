@@ -73,6 +73,7 @@ namespace Dice.Tests
             Assert.False(read.IsSuccess);
             Assert.Null(read.Data);
             Assert.Equal(1002, read.Error.ErrorCode);
+            Assert.False(RoundTrip(Response.Failure(new Error(1002, "Game not found"))).IsSuccess);
         }
     }
 }
