@@ -3,7 +3,8 @@ using System;
 namespace System.Reflection
 {
   /// <summary>
-  /// Lets calls written as GetTypeInfo() compile here by returning the Type itself.
+  /// Returns the Type itself as its type info. Calls written as GetTypeInfo() use the framework's
+  /// extension of that name, which this runtime has.
   /// </summary>
   internal static class CoreClrExtensions
   {
