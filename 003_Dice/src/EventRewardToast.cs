@@ -1,15 +1,13 @@
 using TorneVik.Common;
 
 /// <summary>
-/// A community event reward reached on the personal goal, shown under the event's name.
+/// A community event reward reached on the personal goal, shown under the event's name, as event
+/// currency earned in a game is.
 /// </summary>
-public class EventRewardToast : Toast
+public class EventRewardToast : EventCurrencyEarnedToast
 {
 	public EventRewardToast(CommunityEventModel communityEvent, RewardModel reward)
-		: base(ToastType.Reward)
+		: base(communityEvent, reward)
 	{
-		Title = communityEvent.Name;
-		PrizeCount = reward.Quantity;
-		PrizeTexture = CommonServiceFactory.GetService<StaticImages>().CommodityImageSprite(reward.CommodityKey);
 	}
 }
