@@ -1,4 +1,3 @@
-using Dice.Client.Modules.Game;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
@@ -35,53 +34,5 @@ public static class GameInfoDtoExtensions
     {
         var opponent = dto.GetOpponentPlayerInfo();
         return opponent == null ? string.Empty : opponent.GetPresenceString();
-    }
-
-    /// <summary>
-    /// The games list entry for a game the client has just loaded.
-    /// </summary>
-    public static GameInfoDto FromGame(Game game)
-    {
-        return new GameInfoDto
-        {
-            GameId = game.GameId,
-            Status = game.Status,
-            LastMove = game.LastMove,
-            LastMoveDate = game.LastMoveDate,
-            LastRoll = game.LastRoll,
-            Expiration = game.Expiration,
-            GameOverDate = game.GameOverDate,
-            IsRanked = game.IsRanked,
-            WinningPlayerId = game.WinningPlayerId,
-            ResigningPlayerId = game.ResigningPlayerId,
-            SitAndGoTierId = game.SitAndGoTierId,
-            SitAndGoRoomId = game.SitAndGoRoomId,
-            PhantomUserId = game.PhantomUserId,
-            PhantomUserType = game.PhantomUserType,
-            TurnTimeLimitMinutes = game.TurnTimeLimitMinutes,
-            TimeLimitLastTurnDate = game.TimeLimitLastTurnDate,
-            Player1Gift = game.Player1Gift,
-            Player2Gift = game.Player2Gift,
-            PlayerCreatedRankedPlayAnteRewards = game.PlayerCreatedRankedPlayAnteRewards,
-            Player2RankedPlayAnteRewards = game.Player2RankedPlayAnteRewards,
-            OpponentUserId = game.OpponentUserId,
-            Player1 = ToPlayerInfo(game.Player1),
-            Player2 = ToPlayerInfo(game.Player2)
-        };
-    }
-
-    private static PlayerInfoDto ToPlayerInfo(PlayerDto player)
-    {
-        return player == null ? null : new PlayerInfoDto
-        {
-            UserId = player.UserId,
-            Name = player.Name,
-            DisplayName = player.DisplayName,
-            Score = player.Score,
-            Level = player.Level,
-            PictureUrlSmall = player.PictureUrlSmall,
-            PictureUrlMedium = player.PictureUrlMedium,
-            EquippedVanityItems = player.EquippedVanityItems
-        };
     }
 }

@@ -85,6 +85,14 @@ namespace Dice.Client.Modules.Game
 
         public bool IsLuckyDice { get; private set; }
 
+        /// <summary>
+        /// The server's record that this game wraps, for code that takes the record itself.
+        /// </summary>
+        public static implicit operator GameDto(Game game)
+        {
+            return game._dto;
+        }
+
         public string GameId { get { return _dto.GameId; } set { _dto.GameId = value; } }
         public GameStatus Status { get { return _dto.Status; } set { _dto.Status = value; RaisePropertyChanged("Status"); } }
         public GameMode GameMode { get { return _dto.GameMode; } }

@@ -1194,7 +1194,7 @@ namespace Dice.Client.Modules.Game
             }
             else
             {
-                var newGameInfo = GameInfoDtoExtensions.FromGame(game);
+                var newGameInfo = new GameInfoDto(game);
 
                 // Tournament fields are copied only when a new summary is created and only when a
                 // tournament type is set.
