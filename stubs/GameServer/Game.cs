@@ -1,5 +1,6 @@
 // Stands in for the game's server: its routes and its state (accounts, sessions, inventory, games), kept in memory
-// and changed only by the requests.
+// and changed only by the requests. What an operator sets on a real server is its catalog (catalog.json). The routes
+// of each area of the game are in their own file (Game.Account.cs, Game.Games.cs, ...).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,9 +21,19 @@ namespace GameServer
         // "content/{formFactor}/{fidelity}" matches "content/Desktop/RETINA".
         public bool Matches(string path)
         {
+            return Arguments(path) != null;
+        }
+
+        // The path's values of the pattern's {placeholders}, or null when the path doesn't match; a query is ignored.
+        public Dictionary<string, string> Arguments(string path)
+        {
             var pattern = Pattern.Split('/');
-            var segments = path.Trim('/').Split('/');
-            return pattern.Length == segments.Length && pattern.Zip(segments, (p, s) => p.StartsWith("{") || p == s).All(m => m);
+            var segments = path.Split('?')[0].Trim('/').Split('/');
+            if (pattern.Length != segments.Length || !pattern.Zip(segments, (p, s) => p.StartsWith("{") || p == s).All(m => m))
+            {
+                return null;
+            }
+            return pattern.Zip(segments, (p, s) => System.Tuple.Create(p, s)).Where(t => t.Item1.StartsWith("{")).ToDictionary(t => t.Item1.Trim('{', '}'), t => Uri.UnescapeDataString(t.Item2));
         }
     }
 
@@ -31,6 +42,9 @@ namespace GameServer
         public byte[] Body;
         public string AppDataId;
         public Account Account;
+        // The values of the route's {placeholders}, and the query's parameters.
+        public Dictionary<string, string> Path = new Dictionary<string, string>();
+        public Dictionary<string, string> Query = new Dictionary<string, string>();
 
         public T Read<T>() where T : new()
         {
@@ -58,7 +72,7 @@ namespace GameServer
         public readonly Dictionary<string, GameInfoDto> Games = new Dictionary<string, GameInfoDto>();
     }
 
-    internal class Game
+    internal partial class Game
     {
         // The version of the server's catalogs (commodities, content, events); the client refetches when it changes.
         private const string CatalogVersion = "1";
@@ -66,53 +80,23 @@ namespace GameServer
         private static readonly Error NoSession = new Error(Errors.Sessions.InvalidLogin.ErrorCode, "No session.", HttpStatusCode.Unauthorized);
 
         private readonly List<Account> _accounts = new List<Account>();
-        // The catalog: the commodities that the game names (Dice.Client.Modules.Economy.CommodityDefinitions, VanityItemManager).
-        private readonly Dictionary<string, DiceCommodityDto> _commodities = new[]
-        {
-            new DiceCommodityDto { Key = "BonusRoll", CategoryKey = CategoryKeys.PowerUps, Name = "Bonus Roll" },
-            new DiceCommodityDto { Key = "DiamondDice", CategoryKey = CategoryKeys.DiamondDice, Name = "Diamond Dice" },
-            new DiceCommodityDto { Key = "Stars", CategoryKey = CategoryKeys.Coins, Name = "Stars" },
-            new DiceCommodityDto { Key = "NoAds", CategoryKey = CategoryKeys.Advertisements, Name = "No Ads" },
-            new DiceCommodityDto { Key = "VanityDice.Classic", CategoryKey = CategoryKeys.VanityDice, Name = "Classic Dice" },
-            new DiceCommodityDto { Key = "VanityFrames.Classic", CategoryKey = CategoryKeys.VanityFrames, Name = "Classic Frame" }
-        }.ToDictionary(c => c.Key);
+        // The features rolled out to every client, named on the command line.
+        private readonly HashSet<string> _features;
+        private readonly Catalog _catalog = Catalog.Load();
 
         public readonly List<Route> Routes = new List<Route>();
 
-        // No features are rolled out, and there are no settings, content, events, lessons or achievements to give.
-        public Game()
+        public Game(IEnumerable<string> features)
         {
-            Add<FeatureManifestResponse>("GET", NetworkingRoutes.Features, false, call => new FeatureManifestResponse { Manifest = new HashSet<string>() });
-            Add<UserLoginResponse>("POST", NetworkingRoutes.CreateAccount, false, CreateAccount);
-            Add<UserLoginResponse>("GET", NetworkingRoutes.AutoLogin, false, AutoLogin);
-            Add<UserLoginResponse>("POST", NetworkingRoutes.Login, false, Login);
-            Add<OpenResponse>("POST", NetworkingRoutes.Open, true, Open);
-            Add<UserGetResponse>("GET", "me/profile", true, call => new UserGetResponse
-            {
-                UserId = call.Account.Id,
-                DisplayName = call.Account.DisplayName,
-                Email = call.Account.Email,
-                PromotedBuddiesEnabled = call.Account.PromotedBuddiesEnabled,
-                PresenceEnabled = call.Account.PresenceEnabled
-            });
-            Add<UserUpdateResponse>("PUT", NetworkingRoutes.Update, true, UpdateProfile);
-            Add<SettingGetResponse>("GET", "config", true, call => new SettingGetResponse());
-            Add<GetContentResponse>("GET", "content/{formFactor}/{fidelity}", true, call => new GetContentResponse { Content = new List<ContentItem>(), Version = CatalogVersion });
-            Add<CommodityManifestResponse<DiceCommodityDto>>("GET", NetworkingRoutes.CommodityManifest, false, call => new CommodityManifestResponse<DiceCommodityDto>
-            {
-                AllCommodities = new Dictionary<string, DiceCommodityDto>(_commodities),
-                Version = CatalogVersion
-            });
-            Add<InventoryResponse>("GET", NetworkingRoutes.UpdateInventory, true, call => new InventoryResponse { OwnedItems = new Dictionary<string, UserInventoryLineItemDto>(call.Account.Inventory) });
-            Add<InventoryGetResponse>("GET", "inventory", true, Inventory);
-            Add<InventoryGetResponse>("POST", NetworkingRoutes.AdjustInventory, true, AdjustInventory);
-            Add<GameListResponse>("POST", "games", true, GameList);
-            Add<SuggestedUsersResponse>("GET", "suggested-users", true, SuggestedUsers);
-            Add<SuggestedUsersResponse>("POST", "suggested-users", true, SuggestedUsers);
-            Add<EventsResponse>("GET", "event-lobby", true, call => new EventsResponse { Events = new List<EventModel>(), Marquees = new List<MarqueeModel>(), Version = CatalogVersion });
-            Add<FtueLessonsResponse>("GET", "ftue-lessons", true, call => new FtueLessonsResponse { Lessons = new List<FtueLessonModel>() });
-            Add<AchievementManifestResponse>("GET", "achievements", true, call => new AchievementManifestResponse { Achievements = new List<Achievement>() });
-            Add<AchievementGetResponse>("GET", "me/achievements", true, call => new AchievementGetResponse());
+            _features = new HashSet<string>(features);
+            AddAccountRoutes();
+            AddGamesRoutes();
+            AddSocialRoutes();
+            AddArenasRoutes();
+            AddChallengesRoutes();
+            AddRewardsRoutes();
+            AddStoreRoutes();
+            AddSystemRoutes();
         }
 
         // The handler gives the payload or an Error; either goes out as Response<T>, the type the client decodes.
@@ -135,181 +119,5 @@ namespace GameServer
             return string.IsNullOrEmpty(secretKey) ? null : _accounts.FirstOrDefault(a => a.SecretKey == secretKey);
         }
 
-        private object CreateAccount(Call call)
-        {
-            var request = call.Read<UserCreateRequest>();
-            var id = _accounts.Count + 1;
-            var name = request.AutoGenerateName || string.IsNullOrEmpty(request.Name) ? "Player" + id : request.Name.Trim();
-            var error = CheckEmail(null, request.Email) ?? CheckName(null, name);
-            if (error != null)
-            {
-                return error;
-            }
-            var account = new Account
-            {
-                Id = id,
-                Name = name,
-                DisplayName = string.IsNullOrEmpty(request.DisplayName) ? name : request.DisplayName,
-                Email = request.Email,
-                Password = request.Password,
-                SecretKey = Guid.NewGuid().ToString("N"),
-                IsGuest = string.IsNullOrEmpty(request.Email),
-                IsNameAutoGenerated = name != request.Name,
-                FirstLoginDate = DateTime.UtcNow
-            };
-            _accounts.Add(account);
-            return SignIn(account, call, true);
-        }
-
-        // Without a session, the account last used on this install (its c_app_data_id) is offered.
-        private object AutoLogin(Call call)
-        {
-            var account = call.Account ?? _accounts.LastOrDefault(a => a.AppDataId != null && a.AppDataId == call.AppDataId);
-            return account == null ? Errors.Sessions.InvalidLogin : SignIn(account, call, false);
-        }
-
-        // Sign-in tokens can't be checked here, so no account is linked to any.
-        private object Login(Call call)
-        {
-            var request = call.Read<UserLoginRequest>();
-            if (request.GameCenterAuthRequest != null)
-            {
-                return Errors.Sessions.GameCenterPlayerIdHasNoAccount;
-            }
-            if (request.SsoType != null)
-            {
-                return Errors.Sessions.SsoTokenHasNoAccount;
-            }
-            var account = _accounts.FirstOrDefault(a => a.Email != null && string.Equals(a.Email, request.Email, StringComparison.OrdinalIgnoreCase) && a.Password == request.Password);
-            return account == null ? Errors.Sessions.InvalidLogin : SignIn(account, call, false);
-        }
-
-        private UserLoginResponse SignIn(Account account, Call call, bool firstLogin)
-        {
-            account.AppDataId = call.AppDataId;
-            account.LastLoginDate = DateTime.UtcNow;
-            return new UserLoginResponse
-            {
-                Id = account.Id,
-                Name = account.Name,
-                DisplayName = account.DisplayName,
-                Email = account.Email,
-                IsGuest = account.IsGuest,
-                IsNameAutoGenerated = account.IsNameAutoGenerated,
-                SecretKey = account.SecretKey,
-                FirstLoginDate = account.FirstLoginDate,
-                ShowAds = true,
-                FirstLoginForGame = firstLogin
-            };
-        }
-
-        // The push and Facebook tokens in the OpenRequest aren't used: the server sends no notifications.
-        private object Open(Call call)
-        {
-            var account = call.Account;
-            account.LastLoginDate = DateTime.UtcNow;
-            return new OpenResponse { User = new UserDto { Id = account.Id, Name = account.Name, DisplayName = account.DisplayName } };
-        }
-
-        private object UpdateProfile(Call call)
-        {
-            var request = call.Read<UserUpdateRequest>();
-            var account = call.Account;
-            var name = string.IsNullOrEmpty(request.Name) ? account.Name : request.Name.Trim();
-            var email = string.IsNullOrEmpty(request.Email) ? account.Email : request.Email;
-            var error = CheckName(account, name) ?? CheckEmail(account, email);
-            if (error != null)
-            {
-                return error;
-            }
-            account.IsNameAutoGenerated &= name == account.Name;
-            account.Name = name;
-            account.IsGuest &= email == account.Email;
-            account.Email = email;
-            account.DisplayName = string.IsNullOrEmpty(request.DisplayName) ? account.DisplayName : request.DisplayName;
-            account.Password = string.IsNullOrEmpty(request.Password) ? account.Password : request.Password;
-            account.PromotedBuddiesEnabled = request.PromotedBuddiesEnabled ?? account.PromotedBuddiesEnabled;
-            account.PresenceEnabled = request.PresenceEnabled ?? account.PresenceEnabled;
-            return new UserUpdateResponse();
-        }
-
-        // Usernames are 4 to 20 characters and unique; e-mail addresses hold an '@' and are unique.
-        private Error CheckName(Account account, string name)
-        {
-            if (name.Length < 4 || name.Length > 20)
-            {
-                return Errors.Users.InvalidUsername;
-            }
-            return _accounts.Any(a => a != account && string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase)) ? Errors.Users.UsernameInUse : null;
-        }
-
-        private Error CheckEmail(Account account, string email)
-        {
-            if (string.IsNullOrEmpty(email))
-            {
-                return null;
-            }
-            if (!email.Contains("@"))
-            {
-                return Errors.Users.InvalidEmailAddress;
-            }
-            return _accounts.Any(a => a != account && string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase)) ? Errors.Users.EmailInUse : null;
-        }
-
-        // Credits a commodity of the catalog, or debits it with a negative quantity, down to none; answers the inventory.
-        private object AdjustInventory(Call call)
-        {
-            var request = call.Read<CommodityCreditRequest>();
-            var inventory = call.Account.Inventory;
-            if (request.CommodityKey == null || !_commodities.ContainsKey(request.CommodityKey))
-            {
-                return new Error(0, "There is no commodity " + request.CommodityKey, HttpStatusCode.BadRequest);
-            }
-            UserInventoryLineItemDto item;
-            inventory.TryGetValue(request.CommodityKey, out item);
-            if ((item == null ? 0 : item.Count) + request.Quantity < 0)
-            {
-                return Errors.Economy.InsufficientFunds;
-            }
-            inventory[request.CommodityKey] = new UserInventoryLineItemDto { Count = (item == null ? 0 : item.Count) + request.Quantity, Modified = DateTime.UtcNow };
-            return Inventory(call);
-        }
-
-        private InventoryGetResponse Inventory(Call call)
-        {
-            return new InventoryGetResponse
-            {
-                Items = call.Account.Inventory.Select(i => new InventoryInfo { CommodityKey = i.Key, CategoryKey = _commodities[i.Key].CategoryKey, Quantity = i.Value.Count, ModifiedDate = i.Value.Modified }).ToList()
-            };
-        }
-
-        // Shows the games the client lacks or holds at another version, hides those it holds that aren't the user's.
-        private object GameList(Call call)
-        {
-            var request = call.Read<GameListRequest>();
-            var games = call.Account.Games;
-            var existing = (request.ExistingGames ?? new List<GameVersionDto>()).GroupBy(g => g.GameId).ToDictionary(g => g.Key, g => g.First().Version);
-            return new GameListResponse
-            {
-                ShowGames = games.Values.Where(g => !existing.ContainsKey(g.GameId) || existing[g.GameId] != g.Version).ToList(),
-                HideGames = existing.Keys.Where(id => !games.ContainsKey(id)).Select(id => new GameInfoDto { GameId = id }).ToList()
-            };
-        }
-
-        // The other players, most recently seen first.
-        private object SuggestedUsers(Call call)
-        {
-            return new SuggestedUsersResponse
-            {
-                SuggestedUsers = _accounts.Where(a => a != call.Account).OrderByDescending(a => a.LastLoginDate).Take(20).Select(a => new SuggestedUser
-                {
-                    Id = a.Id,
-                    Name = a.Name,
-                    DisplayName = a.DisplayName,
-                    LastLoginDate = a.LastLoginDate,
-                    Type = SuggestedUserType.SuggestedUser
-                }).ToList()
-            };
-        }
     }
 }

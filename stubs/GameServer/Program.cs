@@ -28,21 +28,22 @@ namespace GameServer
 
         public static void Main(string[] args)
         {
-            Build(int.Parse(args[0])).Run();
+            Build(int.Parse(args[0]), args.Skip(1).ToArray()).Run();
         }
 
-        public static WebApplication Build(int port)
+        // The features named after the port are rolled out to every client.
+        public static WebApplication Build(int port, params string[] features)
         {
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
             builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port));
             var app = builder.Build();
-            var game = new Game();
+            var game = new Game(features);
 
             foreach (var route in game.Routes)
             {
                 app.MapMethods("/" + route.Pattern, new[] { route.Verb }, async context =>
-                    await Send(context, Run(game, route, context, await ReadBody(context))));
+                    await Send(context, Run(game, route, context, await ReadBody(context), context.Request.Path.Value + context.Request.QueryString)));
             }
             // A batch carries several requests (route, method, body) and gets their encoded answers back in order.
             app.MapPost("/" + NetworkingRoutes.Batching, async context =>
@@ -52,7 +53,9 @@ namespace GameServer
                 foreach (var request in requests ?? new List<BatchedRequest>())
                 {
                     var route = game.Routes.FirstOrDefault(r => r.Verb == request.Method.ToString().ToUpperInvariant() && r.Matches(request.MethodName));
-                    answers.Add(Encode(route == null ? NotServed(request.Method + " " + request.MethodName) : Run(game, route, context, request.Content?.ToArray())));
+                    var answer = route == null ? NotServed(request.Method + " " + request.MethodName) : Run(game, route, context, request.Content?.ToArray(), request.MethodName);
+                    Console.WriteLine("  " + request.Method.ToString().ToUpperInvariant() + " /" + request.MethodName.TrimStart('/') + " -> " + (answer.Error == null ? "ok" : answer.Error.ToString()));
+                    answers.Add(Encode(answer));
                 }
                 await Send(context, new BatchedResponse { Data = answers });
             });
@@ -62,15 +65,24 @@ namespace GameServer
             return app;
         }
 
-        private static Response Run(Game game, Route route, HttpContext context, byte[] body)
+        // The call's path and query are the request's own, or those of a batched request.
+        private static Response Run(Game game, Route route, HttpContext context, byte[] body, string path)
         {
+            var query = context.Request.Query.ToDictionary(q => q.Key, q => q.Value.ToString());
+            var parts = path.Split('?');
+            foreach (var pair in parts.Length > 1 ? Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(parts[1]) : new Dictionary<string, Microsoft.Extensions.Primitives.StringValues>())
+            {
+                query[pair.Key] = pair.Value.ToString();
+            }
             lock (game)
             {
                 return route.Handle(new Call
                 {
                     Body = body,
                     AppDataId = context.Request.Query["c_app_data_id"],
-                    Account = game.Session(context.Request.Headers[SessionTokenHeader])
+                    Account = game.Session(context.Request.Headers[SessionTokenHeader]),
+                    Path = route.Arguments(parts[0]),
+                    Query = query
                 });
             }
         }

@@ -138,5 +138,9 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)System.Activator.CreateInstance(typeof(T), true);
+        }
     }
 }

@@ -1,16 +1,22 @@
-// Stands in for the Unity engine: UnityEngine.Resources. This player is built without a Resources folder, so nothing is found.
+// Stands in for the Unity engine: UnityEngine.Resources. The player's Resources folder is Resources.Assets, which the
+// player fills with the assets that the game loads by path; a path that it doesn't hold gives null.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Resources
     {
+        public static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
+
         public static Object Load(string path)
         {
-            return null;
+            Object asset;
+            return Assets.TryGetValue(path, out asset) ? asset : null;
         }
 
         public static T Load<T>(string path) where T : Object
         {
-            return null;
+            return Load(path) as T;
         }
 
         public static void UnloadAsset(Object assetToUnload)

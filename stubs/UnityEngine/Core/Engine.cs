@@ -18,11 +18,17 @@ namespace UnityEngine
         private static readonly List<Object> PendingDestroys = new List<Object>();
         private static readonly List<Tuple<MonoBehaviour, string, float>> PendingInvokes = new List<Tuple<MonoBehaviour, string, float>>();
         private static readonly Dictionary<Tuple<Type, string>, MethodInfo> MessageMethods = new Dictionary<Tuple<Type, string>, MethodInfo>();
+        private static readonly List<Action> NextFrameWork = new List<Action>();
 
         public static void RunFrame()
         {
             Time.Advance();
             UnityWebRequest.DeliverFinished();
+            foreach (var work in NextFrameWork.ToArray())
+            {
+                NextFrameWork.Remove(work);
+                work();
+            }
 
             foreach (var behaviour in Behaviours.ToArray())
             {
@@ -59,6 +65,25 @@ namespace UnityEngine
                 if (obj)
                 {
                     obj.DestroyNow();
+                }
+            }
+        }
+
+        // Work that the engine does at the start of the next frame, such as an asynchronous scene load.
+        internal static void NextFrame(Action work)
+        {
+            NextFrameWork.Add(work);
+        }
+
+        // What the player sends to every live script, as the OS's pause and resume (OnApplicationPause) or a native
+        // plugin's callback to a script (UnitySendMessage) reach it.
+        public static void SendToAll(string message, object value)
+        {
+            foreach (var behaviour in Behaviours.ToArray())
+            {
+                if (behaviour.Awoken && behaviour.gameObject.activeInHierarchy)
+                {
+                    SendMessage(behaviour, message, value);
                 }
             }
         }
