@@ -1,6 +1,6 @@
 // Stands in for the game's server: its catalog, what an operator sets on a real server (commodities, tournaments,
-// towers, store listings, events, settings ...). It is one plain data file, catalog.json, a section for each kind,
-// its entries in the shape of the project's DTOs. A time is written relative to now ("now", "now+2d", "now-3h",
+// towers, store listings, events, settings ...). It is one plain data file, catalog.json: a part for each area of the
+// game, in it a section for each kind, its entries in the shape of the project's DTOs. A time is written relative to now ("now", "now+2d", "now-3h",
 // "now+30m"), so that what runs, runs whenever the server starts.
 using System;
 using System.Collections.Generic;
@@ -31,11 +31,19 @@ namespace GameServer
             return new Catalog(JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "catalog.json"))).RootElement);
         }
 
-        // A section read afresh as the DTOs it holds, so that what a route changes in it stays in that route's answer.
+        // A section ("store.commodities") read afresh as the DTOs it holds, so that what a route changes in it stays in
+        // that route's answer.
         public T Get<T>(string section) where T : new()
         {
-            JsonElement element;
-            return _sections.TryGetProperty(section, out element) ? element.Deserialize<T>(Options) : new T();
+            var element = _sections;
+            foreach (var name in section.Split('.'))
+            {
+                if (element.ValueKind != JsonValueKind.Object || !element.TryGetProperty(name, out element))
+                {
+                    return new T();
+                }
+            }
+            return element.Deserialize<T>(Options);
         }
 
         private class RelativeTime : JsonConverter<DateTime>

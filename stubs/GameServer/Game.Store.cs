@@ -15,7 +15,7 @@ namespace GameServer
         {
             Add<CommodityManifestResponse<DiceCommodityDto>>("GET", NetworkingRoutes.CommodityManifest, false, call => new CommodityManifestResponse<DiceCommodityDto>
             {
-                AllCommodities = _catalog.Get<List<DiceCommodityDto>>("commodities").ToDictionary(c => c.Key),
+                AllCommodities = _catalog.Get<List<DiceCommodityDto>>("store.commodities").ToDictionary(c => c.Key),
                 Version = CatalogVersion
             });
             Add<InventoryResponse>("GET", NetworkingRoutes.UpdateInventory, true, call => new InventoryResponse { OwnedItems = new Dictionary<string, UserInventoryLineItemDto>(call.Account.Inventory) });
@@ -54,7 +54,7 @@ namespace GameServer
         // The catalog's commodity of that key, or null.
         private DiceCommodityDto Commodity(string key)
         {
-            return _catalog.Get<List<DiceCommodityDto>>("commodities").FirstOrDefault(c => c.Key == key);
+            return _catalog.Get<List<DiceCommodityDto>>("store.commodities").FirstOrDefault(c => c.Key == key);
         }
     }
 }
