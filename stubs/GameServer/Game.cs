@@ -53,7 +53,8 @@ namespace GameServer
         }
     }
 
-    internal class Account
+    // An account and what it holds; each area of the game adds what it keeps of an account in its own file.
+    internal partial class Account
     {
         public int Id;
         public string Name;
