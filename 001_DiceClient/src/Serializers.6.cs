@@ -295,8 +295,8 @@ namespace Dice.Client
                             global::ProtoBuf.ProtoReader.NoteObject(instance, source);
                         }
                         number = source.ReadInt32();
-                        // The accepted status values are 0, 1, 2 and 15, with a gap between 2 and
-                        // 15. Any other number, for example 3, throws. Adding a status therefore
+                        // The accepted status values are 0, 1, 2 and 15 to 26, as the writer sends
+                        // them. Any other number, for example 3, throws. Adding a status therefore
                         // needs a new case here.
                         switch (number)
                         {
@@ -311,6 +311,39 @@ namespace Dice.Client
                                 break;
                             case 15:
                                 tmpStatus = (global::TorneVik.Common.AchievementStatus)15;
+                                break;
+                            case 16:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.Available;
+                                break;
+                            case 17:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.Awarded;
+                                break;
+                            case 18:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.CLAIMED;
+                                break;
+                            case 19:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.Collectable;
+                                break;
+                            case 20:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.CollectableProcessing;
+                                break;
+                            case 21:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.Earned;
+                                break;
+                            case 22:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.HasBeenClaimed;
+                                break;
+                            case 23:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.Popped;
+                                break;
+                            case 24:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.Rewarded;
+                                break;
+                            case 25:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.UNLOCKED;
+                                break;
+                            case 26:
+                                tmpStatus = global::TorneVik.Common.AchievementStatus.Unavailable;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof(global::TorneVik.Common.AchievementStatus), number);
