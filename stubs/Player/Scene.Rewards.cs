@@ -24,6 +24,13 @@ namespace Player
             var art = new GameObject("StaticImages", typeof(RectTransform)).AddComponent<StaticImages>();
             art.transform.SetParent(_canvas.transform, false);
             Blank(art);
+            // The theme colour that the daily award cells read.
+            var colors = ((ActiveColorDatabase)Resources.Assets["ActiveColorDatabase"]).ColorDatabase;
+            colors.RecreateDictionary();
+            if (!colors.EntryExists("WBThemeColorXpQuantity"))
+            {
+                colors.AddEntry(new ColorDatabaseEntry { entryKey = "WBThemeColorXpQuantity", colorValue = new Color(0.13f, 0.55f, 0.85f) });
+            }
             Screen<InboxViewModel>(false, inbox =>
             {
                 Moves<SlideSegue>(inbox);
@@ -51,7 +58,7 @@ namespace Player
                 Cells<CommunityEventLeaderboardCellViewModel>(board, "BuddiesEntries");
             });
             Screen<CommunityEventHelpScreenViewModel>(false, Moves<FadeSegue>);
-            CommonServiceFactory.GetService<Views>().AwardsView = Screen<AwardsMenuViewModel>(false, awards =>
+            CommonServiceFactory.GetService<Views>().AwardsView = Prewarmed<AwardsMenuViewModel>(awards =>
             {
                 Moves<SlideSegue>(awards);
                 Child<SubMenuHeaderViewModel>(awards);

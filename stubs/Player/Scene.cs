@@ -354,16 +354,16 @@ namespace Player
             {
                 foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).Where(p => p.CanRead && p.GetIndexParameters().Length == 0))
                 {
-                    object value;
+                    string value;
                     try
                     {
-                        value = property.GetValue(viewModel);
+                        value = Value(property.GetValue(viewModel), indent + "    ");
                     }
                     catch (Exception e)
                     {
                         value = "(" + (e.InnerException ?? e).GetType().Name + ")";
                     }
-                    lines.Add(indent + "  " + property.Name + " = " + Value(value, indent + "    "));
+                    lines.Add(indent + "  " + property.Name + " = " + value);
                 }
             }
             foreach (var text in viewModel.GetComponentsInChildren<Text>().Where(t => Owner(t) == viewModel))

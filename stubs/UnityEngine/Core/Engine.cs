@@ -308,6 +308,12 @@ namespace UnityEngine
                     var inner = current as Coroutine ?? StartCoroutine(coroutine.Owner, (IEnumerator)current);
                     if (inner.Finished)
                     {
+                        // A custom yield instruction (WaitWhile, WaitUntil) is asked once a frame, so even one that
+                        // is done at once resumes its routine in the next frame.
+                        if (current is CustomYieldInstruction)
+                        {
+                            return;
+                        }
                         continue;
                     }
                     coroutine.Wait = Coroutine.WaitKind.Child;
