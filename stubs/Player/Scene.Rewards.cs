@@ -14,9 +14,11 @@ namespace Player
     {
         // The art that screens and cells look up (StaticImages, with a blank sprite in each slot); the inbox; the events
         // lobby with its marquees, events, community events, rewards and daily awards; the event details; the community
-        // event with its leaderboard and help; the awards menu with its sections of award cells and its dice and frame
-        // collections, assigned on Views; the level-up overlay; the lesson overlay with its slides; the help screens of
-        // the Dice Masters and the weekly challenge. All docked hidden until pushed.
+        // event with its leaderboard and help; the awards menu, assigned on Views and woken once at load, with its
+        // sections of award cells and its dice and frame collections (and their detail overlay); the level-up overlay;
+        // the lesson overlay with its slides; the help screens of the Dice Masters and the weekly challenge: docked
+        // hidden until pushed. Over the game boards, the gameplay popups with the help drop-down that a board's info
+        // button opens.
         private static void RewardsScreens()
         {
             // The application object, which the screens' first waking uses.
@@ -58,6 +60,12 @@ namespace Player
                 Cells<CommunityEventLeaderboardCellViewModel>(board, "BuddiesEntries");
             });
             Screen<CommunityEventHelpScreenViewModel>(false, Moves<FadeSegue>);
+            // The dice and frame collections' detail overlay, which the collections wake once when they first load.
+            Screen<VanityOverlayViewModel>(false, overlay =>
+            {
+                Serialize(overlay, "_scrollRect", Child<HorizontalPageSnapScrollRect>(overlay, pages => pages.gameObject.AddComponent<CanvasGroup>()));
+                Serialize(overlay, "_startingCell", Child<VanityCollectionCellViewModel>(overlay, null, null, false));
+            });
             CommonServiceFactory.GetService<Views>().AwardsView = Prewarmed<AwardsMenuViewModel>(awards =>
             {
                 Moves<SlideSegue>(awards);
@@ -74,6 +82,11 @@ namespace Player
                 Cells<FtueSlideViewModel>(ftue, "FtueSlides");
             });
             Screen<DMSHelpScreenViewModel>(false, Moves<FadeSegue>);
+            Screen<GameplayPopupsViewModel>(true, popups => Child<HelpDropDownViewModel>(popups, help =>
+            {
+                Moves<FadeSegue>(help);
+                help.gameObject.AddComponent<ActiveTriggerBinding>().bindingTag = "ToggleHelpDropDown";
+            }, null, false));
             Screen<WeeklyChallengeHelpScreenViewModel>(false, Moves<FadeSegue>);
         }
 
@@ -83,14 +96,14 @@ namespace Player
             screen.gameObject.AddComponent<TSegue>();
         }
 
-        // The goals page of the application root: the daily goals module with its goal cards and its info and completion
-        // dialogs.
+        // The goals page of the application root: its onboarding dialog (which shows its text when its ShowDialog is
+        // set), the daily goals module with its goal cards and its info and completion dialogs.
         private static void GoalsPage(ApplicationRootContentViewModel page)
         {
             Child<GoalsViewModel>(page, goals =>
             {
                 Serialize(goals, "_isMainView", true);
-                Dialogs(goals, "_onboardingGoalsView");
+                Serialize(goals, "_onboardingGoalsView", Child<OnboardingDialogViewModel>(goals));
                 Child<DailyGoalsModuleViewModel>(goals, module =>
                 {
                     Cells<DailyGoalCellViewModel>(module, "DailyGoalsList");

@@ -1,4 +1,4 @@
-// Stands in for the Helpshift support SDK (HelpshiftSdk): there is no support chat here, so its calls open nothing.
+// Stands in for the Helpshift support SDK (HelpshiftSdk): there is no support chat here, so its calls open nothing, and say so.
 using System.Collections.Generic;
 
 namespace Helpshift
@@ -14,10 +14,12 @@ namespace Helpshift
 
         public void showFAQs()
         {
+            UnityEngine.Debug.Log("Support chat: there is none here, so the FAQs open nothing");
         }
 
         public void showSingleFAQ(string faqId, Dictionary<string, object> config)
         {
+            UnityEngine.Debug.Log("Support chat: there is none here, so FAQ " + faqId + " opens nothing");
         }
     }
 }
