@@ -184,7 +184,7 @@ public class DMSCellViewModel : ViewModel
 			{
 				CommonServiceFactory.GetService<GameboardsLoader>().GetDMSGameboardViewModel(gameboardView =>
 				{
-                    gameboardView.SetDMSGame(game, _tower);
+                    gameboardView.SetDMSGame(game, _tower, true);
 				    gameboardView.Show();
 				});
 			}

@@ -43,7 +43,7 @@ public class LuckyDiceConfirmDialogViewModel : RentaFen.ViewModel
 
 	private void Close(Action callback)
 	{
-		TransitionOut(false);
+		CommonServiceFactory.GetService<RootViewStack>().Pop();
 		if (callback != null)
 		{
 			callback();

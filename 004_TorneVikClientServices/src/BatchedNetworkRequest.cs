@@ -1,7 +1,9 @@
 namespace TorneVik.Client.Services
 {
 	using global::TorneVik.Common;
+	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using System.Text;
 	
 	/// <summary>
@@ -15,7 +17,8 @@ namespace TorneVik.Client.Services
 		private IList<NetworkRequest> Requests { get; }
 
 		/// <summary>
-		/// Serializes each request and packs it, in queue order, into one call to the batch route.
+		/// Serializes each request and packs it, in queue order, into one call to the batch route;
+		/// a request's own query parameters go after its route, as they would on its own.
 		/// </summary>
 		public BatchedNetworkRequest(IEnumerable<NetworkRequest> requests)
 			: base(NetworkService.Routes[NetworkingRoutes.Batching], null, HttpMethod.Post)
@@ -27,7 +30,7 @@ namespace TorneVik.Client.Services
 				req.SerializeRequest();
 				_batchedRequests.Add(new BatchedRequest
 				{
-					MethodName = req.MethodName,
+					MethodName = req.QueryParams == null ? req.MethodName : req.MethodName + "?" + string.Join("&", req.QueryParams.Select(kvp => Uri.EscapeDataString(kvp.Key) + "=" + Uri.EscapeDataString(kvp.Value ?? string.Empty)).ToArray()),
 					Method = req.Method,
 					Content = req.Content == null ? null : new List<byte>(req.Content)
 				});

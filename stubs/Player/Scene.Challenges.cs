@@ -1,9 +1,12 @@
 // Stands in for the Unity player's scenes: the screens of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51), and the weekly challenge, gifting game and PvP wagering (jobs 52-54).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Dice.Client;
+using Dice.Client.Themes;
 using RentaFen;
 using TorneVik.Common;
+using TorneVik.Dice.Common;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +16,92 @@ namespace Player
     {
         private static void ChallengesScreens()
         {
+            DiceMastersScreens();
+            LuckyDiceScreens();
+            PveStaticImages();
+        }
+
+        // TEMPORARY until the lobby's StaticImages lands: the dice faces and cell icons that the boards read, blank.
+        private static void PveStaticImages()
+        {
+            var images = new GameObject("StaticImages").AddComponent<StaticImages>();
+            Func<Sprite> blank = () => Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
+            Serialize(images, "_defaultDiceSkinSprite", Enumerable.Range(0, 12).Select(i => blank()).ToArray());
+            Serialize(images, "_gameboardsCellIcons", Enumerable.Range(0, 13).Select(i => blank()).ToArray());
+            Serialize(images, "_defaultProfilePictureSprite", Enumerable.Range(0, 12).Select(i => blank()).ToArray());
+            Serialize(images, "_defaultVanityFrameSprite", blank());
+        }
+
+        // Dice Masters: the lobby of towers and defeated masters; the tower (assigned on Views when it loads) with its
+        // tiers and masters; the pre- and post-game screen and the expired-tower prompt, which register themselves as
+        // services; and the tower game's board, a scene loaded by name.
+        private static void DiceMastersScreens()
+        {
+            Screen<EventsDMSViewmodel>(false, lobby =>
+            {
+                Cells<DMSCellViewModel>(lobby, "ActiveDMS");
+                Cells<DMSRewardCellViewModel>(lobby, "DefeatedMasters");
+            });
+            Screen<DMSTowerViewModel>(false, tower =>
+            {
+                Serialize(tower, "_isStandardView", true);
+                var tier = Cells<DMSTierViewModel>(tower, "Tiers");
+                Cells<DMSMasterCellViewModel>(tier.GetComponent<DMSTierViewModel>(), "Masters");
+            });
+            Screen<DMSPrePostViewModel>(false, prePost =>
+            {
+                prePost.gameObject.AddComponent<FadeSegue>();
+                // The chest sprites by streak chest rank, as the screen's animator shows them; the fresh start's clip
+                // ends by restarting the game.
+                prePost.animator = prePost.gameObject.AddComponent<Animator>();
+                prePost.emoticons = new Sprite[0];
+                prePost.chests = prePost.chestLidSprites = prePost.chestBottomSprites = new Sprite[3];
+                Child<ClipEnd>(prePost, clip =>
+                {
+                    clip.bindingTag = "FreshStart";
+                    clip.message = "OnFreshStartViewFinished";
+                });
+            });
+            Screen<TowerExpiredPromptViewModel>(false);
+            SceneOf<DMSGameBoardSingleScreenViewModel>(board =>
+            {
+                PvEBoard(board);
+                Dialogs(board, "_freshStartNux");
+            });
+        }
+
+        // Lucky Dice: the dialog that confirms a challenge (with its retry fee), and the challenge's board, a scene
+        // loaded by name.
+        private static void LuckyDiceScreens()
+        {
+            Screen<LuckyDiceConfirmDialogViewModel>(false);
+            SceneOf<LuckyDiceGameBoardSingleScreenViewModel>(PvEBoard);
+        }
+
+        // A board for a game against the server, sliding in: the thirteen category cells, and the dice skins that the board waits
+        // for before it shows the dice.
+        private static void PvEBoard(BasePvEGameBoardViewModel board)
+        {
+            board.gameObject.AddComponent<SlideSegue>();
+            Serialize(board, "_dieSkin", new DieSkinHolder());
+            var names = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };
+            for (var category = 0; category < names.Length; category++)
+            {
+                var rollCategory = (RollCategory)category;
+                Child<GameBoardCellViewModel>(board, cell => Serialize(cell, "_rollCategory", rollCategory), names[category]);
+            }
+        }
+
+        // The end of an animation clip that the scene plays on a view's trigger: the clip's event calls the view's method
+        // when it ends.
+        private class ClipEnd : TriggerBinding
+        {
+            public string message;
+
+            protected override void OnTriggerRaised(object data)
+            {
+                SendMessageUpwards(message, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 }

@@ -829,7 +829,7 @@ namespace Dice.Client.Modules.Game
                     {
                         callbackLuckyDice(response.Data, response.Error);
                     }
-                }, "jordan-lucky-dice");
+                }, LuckyDiceChallengeManager.BossChallengeKey);
             NetworkService.QueueNetworkRequest(request);   
         }
         

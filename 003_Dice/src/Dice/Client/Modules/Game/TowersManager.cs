@@ -460,6 +460,9 @@ namespace Dice.Client.Modules.Game
 
 			// This event also schedules SaveTowers through the handler registered in Start.
 			DomainEvents.Raise(new DomainEntityReceivedEvent<TowerInfoModel>(){ Entity = currentTowerStatus });			
+			// An expired tower asks the player to save or lose its progress.
+			if (currentTowerStatus.Status != null && currentTowerStatus.Status.MasterChallengeStatus == MasterChallengeStatus.Expired)
+				DomainEvents.Raise(new TowerExpiredEvent(){ Tower = currentTowerStatus });
 			// Tier events come from the received model's tiers.
 			foreach (var tourney in tower.Tower.Tiers) {
 				DomainEvents.Raise(new DomainEntityReceivedEvent<TierModel>(){ Entity = tourney });

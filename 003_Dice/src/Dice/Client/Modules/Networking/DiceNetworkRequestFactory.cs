@@ -315,7 +315,7 @@ namespace Dice.Client.Modules.Networking
                 {"incentivizedVideoOverrideCost", incentivizedVideoOverrideCost.ToString() }
             };
 
-            return CreateNetworkRequest<MutateGameResponse>(string.Format("me/towers/{0}/resurrect", Uri.EscapeDataString(towerId)), HttpMethod.POST, null, callback, NetworkRequestPriority.NORMAL, null, queryParams);
+            return CreateNetworkRequest<MutateGameResponse>(string.Format("me/towers/{0}/resurrect", Uri.EscapeDataString(towerId)), HttpMethod.POST, null, callback, NetworkRequestPriority.HIGH, null, queryParams);
         }
 
         public NetworkRequest DmsRewind(string towerId, string gameId, Action<Response<MutateGameResponse>> callback)
