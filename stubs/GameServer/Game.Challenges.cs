@@ -113,14 +113,11 @@ namespace GameServer
         }
 
         // The player's turn: the category must be open and the final roll's dice must have come from the dice drawn
-        // for the turn (unless the client turned the check off); it scores by the game's rules.
-        public Error PlayerTurn(PlayTurnRequest request)
+        // for the turn (unless the client turned the check off); a fourth roll is a bonus roll, paid for here. It
+        // scores by the game's rules.
+        public Error PlayerTurn(PlayTurnRequest request, Func<bool> payBonusRoll)
         {
             var final = request.Rolls == null || request.Rolls.Length == 0 ? null : request.Rolls[request.Rolls.Length - 1];
-            if (Over || PlayerTurns > OpponentTurns)
-            {
-                return new Error(0, "This game has no turn to play.", HttpStatusCode.Conflict);
-            }
             if (request.CategoryId < 0 || request.CategoryId > 12 || PlayerBoard[request.CategoryId] != -1)
             {
                 return new Error(0, "That category is not open.", HttpStatusCode.BadRequest);
@@ -134,6 +131,10 @@ namespace GameServer
             if (!request.DisableRollValidation && !dice.All(die => drawn.Remove(die)))
             {
                 return new Error(0, "Those dice were not rolled.", HttpStatusCode.BadRequest);
+            }
+            if (request.Rolls.Length > 3 && !payBonusRoll())
+            {
+                return Errors.Economy.InsufficientFunds;
             }
             var category = (RollCategory)request.CategoryId;
             PlayerBoard[request.CategoryId] = PveScoring.Points(PlayerBoard, category, dice);
@@ -194,7 +195,7 @@ namespace GameServer
             LastMoveDate = DateTime.UtcNow;
         }
 
-        // A triple replay: the turn's dice drawn again, free while free ones last, else paid as the turn's cost says.
+        // What a triple replay of the turn costs, and how many are left: on this turn, free, and in the game.
         public DoOverStatusModel DoOverStatus
         {
             get
@@ -521,7 +522,7 @@ namespace GameServer
             }
             else
             {
-                var error = PayBonusRoll(call.Account, request) ?? run.Match.PlayerTurn(request);
+                var error = run.Match.PlayerTurn(request, () => Pay(call.Account, "BonusRoll", 1));
                 if (error != null)
                 {
                     return error;
@@ -539,11 +540,6 @@ namespace GameServer
             }
             response.States = states.ToArray();
             return response;
-        }
-
-        private Error PayBonusRoll(Account account, PlayTurnRequest request)
-        {
-            return request.Rolls != null && request.Rolls.Length > 3 && !Pay(account, "BonusRoll", 1) ? Errors.Economy.InsufficientFunds : null;
         }
 
         // A win pays the master's rewards (and the tier's, and the streak chest at the tower's top), adds to the
@@ -594,7 +590,7 @@ namespace GameServer
                     GameEndTime = tower.Status.EntryEndTime
                 } : null;
             }
-            status.EntryStartTime = tower.Status.EntryStartTime;
+            status.EntryStartTime = tower.Status.EntryStartTime > DateTime.UtcNow ? tower.Status.EntryStartTime : null;
             status.EntryEndTime = tower.Status.EntryEndTime;
             status.GameEndTime = tower.Status.EntryEndTime;
             status.PayAheadCost = tower.Status.PayAheadCost;
@@ -961,7 +957,7 @@ namespace GameServer
             }
             else
             {
-                var error = PayBonusRoll(call.Account, request) ?? run.Match.PlayerTurn(request);
+                var error = run.Match.PlayerTurn(request, () => Pay(call.Account, "BonusRoll", 1));
                 if (error != null)
                 {
                     return error;

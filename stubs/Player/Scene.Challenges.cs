@@ -16,6 +16,8 @@ namespace Player
     {
         private static void ChallengesScreens()
         {
+            // The application object, on which the boards and the tower run their coroutines.
+            _ = MojoApplication.Instance;
             DiceMastersScreens();
             LuckyDiceScreens();
             PveStaticImages();
@@ -50,7 +52,6 @@ namespace Player
             });
             Screen<DMSPrePostViewModel>(false, prePost =>
             {
-                prePost.gameObject.AddComponent<FadeSegue>();
                 // The chest sprites by streak chest rank, as the screen's animator shows them; the fresh start's clip
                 // ends by restarting the game.
                 prePost.animator = prePost.gameObject.AddComponent<Animator>();

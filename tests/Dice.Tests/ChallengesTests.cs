@@ -1,0 +1,284 @@
+using System;
+using System.Threading;
+using Xunit;
+
+namespace Dice.Tests
+{
+    // Dice Masters and Lucky Dice (jobs 48-51), through the Player and the server as the README runs them; each job's
+    // player is a new guest on one server.
+    public class ChallengesTests : IClassFixture<ChallengesTests.Server>
+    {
+        public sealed class Server : IDisposable
+        {
+            public readonly Harness Harness = new Harness("DiceUXV5");
+
+            public void Dispose()
+            {
+                Harness.Dispose();
+            }
+        }
+
+        private const string Tower = "DMSTowerViewModel";
+        private const string PrePost = "DMSPrePostViewModel";
+        private const string Board = "DMSGameBoardSingleScreenViewModel";
+        private const string LuckyBoard = "LuckyDiceGameBoardSingleScreenViewModel";
+
+        private readonly Harness _harness;
+
+        public ChallengesTests(Server server)
+        {
+            _harness = server.Harness;
+        }
+
+        // 48: the lobby lists both towers and the season; with a tower id that isn't a number the first tower opens; a
+        // win shows in the season's history and the tower's streak.
+        [Fact]
+        public void TowersSeasonsAndHistory()
+        {
+            var player = _harness.Guest();
+            var mark = _harness.ServerLog.Length;
+            player.Send("deeplink dice://game/diceMaster/lobby/open");
+            var lobby = Shows(player, "EventsDMSViewmodel", "DefeatedMasters = [0]");
+            Assert.Contains("ActiveDMS = [2]", lobby);
+            Assert.Contains("Season Ends in: ", lobby);
+            Assert.Contains("GET /dms/me/seasons -> ok", Since(mark));
+
+            player.Send("deeplink dice://game/diceMaster/open?towerid=abc");
+            Shows(player, Tower, "MastersDefeatedString = 0/5");
+            player.Tap(Tower, "NavigateBack");
+            Shows(player, "EventsDMSViewmodel", "ActiveDMS = [2]");
+
+            player.Tap("DMSCellViewModel:2", "OpenTower");
+            Shows(player, Tower, "MastersDefeatedString = 0/2");
+            Play(player, Tower, "pveautoplaywin", PrePost, "DisplayState = 2");
+            player.Tap(PrePost, "PostContinue");
+            Shows(player, Tower, "MastersDefeatedString = 1/2");
+            Assert.Contains("StreakLength = 1", Taps(player, Tower, "OpenStreakInfo", PrePost, "DisplayState = -2"));
+            Taps(player, PrePost, "Back", Tower, "StreakLength = 1");
+            player.Tap(Tower, "NavigateBack");
+            Assert.Contains("HasRewards = True", Shows(player, "EventsDMSViewmodel", "DefeatedMasters = [1]"));
+        }
+
+        // 49: a turn played by hand and answered by the master; a triple replay with too few Bonus Rolls goes no
+        // further than the client, and with enough draws the turn's dice again; a win pays the master's prize and moves
+        // up the tower, a loss doesn't.
+        [Fact]
+        public void ChallengeAMaster()
+        {
+            var player = _harness.Guest();
+            var mark = _harness.ServerLog.Length;
+            player.Send("deeplink dice://game/diceMaster/open?towerid=101");
+            Shows(player, Tower, "ChallengeButtonText = <size=40>Challenge</size>");
+            player.Tap(Tower, "IssueChallenge");
+            Assert.Contains("BotName = Rolling Rita", Shows(player, PrePost, "DisplayState = 0"));
+            player.Tap(PrePost, "PreContinue");
+            Turn(player, Board, 3);
+            player.Tap("GameBoardCellViewModel:Chance", "PlayDice");
+            player.Tap("GameBoardCellViewModel:Chance", "Submit");
+            Shows(player, Board, "TurnsRemaining = 12");
+            Assert.Contains("POST /me/towers/101/turns -> ok", Since(mark));
+
+            player.Send("credit BonusRoll 2");
+            player.Until("Inventory adjusted");
+            Turn(player, Board, 4);
+            Shows(player, Board, "RollState = TripleReplay");
+            player.Tap(Board, "Roll");
+            Thread.Sleep(1000);
+            Assert.Contains("CurrentRollSequenceNumber = 3", Shows(player, Board, "RollState = TripleReplay"));
+            Assert.DoesNotContain("do-over", Since(mark));
+            player.Send("credit BonusRoll 1");
+            player.Until("Inventory adjusted");
+            player.Tap(Board, "Roll");
+            Shows(player, Board, "CurrentRollSequenceNumber = -1");
+            Assert.Contains("POST /me/towers/101/do-over -> ok", Since(mark));
+
+            Play(player, Board, "pveautoplaywin", PrePost, "DisplayState = 2");
+            player.Until("Stars: 10", "inventory");
+            player.Tap(PrePost, "PostContinue");
+            Assert.Contains("CanPlay = False", Shows(player, Tower, "MastersDefeatedString = 1/5"));
+
+            player.Send("deeplink dice://game/diceMaster/open?towerid=102");
+            Shows(player, Tower, "MastersDefeatedString = 0/2");
+            Play(player, Tower, "pveautoplaylose", PrePost, "DisplayState = 1");
+            player.Tap(PrePost, "PostContinue");
+            Shows(player, Tower, "MastersDefeatedString = 0/2");
+        }
+
+        // 50: on the Blitz Tower, a fresh start during a game and after a loss, each refused without its Bonus Roll and
+        // then paid; starting over from the bottom; on the Classic Tower, paying ahead of the wait, refused and then
+        // paid; the Blitz Tower expired, on the app's next start, saved for its price.
+        [Fact]
+        public void SaveAFailedRun()
+        {
+            var player = _harness.Guest();
+            var mark = _harness.ServerLog.Length;
+            player.Send("deeplink dice://game/diceMaster/open?towerid=102");
+            Shows(player, Tower, "MastersDefeatedString = 0/2");
+            Play(player, Tower, "pveautoplaywin", PrePost, "DisplayState = 2");
+            player.Tap(PrePost, "PostContinue");
+            Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = 0");
+            player.Tap(PrePost, "PreContinue");
+            Turn(player, Board, 3);
+            player.Tap("GameBoardCellViewModel:FiveOfAKind", "PlayDice");
+            player.Tap("GameBoardCellViewModel:FiveOfAKind", "Submit");
+            Shows(player, Board, "CanRewind = True");
+            player.Tap(Board, "RequestRewindDMSGame");
+            Thread.Sleep(1000);
+            player.Send("credit BonusRoll 1");
+            player.Until("Inventory adjusted");
+            Assert.DoesNotContain("/rewind", Since(mark));
+            player.Tap(Board, "RequestRewindDMSGame");
+            Shows(player, Board, "TurnsRemaining = 13");
+            Assert.Contains("POST /me/towers/102/rewind -> ok", Since(mark));
+
+            Play(player, Board, "pveautoplaylose", PrePost, "FreshStartAvailable = True");
+            player.Tap(PrePost, "RequestDmsFreshStart");
+            Thread.Sleep(1000);
+            player.Send("credit BonusRoll 1");
+            player.Until("Inventory adjusted");
+            Assert.DoesNotContain("/resurrect", Since(mark));
+            player.Tap(PrePost, "RequestDmsFreshStart");
+            Assert.Contains("StreakLength = 1", Shows(player, PrePost, "DisplayState = -4"));
+            Assert.Contains("POST /me/towers/102/resurrect -> ok", Since(mark));
+            player.Tap(PrePost, "PreContinue");
+            Play(player, Board, "pveautoplaylose", PrePost, "DisplayState = 1");
+            player.Tap(PrePost, "ResetDmsGame");
+            Assert.Contains("StreakLength = 0", Shows(player, Tower, "MastersDefeatedString = 1/2"));
+            Play(player, Tower, "pveautoplaywin", PrePost, "DisplayState = 2");
+            player.Tap(PrePost, "PostContinue");
+            var expiry = DateTime.UtcNow.AddSeconds(21);
+
+            player.Send("deeplink dice://game/diceMaster/open?towerid=101");
+            Shows(player, Tower, "MastersDefeatedString = 0/5");
+            Play(player, Tower, "pveautoplaywin", PrePost, "DisplayState = 2");
+            player.Tap(PrePost, "PostContinue");
+            Assert.Contains("PayAheadText = Use 2", Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = -1"));
+            player.Tap(PrePost, "PayAhead");
+            Thread.Sleep(1000);
+            player.Send("credit DiamondDice 2");
+            player.Until("Inventory adjusted");
+            Assert.DoesNotContain("/pay-ahead", Since(mark));
+            Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = -1");
+            player.Tap(PrePost, "PayAhead");
+            Shows(player, PrePost, "DisplayState = 0");
+            Assert.Contains("POST /me/towers/101/pay-ahead -> ok", Since(mark));
+
+            Thread.Sleep(expiry > DateTime.UtcNow ? expiry - DateTime.UtcNow : TimeSpan.Zero);
+            mark = _harness.ServerLog.Length;
+            player.Dispose();
+            player = _harness.Start(player.DataPath);
+            player.Until("SaveProgressText = Save Progress 1", "look TowerExpiredPromptViewModel", 60);
+            player.Tap("TowerExpiredPromptViewModel", "SaveProgress");
+            Thread.Sleep(1000);
+            player.Send("credit BonusRoll 1");
+            player.Until("Inventory adjusted");
+            Assert.DoesNotContain("/reset", Since(mark));
+            player.Tap("TowerExpiredPromptViewModel", "SaveProgress");
+            player.Until(() => Since(mark).Contains("POST /me/towers/102/reset -> ok"), "the progress saved");
+        }
+
+        // 51: the challenge confirmed and played, a turn by hand; a loss, a retry refused for its fee and then paid; a
+        // triple replay; a win pays the prize and gives the Lucky Dice buff; the console's commands act.
+        [Fact]
+        public void LuckyDice()
+        {
+            var player = _harness.Guest();
+            var mark = _harness.ServerLog.Length;
+            player.Send("deeplink dice://game/luckydiceevent");
+            Shows(player, "LuckyDiceConfirmDialogViewModel", "NumDice = 0");
+            player.Tap("LuckyDiceConfirmDialogViewModel", "Ok");
+            Shows(player, LuckyBoard, "TurnsRemaining = 13");
+            Turn(player, LuckyBoard, 3);
+            player.Tap("GameBoardCellViewModel:Chance", "PlayDice");
+            player.Tap("GameBoardCellViewModel:Chance", "Submit");
+            Shows(player, LuckyBoard, "TurnsRemaining = 12");
+            Assert.Contains("POST /boss-challenges/norsavan-lucky-dice/game/turn -> ok", Since(mark));
+            Play(player, LuckyBoard, "pveautoplaylose", LuckyBoard, "IsGameOver = True");
+
+            player.Send("deeplink dice://game/luckydiceevent");
+            Shows(player, "LuckyDiceConfirmDialogViewModel", "NumDice = 3");
+            player.Tap("LuckyDiceConfirmDialogViewModel", "Ok");
+            player.Until(() => Since(mark).Contains("/retry -> Error 6001"), "the retry refused");
+            player.Send("credit BonusRoll 6");
+            player.Until("Inventory adjusted");
+            player.Send("deeplink dice://game/luckydiceevent");
+            Shows(player, "LuckyDiceConfirmDialogViewModel", "NumDice = 3");
+            player.Tap("LuckyDiceConfirmDialogViewModel", "Ok");
+            Shows(player, LuckyBoard, "TurnsRemaining = 13");
+            Assert.Contains("POST /boss-challenges/norsavan-lucky-dice/retry -> ok", Since(mark));
+
+            Turn(player, LuckyBoard, 4);
+            Shows(player, LuckyBoard, "RollState = TripleReplay");
+            player.Tap(LuckyBoard, "Roll");
+            Shows(player, LuckyBoard, "CurrentRollSequenceNumber = -1");
+            Assert.Contains("POST /boss-challenges/norsavan-lucky-dice/game/do-over -> ok", Since(mark));
+            Play(player, LuckyBoard, "pveautoplaywin", LuckyBoard, "IsLuckyDiceBuffActive = True");
+            player.Until("Stars: 20", "inventory");
+            Assert.Contains("GET /me/buffs/active -> ok", Since(mark));
+
+            player.Send("toggleluckydicebuff");
+            Shows(player, LuckyBoard, "IsLuckyDiceBuffActive = False");
+            player.Send("reset_luckydicegame");
+            Shows(player, LuckyBoard, "IsGameOver = False");
+            Assert.Contains("POST /boss-challenges/norsavan-lucky-dice/reset -> ok", Since(mark));
+        }
+
+        // What the screen on top shows once it is the view and shows the text.
+        private static string Shows(Player player, string view, string text)
+        {
+            string shown = null;
+            player.Until(() => (shown = player.Look()).StartsWith("== " + view) && shown.Contains(text), view + " with " + text);
+            return shown;
+        }
+
+        // Taps until the screen on top is the view and shows the text, as a player taps again a button that didn't
+        // answer while the screen was still moving.
+        private static string Taps(Player player, string view, string command, string screen, string text)
+        {
+            string shown = null;
+            player.Until(() =>
+            {
+                player.Send("tap " + view + " " + command);
+                return (shown = player.Look()).StartsWith("== " + screen) && shown.Contains(text);
+            }, screen + " with " + text);
+            return shown;
+        }
+
+        // What the server logged from the mark on.
+        private string Since(int mark)
+        {
+            return _harness.ServerLog.Substring(mark);
+        }
+
+        // Rolls as many times as asked, holding the first die after the first roll.
+        private static void Turn(Player player, string board, int rolls)
+        {
+            for (var roll = 0; roll < rolls; roll++)
+            {
+                player.Tap(board, "Roll");
+                Thread.Sleep(500);
+                if (roll == 0)
+                {
+                    player.Tap(board, "ToggleDieHeld", "0");
+                }
+            }
+        }
+
+        // Challenges the tower's master (or goes on with the board's game), rolls, picks Sixes and lets the console play
+        // the rest of the game; the screen that shows the result then.
+        private static string Play(Player player, string from, string autoplay, string view, string result)
+        {
+            if (from == Tower)
+            {
+                Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = 0");
+                player.Tap(PrePost, "PreContinue");
+            }
+            var board = from == Tower ? Board : from;
+            Shows(player, board, "IsSubmittingTurn = False");
+            Turn(player, board, 1);
+            player.Tap("GameBoardCellViewModel:Sixes", "PlayDice");
+            player.Send(autoplay);
+            return Shows(player, view, result);
+        }
+    }
+}
