@@ -95,6 +95,7 @@ namespace GameServer
             AddSocialRoutes();
             AddArenasRoutes();
             AddChallengesRoutes();
+            AddWeeklyRoutes();
             AddRewardsRoutes();
             AddStoreRoutes();
             AddSystemRoutes();

@@ -59,6 +59,7 @@ namespace Player
                 SocialScreens();
                 ArenasScreens();
                 ChallengesScreens();
+                WeeklyScreens();
                 RewardsScreens();
                 StoreScreens();
                 SystemScreens();
