@@ -48,7 +48,10 @@ public class SubMenuHeaderViewModel : ViewModel
         {
             RaiseTrigger("HeaderButton", null);
 
-            CommonServiceFactory.GetService<Views>().MainStorefrontView.Show("BonusRollStore");
+            // With DiceUXV5 the main storefront is embedded in the application root's store page,
+            // so the store opens as the storefront view, as Settings' bonus rolls button does.
+            var views = CommonServiceFactory.GetService<Views>();
+            (Singleton<FeatureService>.Instance.HasFeature("DiceUXV5") ? views.StorefrontView : views.MainStorefrontView).Show("BonusRollStore");
         }
     }
 

@@ -737,15 +737,15 @@ public class VanityCollectionCellViewModel : ViewModel
     }
 
     /// <summary>
-    /// The server time is captured before the request so the inventory update after the purchase is
-    /// stamped with the time the request was made. The balance check is skipped when the cost key
-    /// is empty.
+    /// The time is captured before the request so the inventory update after the purchase is
+    /// stamped with the time the request was made, on the device clock that stamps the other
+    /// inventory updates. The balance check is skipped when the cost key is empty.
     /// </summary>
     public void OnBuy()
     {
         if (IsStoreItem)
         {
-            DateTime requestTime = NetworkService.ApproximateServerTime;
+            DateTime requestTime = DateTime.UtcNow;
             var requiredComKey = ((StorefrontVanityDie)_rawItemData).CostCommodityKey;
 
             if (!string.IsNullOrEmpty(requiredComKey) &&

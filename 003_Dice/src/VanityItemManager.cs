@@ -66,6 +66,17 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
         DomainEvents.RegisterDomainEventHandler<UserLoggedInEvent>(evt => FetchAllVanityItems());
     }
 
+    /// <summary>
+    /// A new user logs in before the commodity manifest has arrived, so the items are fetched
+    /// again once the inventory and the manifest are loaded.
+    /// </summary>
+    private IEnumerator Start()
+    {
+        var inventoryManager = CommonServiceFactory.GetService<Dice.Client.Modules.Economy.InventoryManager>();
+        yield return new WaitUntil(() => inventoryManager.IsLoaded);
+        FetchAllVanityItems();
+    }
+
     public void UpdateVanityItems()
     {
         FetchAllVanityItems();
@@ -198,7 +209,7 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
 
     public bool IsItemUnlocked(VanityItem item)
     {
-        return item == ClassicDie || item == ClassicFrame || item.IsAlwaysAvailable || _unlockedKeys[item.VanityDomain.ToString()].Contains(item.CommodityKey);
+        return item.Equals(ClassicDie) || item.Equals(ClassicFrame) || item.IsAlwaysAvailable || _unlockedKeys[item.VanityDomain.ToString()].Contains(item.CommodityKey);
     }
 
     /// <summary>

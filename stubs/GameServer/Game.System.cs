@@ -15,7 +15,7 @@ namespace GameServer
         {
             Add<FeatureManifestResponse>("GET", NetworkingRoutes.Features, false, call => new FeatureManifestResponse { Manifest = new HashSet<string>(_features) });
             Add<SettingGetResponse>("GET", "config", true, call => new SettingGetResponse());
-            Add<GetContentResponse>("GET", "content/{formFactor}/{fidelity}", true, call => new GetContentResponse { Content = new List<ContentItem>(), Version = CatalogVersion });
+            Add<GetContentResponse>("GET", "content/{formFactor}/{fidelity}", true, call => new GetContentResponse { Content = StoreContent(), Version = CatalogVersion });
         }
     }
 }

@@ -90,6 +90,8 @@ namespace GameServer
         public Game(IEnumerable<string> features)
         {
             _features = new HashSet<string>(features);
+            // The quantities of adjustments (LineItemAdjustmentDto) are kept obfuscated with the common random service.
+            CommonServiceFactory.Register<IRandom>(new SharedRandom());
             AddAccountRoutes();
             AddGamesRoutes();
             AddSocialRoutes();
@@ -113,6 +115,14 @@ namespace GameServer
                     return result is Error ? Response.Failure<T>((Error)result) : Response.Success((T)result);
                 }
             });
+        }
+
+        private class SharedRandom : IRandom
+        {
+            public Random Random
+            {
+                get { return Random.Shared; }
+            }
         }
 
         public Account Session(string secretKey)

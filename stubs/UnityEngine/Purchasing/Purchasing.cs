@@ -1,5 +1,12 @@
 // Stands in for the Unity engine's in-app purchasing (UnityEngine.Purchasing), the store billing. There is no store here: initialization always
-// fails, so nothing can be bought. A test may call the listener's callbacks itself with products it builds.
+// fails, so nothing can be bought. Only a test makes billing paid, by starting the player with UNITY_PURCHASING_PAID=1
+// in its environment: the store then initializes with the products added, and each purchase is paid at once, with a
+// Google Play receipt.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
 namespace UnityEngine.Purchasing
 {
     public interface IStoreListener
@@ -118,6 +125,8 @@ namespace UnityEngine.Purchasing
 
     public class ConfigurationBuilder
     {
+        internal readonly List<ProductDefinition> Products = new List<ProductDefinition>();
+
         public static ConfigurationBuilder Instance(StandardPurchasingModule first)
         {
             return new ConfigurationBuilder();
@@ -125,16 +134,54 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
+            Products.Add(new ProductDefinition(id, type));
             return this;
         }
     }
 
     public static class UnityPurchasing
     {
-        // No store answers on this device.
+        // Set only by a test, through the player's environment.
+        private static readonly bool Paid = Environment.GetEnvironmentVariable("UNITY_PURCHASING_PAID") == "1";
+
+        // No store answers on this device, unless a test made billing paid.
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
+            if (!Paid)
+            {
+                listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
+                return;
+            }
+            listener.OnInitialized(new PaidStore(listener, builder.Products), new PaidStore(listener, builder.Products));
+        }
+
+        // A store that pays for every product it was given; the store gives no prices.
+        private class PaidStore : IStoreController, IExtensionProvider
+        {
+            private readonly IStoreListener _listener;
+
+            public PaidStore(IStoreListener listener, List<ProductDefinition> products)
+            {
+                _listener = listener;
+                this.products = new ProductCollection(products.Select(p => new Product(p, null, null)).ToArray());
+            }
+
+            public ProductCollection products { get; }
+
+            public void InitiatePurchase(string productId)
+            {
+                var product = products.all.FirstOrDefault(p => p.definition.id == productId);
+                if (product == null)
+                {
+                    _listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
+                    return;
+                }
+                var order = "GPA." + Guid.NewGuid().ToString("N");
+                var json = JsonSerializer.Serialize(new Dictionary<string, string> { ["orderId"] = order, ["productId"] = productId, ["purchaseToken"] = Guid.NewGuid().ToString("N") });
+                var payload = JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = System.Convert.ToBase64String(Guid.NewGuid().ToByteArray()) });
+                var receipt = JsonSerializer.Serialize(new Dictionary<string, string> { ["Store"] = "GooglePlay", ["TransactionID"] = order, ["Payload"] = payload });
+                _listener.ProcessPurchase(new PurchaseEventArgs(new Product(product.definition, null, receipt)));
+            }
         }
     }
 }
