@@ -50,8 +50,12 @@ public class SubMenuHeaderViewModel : ViewModel
 
             // With DiceUXV5 the main storefront is embedded in the application root's store page,
             // so the store opens as the storefront view, as Settings' bonus rolls button does.
-            var views = CommonServiceFactory.GetService<Views>();
-            (Singleton<FeatureService>.Instance.HasFeature("DiceUXV5") ? views.StorefrontView : views.MainStorefrontView).Show("BonusRollStore");
+            var storefront = CommonServiceFactory.GetService<Views>().MainStorefrontView;
+            if (Singleton<FeatureService>.Instance.HasFeature("DiceUXV5"))
+            {
+                storefront = CommonServiceFactory.GetService<Views>().StorefrontView;
+            }
+            storefront.Show("BonusRollStore");
         }
     }
 
