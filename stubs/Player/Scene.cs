@@ -44,6 +44,9 @@ namespace Player
             {
                 boot.AddComponent(component);
             }
+            var audio = boot.GetComponent<AudioManager>();
+            Serialize(audio, "_clips", new AudioClip[0]);
+            Serialize(audio, "_clipInfos", new GameAudioClip[0]);
             var bootstrap = boot.GetComponent<Bootstrap>();
             Serialize(bootstrap, "_serverConfig", Bootstrap.ServerConfig.LocalDevServer);
             Serialize(bootstrap, "_language", Bootstrap.Language.English);
@@ -403,7 +406,15 @@ namespace Player
             }
             if (value is IEnumerable)
             {
-                var items = ((IEnumerable)value).Cast<object>().Take(50).ToList();
+                List<object> items;
+                try
+                {
+                    items = ((IEnumerable)value).Cast<object>().Take(50).ToList();
+                }
+                catch (Exception e)
+                {
+                    return "(" + e.GetType().Name + ")";
+                }
                 return "[" + items.Count + "]" + string.Concat(items.Select(i => "\n" + indent + "- " + Value(i, indent + "  ")));
             }
             var fields = value.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetIndexParameters().Length == 0)
