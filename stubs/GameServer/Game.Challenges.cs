@@ -1,4 +1,4 @@
-// Stands in for the game's server: the routes of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51), and the weekly challenge, gifting game and PvP wagering (jobs 52-54).
+// Stands in for the game's server: the routes of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51).
 // A Dice Master or the Lucky Dice boss is the server's side of a game against the player: it rolls random dice and
 // scores each turn in the best open category by the game board's own scoring; the player's dice for each turn are
 // drawn here too, and the player's turns are scored the same way. Towers, seasons, boss challenges and their terms
@@ -794,11 +794,6 @@ namespace GameServer
         // its retry fee, rewards and the time a won challenge opens again, the boss, and the buff a win gives).
         private void AddLuckyDiceRoutes()
         {
-            // The catalog's line items keep their quantities obscured, which takes the client services' random source.
-            if (!CommonServiceFactory.ServiceExists<IRandom>())
-            {
-                CommonServiceFactory.Register<IRandom>(new UnityRandomImpl());
-            }
             Add<BossChallengeResponse>("GET", "boss-challenges", true, call => BossChallenges(call.Account));
             Add<PvEMutateGameResponse>("GET", "boss-challenges/{key}/game", true, BossGame);
             Add<BossChallengeTurnResponse>("POST", "boss-challenges/{key}/game/turn", true, call => BossTurn(call, null), true);

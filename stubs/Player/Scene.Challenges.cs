@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51), and the weekly challenge, gifting game and PvP wagering (jobs 52-54).
+// Stands in for the Unity player's scenes: the screens of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -83,7 +83,7 @@ namespace Dice.Tests
             Turn(player, Board, 4);
             Shows(player, Board, "RollState = TripleReplay");
             player.Tap(Board, "Roll");
-            Thread.Sleep(1000);
+            Lacks(player, "1");
             Assert.Contains("CurrentRollSequenceNumber = 3", Shows(player, Board, "RollState = TripleReplay"));
             Assert.DoesNotContain("do-over", Since(mark));
             player.Send("credit BonusRoll 1");
@@ -123,7 +123,7 @@ namespace Dice.Tests
             player.Tap("GameBoardCellViewModel:FiveOfAKind", "Submit");
             Shows(player, Board, "CanRewind = True");
             player.Tap(Board, "RequestRewindDMSGame");
-            Thread.Sleep(1000);
+            Lacks(player, "1");
             player.Send("credit BonusRoll 1");
             player.Until("Inventory adjusted");
             Assert.DoesNotContain("/rewind", Since(mark));
@@ -133,7 +133,7 @@ namespace Dice.Tests
 
             Play(player, Board, "pveautoplaylose", PrePost, "FreshStartAvailable = True");
             player.Tap(PrePost, "RequestDmsFreshStart");
-            Thread.Sleep(1000);
+            Lacks(player, "1");
             player.Send("credit BonusRoll 1");
             player.Until("Inventory adjusted");
             Assert.DoesNotContain("/resurrect", Since(mark));
@@ -154,7 +154,7 @@ namespace Dice.Tests
             player.Tap(PrePost, "PostContinue");
             Assert.Contains("PayAheadText = Use 2", Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = -1"));
             player.Tap(PrePost, "PayAhead");
-            Thread.Sleep(1000);
+            Lacks(player, "2");
             player.Send("credit DiamondDice 2");
             player.Until("Inventory adjusted");
             Assert.DoesNotContain("/pay-ahead", Since(mark));
@@ -169,7 +169,7 @@ namespace Dice.Tests
             player = _harness.Start(player.DataPath);
             player.Until("SaveProgressText = Save Progress 1", "look TowerExpiredPromptViewModel", 60);
             player.Tap("TowerExpiredPromptViewModel", "SaveProgress");
-            Thread.Sleep(1000);
+            Lacks(player, "1");
             player.Send("credit BonusRoll 1");
             player.Until("Inventory adjusted");
             Assert.DoesNotContain("/reset", Since(mark));
@@ -242,6 +242,13 @@ namespace Dice.Tests
                 return (shown = player.Look()).StartsWith("== " + screen) && shown.Contains(text);
             }, screen + " with " + text);
             return shown;
+        }
+
+        // The code's path for too little currency: the popup that says how much more is needed, dismissed.
+        private static void Lacks(Player player, string quantity)
+        {
+            Shows(player, "InsufficientInventoryViewModel", "You need an additional " + quantity + " ");
+            player.Tap("InsufficientInventoryViewModel", "Dismiss");
         }
 
         // What the server logged from the mark on.
