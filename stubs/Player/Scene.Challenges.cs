@@ -16,22 +16,8 @@ namespace Player
     {
         private static void ChallengesScreens()
         {
-            // The application object, on which the boards and the tower run their coroutines.
-            _ = MojoApplication.Instance;
             DiceMastersScreens();
             LuckyDiceScreens();
-            PveStaticImages();
-        }
-
-        // TEMPORARY until the lobby's StaticImages lands: the dice faces and cell icons that the boards read, blank.
-        private static void PveStaticImages()
-        {
-            var images = new GameObject("StaticImages").AddComponent<StaticImages>();
-            Func<Sprite> blank = () => Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
-            Serialize(images, "_defaultDiceSkinSprite", Enumerable.Range(0, 12).Select(i => blank()).ToArray());
-            Serialize(images, "_gameboardsCellIcons", Enumerable.Range(0, 13).Select(i => blank()).ToArray());
-            Serialize(images, "_defaultProfilePictureSprite", Enumerable.Range(0, 12).Select(i => blank()).ToArray());
-            Serialize(images, "_defaultVanityFrameSprite", blank());
         }
 
         // Dice Masters: the lobby of towers and defeated masters; the tower (assigned on Views when it loads) with its

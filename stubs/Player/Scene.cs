@@ -51,12 +51,15 @@ namespace Player
             Serialize(bootstrap, "_serverConfig", Bootstrap.ServerConfig.LocalDevServer);
             Serialize(bootstrap, "_language", Bootstrap.Language.English);
             boot.SetActive(true);
+            // The application object, on which screens run their coroutines, made as the first screen asks for it.
+            _ = MojoApplication.Instance;
 
             // The main scene, which the SceneLoader loads once the singletons have started: the screens of each area
             // shown or docked up front, and the scenes that it loads by name.
             Serialize(CommonServiceFactory.GetService<SceneLoader>(), "_mainScenes", new[] { "Main" });
             SceneManager.Scenes["Main"] = () =>
             {
+                StaticImages();
                 GamesScreens();
                 AccountScreens();
                 SocialScreens();
@@ -107,6 +110,32 @@ namespace Player
                 Serialize(shown, "_targetInt", (int)screen);
                 fill(content);
             }, screen + "Page");
+        }
+
+        // The art and colours that the screens are given in the scene, blank: each sprite, and each list of sprites
+        // (dice faces, board icons, profile pictures, ranks) long enough for every index that the code looks up.
+        private static void StaticImages()
+        {
+            var images = new GameObject("StaticImages");
+            images.SetActive(false);
+            var component = images.AddComponent<StaticImages>();
+            foreach (var field in typeof(StaticImages).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (field.FieldType == typeof(Sprite))
+                {
+                    field.SetValue(component, Blank());
+                }
+                else if (field.FieldType == typeof(Sprite[]))
+                {
+                    field.SetValue(component, Enumerable.Range(0, 13).Select(i => Blank()).ToArray());
+                }
+            }
+            images.SetActive(true);
+        }
+
+        private static Sprite Blank()
+        {
+            return Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
         }
 
         // A prefab in the Resources folder: a GameObject with the components that its loaders get from it.
