@@ -1,7 +1,6 @@
 // Stands in for the Unity player's scenes: the screens of the reward inbox, events, community events, goals, help and onboarding (jobs 55-57, 63-65).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Dice.Client;
 using RentaFen;
 using TorneVik.Common;
@@ -12,21 +11,13 @@ namespace Player
 {
     public static partial class Scene
     {
-        // The art that screens and cells look up (StaticImages, with a blank sprite in each slot); the inbox; the events
-        // lobby with its marquees, events, community events, rewards and daily awards; the event details; the community
-        // event with its leaderboard and help; the awards menu, assigned on Views and woken once at load, with its
-        // sections of award cells and its dice and frame collections (and their detail overlay); the level-up overlay;
-        // the lesson overlay with its slides; the help screens of the Dice Masters and the weekly challenge: docked
-        // hidden until pushed. Over the game boards, the gameplay popups with the help drop-down that a board's info
-        // button opens.
+        // The theme colour that daily award cells read; the inbox; the events lobby with its marquees, events, community
+        // events, rewards and daily awards; the event details; the community event with its leaderboard and help; the
+        // level-up overlay; the lesson overlay with its slides; the help screens of the Dice Masters and the weekly
+        // challenge: docked hidden until pushed. Over the game boards, the gameplay popups with the help drop-down that a
+        // board's info button opens. The awards menu is built with the store's screens; its award sections are below.
         private static void RewardsScreens()
         {
-            // The application object, which the screens' first waking uses.
-            _ = MojoApplication.Instance;
-            var art = new GameObject("StaticImages", typeof(RectTransform)).AddComponent<StaticImages>();
-            art.transform.SetParent(_canvas.transform, false);
-            Blank(art);
-            // The theme colour that the daily award cells read.
             var colors = ((ActiveColorDatabase)Resources.Assets["ActiveColorDatabase"]).ColorDatabase;
             colors.RecreateDictionary();
             if (!colors.EntryExists("WBThemeColorXpQuantity"))
@@ -60,21 +51,6 @@ namespace Player
                 Cells<CommunityEventLeaderboardCellViewModel>(board, "BuddiesEntries");
             });
             Screen<CommunityEventHelpScreenViewModel>(false, Moves<FadeSegue>);
-            // The dice and frame collections' detail overlay, which the collections wake once when they first load.
-            Screen<VanityOverlayViewModel>(false, overlay =>
-            {
-                Serialize(overlay, "_scrollRect", Child<HorizontalPageSnapScrollRect>(overlay, pages => pages.gameObject.AddComponent<CanvasGroup>()));
-                Serialize(overlay, "_startingCell", Child<VanityCollectionCellViewModel>(overlay, null, null, false));
-            });
-            CommonServiceFactory.GetService<Views>().AwardsView = Prewarmed<AwardsMenuViewModel>(awards =>
-            {
-                Moves<SlideSegue>(awards);
-                Child<SubMenuHeaderViewModel>(awards);
-                Child<VanityCollectionViewModel>(awards);
-                Child<VanityFrameCollectionViewModel>(awards);
-                var section = Cells<AwardsSectionViewModel>(awards, "SortedAchievementGroups");
-                Cells<AwardsCellViewModel>(section.GetComponent<AwardsSectionViewModel>(), "GroupAchievements");
-            });
             Screen<LevelUpOverlayViewModel>(false, Moves<FadeSegue>);
             Screen<FtueMenuViewModel>(false, ftue =>
             {
@@ -88,6 +64,20 @@ namespace Player
                 help.gameObject.AddComponent<ActiveTriggerBinding>().bindingTag = "ToggleHelpDropDown";
             }, null, false));
             Screen<WeeklyChallengeHelpScreenViewModel>(false, Moves<FadeSegue>);
+        }
+
+        // The awards menu's sections (its achievement groups), each with its award cells; a cell's claim plays its
+        // explode clip, whose end hands on to the cell, and flies the reward to the header's avatar.
+        private static void AwardSections(AwardsMenuViewModel awards)
+        {
+            var section = Cells<AwardsSectionViewModel>(awards, "SortedAchievementGroups");
+            var cell = Cells<AwardsCellViewModel>(section.GetComponent<AwardsSectionViewModel>(), "GroupAchievements").GetComponent<AwardsCellViewModel>();
+            Child<ClipEnd>(cell, clip =>
+            {
+                clip.bindingTag = "ClaimAchievementExplode";
+                clip.message = "FinishedExplode";
+            });
+            Child<FlyToTarget>(cell);
         }
 
         // How a screen comes and goes: the segue on it.
@@ -111,31 +101,6 @@ namespace Player
                 });
                 Child<DailyGoalsDialogViewModel>(goals);
             });
-        }
-
-        // Each sprite the art's component holds, blank.
-        private static void Blank(StaticImages art)
-        {
-            foreach (var field in typeof(StaticImages).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-            {
-                if (field.FieldType == typeof(Sprite))
-                {
-                    field.SetValue(art, BlankSprite());
-                }
-                else if (field.FieldType == typeof(Sprite[]) && field.GetValue(art) != null)
-                {
-                    var sprites = (Sprite[])field.GetValue(art);
-                    for (var i = 0; i < sprites.Length; i++)
-                    {
-                        sprites[i] = BlankSprite();
-                    }
-                }
-            }
-        }
-
-        private static Sprite BlankSprite()
-        {
-            return Sprite.Create(null, new Rect(), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
         }
     }
 }

@@ -76,6 +76,7 @@ namespace Player
                 Child<SubMenuHeaderViewModel>(awards);
                 VanityTab<VanityCollectionViewModel>(awards, VanityItem.VanityItemType.VanityDice);
                 VanityTab<VanityFrameCollectionViewModel>(awards, VanityItem.VanityItemType.VanityFrames);
+                AwardSections(awards);
             });
         }
 

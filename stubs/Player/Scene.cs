@@ -387,16 +387,16 @@ namespace Player
             {
                 foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).Where(p => p.CanRead && p.GetIndexParameters().Length == 0))
                 {
-                    string value;
+                    object value;
                     try
                     {
-                        value = Value(property.GetValue(viewModel), indent + "    ");
+                        value = property.GetValue(viewModel);
                     }
                     catch (Exception e)
                     {
                         value = "(" + (e.InnerException ?? e).GetType().Name + ")";
                     }
-                    lines.Add(indent + "  " + property.Name + " = " + value);
+                    lines.Add(indent + "  " + property.Name + " = " + Value(value, indent + "    "));
                 }
             }
             foreach (var text in viewModel.GetComponentsInChildren<Text>().Where(t => Owner(t) == viewModel))
