@@ -7,18 +7,19 @@ using Xunit;
 
 namespace Dice.Tests
 {
-    // One server with DiceUXV5 and three guests, logged in side by side: one for the inbox (it restarts), one for the
-    // events, community event and help, one for the goals and onboarding.
+    // One server with DiceUXV5 and four guests, logged in side by side: one for the inbox (it restarts), one for the
+    // events, community event and help, one for the goals and onboarding, one that stays on a game board.
     public sealed class RewardsPlayers : IDisposable
     {
         public readonly Harness Harness = new Harness("DiceUXV5");
         public readonly Player Inbox;
         public readonly Player Events;
         public readonly Player Goals;
+        public readonly Player Board;
 
         public RewardsPlayers()
         {
-            var players = Enumerable.Range(0, 3).Select(i => Harness.Start()).ToArray();
+            var players = Enumerable.Range(0, 4).Select(i => Harness.Start()).ToArray();
             Task.WaitAll(players.Select(player => Task.Run(() =>
             {
                 player.Tap("TutorialViewModel", "Skip");
@@ -29,6 +30,7 @@ namespace Dice.Tests
             Inbox = players[0];
             Events = players[1];
             Goals = players[2];
+            Board = players[3];
         }
 
         public void Dispose()
@@ -278,7 +280,8 @@ namespace Dice.Tests
         }
 
         // Job 64: help from the header and the main menu meets the device's refusal of the storage permission; the
-        // community event's help screen opens and closes.
+        // community event's and the Dice Masters' help screens open and close; on a game board the info button opens the
+        // help drop-down, whose guide and score combos reach the support chat stand-in, which opens nothing.
         [Fact]
         public void HelpMeetsTheRefusedPermissionAndHelpScreensOpenAndClose()
         {
@@ -307,6 +310,23 @@ namespace Dice.Tests
             Reach(player, "CommunityEventViewModel", "ShowHelp", "CommunityEventHelpScreenViewModel");
             Reach(player, "CommunityEventHelpScreenViewModel", "HidePopup", "CommunityEventViewModel");
             Home(player);
+
+            player = _players.Board;
+            player.Send("deeplink dice://game/diceMaster/open?towerid=101");
+            Reach(player, null, null, "DMSTowerViewModel");
+            Reach(player, "DMSTowerViewModel", "ShowHelp", "DMSHelpScreenViewModel");
+            Reach(player, "DMSHelpScreenViewModel", "HidePopup", "DMSTowerViewModel");
+            Reach(player, "DMSTowerViewModel", "IssueChallenge", "DMSPrePostViewModel");
+            Reach(player, "DMSPrePostViewModel", "PreContinue", "DMSGameBoardSingleScreenViewModel");
+            player.Tap("DMSGameBoardSingleScreenViewModel", "InfoButton");
+            player.Tap("HelpDropDownViewModel", "ViewHelpGuide");
+            player.Until("Support chat: there is none here, so the FAQs open nothing");
+            player.Tap("DMSGameBoardSingleScreenViewModel", "InfoButton");
+            player.Tap("HelpDropDownViewModel", "ViewScoreCombos");
+            player.Until("Support chat: there is none here, so FAQ 2074 opens nothing");
+            player.Tap("DMSGameBoardSingleScreenViewModel", "InfoButton");
+            player.Tap("HelpDropDownViewModel", "HideHelp");
+            player.Until(() => See(player, "HelpDropDownViewModel") == "", "the drop-down closed");
         }
 
         // Job 65: onboarding keeps the nav bar shut until completed; its next button does nothing at the first step;
