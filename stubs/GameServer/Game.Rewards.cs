@@ -71,7 +71,7 @@ namespace GameServer
                 Title = title,
                 ItemType = type,
                 Metadata = metadata,
-                Rewards = rewards.Select(r => new RewardModel { CommodityKey = r.CommodityKey, Quantity = r.Quantity, CategoryKey = Commodity(r.CommodityKey).CategoryKey }).ToList(),
+                Rewards = rewards.Select(r => new RewardModel { CommodityKey = r.CommodityKey, Quantity = r.Quantity, CategoryKey = Commodity(r.CommodityKey)?.CategoryKey }).ToList(),
                 Created = DateTime.UtcNow
             };
             account.Inbox.Add(entry);
