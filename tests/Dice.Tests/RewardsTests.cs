@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using TorneVik.Common;
 using Xunit;
 
 namespace Dice.Tests
@@ -137,9 +140,9 @@ namespace Dice.Tests
         {
             var backs = new[]
             {
-                Tuple.Create("DiceEventDetailsViewModel", "OnPressBack"), Tuple.Create("CommunityEventViewModel", "ClickBackButton"),
-                Tuple.Create("CommunityEventHelpScreenViewModel", "HidePopup"), Tuple.Create("FtueMenuViewModel", "CloseFtue"),
-                Tuple.Create("LevelUpOverlayViewModel", "Continue")
+                System.Tuple.Create("DiceEventDetailsViewModel", "OnPressBack"), System.Tuple.Create("CommunityEventViewModel", "ClickBackButton"),
+                System.Tuple.Create("CommunityEventHelpScreenViewModel", "HidePopup"), System.Tuple.Create("FtueMenuViewModel", "CloseFtue"),
+                System.Tuple.Create("LevelUpOverlayViewModel", "Continue")
             };
             player.Until(() =>
             {
@@ -371,6 +374,32 @@ namespace Dice.Tests
             Page(player, "Goals");
             Shows(player, "GoalsViewModel", "ActiveTab = Achievements");
             Assert.Contains("/ftue-lessons -> ok", _players.Harness.ServerLog);
+        }
+    }
+    public class RewardsRulesTests
+    {
+        // The achievements' statuses that the game reads (reached, claimed, not yet) come through the type model as
+        // they were written, inside the response that the goals and awards are built from.
+        [Theory]
+        [InlineData(AchievementStatus.Available)]
+        [InlineData(AchievementStatus.Rewarded)]
+        [InlineData(AchievementStatus.Unavailable)]
+        [InlineData(AchievementStatus.Complete)]
+        public void AchievementStatusesComeThroughTheTypeModel(AchievementStatus status)
+        {
+            var model = (ProtoBuf.Meta.TypeModel)Activator.CreateInstance("Dice.Client.Serializers", "Dice.Client.Serializers").Unwrap();
+            var sent = new AchievementGetResponse();
+            sent.Achievements[AchievementScope.Daily] = new Dictionary<AchievementType, List<AchievementWithProgress>>
+            {
+                [AchievementType.Meta] = new List<AchievementWithProgress> { new AchievementWithProgress { Id = 201, Status = status } }
+            };
+            var stream = new MemoryStream();
+            model.Serialize(stream, Response.Success(sent));
+            stream.Position = 0;
+
+            var read = (Response<AchievementGetResponse>)model.Deserialize(stream, null, typeof(Response<AchievementGetResponse>));
+
+            Assert.Equal(status, read.Data.Achievements[AchievementScope.Daily][AchievementType.Meta][0].Status);
         }
     }
 }
