@@ -16,6 +16,8 @@ namespace GameServer
     {
         public string Verb;
         public string Pattern;
+        // The client obfuscates the request and reads the answer obfuscated (the request factory's obfuscated flag).
+        public bool Obfuscated;
         public Func<Call, Response> Handle;
 
         // "content/{formFactor}/{fidelity}" matches "content/Desktop/RETINA".
@@ -70,7 +72,6 @@ namespace GameServer
         public DateTime FirstLoginDate;
         public DateTime LastLoginDate;
         public readonly Dictionary<string, UserInventoryLineItemDto> Inventory = new Dictionary<string, UserInventoryLineItemDto>();
-        public readonly Dictionary<string, GameInfoDto> Games = new Dictionary<string, GameInfoDto>();
     }
 
     internal partial class Game
@@ -101,12 +102,13 @@ namespace GameServer
         }
 
         // The handler gives the payload or an Error; either goes out as Response<T>, the type the client decodes.
-        private void Add<T>(string verb, string pattern, bool needsSession, Func<Call, object> handle)
+        private void Add<T>(string verb, string pattern, bool needsSession, Func<Call, object> handle, bool obfuscated = false)
         {
             Routes.Add(new Route
             {
                 Verb = verb,
                 Pattern = pattern,
+                Obfuscated = obfuscated,
                 Handle = call =>
                 {
                     var result = needsSession && call.Account == null ? NoSession : handle(call);

@@ -43,7 +43,7 @@ namespace GameServer
             foreach (var route in game.Routes)
             {
                 app.MapMethods("/" + route.Pattern, new[] { route.Verb }, async context =>
-                    await Send(context, Run(game, route, context, await ReadBody(context), context.Request.Path.Value + context.Request.QueryString)));
+                    await Send(context, Run(game, route, context, await ReadBody(context), context.Request.Path.Value + context.Request.QueryString), route.Obfuscated));
             }
             // A batch carries several requests (route, method, body) and gets their encoded answers back in order.
             app.MapPost("/" + NetworkingRoutes.Batching, async context =>
@@ -55,7 +55,7 @@ namespace GameServer
                     var route = game.Routes.FirstOrDefault(r => r.Verb == request.Method.ToString().ToUpperInvariant() && r.Matches(request.MethodName));
                     var answer = route == null ? NotServed(request.Method + " " + request.MethodName) : Run(game, route, context, request.Content?.ToArray(), request.MethodName);
                     Console.WriteLine("  " + request.Method.ToString().ToUpperInvariant() + " /" + request.MethodName.TrimStart('/') + " -> " + (answer.Error == null ? "ok" : answer.Error.ToString()));
-                    answers.Add(Encode(answer));
+                    answers.Add(Encode(answer, route != null && route.Obfuscated));
                 }
                 await Send(context, new BatchedResponse { Data = answers });
             });
@@ -66,8 +66,13 @@ namespace GameServer
         }
 
         // The call's path and query are the request's own, or those of a batched request.
+        // The body of a route that the client obfuscates is read back from its obfuscated form.
         private static Response Run(Game game, Route route, HttpContext context, byte[] body, string path)
         {
+            if (route.Obfuscated && body != null)
+            {
+                ObfuscatorUtility.Obfuscate(body, 0, body.Length);
+            }
             var query = context.Request.Query.ToDictionary(q => q.Key, q => q.Value.ToString());
             var parts = path.Split('?');
             foreach (var pair in parts.Length > 1 ? Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(parts[1]) : new Dictionary<string, Microsoft.Extensions.Primitives.StringValues>())
@@ -99,16 +104,21 @@ namespace GameServer
             return Response.Failure(new Error(0, "The server does not serve " + request, HttpStatusCode.NotFound));
         }
 
-        private static byte[] Encode(Response response)
+        private static byte[] Encode(Response response, bool obfuscated = false)
         {
             var stream = new MemoryStream();
             Model.Serialize(stream, response);
-            return stream.ToArray();
+            var bytes = stream.ToArray();
+            if (obfuscated)
+            {
+                ObfuscatorUtility.Obfuscate(bytes, 0, bytes.Length);
+            }
+            return bytes;
         }
 
-        private static async Task Send(HttpContext context, Response response)
+        private static async Task Send(HttpContext context, Response response, bool obfuscated = false)
         {
-            var bytes = Encode(response);
+            var bytes = Encode(response, obfuscated);
             Console.WriteLine(context.Request.Method + " " + context.Request.Path + " -> " + (response.Error == null ? "ok" : response.Error.ToString()));
             context.Response.StatusCode = response.IsSuccess ? 200 : (int)response.Error.StatusCode;
             context.Response.ContentType = "application/x-protobuf";

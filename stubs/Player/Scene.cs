@@ -47,6 +47,10 @@ namespace Player
             var bootstrap = boot.GetComponent<Bootstrap>();
             Serialize(bootstrap, "_serverConfig", Bootstrap.ServerConfig.LocalDevServer);
             Serialize(bootstrap, "_language", Bootstrap.Language.English);
+            Serialize(boot.GetComponent<AudioManager>(), "_clips", new AudioClip[0]);
+            Serialize(boot.GetComponent<AudioManager>(), "_clipInfos", new GameAudioClip[0]);
+            // The scenes that singletons load by name as they start (the gameboards), held before they do.
+            GamesScenes();
             boot.SetActive(true);
 
             // The main scene, which the SceneLoader loads once the singletons have started: the screens of each area
@@ -398,7 +402,8 @@ namespace Player
             }
             if (value is UnityEngine.Object)
             {
-                return value.GetType().Name;
+                var name = ((UnityEngine.Object)value).name;
+                return value.GetType().Name + (string.IsNullOrEmpty(name) ? "" : " " + name);
             }
             if (value is IEnumerable)
             {

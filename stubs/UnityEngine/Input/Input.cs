@@ -1,13 +1,15 @@
-// Stands in for the Unity engine: UnityEngine.Input, a device with no touches, no mouse buttons and no keys down.
+// Stands in for the Unity engine: UnityEngine.Input, a device with no mouse buttons and no keys down, and no touches
+// but those that the player's device lines make.
 namespace UnityEngine
 {
     public static class Input
     {
         public static bool multiTouchEnabled { get; set; } = true;
 
-        public static Touch[] touches { get { return new Touch[0]; } }
+        // The fingers on the screen: none, but while the player's device lines hold one down.
+        public static Touch[] touches { get; set; } = new Touch[0];
 
-        public static int touchCount { get { return 0; } }
+        public static int touchCount { get { return touches.Length; } }
 
         public static Touch GetTouch(int index)
         {
