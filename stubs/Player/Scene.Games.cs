@@ -1,10 +1,16 @@
 // Stands in for the Unity player's scenes: the screens of the lobby, starting and playing PvP games (jobs 14-34).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Dice.Client;
+using Dice.Client.Modules.Game;
+using Opencoding.CommandHandlerSystem;
+using Dice.Client.Themes;
 using RentaFen;
 using TorneVik.Common;
+using TorneVik.Dice.Common;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Player
@@ -12,12 +18,14 @@ namespace Player
     public static partial class Scene
     {
         // The main menu, with its header, assigned on Views; with DiceUXV5 on, the application root is put in it. The
-        // new-game screens, docked.
+        // new-game screens and the end-of-turn overlay, docked; the alert of the gameboard's prompts (it hides
+        // itself). The images and colours that boards and cells look up.
         private static void GamesScreens()
         {
             CommonServiceFactory.GetService<Views>().MainMenu = Screen<MainMenuViewModel>(true, menu =>
             {
                 Child<HeaderViewModel>(menu, header => header._isOnMainMenu = true);
+                GamesList(menu, false, "YourTurnGames", "TheirTurnGames", "PendingCompletedGames", "FinishedGames");
                 Child<InstantiateIfFeature>(menu, uxv5 =>
                 {
                     uxv5.featureName = "DiceUXV5";
@@ -26,13 +34,110 @@ namespace Player
             });
             Screen<CreateGameViewModel>(false);
             Prewarmed<NewGameOverlayViewModel>(overlay => Dialogs(overlay, "_onboardingNewGameOverlayView"));
+            Screen<EndOfTurnOverlayPvpViewModel>(false);
+            Screen<ContextualPromptAlertViewModel>(true);
+            StaticImagesObject();
+            foreach (var color in new[] { "UXV5ThemeColorNextGameMainText", "WBThemeColorLightTextOnLightBackgroundContrast" })
+            {
+                ActiveColorDatabase.Instance.ColorDatabase.AddEntry(new ColorDatabaseEntry { entryKey = color, colorValue = Color.white });
+            }
+        }
+
+        // The PvP gameboard, which GameboardsLoader loads by name as it starts.
+        private static void GamesScenes()
+        {
+            SceneOf<PVPGameboardSingleScreenViewModel>(Gameboard, "_onboardingPvpGameboardView", "_onboardingPvpBehindRollGameboardView");
         }
 
         // The lobby page of the application root, with the header over it.
         private static void MainLobbyPage(ApplicationRootContentViewModel page)
         {
             Child<HeaderViewModel>(page, header => header._isOnMainMenu = true);
-            Child<MainLobbyViewModel>(page, lobby => Dialogs(lobby, "_onboardingTurnsModuleView", "_onboardingRecommendedGamesView"));
+            Child<MainLobbyViewModel>(page, lobby =>
+            {
+                Dialogs(lobby, "_onboardingTurnsModuleView", "_onboardingRecommendedGamesView");
+                Child<TurnsModuleViewModel>(lobby, turns => GamesList(turns, true, "UnacceptedGames", "YourTurnGames", "TheirTurnGames", "FinishedGames"));
+            });
+        }
+
+        // The lists of games in a scroll view that is pulled to refresh (RefreshGames, which the scene wires to the
+        // scroll's value changes; see Pull), a game cell for each game; the finished games' cells are set as such.
+        private static void GamesList(ViewModel view, bool horizontal, params string[] lists)
+        {
+            var refresh = view.gameObject.AddComponent<RefreshGames>();
+            Serialize(refresh, "_isHorizontal", horizontal);
+            refresh._loadingCell = new GameObject("LoadingCell", typeof(RectTransform), typeof(LayoutElement), typeof(CanvasGroup));
+            refresh._loadingCell.transform.SetParent(view.transform, false);
+            refresh._loadingCellImage = refresh._loadingCell.AddComponent<Image>();
+            var scroll = Child<ScrollRect>(view, "Games");
+            var content = new GameObject("Content", typeof(RectTransform));
+            content.transform.SetParent(scroll.transform, false);
+            scroll.content = (RectTransform)content.transform;
+            foreach (var list in lists)
+            {
+                var cell = Cells<GameCellViewModel>(scroll.content, list);
+                Serialize(cell.GetComponent<GameCellViewModel>(), "_isFinishedGame", list == "FinishedGames");
+            }
+        }
+
+        // A finger pulls the view's list of games down past where it refreshes, holds, and lets go: the list springs
+        // back. The scroll's value change reaches RefreshGames.RefreshGame, as the scene wires it.
+        [CommandHandler(Name = "pull", Description = "Pull a list down to refresh it: pull <view>, e.g. pull TurnsModuleViewModel")]
+        private static void Pull(string view)
+        {
+            var found = Find(view);
+            var refresh = found == null ? null : found.GetComponentInParent<RefreshGames>();
+            var scroll = refresh == null ? null : refresh.GetComponentInChildren<ScrollRect>();
+            if (scroll == null)
+            {
+                Debug.Log("Nothing to pull: no list to refresh on " + view + " shown");
+                return;
+            }
+            Debug.Log("Pulled " + view);
+            var rest = scroll.content.localPosition;
+            UnityEngine.Input.touches = new Touch[1];
+            scroll.OnDrag(new PointerEventData { delta = new Vector2(150, -150) });
+            refresh.RefreshGame();
+            UnityEngine.Input.touches = new Touch[0];
+            scroll.content.localPosition = rest;
+        }
+
+        // The scene's images: blank, but for the dice faces, named by the number they show ("3", or "3 held").
+        private static void StaticImagesObject()
+        {
+            var images = new GameObject("StaticImages").AddComponent<StaticImages>();
+            var faces = Enumerable.Range(0, 12).Select(i => Sprite(((i % 6) + 1) + (i < 6 ? "" : " held"))).ToArray();
+            Serialize(images, "_defaultDiceSkinSprite", faces);
+            Serialize(images, "_gameboardsCellIcons", Enumerable.Range(0, 13).Select(i => Sprite("")).ToArray());
+            Serialize(images, "_defaultProfilePictureSprite", Enumerable.Range(0, 12).Select(i => Sprite("")).ToArray());
+            Serialize(images, "_defaultVanityFrameSprite", Sprite(""));
+        }
+
+        private static Sprite Sprite(string name)
+        {
+            var sprite = UnityEngine.Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
+            sprite.name = name;
+            return sprite;
+        }
+
+        // The single-screen PvP gameboard: a cell for each category in their order, the device player's dice and the
+        // opponent's.
+        private static void Gameboard(PVPGameboardSingleScreenViewModel board)
+        {
+            Serialize(board, "_dieSkin", new DieSkinHolder());
+            board.useSegueOnlyWhenActive = new ActiveBinding[0];
+            var categories = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };
+            for (var i = 0; i < categories.Length; i++)
+            {
+                var category = (RollCategory)i;
+                Child<GameBoardCellViewModel>(board, cell =>
+                {
+                    Serialize(cell, "_rollCategory", category);
+                    Serialize(cell, "_inputScoreTargetTransform", new GameObject("ScoreTarget", typeof(RectTransform)).transform);
+                }, categories[i]);
+            }
+            Child<PlayerRollsViewModel>(board, dice => Serialize(dice, "_isDevicePlayer", true), "PlayerDice");
+            Child<PlayerRollsViewModel>(board, "OpponentDice");
         }
     }
 }
