@@ -40,6 +40,8 @@ namespace GameServer
         // Each player's chat cleared up to when.
         public readonly Dictionary<int, DateTime> ClearedUntil = new Dictionary<int, DateTime>();
         public readonly List<DateTime> Nudges = new List<DateTime>();
+        // What the creator earns with his first turn (the match of the day's reward).
+        public IncentiveModel[] Incentives;
 
         public string Id { get { return Dto.GameId; } }
 
@@ -401,6 +403,13 @@ namespace GameServer
             seat.Score = turn.State.GetScore();
             seat.LastRoll = new LastRollDto { Category = (RollCategory)category, Points = after[category], Dice = turn.State.CurrentTurn };
             seat.RolledDice = Roll();
+            if (account == game.Player1 && seat.State.GetScoreCount() == 1)
+            {
+                foreach (var incentive in game.Incentives ?? new IncentiveModel[0])
+                {
+                    Debit(account, incentive.CommodityKey, -incentive.Quantity);
+                }
+            }
             if (account == game.Player2 && !dto.IsGameAccepted)
             {
                 dto.IsGameAccepted = true;
@@ -488,14 +497,12 @@ namespace GameServer
             results.Xp += seat.Score * (dto.WinningPlayerId == account.Id ? 2 : 1);
         }
 
-        // Takes from the account's inventory, down to none.
+        // Takes from the account's inventory, down to none; a negative quantity gives.
         private static void Debit(Account account, string key, int quantity)
         {
             UserInventoryLineItemDto item;
-            if (account.Inventory.TryGetValue(key, out item))
-            {
-                account.Inventory[key] = new UserInventoryLineItemDto { Count = Math.Max(0, item.Count - quantity), Modified = DateTime.UtcNow };
-            }
+            account.Inventory.TryGetValue(key, out item);
+            account.Inventory[key] = new UserInventoryLineItemDto { Count = Math.Max(0, (item == null ? 0 : item.Count) - quantity), Modified = DateTime.UtcNow };
         }
 
         // The triple replays left to the seat's player on this turn, from the catalog's rules and what was used.
@@ -541,7 +548,8 @@ namespace GameServer
                     Name = a.Name,
                     DisplayName = a.DisplayName,
                     LastLoginDate = a.LastLoginDate,
-                    Type = a == matchOfTheDay ? SuggestedUserType.AdvertisedPlayer : buddies.Contains(a.Id) ? SuggestedUserType.InGameBuddies : SuggestedUserType.SmartMatch
+                    Type = a == matchOfTheDay ? SuggestedUserType.AdvertisedPlayer : buddies.Contains(a.Id) ? SuggestedUserType.InGameBuddies : SuggestedUserType.SmartMatch,
+                    Incentives = a == matchOfTheDay ? _catalog.Get<GamesSettings>("games.settings").MatchOfTheDayIncentives : null
                 }).ToList(),
                 NextRefresh = DateTime.UtcNow.AddHours(1)
             };
@@ -559,7 +567,17 @@ namespace GameServer
         {
             var request = call.Read<DiceCreatePvPGameRequest>();
             var opponent = MatchOfTheDay(call.Account);
-            return opponent == null || opponent.Id != request.OpponentUserId ? NoOpponent : NewGame(call, request, opponent, false);
+            if (opponent == null || opponent.Id != request.OpponentUserId)
+            {
+                return NoOpponent;
+            }
+            var game = NewGame(call, request, opponent, false);
+            var played = game as GameGetResponse;
+            if (played != null)
+            {
+                _games[played.Game.GameId].Incentives = _catalog.Get<GamesSettings>("games.settings").MatchOfTheDayIncentives;
+            }
+            return game;
         }
 
         // A game with a Facebook friend who has no account here yet: his seat waits for him.
@@ -851,6 +869,8 @@ namespace GameServer
         private class GamesSettings
         {
             public int BonusRollsPerGame;
+            // What the match of the day earns its challenger on his first turn.
+            public IncentiveModel[] MatchOfTheDayIncentives;
         }
     }
 }

@@ -4,9 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Dice.Client;
 using Dice.Client.Modules.Game;
-using Opencoding.CommandHandlerSystem;
 using Dice.Client.Themes;
+using Opencoding.CommandHandlerSystem;
 using RentaFen;
+using TMPro;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
 using UnityEngine;
@@ -17,15 +18,27 @@ namespace Player
 {
     public static partial class Scene
     {
-        // The main menu, with its header, assigned on Views; with DiceUXV5 on, the application root is put in it. The
-        // new-game screens and the end-of-turn overlay, docked; the alert of the gameboard's prompts (it hides
-        // itself). The images and colours that boards and cells look up.
+        // The main menu, with its header, its lists of games and its cells for a suggested match, the match of the
+        // day and suggested opponents, assigned on Views; with DiceUXV5 on, the application root is put in it. The
+        // new-game screens, the rematch lists, the invite list, the stats screen and the compliment popup, docked; the
+        // end-of-turn overlay and the game's result over the gameboard; the alert of the gameboard's prompts (it
+        // hides itself). The images and colours that boards and cells look up.
         private static void GamesScreens()
         {
-            CommonServiceFactory.GetService<Views>().MainMenu = Screen<MainMenuViewModel>(true, menu =>
+            var views = CommonServiceFactory.GetService<Views>();
+            views.MainMenu = Screen<MainMenuViewModel>(true, menu =>
             {
                 Child<HeaderViewModel>(menu, header => header._isOnMainMenu = true);
                 GamesList(menu, false, "YourTurnGames", "TheirTurnGames", "PendingCompletedGames", "FinishedGames");
+                Child<SuggestedMatchViewModel>(menu);
+                Child<MatchOfDayViewModel>(menu);
+                Child<SuggestedUsersViewModel>(menu, suggested =>
+                {
+                    Serialize(suggested, "_friendsStack", Deck<SuggestedUserViewModel>(suggested, "PromotedUsers", "_fadeOutAnimator"));
+                    Serialize(suggested, "_animator", suggested.gameObject.AddComponent<Animator>());
+                    Serialize(suggested, "_playButton", Area(suggested, "PlayButton"));
+                    Serialize(suggested, "_passButton", Area(suggested, "PassButton"));
+                });
                 Child<InstantiateIfFeature>(menu, uxv5 =>
                 {
                     uxv5.featureName = "DiceUXV5";
@@ -34,8 +47,37 @@ namespace Player
             });
             Screen<CreateGameViewModel>(false);
             Prewarmed<NewGameOverlayViewModel>(overlay => Dialogs(overlay, "_onboardingNewGameOverlayView"));
-            Screen<EndOfTurnOverlayPvpViewModel>(false);
+            views.RematchBuddyView = Screen<RematchBuddyViewModel>(false, rematch =>
+            {
+                Serialize(rematch, "_headerViewModelPrefab", Template(typeof(RematchBuddyHeaderViewModel).Name, typeof(RematchBuddyHeaderViewModel)).GetComponent<RematchBuddyHeaderViewModel>());
+                MixedCells(rematch, "RematchBuddiesList", typeof(RematchBuddyListCellViewModel), typeof(RematchBuddyHeaderViewModel));
+            });
+            Screen<BuddiesViewModel>(false, buddies =>
+            {
+                Serialize(buddies, "_isIsolated", true);
+                Cells<BuddyCellViewModel>(buddies, "BuddiesList");
+            });
+            Screen<InviteBuddiesViewModel>(false, invite => Cells<InviteCellViewModel>(invite, "RecommendedBuddies"));
+            views.StatsView = Screen<StatsHeaderViewModel>(false, stats =>
+            {
+                Child<SubMenuHeaderViewModel>(stats);
+                Cells<StatsHeaderCellViewModel>(stats, "StatsHeaders");
+                Child<PlayerStatsViewModel>(stats);
+                Child<PVPStatsViewModel>(stats);
+            });
+            Screen<ComplimentPopupViewModel>(false, compliment => Dialogs(compliment, "_detailedCell"));
+            Screen<EndOfTurnOverlayPvpViewModel>(false, overlay => Cells<NextGameCellViewModel>(overlay, "YourTurnGames"));
+            Screen<PVPGameConsequenceViewModel>(true);
             Screen<ContextualPromptAlertViewModel>(true);
+            SceneOf<SearchBuddyUsernameViewModel>(search => Input(search, "UsernameToSearchFor"));
+            SceneOf<ChatViewModel>(chat =>
+            {
+                Cells<ChatContentViewModel>(chat, "Messages");
+                var input = Child<TMP_InputField>(chat, "UserMessage", false);
+                input.gameObject.AddComponent<InputFieldBinding>().propertyName = "UserMessage";
+                input.gameObject.SetActive(true);
+            });
+            SceneOf<VideoRewardPopupViewmodel>();
             StaticImagesObject();
             foreach (var color in new[] { "UXV5ThemeColorNextGameMainText", "WBThemeColorLightTextOnLightBackgroundContrast" })
             {
@@ -49,7 +91,8 @@ namespace Player
             SceneOf<PVPGameboardSingleScreenViewModel>(Gameboard, "_onboardingPvpGameboardView", "_onboardingPvpBehindRollGameboardView");
         }
 
-        // The lobby page of the application root, with the header over it.
+        // The lobby page of the application root, with the header over it: the turns module with its lists of games,
+        // and the deck of recommended games.
         private static void MainLobbyPage(ApplicationRootContentViewModel page)
         {
             Child<HeaderViewModel>(page, header => header._isOnMainMenu = true);
@@ -57,6 +100,13 @@ namespace Player
             {
                 Dialogs(lobby, "_onboardingTurnsModuleView", "_onboardingRecommendedGamesView");
                 Child<TurnsModuleViewModel>(lobby, turns => GamesList(turns, true, "UnacceptedGames", "YourTurnGames", "TheirTurnGames", "FinishedGames"));
+                Child<RecommendedGamesModuleViewModel>(lobby, deck =>
+                {
+                    Serialize(deck, "_recommendedGamesStack", Deck<RecommendedGamesCardViewModel>(deck, "RecommendedGames", "_recommendedGamesCardAnimator"));
+                    Serialize(deck, "_animator", deck.gameObject.AddComponent<Animator>());
+                    Serialize(deck, "_playButtonTransform", Area(deck, "PlayButton"));
+                    Serialize(deck, "_passButtonTransform", Area(deck, "PassButton"));
+                });
             });
         }
 
@@ -70,14 +120,44 @@ namespace Player
             refresh._loadingCell.transform.SetParent(view.transform, false);
             refresh._loadingCellImage = refresh._loadingCell.AddComponent<Image>();
             var scroll = Child<ScrollRect>(view, "Games");
-            var content = new GameObject("Content", typeof(RectTransform));
-            content.transform.SetParent(scroll.transform, false);
-            scroll.content = (RectTransform)content.transform;
+            scroll.content = Area(scroll, "Content");
             foreach (var list in lists)
             {
                 var cell = Cells<GameCellViewModel>(scroll.content, list);
                 Serialize(cell.GetComponent<GameCellViewModel>(), "_isFinishedGame", list == "FinishedGames");
             }
+        }
+
+        // A plain area of a view, as a button or a list's content is.
+        private static RectTransform Area(Component parent, string name)
+        {
+            var area = new GameObject(name, typeof(RectTransform));
+            area.transform.SetParent(parent.transform, false);
+            return (RectTransform)area.transform;
+        }
+
+        // A deck of cards (a FadeStack) bound to the view's list, three cards deep; each card, with the animator that
+        // fades it out.
+        private static FadeStack Deck<TCard>(Component parent, string property, string animator) where TCard : ViewModel
+        {
+            var deck = Child<FadeStack>(parent, property, false);
+            deck.propertyName = property;
+            var card = Template(typeof(TCard).Name, typeof(TCard), typeof(Animator));
+            Serialize(card.GetComponent<TCard>(), animator, card.GetComponent<Animator>());
+            Serialize(deck, "_newElementPrefab", card);
+            Serialize(deck, "_elementOffset", 10f);
+            Serialize(deck, "_stackSize", 3);
+            deck.gameObject.SetActive(true);
+            return deck;
+        }
+
+        // A list whose items are of several kinds, each with the cell that takes it (a MixedCollectionBinding).
+        private static void MixedCells(Component parent, string property, params Type[] cells)
+        {
+            var binding = Child<MixedCollectionBinding>(parent, property, false);
+            binding.propertyName = property;
+            binding.allowableItems = cells.Select(cell => Template(cell.Name, cell)).ToArray();
+            binding.gameObject.SetActive(true);
         }
 
         // A finger pulls the view's list of games down past where it refreshes, holds, and lets go: the list springs
@@ -111,6 +191,7 @@ namespace Player
             Serialize(images, "_gameboardsCellIcons", Enumerable.Range(0, 13).Select(i => Sprite("")).ToArray());
             Serialize(images, "_defaultProfilePictureSprite", Enumerable.Range(0, 12).Select(i => Sprite("")).ToArray());
             Serialize(images, "_defaultVanityFrameSprite", Sprite(""));
+            Serialize(images, "_defaultDieSprite", Sprite(""));
         }
 
         private static Sprite Sprite(string name)
@@ -120,8 +201,8 @@ namespace Player
             return sprite;
         }
 
-        // The single-screen PvP gameboard: a cell for each category in their order, the device player's dice and the
-        // opponent's.
+        // The single-screen PvP gameboard: a cell for each category in their order, named by it, the device player's
+        // dice and the opponent's.
         private static void Gameboard(PVPGameboardSingleScreenViewModel board)
         {
             Serialize(board, "_dieSkin", new DieSkinHolder());
@@ -133,7 +214,7 @@ namespace Player
                 Child<GameBoardCellViewModel>(board, cell =>
                 {
                     Serialize(cell, "_rollCategory", category);
-                    Serialize(cell, "_inputScoreTargetTransform", new GameObject("ScoreTarget", typeof(RectTransform)).transform);
+                    Serialize(cell, "_inputScoreTargetTransform", Area(cell, "ScoreTarget"));
                 }, categories[i]);
             }
             Child<PlayerRollsViewModel>(board, dice => Serialize(dice, "_isDevicePlayer", true), "PlayerDice");

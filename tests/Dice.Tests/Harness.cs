@@ -51,6 +51,7 @@ namespace Dice.Tests
             var player = Start();
             player.Tap("TutorialViewModel", "Skip");
             player.Tap("LoginViewModel", "LoginAsGuest");
+            player.Until(() => player.Look().StartsWith("== ViewModel (_usernameViewModel)"), "the username dialog");
             player.Tap("LoginViewModel", "UpdateUsername");
             player.Until(() => player.Look().StartsWith("== MainMenuViewModel"), "the main menu");
             return player;
