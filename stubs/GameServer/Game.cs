@@ -72,7 +72,6 @@ namespace GameServer
         public DateTime FirstLoginDate;
         public DateTime LastLoginDate;
         public readonly Dictionary<string, UserInventoryLineItemDto> Inventory = new Dictionary<string, UserInventoryLineItemDto>();
-        public readonly Dictionary<string, GameInfoDto> Games = new Dictionary<string, GameInfoDto>();
     }
 
     internal partial class Game
