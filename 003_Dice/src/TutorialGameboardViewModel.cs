@@ -607,14 +607,16 @@ public class TutorialGameboardViewModel : DMSGameBoardViewModel
 	
 	/// <summary>
 	/// The tutorial's game: the player against the tutorial opponent, both boards empty, the
-	/// player to roll first.
+	/// player to roll first. The tutorial is played before anyone logs in, so the player is
+	/// the logged-in user only if there is one.
 	/// </summary>
 	private void CreateBasicGameData() {
 		var user = CommonServiceFactory.GetService<UserService>().User;
-		var player = new PlayerDto { UserId = user.Id, Name = user.Name, DisplayName = user.DisplayName, State = ClientGameState.Initial() };
+		var name = user != null ? user.Name : LocalizationManager.GetString("You", "You", "Name of the player in the tutorial game before logging in");
+		var player = new PlayerDto { UserId = user != null ? user.Id : 0, Name = name, DisplayName = user != null ? user.DisplayName : name, State = ClientGameState.Initial() };
 		var opponentName = LocalizationManager.GetString("TutorialOpponentName", "Tutor", "Name of the opponent in the tutorial game");
 		var opponent = new PlayerDto { UserId = -1, Name = opponentName, DisplayName = opponentName, State = ClientGameState.Initial() };
-		Game = new Dice.Client.Modules.Game.Game(new GameDto { GameId = "tutorial", Status = GameStatus.Playing, CurrentPlayerId = user.Id, Player1 = player, Player2 = opponent });
+		Game = new Dice.Client.Modules.Game.Game(new GameDto { GameId = "tutorial", Status = GameStatus.Playing, CurrentPlayerId = player.UserId, Player1 = player, Player2 = opponent });
 	}
 
 	public override void Show(bool ignoreOngoingTransition=false) {

@@ -122,14 +122,16 @@ namespace Dice.Client.Modules.Game
         public TorneVik.Dice.Common.GiftingGame.GiftRewardDto Player2Gift { get { return _dto.Player2Gift; } }
 
         /// <summary>
-        /// The signed-in player's seat. In a pass-and-play game both seats are on this device, so it
-        /// is the seat whose turn it is.
+        /// The signed-in player's seat. In a pass-and-play game both seats are on this device, and
+        /// before anyone signs in (the tutorial's game) there is no signed-in player, so it is the
+        /// seat whose turn it is.
         /// </summary>
         public PlayerDto DevicePlayer
         {
             get
             {
-                int deviceUserId = _isLocal ? CurrentPlayerId : CommonServiceFactory.GetService<UserService>().User.Id;
+                var user = CommonServiceFactory.GetService<UserService>().User;
+                int deviceUserId = _isLocal || user == null ? CurrentPlayerId : user.Id;
                 return Player2 != null && Player2.UserId == deviceUserId ? Player2 : Player1;
             }
         }

@@ -63,9 +63,11 @@ namespace Dice.Client.Modules.Game
             var authManager = CommonServiceFactory.GetService<AuthenticationManager> ();
 
             // The caches are read only after services are initialised and the user can play.
-            // Before that the refresh request could not be sent.
-            yield return new WaitWhile (() => AppConfig.IsTorneVikServicesInitialized == false
-			|| authManager.IsReadyToPlay == false);
+            // Before that the refresh request could not be sent. Roll progress is only local, and
+            // the tutorial's board, played before anyone logs in, waits for it.
+            yield return new WaitWhile (() => AppConfig.IsTorneVikServicesInitialized == false);
+            LoadCachedGameRolls ();
+            yield return new WaitWhile (() => authManager.IsReadyToPlay == false);
 
             ReloadData ();
 
