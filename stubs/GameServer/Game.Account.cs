@@ -9,6 +9,13 @@ using TorneVik.Dice.Common;
 
 namespace GameServer
 {
+    internal partial class Account
+    {
+        public byte[] PictureData;
+        public int PictureVersion;
+        public UserPicture Picture;
+    }
+
     internal partial class Game
     {
         private void AddAccountRoutes()
@@ -26,6 +33,15 @@ namespace GameServer
                 PresenceEnabled = call.Account.PresenceEnabled
             });
             Add<UserUpdateResponse>("PUT", NetworkingRoutes.Update, true, UpdateProfile);
+            Add<UserPicture>("PUT", NetworkingRoutes.UpdatePicture, true, UpdatePicture);
+            // The heartbeat that HeartbeatOnWake sends when the app wakes: a plain Response, nothing in it.
+            Routes.Add(new Route { Verb = "GET", Pattern = "heartbeat/object", Handle = call => call.Account == null ? Response.Failure(NoSession) : Response.Success() });
+        }
+
+        // The account that last signed in on this install (its c_app_data_id), when the request comes without a session.
+        private Account LastOnInstall(Call call)
+        {
+            return call.AppDataId == null ? null : _accounts.Where(a => a.AppDataId == call.AppDataId).OrderByDescending(a => a.LastLoginDate).FirstOrDefault();
         }
 
         private object CreateAccount(Call call)
@@ -57,7 +73,7 @@ namespace GameServer
         // Without a session, the account last used on this install (its c_app_data_id) is offered.
         private object AutoLogin(Call call)
         {
-            var account = call.Account ?? _accounts.LastOrDefault(a => a.AppDataId != null && a.AppDataId == call.AppDataId);
+            var account = call.Account ?? LastOnInstall(call);
             return account == null ? Errors.Sessions.InvalidLogin : SignIn(account, call, false);
         }
 
@@ -73,8 +89,27 @@ namespace GameServer
             {
                 return Errors.Sessions.SsoTokenHasNoAccount;
             }
-            var account = _accounts.FirstOrDefault(a => a.Email != null && string.Equals(a.Email, request.Email, StringComparison.OrdinalIgnoreCase) && a.Password == request.Password);
-            return account == null ? Errors.Sessions.InvalidLogin : SignIn(account, call, false);
+            var account = _accounts.FirstOrDefault(a => a.Email != null && string.Equals(a.Email, request.Email, StringComparison.OrdinalIgnoreCase));
+            if (account != null)
+            {
+                return account.Password == request.Password ? SignIn(account, call, false) : Errors.Sessions.InvalidLogin;
+            }
+            // An e-mail that no account has, from an install whose last account is a guest (the guest logs out before it
+            // signs up), becomes that guest's: it keeps its games and inventory and is a guest no more.
+            var guest = call.Account == null ? LastOnInstall(call) : null;
+            if (guest == null || !guest.IsGuest || string.IsNullOrEmpty(request.Email) || string.IsNullOrEmpty(request.Password))
+            {
+                return Errors.Sessions.InvalidLogin;
+            }
+            var error = CheckEmail(guest, request.Email);
+            if (error != null)
+            {
+                return error;
+            }
+            guest.Email = request.Email;
+            guest.Password = request.Password;
+            guest.IsGuest = false;
+            return SignIn(guest, call, false);
         }
 
         private UserLoginResponse SignIn(Account account, Call call, bool firstLogin)
@@ -101,7 +136,22 @@ namespace GameServer
         {
             var account = call.Account;
             account.LastLoginDate = DateTime.UtcNow;
-            return new OpenResponse { User = new UserDto { Id = account.Id, Name = account.Name, DisplayName = account.DisplayName } };
+            return new OpenResponse { User = new UserDto { Id = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = account.Picture } };
+        }
+
+        // The picture is kept as it came (a JPEG); its links name it by the account and the number of its upload.
+        private object UpdatePicture(Call call)
+        {
+            var request = call.Read<ImageUpload>();
+            if (request.ImageStream == null || request.ImageStream.Length == 0)
+            {
+                return Errors.General.SerializationError;
+            }
+            var account = call.Account;
+            account.PictureData = request.ImageStream;
+            var link = "pictures/" + account.Id + "-" + ++account.PictureVersion;
+            account.Picture = new UserPicture { Small = link + "-small.jpg", Medium = link + "-medium.jpg", Large = link + "-large.jpg" };
+            return account.Picture;
         }
 
         private object UpdateProfile(Call call)

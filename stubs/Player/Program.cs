@@ -1,6 +1,6 @@
 // Stands in for the Unity player: loads the scenes (built in code by Scene), runs the frame loop at about 60 frames a
-// second and hands each line typed on standard input to the debug console, until standard input closes or the game
-// quits.
+// second, or at the target frame rate that the game sets, and hands each line typed on standard input to the debug
+// console, until standard input closes or the game quits.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -27,6 +27,8 @@ namespace Player
                 }
                 lines.CompleteAdding();
             });
+            var frameRate = Application.targetFrameRate;
+            var multiTouch = Input.multiTouchEnabled;
             while (!lines.IsCompleted && !quit)
             {
                 string line;
@@ -35,7 +37,15 @@ namespace Player
                     CommandHandlers.Execute(line);
                 }
                 Engine.RunFrame();
-                Thread.Sleep(16);
+                // The frame rate that the game asks for (the default, -1, is about 60 a second), and touch as the
+                // game sets it, as the device reports them.
+                if (frameRate != Application.targetFrameRate || multiTouch != Input.multiTouchEnabled)
+                {
+                    frameRate = Application.targetFrameRate;
+                    multiTouch = Input.multiTouchEnabled;
+                    Debug.Log("Running at " + (frameRate > 0 ? frameRate : 60) + " frames a second, multi-touch " + (multiTouch ? "on" : "off"));
+                }
+                Thread.Sleep(frameRate > 0 ? 1000 / frameRate : 16);
             }
         }
     }

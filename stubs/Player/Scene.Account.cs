@@ -14,14 +14,34 @@ namespace Player
 {
     public static partial class Scene
     {
-        // The landing screen, shown; the login screen with its dialogs and the new-user overlay, docked; Settings, loaded
-        // by name.
+        // The landing screen, shown; the new-user overlay and the Facebook photo picker, docked; the heartbeat sent on
+        // waking; the highlighter over the tutorial's board. Loaded by name: the login screen with its dialogs (the
+        // username and the e-mail sign-in dialogs hold their input fields), Settings with its input fields, and the
+        // tutorial's board.
         private static void AccountScreens()
         {
             Screen<TutorialViewModel>(true);
-            Screen<LoginViewModel>(false, "_usernameViewModel", "_emailSignInViewModel", "_overlayBackgroundViewModel");
+            SceneOf<LoginViewModel>(login =>
+            {
+                Serialize(login, "_usernameViewModel", Child<ViewModel>(login, username => Input(username, "Username"), "_usernameViewModel", false));
+                Serialize(login, "_emailSignInViewModel", Child<ViewModel>(login, email =>
+                {
+                    Input(email, "EmailAddress");
+                    Input(email, "Password");
+                }, "_emailSignInViewModel", false));
+                Dialogs(login, "_overlayBackgroundViewModel");
+            });
             Screen<NewUserExperienceOverlayViewModel>(false, "_upperShade", "_lowerShade", "_totalShadeArea");
-            SceneOf<SettingsViewModel>(settings => Child<SubMenuHeaderViewModel>(settings));
+            Screen<FacebookPhotoSelectViewModel>(false, photos => photos.cropper = Child<FacebookPhotoCropper>(photos, null, "Cropper", false));
+            Child<HeartbeatOnWake>(_canvas.transform);
+            SceneOf<SettingsViewModel>(settings =>
+            {
+                Child<SubMenuHeaderViewModel>(settings);
+                foreach (var field in new[] { "UsernameInputField", "EmailInputField", "PasswordInputField", "ConfirmPasswordInputField" })
+                {
+                    Input(settings, field);
+                }
+            });
             Child<HighlighterViewModel>(_canvas.transform, highlighter =>
                 Serialize(highlighter, "_panels", Enumerable.Range(0, 8).Select(i => Child<Image>(highlighter, "Shade " + i).rectTransform).ToArray()));
             SceneOf<TutorialGameboardSingleScreenViewModel>(TutorialBoard, TutorialBoardDialogs);

@@ -81,6 +81,11 @@ namespace Player
             var themes = ScriptableObject.CreateInstance<ThemesDatabase>();
             themes.themes = new List<Theme>();
             Resources.Assets["ThemesDatabase"] = themes;
+            // The string tables of the game's languages, empty: the texts are the English that the code gives.
+            foreach (var language in new[] { "en", "fr", "de", "it", "es" })
+            {
+                Resources.Assets["Localization/" + language + "/strings"] = new TextAsset("{}");
+            }
 
             // With DiceUXV5 on, the main menu holds the application root and its pages (see MainMenuScreen).
             var root = Prefab("ApplicationRoot", typeof(ApplicationRootViewModel));

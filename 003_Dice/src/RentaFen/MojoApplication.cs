@@ -59,9 +59,8 @@ namespace RentaFen {
 		/// </summary>
 		public static Coroutine StartApplicationCoroutine(IEnumerator routine)
 		{
-			// Uses the static field directly, so an instance must already exist, either through
-			// Awake or through Instance.
-			return instance.StartCoroutine(routine);
+			// The instance is made on first use, as Instance makes it.
+			return (instance != null ? instance : (MojoApplication)Instance).StartCoroutine(routine);
 		}
 
 		public static void StopApplicationCoroutine(Coroutine routine)

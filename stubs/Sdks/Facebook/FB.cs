@@ -37,6 +37,7 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
+            UnityEngine.Debug.Log("Facebook login cancelled: nobody signs in to Facebook here");
             callback?.Invoke(new Result { Cancelled = true });
         }
 

@@ -133,6 +133,15 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
+        public TextAsset()
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            this.text = text;
+        }
+
         public string text { get; } = string.Empty;
     }
 

@@ -95,8 +95,10 @@ namespace UnityEngine
             }
         }
 
+        // There is no browser: the URL that would open is printed.
         public static void OpenURL(string url)
         {
+            Debug.Log("Opening URL " + url);
         }
     }
 

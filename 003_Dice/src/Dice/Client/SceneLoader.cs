@@ -46,12 +46,13 @@ namespace Dice.Client
         }
 
         /// <summary>
-        /// Calls the handler with the view model of type T, loading its scene if it isn't loaded.
+        /// Calls the handler with the view model of type T, loading its scene if it isn't loaded,
+        /// or if its view model has since destroyed itself (as the login screen does once done).
         /// </summary>
         public void LoadSceneForViewModel<T>(Action<T> handler) where T : RentaFen.ViewModel
         {
             RentaFen.ViewModel loaded;
-            if (_loadedViewModels.TryGetValue(typeof(T), out loaded))
+            if (_loadedViewModels.TryGetValue(typeof(T), out loaded) && loaded != null)
             {
                 handler((T)loaded);
                 return;
