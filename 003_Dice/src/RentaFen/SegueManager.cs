@@ -69,14 +69,19 @@ namespace RentaFen {
       if (pendingSegues.Count > 0) {
         startedSegues.Clear();
 
-        // Iterates a copy; started requests are removed afterwards, and skipped ones keep their
-        // place for the next frame.
+        // Iterates a copy; skipped requests keep their place for the next frame. A request is
+        // removed as it starts: a segue that ends at once may start another, and the update that
+        // one runs must not start this request again, nor this loop one that it started.
         foreach (var r in new List<SegueRequest>(pendingSegues)) {
           if (r.From != null && r.From.IsTransitioning) {
             continue;
           }
 
           if (r.To != null && r.To.IsTransitioning) {
+            continue;
+          }
+
+          if (!pendingSegues.Remove(r)) {
             continue;
           }
 
