@@ -295,11 +295,17 @@ namespace Dice.Tests
             guest.Tap("SettingsViewModel", "ExitSettings");
         }
 
-        // Job 12: connecting Facebook by deep link comes back cancelled; logging out of it asks first.
+        // Job 12: connecting Facebook from the buddies page or by deep link comes back cancelled; logging out of it asks
+        // first.
         [Fact]
         public void FacebookConnectAndDisconnect()
         {
             var guest = _players.Guest;
+            guest.Send("completeOnboarding");
+            guest.Tap("ApplicationRootViewModel", "OpenBuddies");
+            guest.Tap("BuddiesViewModel", "LoginFacebook");
+            guest.Until("Facebook login cancelled");
+            guest.Tap("ApplicationRootViewModel", "OpenMainLobby");
             guest.Send("deeplink dice://app/settings/facebookconnect");
             guest.Until("Facebook login cancelled");
             Settings(guest);
