@@ -15,9 +15,9 @@ namespace Player
     public static partial class Scene
     {
         // The landing screen, shown; the new-user overlay and the Facebook photo picker, docked; the heartbeat sent on
-        // waking; the highlighter over the tutorial's board. Loaded by name: the login screen with its dialogs (the
-        // username and the e-mail sign-in dialogs hold their input fields), Settings with its input fields, and the
-        // tutorial's board.
+        // waking; the highlighter over the tutorial's board, and the scene's images. Loaded by name: the login screen with
+        // its dialogs (the username and the e-mail sign-in dialogs hold their input fields), Settings with its input
+        // fields, and the tutorial's board (single-screen, and classic).
         private static void AccountScreens()
         {
             Screen<TutorialViewModel>(true);
@@ -46,12 +46,17 @@ namespace Player
                 Serialize(highlighter, "_panels", Enumerable.Range(0, 8).Select(i => Child<Image>(highlighter, "Shade " + i).rectTransform).ToArray()));
             SceneOf<TutorialGameboardSingleScreenViewModel>(TutorialBoard, TutorialBoardDialogs);
             SceneOf<TutorialGameboardViewModel>(TutorialBoard, TutorialBoardDialogs);
-            DevStaticImages();
+            StaticImagesUnlessHeld();
         }
 
-        // TEMPORARY until the lobby's StaticImages lands.
-        private static void DevStaticImages()
+        // The scene's images, blank, which the tutorial's board reads (the cells' icons, the dice), unless the lobby's part
+        // of the scene holds them already.
+        private static void StaticImagesUnlessHeld()
         {
+            if (UnityEngine.Object.FindObjectOfType<StaticImages>() != null)
+            {
+                return;
+            }
             var images = new GameObject("StaticImages").AddComponent<StaticImages>();
             Func<Sprite> blank = () => UnityEngine.Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
             Serialize(images, "_defaultDiceSkinSprite", Enumerable.Range(0, 12).Select(i => blank()).ToArray());
