@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dice.Client;
-using Dice.Client.Themes;
 using RentaFen;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
@@ -15,9 +14,9 @@ namespace Player
     public static partial class Scene
     {
         // The landing screen, shown; the new-user overlay and the Facebook photo picker, docked; the heartbeat sent on
-        // waking; the highlighter over the tutorial's board, and the scene's images. Loaded by name: the login screen with
-        // its dialogs (the username and the e-mail sign-in dialogs hold their input fields), Settings with its input
-        // fields, and the tutorial's board (single-screen, and classic).
+        // waking; the highlighter over the tutorial's board. Loaded by name: the login screen with its dialogs (the
+        // username and the e-mail sign-in dialogs hold their input fields), Settings with its input fields, and the
+        // tutorial's board (single-screen, and classic).
         private static void AccountScreens()
         {
             Screen<TutorialViewModel>(true);
@@ -46,41 +45,15 @@ namespace Player
                 Serialize(highlighter, "_panels", Enumerable.Range(0, 8).Select(i => Child<Image>(highlighter, "Shade " + i).rectTransform).ToArray()));
             SceneOf<TutorialGameboardSingleScreenViewModel>(TutorialBoard, TutorialBoardDialogs);
             SceneOf<TutorialGameboardViewModel>(TutorialBoard, TutorialBoardDialogs);
-            StaticImagesUnlessHeld();
-        }
-
-        // The scene's images, blank, which the tutorial's board reads (the cells' icons, the dice), unless the lobby's part
-        // of the scene holds them already.
-        private static void StaticImagesUnlessHeld()
-        {
-            if (UnityEngine.Object.FindObjectOfType<StaticImages>() != null)
-            {
-                return;
-            }
-            var images = new GameObject("StaticImages").AddComponent<StaticImages>();
-            Func<Sprite> blank = () => UnityEngine.Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
-            Serialize(images, "_defaultDiceSkinSprite", Enumerable.Range(0, 12).Select(i => blank()).ToArray());
-            Serialize(images, "_gameboardsCellIcons", Enumerable.Range(0, 13).Select(i => blank()).ToArray());
-            Serialize(images, "_defaultProfilePictureSprite", Enumerable.Range(0, 12).Select(i => blank()).ToArray());
-            Serialize(images, "_defaultVanityFrameSprite", blank());
         }
 
         private static readonly string[] TutorialBoardDialogs = { "_freshStartNux", "_upperShade", "_lowerShade", "_totalShadeArea", "_tutorialPopup" };
 
-        // The tutorial's gameboard: a cell for each category in their order, the device player's dice and the
-        // opponent's, and the tutorial's end-of-game screen over it.
+        // The tutorial's gameboard: a board like the Dice Masters' (a cell for each category in their order), with the
+        // device player's dice and the opponent's, and the tutorial's end-of-game screen over it.
         private static void TutorialBoard(TutorialGameboardViewModel board)
         {
-            Serialize(board, "_dieSkin", new DieSkinHolder());
-            var names = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };
-            foreach (RollCategory category in Enumerable.Range(0, 13))
-            {
-                Child<GameBoardCellViewModel>(board, cell =>
-                {
-                    Serialize(cell, "_rollCategory", category);
-                    Serialize(cell, "_inputScoreTargetTransform", new GameObject("ScoreTarget", typeof(RectTransform)).transform);
-                }, names[(int)category]);
-            }
+            PvEBoard(board);
             Child<PlayerRollsViewModel>(board, dice =>
             {
                 Serialize(dice, "_isDevicePlayer", true);
