@@ -59,8 +59,9 @@ namespace RentaFen {
 		/// </summary>
 		public static Coroutine StartApplicationCoroutine(IEnumerator routine)
 		{
-			// The instance is made on first use, as Instance makes it.
-			return (instance != null ? instance : (MojoApplication)Instance).StartCoroutine(routine);
+			// Uses the static field directly, so an instance must already exist, either through
+			// Awake or through Instance.
+			return instance.StartCoroutine(routine);
 		}
 
 		public static void StopApplicationCoroutine(Coroutine routine)
