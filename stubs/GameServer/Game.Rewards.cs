@@ -134,10 +134,16 @@ namespace GameServer
             return events;
         }
 
+        // The account's games that ended (and were played, not declined) since the time given.
+        private IEnumerable<GameDto> Finished(Account account, DateTime since)
+        {
+            return _games.Values.Where(g => g.Has(account) && g.IsOver && g.Dto.Status != GameStatus.Rejected && g.Dto.GameOverDate >= since).Select(g => g.Dto);
+        }
+
         // What the account's games earned in the event: the games it finished before the event ended.
         private int EventScore(Account account, CommunityEventModel communityEvent)
         {
-            return account.Games.Values.Where(g => g.GameOverDate != null && g.GameOverDate <= communityEvent.EndDate)
+            return Finished(account, DateTime.MinValue).Where(g => g.GameOverDate <= communityEvent.EndDate)
                 .Sum(g => EventPointsPerGame + (g.WinningPlayerId == account.Id ? EventPointsPerWin : 0));
         }
 
@@ -151,7 +157,7 @@ namespace GameServer
                     UserId = s.Account.Id,
                     Rank = i + 1,
                     Score = s.Score,
-                    Player = new DiceUserInfo { UserId = s.Account.Id, Name = s.Account.Name, DisplayName = s.Account.DisplayName, StarLevel = Level(s.Account) }
+                    Player = new DiceUserInfo { UserId = s.Account.Id, Name = s.Account.Name, DisplayName = s.Account.DisplayName, StarLevel = AwardLevel(s.Account) }
                 }).ToList();
         }
 
@@ -186,10 +192,10 @@ namespace GameServer
             {
                 return new Error(0, "There is no community event " + call.Path["key"], HttpStatusCode.NotFound);
             }
-            var buddies = call.Account.Games.Values.Select(g => g.OpponentUserId).ToList();
+            var buddies = _games.Values.Where(g => g.Has(call.Account)).Select(g => g.Opponent(call.Account)).ToList();
             return new BuddiesLeaderboardDiceUserInfoResponse
             {
-                Leaderboard = Ranking(communityEvent, _accounts.Where(a => a == call.Account || buddies.Contains(a.Id))),
+                Leaderboard = Ranking(communityEvent, _accounts.Where(a => a == call.Account || buddies.Contains(a))),
                 InviteList = new List<PlayerEntry>(),
                 Messages = new List<string>()
             };
@@ -199,7 +205,7 @@ namespace GameServer
         private int Progress(Account account, string metric, bool today)
         {
             var since = today ? DateTime.UtcNow.Date : DateTime.MinValue;
-            var finished = account.Games.Values.Where(g => g.GameOverDate != null && g.GameOverDate >= since).ToList();
+            var finished = Finished(account, since).ToList();
             switch (metric)
             {
                 case "account.login":
@@ -233,10 +239,10 @@ namespace GameServer
             return AchievementWithProgress.Create(achievement, Math.Min(progress, achievement.MetricQuantity), status, daily ? DateTime.UtcNow.Date.AddDays(1) : (DateTime?)null);
         }
 
-        // The highest level whose experience the account has reached.
-        private int Level(Account account)
+        // The highest level award whose experience the account has reached.
+        private int AwardLevel(Account account)
         {
-            return _catalog.Get<List<Achievement>>("rewards.achievements").Count(a => a.Type == AchievementType.Level && Progress(account, a.Metric, false) >= a.MetricQuantity);
+            return 1 + _catalog.Get<List<Achievement>>("rewards.achievements").Count(a => a.Type == AchievementType.Level && Progress(account, a.Metric, false) >= a.MetricQuantity);
         }
 
         private AchievementGetResponse Achievements(Account account)

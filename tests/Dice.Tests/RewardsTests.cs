@@ -234,7 +234,6 @@ namespace Dice.Tests
             Assert.Contains("CommunityTierTwoCurrency = 100", shown);
 
             Reach(player, "CommunityEventViewModel", "EnterLeaderboards", "CommunityEventLeaderboardViewModel");
-            player.Send("refreshvideocaps");
             shown = Shows(player, null, "DeviceUser = {");
             Assert.Contains("Rank=3", shown);
             Assert.Contains("/community-events/spring-roll/leaderboard", _players.Harness.ServerLog);

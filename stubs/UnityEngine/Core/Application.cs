@@ -95,7 +95,7 @@ namespace UnityEngine
             }
         }
 
-        // Nothing here opens a browser or a store: the URL is printed.
+        // There is no browser: the URL that would open is printed.
         public static void OpenURL(string url)
         {
             Debug.Log("Opening URL " + url);
