@@ -1,8 +1,9 @@
 // Stands in for the game's server: the routes of the reward inbox, events, community events, goals and onboarding (jobs 55-57, 63-65).
 // Events, marquees, community events, achievements and lessons are the catalog's ("rewards" part). What a user has
 // earned is computed from what the account did: achievement progress from its finished games and from what it claimed,
-// a reward in the inbox from an achievement, level or daily goals it completed (or from another area's game), and
-// community event scores from the games it finished while the event ran.
+// a reward in the inbox from an achievement, level or daily goals it completed, and community event scores from the
+// games it finished (the game store's) while the event ran. Another area puts a prize in a player's inbox with
+// GrantReward(account, type, title, rewards[, metadata]).
 using System;
 using System.Collections.Generic;
 using System.Linq;

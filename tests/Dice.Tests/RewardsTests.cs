@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Dice.Tests
 {
-    // One server with DiceUXV5 and four guests, logged in side by side: one for the inbox (it restarts), one for the
-    // events, community event and help, one for the goals and onboarding, one that stays on a game board.
+    // One server with DiceUXV5 and five guests, logged in side by side: one for the inbox (it restarts), one for the
+    // events, community event and help, one for the goals and onboarding, and two that stay on game boards.
     public sealed class RewardsPlayers : IDisposable
     {
         public readonly Harness Harness = new Harness("DiceUXV5");
@@ -19,10 +19,11 @@ namespace Dice.Tests
         public readonly Player Events;
         public readonly Player Goals;
         public readonly Player Board;
+        public readonly Player Rival;
 
         public RewardsPlayers()
         {
-            var players = Enumerable.Range(0, 4).Select(i => Harness.Start()).ToArray();
+            var players = Enumerable.Range(0, 5).Select(i => Harness.Start()).ToArray();
             Task.WaitAll(players.Select(player => Task.Run(() =>
             {
                 player.Tap("TutorialViewModel", "Skip");
@@ -34,6 +35,7 @@ namespace Dice.Tests
             Events = players[1];
             Goals = players[2];
             Board = players[3];
+            Rival = players[4];
         }
 
         public void Dispose()
@@ -222,10 +224,29 @@ namespace Dice.Tests
         }
 
         // Job 57: the community event's details, its help on the first visit, and its leaderboard of every player by
-        // the event's score, with the user among them; the buddies' list and the next page.
+        // the event's score, with the user among them: a PvP game forfeited by another player scores 10 for him and 20
+        // for his opponent; the buddies' list and the next page.
         [Fact]
         public void TheCommunityEventShowsItsGoalsAndLeaderboard()
         {
+            var rival = _players.Rival;
+            rival.Send("nonux");
+            Reach(rival, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
+            Reach(rival, "CreateGameViewModel", "PlayWithNewBuddy", "PVPGameboardSingleScreenViewModel");
+            rival.Tap("PVPGameboardSingleScreenViewModel", "ForfeitButton");
+            rival.Until(() =>
+            {
+                if (_players.Harness.ServerLog.Contains("POST /games/turn -> ok"))
+                {
+                    return true;
+                }
+                if (See(rival).Contains("== AlertViewModel"))
+                {
+                    rival.Send("tap AlertViewModel Accept");
+                }
+                return false;
+            }, "the forfeit confirmed");
+
             var player = _players.Events;
             Lobby(player);
             Reach(player, "CommunityEventCellViewModel", "ClickCell", "CommunityEvent");
@@ -235,7 +256,9 @@ namespace Dice.Tests
 
             Reach(player, "CommunityEventViewModel", "EnterLeaderboards", "CommunityEventLeaderboardViewModel");
             shown = Shows(player, null, "DeviceUser = {");
-            Assert.Contains("Rank=3", shown);
+            Assert.Contains("Rank=1, Score=20}", shown);
+            Assert.Contains(", Score=10}", shown);
+            Assert.Contains("Rank=5, Score=0}", shown);
             Assert.Contains("/community-events/spring-roll/leaderboard", _players.Harness.ServerLog);
             player.Tap("CommunityEventLeaderboardViewModel", "ToggleBuddyList");
             Assert.Contains("IsGlobalList = False", See(player));
