@@ -71,6 +71,7 @@ namespace Dice.Tests
     {
         private readonly Process _process;
         private readonly StringBuilder _log = new StringBuilder();
+        private readonly StringBuilder _errors = new StringBuilder();
         private int _read;
 
         public readonly string DataPath;
@@ -78,17 +79,25 @@ namespace Dice.Tests
         public Player(int port, string dataPath)
         {
             DataPath = dataPath;
-            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             start.Environment["http_proxy"] = "http://127.0.0.1:" + port;
             start.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataPath;
             _process = Process.Start(start);
             _process.OutputDataReceived += (sender, line) => { lock (_log) _log.AppendLine(line.Data); };
             _process.BeginOutputReadLine();
+            _process.ErrorDataReceived += (sender, line) => { lock (_errors) _errors.AppendLine(line.Data); };
+            _process.BeginErrorReadLine();
         }
 
         public string Log
         {
             get { lock (_log) return _log.ToString(); }
+        }
+
+        // What the player wrote to standard error: the game's warnings, errors and exceptions.
+        public string Errors
+        {
+            get { lock (_errors) return _errors.ToString(); }
         }
 
         public void Send(string line)
