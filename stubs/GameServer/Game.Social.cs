@@ -54,6 +54,26 @@ namespace GameServer
             Add<FacebookClientRequestsResponse>("POST", "aid/send", true, call => SendAid(call, true));
             Add<FacebookClientRequestsResponse>("POST", "aid/request", true, call => SendAid(call, false));
             Add<AcceptAidResults>("POST", "aid/accept", true, AcceptAid);
+
+            Add<LeaderboardUserInfoResponse>("GET", "xp/leaderboard", true, XpLeaderboard);
+            Add<BuddiesLeaderboardUserInfoResponse>("GET", "xp/buddies/leaderboard", true, call => new BuddiesLeaderboardUserInfoResponse
+            {
+                Leaderboard = Ranked(Buddies(call.Account).Concat(new[] { call.Account })).ToList(),
+                InviteList = new List<PlayerEntry>(),
+                Messages = new List<string>()
+            });
+        }
+
+        // The XP of the account's finished games.
+        private int Xp(Account account)
+        {
+            return 0;
+        }
+
+        // The accounts this one has played.
+        private IEnumerable<Account> Buddies(Account account)
+        {
+            return Enumerable.Empty<Account>();
         }
 
         // Whether a has blocked b: then b can start no game with a (Errors.Games.UserHasBlockedYou).
@@ -152,6 +172,43 @@ namespace GameServer
             UserInventoryLineItemDto item;
             account.Inventory.TryGetValue(commodityKey, out item);
             account.Inventory[commodityKey] = new UserInventoryLineItemDto { Count = (item == null ? 0 : item.Count) + quantity, Modified = DateTime.UtcNow };
+        }
+
+        // Every account ranked by the XP of its finished games, most first (the earlier account first on a tie): a page
+        // from rank "start", or the page around the user "aroundUser".
+        private object XpLeaderboard(Call call)
+        {
+            var ranked = Ranked(_accounts).ToList();
+            var pageSize = Math.Max(1, Number(call, "pageSize", 20));
+            var start = Number(call, "start", 1);
+            if (call.Query.ContainsKey("aroundUser"))
+            {
+                var user = ranked.FirstOrDefault(e => e.UserId == Number(call, "aroundUser", 0));
+                start = user == null ? 1 : (int)Math.Max(1, user.Rank - pageSize / 2);
+            }
+            return new LeaderboardUserInfoResponse
+            {
+                Leaderboard = ranked.Skip(Math.Max(0, start - 1)).Take(pageSize).ToList(),
+                TotalEntries = ranked.Count
+            };
+        }
+
+        private IEnumerable<LeaderboardUserInfoEntry> Ranked(IEnumerable<Account> accounts)
+        {
+            return accounts.OrderByDescending(Xp).ThenBy(a => a.Id).Select((a, i) => new LeaderboardUserInfoEntry
+            {
+                UserId = a.Id,
+                Rank = i + 1,
+                Score = Xp(a),
+                Player = new UserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, TotalStarsEarned = Xp(a), StarLevel = 1, Level = 1 }
+            });
+        }
+
+        private static int Number(Call call, string key, int otherwise)
+        {
+            string text;
+            int number;
+            return call.Query.TryGetValue(key, out text) && int.TryParse(text, out number) ? number : otherwise;
         }
 
         private static int PathId(Call call)

@@ -38,6 +38,7 @@ namespace Dice.Tests
         public void BlockListBlocksAndUnblocksByName()
         {
             var player = _players.Second;
+            MainMenu(player);
             player.Tap("HeaderViewModel", "ShowSettings");
             player.Tap("SettingsViewModel", "ManageBlockedUsers");
             player.Tap("BlockListViewModel", "Add");
@@ -67,6 +68,7 @@ namespace Dice.Tests
         public void GiftsAskForFacebookAndAreEmptyWithoutIt()
         {
             var player = _players.First;
+            MainMenu(player);
             player.Tap("HeaderViewModel", "ShowGifts");
             var gifts = Alert(player, "Connect to Facebook");
             Assert.StartsWith("== AidViewModel\n  AidInbox = [0]\n  ShowAcceptAllButton = False\n  ShowEmptyNotice = True", gifts);
@@ -76,13 +78,40 @@ namespace Dice.Tests
             player.Tap("AidViewModel", "SendAll");
             player.Tap("AidViewModel", "NavigateBack");
 
-            // A deep link is taken once the main menu is in.
-            player.Until(() => player.Look().Contains("== MainMenuViewModel") && player.Look().Contains("CurrentViewTransitioning = False"), "the main menu");
+            MainMenu(player);
             player.Send("deeplink dice://game/gifts");
             Assert.StartsWith("== AidViewModel", Alert(player, "Connect to Facebook"));
             player.Send("tap AlertViewModel Dismiss");
             player.Tap("AidViewModel", "NavigateBack");
             Assert.DoesNotContain("/aid/send", _players.Harness.ServerLog);
+        }
+
+        // Job 38: the XP leaderboard ranks both players, the top page and the page around the user; a page asked for past
+        // the end (sent with the next request of high priority, here an inventory credit) ends the paging; without
+        // Facebook the buddies' list is placeholders.
+        [Fact]
+        public void XpLeaderboardRanksThePlayers()
+        {
+            var player = _players.First;
+            MainMenu(player);
+            player.Tap("HeaderViewModel", "ShowStats");
+            player.Tap("StatsXPLevelViewModel", "OpenLeaderboard");
+            var board = "";
+            player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("DeviceUser = {UserId=1"), "the leaderboard");
+            Assert.Contains("GlobalEntries = [2]\n    - {UserId=1, Rank=1, Score=0}\n    - {UserId=2, Rank=2, Score=0}", board);
+            Assert.Contains("NearbyEntries = [2]", board);
+            Assert.Contains("HasMoreGlobal = True", board);
+
+            player.Tap("StatsLeaderboardViewModel", "LoadMoreGlobal");
+            player.Send("credit BonusRoll 1");
+            player.Until(() => player.Look("StatsLeaderboardViewModel").Contains("HasMoreGlobal = False"), "the end of the leaderboard");
+            player.Tap("StatsLeaderboardViewModel", "ToggleBuddyList");
+            board = "";
+            player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("IsGlobalList = False"), "the buddies' list");
+            Assert.Contains("BuddiesEntries = [0]\n  EmptyGlobalCells", board);
+            Assert.Contains("EmptyBuddyCells = [7]", board);
+            player.Tap("SubMenuHeaderViewModel", "NavigateBack");
+            player.Tap("SubMenuHeaderViewModel", "NavigateBack");
         }
 
         // Job 39: nobody is signed in to Google Play, so the header's and Settings' leaderboard buttons and the stats
@@ -91,6 +120,7 @@ namespace Dice.Tests
         public void GooglePlayScreensWantASignIn()
         {
             var player = _players.First;
+            MainMenu(player);
             var start = player.Errors.Length;
             const string NoLeaderboard = "Warning: Attempt to show leaderboard but not logged in";
             Warns(player, NoLeaderboard, () => player.Tap("HeaderViewModel", "ShowLeaderboard"));
@@ -104,6 +134,16 @@ namespace Dice.Tests
             Warns(player, NoLeaderboard, () => player.Tap("SubMenuHeaderViewModel", "ShowLeaderboard"));
             Assert.DoesNotContain("Exception", player.Errors.Substring(start));
             player.Tap("SubMenuHeaderViewModel", "NavigateBack");
+        }
+
+        // Waits for the main menu to be in, with no screen coming or going: the header's buttons and deep links act then.
+        private static void MainMenu(Player player)
+        {
+            player.Until(() =>
+            {
+                var shown = player.Look();
+                return shown.StartsWith("== MainMenuViewModel") && shown.Contains("CurrentViewTransitioning = False");
+            }, "the main menu");
         }
 
         // Does what the action does, and waits for the game to warn with that text once more.
