@@ -60,6 +60,7 @@ namespace Player
                 SocialScreens();
                 ArenasScreens();
                 ChallengesScreens();
+                WeeklyScreens();
                 RewardsScreens();
                 StoreScreens();
                 SystemScreens();
