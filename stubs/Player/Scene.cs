@@ -50,7 +50,6 @@ namespace Player
             var bootstrap = boot.GetComponent<Bootstrap>();
             Serialize(bootstrap, "_serverConfig", Bootstrap.ServerConfig.LocalDevServer);
             Serialize(bootstrap, "_language", Bootstrap.Language.English);
-            Serialize(boot.GetComponent<AudioManager>(), "_clipInfos", new GameAudioClip[0]);
             boot.SetActive(true);
 
             // The main scene, which the SceneLoader loads once the singletons have started: the screens of each area
