@@ -355,6 +355,8 @@ public class StatsLeaderboardViewModel : ViewModel
 						_isLoading = false;
 						if (response.Error == null && response.Data != null)
 						{
+							// An empty page arrives as no list, since protobuf writes no entries for it.
+							response.Data.Leaderboard = response.Data.Leaderboard ?? new List<LeaderboardUserInfoEntry>();
 							_globalTailIndex += response.Data.Leaderboard.Count;
 							// A short page means the end of the ranking. A placeholder takes the
 							// slot the "more" row leaves.
@@ -392,6 +394,7 @@ public class StatsLeaderboardViewModel : ViewModel
 				{
 					if (response.Error == null && response.Data != null)
 					{
+						response.Data.Leaderboard = response.Data.Leaderboard ?? new List<LeaderboardUserInfoEntry>();
 						_nearbyTailIndex += response.Data.Leaderboard.Count;
 						if (response.Data.Leaderboard.Count < AmountToLoad)
 						{
