@@ -600,7 +600,7 @@ namespace GameServer
         // The accounts the user has played, last played first.
         private IEnumerable<BuddyListItem> Buddies(Account account)
         {
-            return _games.Values.Where(g => g.Has(account) && g.Opponent(account) != null)
+            return _games.Values.Where(g => g.Has(account) && g.Opponent(account) != null && !RemovedBuddy(account, g))
                 .GroupBy(g => g.Opponent(account))
                 .Select(group => new BuddyListItem
                 {

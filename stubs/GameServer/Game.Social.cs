@@ -13,6 +13,8 @@ namespace GameServer
     {
         // The accounts this one has blocked, by id: they can start no game with it.
         public readonly List<int> Blocked = new List<int>();
+        // The buddies this one took off its list, by id, and when: a game started after that makes them buddies again.
+        public readonly Dictionary<int, DateTime> RemovedBuddies = new Dictionary<int, DateTime>();
         // The Facebook user id of the Facebook sign-in linked to the account, which gifts are addressed by; null while
         // none is linked.
         public string FacebookUserId;
@@ -29,6 +31,8 @@ namespace GameServer
 
         private void AddSocialRoutes()
         {
+            NewGameChecks.Add((creator, opponent) => Blocks(opponent, creator) ? Errors.Games.UserHasBlockedYou : null);
+            AddWithoutPayload("DELETE", "me/buddies/{id}", RemoveBuddy);
             Add<BlockListItemsResponse>("GET", "me/blocklist", true, call => new BlockListItemsResponse { Items = call.Account.Blocked.Select(id => BlockListItem(_accounts.First(a => a.Id == id))).ToList() });
             Add<BlockListItem>("POST", "me/blocklist", true, Block);
             AddWithoutPayload("DELETE", "me/blocklist/{id}", call => call.Account.Blocked.Remove(PathId(call)) ? null : NotBlocked);
@@ -58,22 +62,29 @@ namespace GameServer
             Add<LeaderboardUserInfoResponse>("GET", "xp/leaderboard", true, XpLeaderboard);
             Add<BuddiesLeaderboardUserInfoResponse>("GET", "xp/buddies/leaderboard", true, call => new BuddiesLeaderboardUserInfoResponse
             {
-                Leaderboard = Ranked(Buddies(call.Account).Concat(new[] { call.Account })).ToList(),
+                Leaderboard = Ranked(Buddies(call.Account).Select(b => _accounts.First(a => a.Id == b.Id)).Concat(new[] { call.Account })).ToList(),
                 InviteList = new List<PlayerEntry>(),
                 Messages = new List<string>()
             });
         }
 
-        // The XP of the account's finished games.
-        private int Xp(Account account)
+        // Takes an account off the user's buddies (Buddies leaves out their games until then).
+        private Error RemoveBuddy(Call call)
         {
-            return 0;
+            var buddy = _accounts.FirstOrDefault(a => a.Id == PathId(call));
+            if (buddy == null)
+            {
+                return Errors.Games.OpponentNameNotFound;
+            }
+            call.Account.RemovedBuddies[buddy.Id] = DateTime.UtcNow;
+            return null;
         }
 
-        // The accounts this one has played.
-        private IEnumerable<Account> Buddies(Account account)
+        // Whether the game was started before the account took its opponent off its buddies.
+        private static bool RemovedBuddy(Account account, PlayedGame game)
         {
-            return Enumerable.Empty<Account>();
+            DateTime removed;
+            return account.RemovedBuddies.TryGetValue(game.Opponent(account).Id, out removed) && game.Dto.CreatedDate <= removed;
         }
 
         // Whether a has blocked b: then b can start no game with a (Errors.Games.UserHasBlockedYou).
@@ -195,12 +206,12 @@ namespace GameServer
 
         private IEnumerable<LeaderboardUserInfoEntry> Ranked(IEnumerable<Account> accounts)
         {
-            return accounts.OrderByDescending(Xp).ThenBy(a => a.Id).Select((a, i) => new LeaderboardUserInfoEntry
+            return accounts.OrderByDescending(a => a.Results.Xp).ThenBy(a => a.Id).Select((a, i) => new LeaderboardUserInfoEntry
             {
                 UserId = a.Id,
                 Rank = i + 1,
-                Score = Xp(a),
-                Player = new UserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, TotalStarsEarned = Xp(a), StarLevel = 1, Level = 1 }
+                Score = a.Results.Xp,
+                Player = new UserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, TotalStarsEarned = a.Results.Xp, StarLevel = Level(a), Level = Level(a) }
             });
         }
 

@@ -12,16 +12,10 @@ namespace Player
 {
     public static partial class Scene
     {
-        // Docked: the buddy list that the turns module and the new-game overlay push (Views.RematchBuddies); Settings'
-        // block list with its add screen, the block and unblock dialogs, the gifts screen and the XP leaderboard. The XP
-        // level panel, with the Google Play achievements cell, is on the stats screen.
+        // Docked: Settings' block list with its add screen, the block and unblock dialogs, the gifts screen and the XP
+        // leaderboard. The stats screen holds the XP level panel and the Google Play achievements cell.
         private static void SocialScreens()
         {
-            Screen<BuddiesViewModel>(false, buddies =>
-            {
-                Serialize(buddies, "_isIsolated", true);
-                BuddyList(buddies);
-            });
             Screen<BlockListViewModel>(false, list => MixedCells(list, "BlockedUsers", typeof(BlockedUserViewModel), typeof(RematchBuddyHeaderViewModel)));
             Screen<AddBlockedBuddyViewModel>(false, add => Input(add, "BuddyName"));
             Screen<BlockUserDialogViewModel>(false);
@@ -36,12 +30,7 @@ namespace Player
                 Cells<StatsLeaderboardCellViewModel>(board, "NearbyEntries");
                 Cells<StatsLeaderboardCellViewModel>(board, "BuddiesEntries");
             });
-            var stats = _canvas.GetComponentsInChildren<StatsHeaderViewModel>(true).FirstOrDefault() ?? Screen<StatsHeaderViewModel>(false, header =>
-            {
-                Child<SubMenuHeaderViewModel>(header);
-                Child<PlayerStatsViewModel>(header);
-                Child<PVPStatsViewModel>(header);
-            });
+            var stats = CommonServiceFactory.GetService<Views>().StatsView;
             Child<StatsXPLevelViewModel>(stats);
             Child<GoogleAchievementsCellViewModel>(stats);
         }
@@ -52,25 +41,9 @@ namespace Player
             Child<BuddiesViewModel>(page, buddies =>
             {
                 Dialogs(buddies, "_onboardingBuddiesListView");
-                BuddyList(buddies);
+                Input(buddies, "SearchTerm");
+                Cells<BuddyCellViewModel>(buddies, "BuddiesList");
             });
-        }
-
-        // The search field and the buddies' cells of a buddy list.
-        private static void BuddyList(BuddiesViewModel buddies)
-        {
-            Input(buddies, "SearchTerm");
-            Cells<BuddyCellViewModel>(buddies, "BuddiesList");
-        }
-
-        // A list of several kinds of item: a MixedCollectionBinding whose cells are picked by the item's type, among the
-        // types that each cell's view model takes.
-        private static void MixedCells(Component parent, string property, params Type[] cells)
-        {
-            var binding = Child<MixedCollectionBinding>(parent, property, false);
-            binding.propertyName = property;
-            binding.allowableItems = cells.Select(cell => Template(cell.Name, cell)).ToArray();
-            binding.gameObject.SetActive(true);
         }
     }
 }

@@ -9,11 +9,45 @@ namespace Dice.Tests
         public readonly Harness Harness = new Harness("DiceUXV5");
         public readonly Player First;
         public readonly Player Second;
+        private bool _played;
 
         public SocialPlayers()
         {
             First = Harness.Guest();
             Second = Harness.Guest();
+        }
+
+        // Once: Player2 starts a game with Player1 from the XP leaderboard, scores a turn in Chance, blocks Player1 from
+        // the game's chat (confirming in the dialog) and forfeits; Player2 loses, with the turn's score as XP.
+        public void Played()
+        {
+            if (_played)
+            {
+                return;
+            }
+            _played = true;
+            var player = Second;
+            SocialTests.MainMenu(player);
+            player.Tap("HeaderViewModel", "ShowStats");
+            player.Tap("StatsXPLevelViewModel", "OpenLeaderboard");
+            player.Tap("StatsLeaderboardCellViewModel:Player1", "CreatePVPGame");
+            player.Tap("PVPGameboardSingleScreenViewModel", "Roll");
+            player.Until(() => player.Look("PVPGameboardSingleScreenViewModel").Contains("DevicePlayerHasRolled = True"), "the dice");
+            player.Tap("GameBoardCellViewModel:Chance", "PlayDice");
+            player.Tap("GameBoardCellViewModel:Chance", "Submit");
+            player.Until(() => Harness.ServerLog.Contains("POST /games/turn -> ok"), "the turn");
+            player.Tap("PVPGameboardSingleScreenViewModel", "ChatButton");
+            player.Tap("ChatViewModel", "BlockUser");
+            player.Until(() => player.Look().Contains("== BlockUserDialogViewModel\n  BuddyName = Player1"), "the block dialog");
+            player.Tap("BlockUserDialogViewModel", "OnOK");
+            Assert.Contains("You have successfully blocked Player1.", SocialTests.Alert(player, "Block Successful"));
+            player.Send("tap AlertViewModel Accept");
+            player.Tap("ChatViewModel", "CloseChat");
+            player.Tap("PVPGameboardSingleScreenViewModel", "ForfeitButton");
+            SocialTests.Alert(player, "Forfeiting");
+            player.Send("tap AlertViewModel Accept");
+            player.Until(() => Harness.ServerLog.Split("POST /games/turn -> ok").Length == 3, "the forfeit");
+            player.Tap("PVPGameboardSingleScreenViewModel", "NavigateBack");
         }
 
         public void Dispose()
@@ -32,31 +66,82 @@ namespace Dice.Tests
             _players = players;
         }
 
-        // Job 36: Player2 blocks Player1 by name from Settings; blocking again says already blocked, and a name nobody
-        // has says not found; the block list shows Player1 under its letter, and unblocking empties it.
+        // Job 35: after their game, each player's buddies list holds the other (the list is fetched again as onboarding
+        // completes); a search that matches nobody empties it and clearing it brings the buddy back; removing the buddy
+        // takes him off the list, on the server too.
         [Fact]
-        public void BlockListBlocksAndUnblocksByName()
+        public void BuddyListHoldsThePlayersPlayedAndLetsThemGo()
         {
+            _players.Played();
+            var player = _players.Second;
+            MainMenu(player);
+            player.Send("completeOnboarding");
+            player.Tap("ApplicationRootViewModel", "OpenBuddies");
+            player.Until(() => player.Look("BuddiesViewModel").Contains("BuddiesList = [1]\n    - {Id=1, Name=Player1"), "Player1 a buddy");
+
+            player = _players.First;
+            MainMenu(player);
+            player.Send("completeOnboarding");
+            player.Tap("ApplicationRootViewModel", "OpenBuddies");
+            const string Buddy = "BuddiesList = [1]\n    - {Id=2, Name=Player2";
+            player.Until(() => player.Look("BuddiesViewModel").Contains(Buddy), "Player2 a buddy");
+            player.Type("BuddiesViewModel", "SearchTerm", "zz");
+            player.Until(() => player.Look("BuddiesViewModel").Contains("BuddiesList = [0]"), "no buddy named zz");
+            player.Tap("BuddiesViewModel", "ClearSearch");
+            player.Until(() => player.Look("BuddiesViewModel").Contains(Buddy), "the search cleared");
+            player.Type("BuddiesViewModel", "SearchTerm", "yer2");
+            player.Until(() => player.Look("BuddiesViewModel").Contains(Buddy), "Player2 found");
+            player.Tap("BuddyCellViewModel:Player2", "RemoveBuddy");
+            player.Until(() => player.Look("BuddiesViewModel").Contains("BuddiesList = [0]"), "Player2 removed");
+            Assert.Contains("DELETE /me/buddies/2 -> ok", _players.Harness.ServerLog);
+            player.Tap("BuddiesViewModel", "ClearSearch");
+            player.Until(() => player.Look("BuddiesViewModel").Contains("BuddiesList = [0]"), "no buddies");
+            player.Tap("ApplicationRootViewModel", "OpenMainLobby");
+        }
+
+        // Job 36: Player1, blocked by Player2 from the game's chat, can start no game with him; from Settings, blocking
+        // Player1 again says already blocked, and a name nobody has says not found; unblocking empties the list, and
+        // blocking by name works again.
+        [Fact]
+        public void BlockedPlayersStartNoGame()
+        {
+            _players.Played();
+            var blocked = _players.First;
+            MainMenu(blocked);
+            blocked.Tap("HeaderViewModel", "ShowStats");
+            blocked.Tap("StatsXPLevelViewModel", "OpenLeaderboard");
+            blocked.Tap("StatsLeaderboardCellViewModel:Player2", "CreatePVPGame");
+            Assert.Contains("Player2 has blocked game requests from you.", Alert(blocked, "Blocked Request"));
+            blocked.Send("tap AlertViewModel Accept");
+            blocked.Tap("SubMenuHeaderViewModel", "NavigateBack");
+            blocked.Tap("SubMenuHeaderViewModel", "NavigateBack");
+
             var player = _players.Second;
             MainMenu(player);
             player.Tap("HeaderViewModel", "ShowSettings");
             player.Tap("SettingsViewModel", "ManageBlockedUsers");
+            player.Until(() => player.Look().Contains("BlockedUsers = [2]\n    - P\n    - {Id=1, Name=Player1}"), "Player1 blocked");
             player.Tap("BlockListViewModel", "Add");
             player.Type("AddBlockedBuddyViewModel", "BuddyName", "player1");
-            player.Tap("AddBlockedBuddyViewModel", "BlockBuddy");
-            Assert.Contains("You have successfully blocked player1.", Alert(player, "Block Successful"));
             player.Tap("AddBlockedBuddyViewModel", "BlockBuddy");
             Alert(player, "User Already Blocked");
             player.Type("AddBlockedBuddyViewModel", "BuddyName", "Nobody");
             player.Tap("AddBlockedBuddyViewModel", "BlockBuddy");
             Alert(player, "User Not Found");
             player.Send("tap AlertViewModel Accept");
-
             player.Tap("AddBlockedBuddyViewModel", "NavigateBack");
-            player.Until(() => player.Look().Contains("BlockedUsers = [2]\n    - P\n    - {Id=1, Name=Player1}"), "Player1 blocked");
             player.Tap("BlockedUserViewModel:Player1", "Unblock");
             player.Until(() => player.Look().Contains("BlockedUsers = [0]"), "the block list emptied");
             Assert.Contains("DELETE /me/blocklist/1 -> ok", _players.Harness.ServerLog);
+
+            player.Tap("BlockListViewModel", "Add");
+            player.Type("AddBlockedBuddyViewModel", "BuddyName", "player1");
+            player.Tap("AddBlockedBuddyViewModel", "BlockBuddy");
+            Assert.Contains("You have successfully blocked player1.", Alert(player, "Block Successful"));
+            player.Send("tap AlertViewModel Accept");
+            player.Tap("AddBlockedBuddyViewModel", "NavigateBack");
+            player.Tap("BlockedUserViewModel:Player1", "Unblock");
+            player.Until(() => player.Look().Contains("BlockedUsers = [0]"), "the block list emptied again");
             player.Tap("BlockListViewModel", "NavigateBack");
             player.Tap("SubMenuHeaderViewModel", "NavigateBack");
         }
@@ -86,27 +171,26 @@ namespace Dice.Tests
             Assert.DoesNotContain("/aid/send", _players.Harness.ServerLog);
         }
 
-        // Job 38: the XP leaderboard ranks both players, the top page and the page around the user; a page asked for past
-        // the end (sent with the next request of high priority, here an inventory credit) ends the paging; without
-        // Facebook the buddies' list is placeholders.
+        // Job 38: the XP leaderboard ranks Player2, who scored in the game, above Player1, on the top page and the page
+        // around the user; a page asked for past the end ends the paging; without Facebook the buddies' list is
+        // placeholders.
         [Fact]
-        public void XpLeaderboardRanksThePlayers()
+        public void XpLeaderboardRanksThePlayersByXp()
         {
-            var player = _players.First;
+            _players.Played();
+            var player = _players.Second;
             MainMenu(player);
             player.Tap("HeaderViewModel", "ShowStats");
             player.Tap("StatsXPLevelViewModel", "OpenLeaderboard");
             var board = "";
-            player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("DeviceUser = {UserId=1"), "the leaderboard");
-            Assert.Contains("GlobalEntries = [2]\n    - {UserId=1, Rank=1, Score=0}\n    - {UserId=2, Rank=2, Score=0}", board);
+            player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("DeviceUser = {UserId=2, Rank=1"), "the leaderboard");
+            Assert.Matches("GlobalEntries = \\[2\\]\n    - \\{UserId=2, Rank=1, Score=[1-9][0-9]*\\}\n    - \\{UserId=1, Rank=2, Score=0\\}", board);
             Assert.Contains("NearbyEntries = [2]", board);
             Assert.Contains("HasMoreGlobal = True", board);
 
             player.Tap("StatsLeaderboardViewModel", "LoadMoreGlobal");
-            player.Send("credit BonusRoll 1");
             player.Until(() => player.Look("StatsLeaderboardViewModel").Contains("HasMoreGlobal = False"), "the end of the leaderboard");
             player.Tap("StatsLeaderboardViewModel", "ToggleBuddyList");
-            board = "";
             player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("IsGlobalList = False"), "the buddies' list");
             Assert.Contains("BuddiesEntries = [0]\n  EmptyGlobalCells", board);
             Assert.Contains("EmptyBuddyCells = [7]", board);
@@ -114,8 +198,9 @@ namespace Dice.Tests
             player.Tap("SubMenuHeaderViewModel", "NavigateBack");
         }
 
-        // Job 39: nobody is signed in to Google Play, so the header's and Settings' leaderboard buttons and the stats
-        // screen's achievements cell take the code's not-signed-in path; signing in is cancelled and changes nothing.
+        // Job 39: nobody is signed in to Google Play, so the header's and the stats screen's leaderboard buttons and its
+        // achievements cell take the code's not-signed-in path, with nothing thrown; signing in is cancelled and changes
+        // nothing.
         [Fact]
         public void GooglePlayScreensWantASignIn()
         {
@@ -137,7 +222,7 @@ namespace Dice.Tests
         }
 
         // Waits for the main menu to be in, with no screen coming or going: the header's buttons and deep links act then.
-        private static void MainMenu(Player player)
+        internal static void MainMenu(Player player)
         {
             player.Until(() =>
             {
@@ -155,7 +240,7 @@ namespace Dice.Tests
         }
 
         // Accepts the alerts shown over the screen until the one with that title shows; gives what the display shows.
-        private static string Alert(Player player, string title)
+        internal static string Alert(Player player, string title)
         {
             string shown = null;
             player.Until(() =>
