@@ -103,13 +103,6 @@ namespace GameServer
             };
         }
 
-        private void Credit(Account account, string commodityKey, int quantity)
-        {
-            UserInventoryLineItemDto item;
-            account.Inventory.TryGetValue(commodityKey, out item);
-            account.Inventory[commodityKey] = new UserInventoryLineItemDto { Count = (item == null ? 0 : item.Count) + quantity, Modified = DateTime.UtcNow };
-        }
-
         // The events that haven't ended and the marquees that are showing now; the version changes with what is shown.
         private object Events(Call call)
         {
