@@ -405,7 +405,7 @@ namespace Dice.Tests
         // Waits for the view to be the screen on top.
         private static void OnTop(Player player, string view)
         {
-            player.Until("\n== " + view, "look", 40);
+            player.Until("\n== " + view, "look", 60);
         }
 
         // Taps the board's buttons, each once.

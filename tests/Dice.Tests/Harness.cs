@@ -135,7 +135,7 @@ namespace Dice.Tests
         {
             for (var start = DateTime.UtcNow; !done(); Thread.Sleep(300))
             {
-                Assert.True(DateTime.UtcNow - start < TimeSpan.FromSeconds(seconds), "not seen: " + what + "\n" + Log);
+                Assert.True(DateTime.UtcNow - start < TimeSpan.FromSeconds(seconds), "not seen: " + what + "\n" + Log + "\n" + Errors);
             }
         }
 
