@@ -211,13 +211,13 @@ public class Tournament
     }
 
     /// <summary>
-    /// Any type other than Global goes to the buddies endpoint. Both endpoints are keyed by the
-    /// tournament id.
+    /// Any type other than Global goes to the buddies endpoint, keyed by the tournament id; the
+    /// global one is keyed by the DTO's LeaderboardId.
     /// </summary>
     private void FetchLeaderboardEntriesWithDto(LeaderboardType type, long start, int pageSize,
         Action<List<LeaderboardUserInfoEntry>> leaderboardListener, Action<List<PlayerEntry>> inviteListener)
     {
-        string leaderboardId = _dto.TournamentMetadata.Id;
+        string leaderboardId = GetLeaderboardId(_dto, type);
 
         if (type == LeaderboardType.Global)
         {

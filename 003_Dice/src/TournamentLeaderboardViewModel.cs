@@ -1,14 +1,19 @@
 using System.Collections.Generic;
+using System.Linq;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 
 /// <summary>
-/// Leaderboard of the current tournament, around the signed-in player. Its cells read the
-/// player's own entry from here.
+/// Leaderboard of the current tournament: the leaders a page at a time and the places around the
+/// signed-in player, or the player's buddies with those it can invite. Its cells read the player's
+/// own entry from here.
 /// </summary>
 public class TournamentLeaderboardViewModel : RentaFen.ViewModel
 {
+    private const int PageSize = 10;
+
     private List<LeaderboardUserInfoEntry> _entries = new List<LeaderboardUserInfoEntry>();
+    private List<PlayerEntry> _invites = new List<PlayerEntry>();
     private LeaderboardType _leaderboardType = LeaderboardType.Global;
 
     public LeaderboardUserInfoEntry DeviceUser { get; private set; }
@@ -28,6 +33,11 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
         get { return _entries; }
     }
 
+    public IEnumerable<PlayerEntry> InviteEntries
+    {
+        get { return _invites; }
+    }
+
     private void Awake()
     {
         CommonServiceFactory.Register(this);
@@ -36,16 +46,48 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
     protected override void OnEnable()
     {
         base.OnEnable();
+        _entries = new List<LeaderboardUserInfoEntry>();
+        _invites = new List<PlayerEntry>();
+        DeviceUser = null;
         var tournament = CommonServiceFactory.GetService<TournamentManager>().CurrentTournament;
         if (tournament != null)
         {
-            CommonServiceFactory.GetService<TournamentManager>().FetchNearbyLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, entries =>
+            var manager = CommonServiceFactory.GetService<TournamentManager>();
+            manager.FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, 1, PageSize, AddEntries, invites =>
             {
-                _entries = entries ?? new List<LeaderboardUserInfoEntry>();
-                var userId = CommonServiceFactory.GetService<UserService>().User.Id;
-                DeviceUser = _entries.Find(entry => entry.UserId == userId);
-                RaiseAllPropertiesChanged();
+                _invites = invites;
+                RaisePropertyChanged("InviteEntries", InviteEntries);
             });
+            // Only the global list has places around the player; the buddies' list holds them all.
+            if (IsGlobalList)
+            {
+                manager.FetchNearbyLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, AddEntries);
+            }
+        }
+        RaiseAllPropertiesChanged();
+    }
+
+    /// <summary>
+    /// Entries from any page join the list once each, in place order.
+    /// </summary>
+    private void AddEntries(List<LeaderboardUserInfoEntry> entries)
+    {
+        _entries = _entries.Concat(entries).GroupBy(entry => entry.UserId).Select(group => group.First()).OrderBy(entry => entry.Rank).ToList();
+        var userId = CommonServiceFactory.GetService<UserService>().User.Id;
+        DeviceUser = _entries.Find(entry => entry.UserId == userId);
+        RaiseAllPropertiesChanged();
+    }
+
+    /// <summary>
+    /// The next page of leaders, from the place after the last one shown.
+    /// </summary>
+    public void LoadMore()
+    {
+        var tournament = CommonServiceFactory.GetService<TournamentManager>().CurrentTournament;
+        if (tournament != null)
+        {
+            var next = _entries.Count == 0 ? 1 : _entries.Max(entry => entry.Rank) + 1;
+            CommonServiceFactory.GetService<TournamentManager>().FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, next, PageSize, AddEntries, null);
         }
     }
 
@@ -53,5 +95,14 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
     {
         _leaderboardType = global ? LeaderboardType.Global : LeaderboardType.Buddy;
         OnEnable();
+    }
+
+    // The cells of the player's own place and of the first place report themselves, for scrolling to.
+    public void SetDeviceUserCell(TournamentLeaderboardCellViewModel cell)
+    {
+    }
+
+    public void SetFirstUserCell(TournamentLeaderboardCellViewModel cell)
+    {
     }
 }
