@@ -169,7 +169,7 @@ namespace TorneVik.Client.Services
             else
             {
                 PendingRequestsForBatch.Enqueue(networkRequest);
-                if (networkRequest.Priority == NetworkRequestPriority.High)
+                if (networkRequest.Priority >= NetworkRequestPriority.Normal)
                 {
                     if (AutoFlush)
                     {

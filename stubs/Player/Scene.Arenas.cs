@@ -76,7 +76,12 @@ namespace Player
                 Cells<FastPlayLeaderboardCellViewModel>(board, "LeaderboardEntries");
                 Cells<FastPlayLeaderboardCellViewModel>(board, "NearbyEntries");
             });
-            var stats = _canvas.GetComponentsInChildren<StatsHeaderViewModel>(true).FirstOrDefault() ?? Screen<StatsHeaderViewModel>(false, header => Child<SubMenuHeaderViewModel>(header));
+            var stats = _canvas.GetComponentsInChildren<StatsHeaderViewModel>(true).FirstOrDefault() ?? Screen<StatsHeaderViewModel>(false, header =>
+            {
+                Child<SubMenuHeaderViewModel>(header);
+                Child<PlayerStatsViewModel>(header);
+                Child<PVPStatsViewModel>(header);
+            });
             Child<StatsSeasonsTournamentViewModel>(stats);
         }
 
