@@ -50,6 +50,10 @@ namespace Player
             var bootstrap = boot.GetComponent<Bootstrap>();
             Serialize(bootstrap, "_serverConfig", Bootstrap.ServerConfig.LocalDevServer);
             Serialize(bootstrap, "_language", Bootstrap.Language.English);
+            Serialize(boot.GetComponent<AudioManager>(), "_clips", new AudioClip[0]);
+            Serialize(boot.GetComponent<AudioManager>(), "_clipInfos", new GameAudioClip[0]);
+            // The scenes that singletons load by name as they start (the gameboards), held before they do.
+            GamesScenes();
             boot.SetActive(true);
             // The application object, on which screens run their coroutines, made as the first screen asks for it.
             _ = MojoApplication.Instance;
@@ -88,6 +92,11 @@ namespace Player
             var themes = ScriptableObject.CreateInstance<ThemesDatabase>();
             themes.themes = new List<Theme>();
             Resources.Assets["ThemesDatabase"] = themes;
+            // The string tables of the game's languages, empty: the texts are the English that the code gives.
+            foreach (var language in new[] { "en", "fr", "de", "it", "es" })
+            {
+                Resources.Assets["Localization/" + language + "/strings"] = new TextAsset("{}");
+            }
 
             // With DiceUXV5 on, the main menu holds the application root and its pages (see MainMenuScreen).
             var root = Prefab("ApplicationRoot", typeof(ApplicationRootViewModel));
@@ -112,8 +121,9 @@ namespace Player
             }, screen + "Page");
         }
 
-        // The art and colours that the screens are given in the scene, blank: each sprite, and each list of sprites
-        // (dice faces, board icons, profile pictures, ranks) long enough for every index that the code looks up.
+        // The art that the screens are given in the scene, blank: each sprite, and each list of sprites (board icons,
+        // profile pictures, ranks) long enough for every index that the code looks up; the dice faces are named by
+        // the number they show ("3", or "3 held").
         private static void StaticImages()
         {
             var images = new GameObject("StaticImages");
@@ -123,19 +133,22 @@ namespace Player
             {
                 if (field.FieldType == typeof(Sprite))
                 {
-                    field.SetValue(component, Blank());
+                    field.SetValue(component, Sprite(""));
                 }
                 else if (field.FieldType == typeof(Sprite[]))
                 {
-                    field.SetValue(component, Enumerable.Range(0, 13).Select(i => Blank()).ToArray());
+                    field.SetValue(component, Enumerable.Range(0, 13).Select(i => Sprite("")).ToArray());
                 }
             }
+            Serialize(component, "_defaultDiceSkinSprite", Enumerable.Range(0, 12).Select(i => Sprite(((i % 6) + 1) + (i < 6 ? "" : " held"))).ToArray());
             images.SetActive(true);
         }
 
-        private static Sprite Blank()
+        private static Sprite Sprite(string name)
         {
-            return Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
+            var sprite = UnityEngine.Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
+            sprite.name = name;
+            return sprite;
         }
 
         // A prefab in the Resources folder: a GameObject with the components that its loaders get from it.
@@ -431,7 +444,8 @@ namespace Player
             }
             if (value is UnityEngine.Object)
             {
-                return value.GetType().Name;
+                var name = ((UnityEngine.Object)value).name;
+                return value.GetType().Name + (string.IsNullOrEmpty(name) ? "" : " " + name);
             }
             if (value is IEnumerable)
             {
