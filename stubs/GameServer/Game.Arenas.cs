@@ -102,6 +102,84 @@ namespace GameServer
             Add<SitAndGoPlayerEntriesModel>("GET", "sit-and-go/rooms/{id}", true, RoomEntries);
             Add<SimpleDiceUserInfoLeaderboardResponse>("GET", "sit-and-go/rooms/{id}/leaderboard", true, RoomLeaderboard);
             Routes.Add(new Route { Verb = "POST", Pattern = "sit-and-go/rooms/{id}/hide", Handle = call => call.Account == null ? NoSession : HideRoom(call) ?? Response.Success() });
+            Add<GameGetResponse>("POST", "games/tournament", true, CreateTournamentGame);
+            Add<GameGetResponse>("POST", "games/sit-and-go", true, CreateSitAndGoGame);
+            GameEnded.Add(ArenaGameEnded);
+        }
+
+        // ---- Games
+
+        // A tournament's or a room's game is the player's alone: the other seat is nobody's, its board already full,
+        // so that the game ends when the player's board is.
+        private PlayedGame SoloGame(Account account, Action<GameDto> setUp)
+        {
+            var game = AddGame(account, null, dto =>
+            {
+                dto.Player2.State.GameBoard = dto.Player2.State.GameBoard.Select(cell => 0).ToArray();
+                dto.IsGameAccepted = true;
+                setUp(dto);
+            });
+            game.NeedsAcceptance = false;
+            return game;
+        }
+
+        // Enters the tournament and answers its game.
+        private object CreateTournamentGame(Call call)
+        {
+            var request = call.Read<DiceCreateTournamentGameRequest>();
+            var error = EnterTournament(call.Account, request);
+            if (error != null)
+            {
+                return error;
+            }
+            // The game's TournamentType is left out: its wire format takes only the first kinds of tournament.
+            var game = SoloGame(call.Account, dto =>
+            {
+                dto.GameMode = GameMode.Tournament;
+                dto.TournamentId = request.TournamentId;
+                dto.TournamentEntryCommodityKey = request.ExpectedEntryCommodityKey;
+                dto.TournamentPricePaid = request.ExpectedEntryCost ?? 0;
+            });
+            return Answer(game, call.Account);
+        }
+
+        // Enters the tier, in a room, and answers the entry's game.
+        private object CreateSitAndGoGame(Call call)
+        {
+            var request = call.Read<DiceCreateSitAndGoGameRequest>();
+            var entered = EnterSitAndGo(call.Account, request);
+            var entry = entered as SitAndGoEntry;
+            if (entry == null)
+            {
+                return entered;
+            }
+            var game = SoloGame(call.Account, dto =>
+            {
+                dto.GameMode = GameMode.SitAndGo;
+                dto.SitAndGoTierId = entry.Room.Tier.TierId;
+                dto.SitAndGoRoomId = entry.Room.Id;
+            });
+            entry.GameId = game.Id;
+            var answer = (GameGetResponse)Answer(game, call.Account);
+            var next = TierFor(TierOf(entry.Room.Tier.TierId), call.Account);
+            answer.SitAndGoNextEntryCommodityKey = next.NextEntryCommodityKey;
+            answer.SitAndGoNextEntryCommodityQuantity = next.NextEntryCommodityQuantity;
+            return answer;
+        }
+
+        // The store's end-of-game hook: a tournament game's final score goes on the tournament's leaderboard, a room's
+        // on the room's standings.
+        private void ArenaGameEnded(PlayedGame game)
+        {
+            var score = game.Seat(game.Player1).Score;
+            if (game.Dto.TournamentId != null)
+            {
+                TournamentGameOver(game.Player1, game.Dto.TournamentId, score);
+            }
+            if (game.Dto.SitAndGoRoomId != null)
+            {
+                SitAndGoGameOver(game.Id, score);
+            }
         }
 
         // ---- Tournaments
@@ -425,10 +503,10 @@ namespace GameServer
             };
         }
 
-        // The accounts the user has played, whom buddy leaderboards and invites show.
+        // The accounts the user has played (its buddies), whom buddy leaderboards and invites show.
         private IEnumerable<Account> ArenaBuddies(Account account)
         {
-            return Enumerable.Empty<Account>();
+            return Buddies(account).Select(buddy => _accounts.First(a => a.Id == buddy.Id));
         }
 
         // ---- Seasons

@@ -3,8 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dice.Client;
+using Dice.Client.Themes;
 using RentaFen;
 using TorneVik.Common;
+using TorneVik.Dice.Common;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -83,6 +85,27 @@ namespace Player
                 Child<PVPStatsViewModel>(header);
             });
             Child<StatsSeasonsTournamentViewModel>(stats);
+        }
+
+        // The single-screen tournament gameboard, which GameboardsLoader loads by name as it starts: a cell for each
+        // category in their order, named by it, and the device player's dice.
+        private static void ArenasScenes()
+        {
+            SceneOf<TournamentGameBoardSingleScreenViewModel>(board =>
+            {
+                Serialize(board, "_dieSkin", new DieSkinHolder());
+                var categories = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };
+                for (var i = 0; i < categories.Length; i++)
+                {
+                    var category = (RollCategory)i;
+                    Child<GameBoardCellViewModel>(board, cell =>
+                    {
+                        Serialize(cell, "_rollCategory", category);
+                        Serialize(cell, "_inputScoreTargetTransform", Area(cell, "ScoreTarget"));
+                    }, categories[i]);
+                }
+                Child<PlayerRollsViewModel>(board, dice => Serialize(dice, "_isDevicePlayer", true), "PlayerDice");
+            });
         }
 
         // A screen that slides in and out.

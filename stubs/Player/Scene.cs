@@ -54,6 +54,7 @@ namespace Player
             Serialize(boot.GetComponent<AudioManager>(), "_clipInfos", new GameAudioClip[0]);
             // The scenes that singletons load by name as they start (the gameboards), held before they do.
             GamesScenes();
+            ArenasScenes();
             boot.SetActive(true);
             // The application object, on which screens run their coroutines, made as the first screen asks for it.
             _ = MojoApplication.Instance;
