@@ -702,8 +702,8 @@ namespace GameServer
             }
         }
 
-        // An entry as its player sees it: Active while its game goes on, InProgress while the room waits for the others,
-        // Completed once the room is over.
+        // An entry as its player sees it: Playing while its game goes on, Active while it waits for the room's other
+        // players, Completed once the room is over.
         private static SitAndGoPlayerModel EntryModel(SitAndGoEntry entry)
         {
             return new SitAndGoPlayerModel
@@ -711,7 +711,7 @@ namespace GameServer
                 UserId = entry.Account.Id,
                 RoomId = entry.Room.Id,
                 EntryDate = entry.EntryDate,
-                Status = entry.Room.Complete ? SitAndGoStatus.Completed : entry.Finished ? SitAndGoStatus.InProgress : SitAndGoStatus.Active,
+                Status = entry.Room.Complete ? SitAndGoStatus.Completed : entry.Finished ? SitAndGoStatus.Active : SitAndGoStatus.Playing,
                 Rank = entry.Rank,
                 NumEntries = entry.Room.Entries.Count,
                 Score = entry.Score,
