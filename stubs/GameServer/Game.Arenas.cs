@@ -426,9 +426,10 @@ namespace GameServer
 
         // ---- Leaderboards
 
-        private static DiceUserInfo ArenaPlayer(Account account)
+        // A player as a leaderboard shows it: UserInfo, or DiceUserInfo where the board's entries hold that.
+        private static T ArenaPlayer<T>(Account account) where T : UserInfo, new()
         {
-            return new DiceUserInfo { UserId = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = new UserPicture(), Level = 1, StarLevel = 1 };
+            return new T { UserId = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = new UserPicture(), Level = 1, StarLevel = 1 };
         }
 
         // The page a leaderboard query asks for, of a board ranked best first: pageSize places around the user
@@ -466,7 +467,7 @@ namespace GameServer
             call.Account.TournamentEntries.TryGetValue(tournament.TournamentMetadata.Id, out mine);
             return new LeaderboardUserInfoResponse
             {
-                Leaderboard = Page(call, ranks, r => r.Item1.Id).Select(p => new LeaderboardUserInfoEntry { UserId = p.Item2.Item1.Id, Rank = p.Item1, Score = p.Item2.Item2, Player = ArenaPlayer(p.Item2.Item1) }).ToList(),
+                Leaderboard = Page(call, ranks, r => r.Item1.Id).Select(p => new LeaderboardUserInfoEntry { UserId = p.Item2.Item1.Id, Rank = p.Item1, Score = p.Item2.Item2, Player = ArenaPlayer<UserInfo>(p.Item2.Item1) }).ToList(),
                 TotalEntries = ranks.Count,
                 Standings = new StandingsResponse
                 {
@@ -492,11 +493,11 @@ namespace GameServer
             var ranks = TournamentRanks(id).Where(r => r.Item1 == call.Account || friends.Contains(r.Item1)).ToList();
             return new BuddiesLeaderboardUserInfoResponse
             {
-                Leaderboard = ranks.Select((r, i) => new LeaderboardUserInfoEntry { UserId = r.Item1.Id, Rank = i + 1, Score = r.Item2, Player = ArenaPlayer(r.Item1) }).ToList(),
+                Leaderboard = ranks.Select((r, i) => new LeaderboardUserInfoEntry { UserId = r.Item1.Id, Rank = i + 1, Score = r.Item2, Player = ArenaPlayer<UserInfo>(r.Item1) }).ToList(),
                 InviteList = friends.Where(f => !ranks.Any(r => r.Item1 == f)).Select(f => new PlayerEntry
                 {
                     UserId = f.Id,
-                    Player = ArenaPlayer(f),
+                    Player = ArenaPlayer<UserInfo>(f),
                     Invited = f.TournamentInvites.ContainsKey(id) && f.TournamentInvites[id].Contains(call.Account.Id)
                 }).ToList(),
                 Messages = new List<string>()
@@ -568,7 +569,7 @@ namespace GameServer
             var ranks = SeasonRanks(season);
             return new LeaderboardResponse<DiceUserInfo>
             {
-                Leaderboard = Page(call, ranks, r => r.Item1.Id).Select(p => new LeaderboardEntry<DiceUserInfo> { UserId = p.Item2.Item1.Id, Rank = p.Item1, Score = p.Item2.Item2.TotalRewards, Player = ArenaPlayer(p.Item2.Item1) }).ToList(),
+                Leaderboard = Page(call, ranks, r => r.Item1.Id).Select(p => new LeaderboardEntry<DiceUserInfo> { UserId = p.Item2.Item1.Id, Rank = p.Item1, Score = p.Item2.Item2.TotalRewards, Player = ArenaPlayer<DiceUserInfo>(p.Item2.Item1) }).ToList(),
                 TotalEntries = ranks.Count
             };
         }
@@ -584,7 +585,7 @@ namespace GameServer
             var ranks = SeasonRanks(season).Where(r => r.Item1 == call.Account || friends.Contains(r.Item1)).ToList();
             return new LeaderboardResponse<DiceUserInfo>
             {
-                Leaderboard = ranks.Select((r, i) => new LeaderboardEntry<DiceUserInfo> { UserId = r.Item1.Id, Rank = i + 1, Score = r.Item2.TotalRewards, Player = ArenaPlayer(r.Item1) }).ToList(),
+                Leaderboard = ranks.Select((r, i) => new LeaderboardEntry<DiceUserInfo> { UserId = r.Item1.Id, Rank = i + 1, Score = r.Item2.TotalRewards, Player = ArenaPlayer<DiceUserInfo>(r.Item1) }).ToList(),
                 TotalEntries = ranks.Count
             };
         }
@@ -748,7 +749,7 @@ namespace GameServer
             }
             return new SimpleDiceUserInfoLeaderboardResponse
             {
-                Leaderboard = Page(call, RoomRanks(room), e => e.Account.Id).Select(p => new LeaderboardDiceUserInfoEntry { UserId = p.Item2.Account.Id, Rank = p.Item1, Score = p.Item2.Score, Player = ArenaPlayer(p.Item2.Account) }).ToList()
+                Leaderboard = Page(call, RoomRanks(room), e => e.Account.Id).Select(p => new LeaderboardDiceUserInfoEntry { UserId = p.Item2.Account.Id, Rank = p.Item1, Score = p.Item2.Score, Player = ArenaPlayer<DiceUserInfo>(p.Item2.Account) }).ToList()
             };
         }
 

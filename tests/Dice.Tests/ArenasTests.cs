@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using ProtoBuf.Meta;
 using TorneVik.Client.Services;
 using TorneVik.Common;
@@ -29,7 +30,8 @@ namespace Dice.Tests
         }
     }
 
-    // Jobs 40-45 as the README runs them.
+    // Jobs 40-45 as the README runs them, in the jobs' order: a job's test builds on what the ones before it did.
+    [TestCaseOrderer("Dice.Tests.ByName", "Dice.Tests")]
     public class ArenasTests : IClassFixture<ArenasFixture>
     {
         private static readonly TypeModel Model = new Dice.Client.Serializers();
@@ -100,7 +102,7 @@ namespace Dice.Tests
                     return true;
                 }
                 player.Send("tap InsufficientInventoryViewModel Dismiss");
-                player.Send("tap SubMenuHeaderViewModel NavigateBack");
+                player.Send(top.Contains("== StandingsViewModel") || top.Contains("== FastPlayStandingsViewModel") ? "tap " + top.Substring(top.IndexOf("== ", StringComparison.Ordinal) + 3).Split('\n')[0] + " NavigateBack" : "tap SubMenuHeaderViewModel NavigateBack");
                 return false;
             }, "the main menu");
         }
@@ -108,7 +110,7 @@ namespace Dice.Tests
         // The lobby lists the running tournaments and the tiers; a cell opens a tournament's details, and so does a deep
         // link, which falls back on the lobby for a tournament there is not; logtournaments names them.
         [Fact]
-        public void TournamentsAreBrowsedFromTheLobbyAndByDeepLink()
+        public void Job40TournamentsAreBrowsedFromTheLobbyAndByDeepLink()
         {
             Home(_alice);
             var lobby = Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = Star Sprint");
@@ -120,19 +122,20 @@ namespace Dice.Tests
             Assert.Contains("EnterTournamentText = Enter 3", Seen(_alice, "TournamentViewModel", "TournamentName = High Roller"));
             Back(_alice, "TournamentViewModel");
             Open(_alice, "deeplink dice://game/tournament/open?tournamentid=star-sprint", "TournamentViewModel", "TournamentName = Star Sprint");
-            _alice.Send("deeplink dice://game/tournament/open?tournamentid=no-such-cup");
-            _alice.Until(() => See(_alice).Contains("== TournamentLobbyViewModel"), "the lobby");
+            Home(_alice);
+            Open(_alice, "deeplink dice://game/tournament/open?tournamentid=no-such-cup", "TournamentLobbyViewModel", "Name = High Roller");
             _alice.Until("Tournament id free-daily = Free Daily Dice", "logtournaments");
             Assert.Contains("GET /tournaments/history -> ok", _harness.ServerLog);
         }
 
         // Too few bonus rolls for the fee show the code's insufficient-inventory popup; with enough, the confirm
-        // dialog's OK asks the server for the tournament's game.
+        // dialog's OK pays it and starts the tournament's game, played to the end on the tournament gameboard, whose
+        // standings show the score; a video to enter again finds no ad.
         [Fact]
-        public void TournamentEntryFeeIsCheckedThenConfirmed()
+        public void Job41TournamentEntryIsPaidAndPlayedToTheStandings()
         {
-            _bob.Send("deeplink dice://game/tournament/open?tournamentid=high-roller");
-            Seen(_bob, "TournamentViewModel", "TournamentName = High Roller");
+            Home(_bob);
+            Open(_bob, "deeplink dice://game/tournament/open?tournamentid=high-roller", "TournamentViewModel", "TournamentName = High Roller");
             _bob.Tap("TournamentViewModel", "EnterTournament");
             Seen(_bob, "InsufficientInventoryViewModel", "You need an additional 3");
             _bob.Tap("InsufficientInventoryViewModel", "Dismiss");
@@ -141,35 +144,117 @@ namespace Dice.Tests
             _bob.Tap("TournamentViewModel", "EnterTournament");
             Seen(_bob, "TournamentConfirmViewModel", "Tournament buy-in: 3");
             Once(_bob, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
-            _bob.Until(() => _harness.ServerLog.Contains("POST /games/tournament"), "the entry");
+            Play(_bob);
+            Assert.True(Score(Seen(_bob, "StandingsViewModel", "EventName = High Roller")) > 0);
+            _bob.Until("BonusRoll: 0", "inventory");
+            Once(_bob, "tap StandingsViewModel WatchVideo", "Tapped WatchVideo");
+            Seen(_bob, "StandingsViewModel", "EventName = High Roller");
         }
 
-        // The stats screen's season summary opens the season's leaderboard with its prizes; the buddies' list is
-        // asked for too.
+        // A second player's game puts both scores on the tournament's leaderboard, best first; a cell invites its
+        // player, and the buddies' list is asked for.
         [Fact]
-        public void SeasonLeaderboardOpensFromTheStats()
+        public void Job42TournamentLeaderboardShowsBothPlayersAndInvites()
+        {
+            Home(_alice);
+            _alice.Send("credit BonusRoll 3");
+            Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = High Roller");
+            _alice.Tap("TournamentCellViewModel:High", "EnterTournament");
+            Seen(_alice, "TournamentConfirmViewModel", "Tournament buy-in: 3");
+            Once(_alice, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
+            Play(_alice);
+            var score = Score(Seen(_alice, "StandingsViewModel", "EventName = High Roller"));
+            Open(_alice, "tap StandingsViewModel EnterLeaderboards", "TournamentLeaderboardViewModel", "UserNameText = Player2");
+            var board = Seen(_alice, "TournamentLeaderboardViewModel", "UserNameText = Player1");
+            Assert.Contains("ScoreText = " + score, board);
+            Assert.Contains("RankText = 2", board);
+            Once(_alice, "tap TournamentLeaderboardCellViewModel:Player2 InviteToTournament", "Tapped InviteToTournament");
+            _alice.Until(() => _harness.ServerLog.Contains("POST /tournaments/invite -> ok"), "the invite");
+            _alice.Tap("TournamentLeaderboardViewModel", "ShowGlobalList", "false");
+            _alice.Until(() => _harness.ServerLog.Contains("GET /leaderboard/buddies -> ok"), "the buddies' leaderboard");
+        }
+
+        // The stats screen's season summary opens the season's leaderboard with its prizes and its players, the
+        // Fast Play room's winner first with the trophy; the buddies' list is asked for too.
+        [Fact]
+        public void Job43SeasonLeaderboardOpensFromTheStats()
         {
             Home(_alice);
             Open(_alice, "tap HeaderViewModel ShowStats", "StatsSeasonsTournamentViewModel", "HasActiveSeason = True");
             _alice.Tap("StatsSeasonsTournamentViewModel", "SeasonLeaderboard");
-            var board = Seen(_alice, "SeasonsLeaderboardViewModel", "TierTitleText = Grand Prize");
+            Seen(_alice, "SeasonsLeaderboardViewModel", "UserNameText = Player2");
+            var board = Seen(_alice, "SeasonsLeaderboardViewModel", "UserNameText = Player1");
+            Assert.Contains("TierTitleText = Grand Prize", board);
             Assert.Contains("PrizeText = 50<sprite name=\"BonusRolls\">", board);
             _alice.Tap("SeasonsLeaderboardViewModel", "ShowGlobalList", "false");
             _alice.Until(() => _harness.ServerLog.Contains("GET /tournaments/seasons/spring/buddies/leaderboard -> ok"), "the buddies' season leaderboard");
         }
 
         // A tier's deep link opens its details; entering it without the fee shows the insufficient-inventory popup after
-        // the confirm dialog.
+        // the confirm dialog; with the fee, the entry's game is played and its room's standings show it.
         [Fact]
-        public void FastPlayTierDetailsAndFee()
+        public void Job44FastPlayTierIsEnteredAndPlayed()
         {
-            _alice.Send("deeplink dice://game/fastPlay/open?tierid=1");
-            Seen(_alice, "FastPlayDetailsViewModel", "TournamentName = Duel");
+            Home(_alice);
+            Open(_alice, "deeplink dice://game/fastPlay/open?tierid=1", "FastPlayDetailsViewModel", "TournamentName = Duel");
             _alice.Tap("FastPlayDetailsViewModel", "IssueChallenge");
             Seen(_alice, "FastPlayConfirmViewModel", "EntryPriceText = Enter 2");
             _alice.Tap("FastPlayConfirmViewModel", "OnOK");
             Seen(_alice, "InsufficientInventoryViewModel", "You need an additional 2");
             _alice.Tap("InsufficientInventoryViewModel", "Dismiss");
+            _alice.Send("credit BonusRoll 2");
+            _alice.Until("BonusRoll: 2", "inventory");
+            _alice.Send("deeplink dice://game/fastPlay/enter?tierid=1");
+            Play(_alice);
+            var standings = Seen(_alice, "FastPlayStandingsViewModel", "EventName = Fast Play: Duel");
+            Assert.Contains("Rank = 1 of 1", standings);
+        }
+
+        // The second player in the room completes it: his standings and the room's leaderboard show both scores, and
+        // the lobby lists the completed room; the first player's pending cell opens its standings.
+        [Fact]
+        public void Job45FastPlayStandingsAndRoomLeaderboard()
+        {
+            Home(_bob);
+            _bob.Send("credit BonusRoll 2");
+            Open(_bob, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = Duel");
+            _bob.Tap("FastPlayCellViewModel:Duel", "EnterTournament");
+            Seen(_bob, "FastPlayConfirmViewModel", "EntryPriceText = Enter 2");
+            Once(_bob, "tap FastPlayConfirmViewModel OnOK", "Tapped OnOK");
+            Play(_bob);
+            var score = Score(Seen(_bob, "FastPlayStandingsViewModel", "of 2"));
+            var board = Open(_bob, "tap FastPlayStandingsViewModel EnterLeaderboards", "FastPlayLeaderboardViewModel", "ScoreText = " + score);
+            Assert.Contains("UserNameText = Player1", board);
+            Assert.Contains("UserNameText = Player2", board);
+            Home(_bob);
+            Open(_bob, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "CompletedFastPlays = [1]");
+            Home(_alice);
+            Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "EnteredFastPlays = [1]");
+            _alice.Tap("SeasonsTournamentPendingFastPlayCellViewModel", "FastPlayStandings");
+            Seen(_alice, "FastPlayStandingsViewModel", "EventName = Fast Play: Duel");
+            Assert.Contains("GET /sit-and-go/rooms/room1/leaderboard -> ok", _harness.ServerLog);
+        }
+
+        // The score a standings screen shows.
+        private static int Score(string standings)
+        {
+            return int.Parse(Regex.Match(standings, "\n  Score = (\\d+)").Groups[1].Value);
+        }
+
+        // Plays the tournament gameboard's game to its end, a category each turn.
+        private void Play(Player player)
+        {
+            const string board = "TournamentGameBoardSingleScreenViewModel";
+            foreach (var category in new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" })
+            {
+                Seen(player, board, "CanRoll = True");
+                Once(player, "tap " + board + " Roll", "Tapped Roll");
+                Once(player, "tap GameBoardCellViewModel:(" + category + ") PlayDice", "Tapped PlayDice");
+                Seen(player, board, "CanSubmit = True");
+                var turns = Regex.Matches(_harness.ServerLog, "POST /games/turn -> ok").Count;
+                Once(player, "tap " + board + " SubmitTurn", "Tapped SubmitTurn");
+                player.Until(() => Regex.Matches(_harness.ServerLog, "POST /games/turn -> ok").Count > turns, "the turn");
+            }
         }
 
         // The lobby's filters pick the running tournaments by type and count; a tournament, season, room or player that
@@ -211,6 +296,15 @@ namespace Dice.Tests
                 var answer = client.Send(request).Content.ReadAsStream();
                 return typeof(T) == typeof(object) ? new Response<T> { Error = ((Response)Model.Deserialize(answer, null, typeof(Response))).Error } : (Response<T>)Model.Deserialize(answer, null, typeof(Response<T>));
             }
+        }
+    }
+
+    // Runs a class's tests in the order of their names.
+    public class ByName : Xunit.Sdk.ITestCaseOrderer
+    {
+        public System.Collections.Generic.IEnumerable<T> OrderTestCases<T>(System.Collections.Generic.IEnumerable<T> testCases) where T : Xunit.Abstractions.ITestCase
+        {
+            return testCases.OrderBy(test => test.TestMethod.Method.Name, StringComparer.Ordinal);
         }
     }
 }
