@@ -385,7 +385,7 @@ namespace GameServer
                     if (standing != null && standing.Rewards != null && standing.Rewards.Count > 0)
                     {
                         entry.PrizesWon = standing.Rewards;
-                        entry.PrizeInboxId = PutPrize(ranks[i].Item1, RewardInboxItemType.RegularTournament, tournament.TournamentMetadata.Name,
+                        entry.PrizeInboxId = PutPrize(ranks[i].Item1, RewardInboxItemType.TournamentReward, tournament.TournamentMetadata.Name,
                             standing.Rewards.Select(r => new RewardModel { CommodityKey = r.Key, CategoryKey = r.CategoryKey, Quantity = (int)r.Quantity }).ToList());
                     }
                 }
@@ -397,7 +397,7 @@ namespace GameServer
         // and serves (Game.Rewards.cs). Gives the inbox entry's id.
         private string PutPrize(Account account, RewardInboxItemType type, string title, List<RewardModel> prizes)
         {
-            return null;
+            return GrantReward(account, type, title, prizes).RewardId;
         }
 
         private Error InviteToTournament(Call call)
@@ -675,7 +675,7 @@ namespace GameServer
                     if (reward != null && reward.Rewards != null && reward.Rewards.Count > 0 && ranked[i].Finished)
                     {
                         ranked[i].RewardsWon = reward.Rewards;
-                        ranked[i].RewardInboxId = PutPrize(ranked[i].Account, RewardInboxItemType.SitAndGo, room.Tier.TierName,
+                        ranked[i].RewardInboxId = PutPrize(ranked[i].Account, RewardInboxItemType.TournamentReward, room.Tier.TierName,
                             reward.Rewards.Select(r => new RewardModel { CommodityKey = r.CommodityKey, CategoryKey = r.CategoryKey, Quantity = r.Quantity }).ToList());
                     }
                 }

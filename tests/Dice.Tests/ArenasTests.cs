@@ -91,7 +91,7 @@ namespace Dice.Tests
             player.Until(printed);
         }
 
-        // Back to the main menu, closing the screens and popups over it.
+        // Back to the main menu, closing the screens, popups and first-time help over it.
         private static void Home(Player player)
         {
             player.Until(() =>
@@ -102,6 +102,7 @@ namespace Dice.Tests
                     return true;
                 }
                 player.Send("tap InsufficientInventoryViewModel Dismiss");
+                player.Send("tap FtueMenuViewModel CloseFtue");
                 player.Send(top.Contains("== StandingsViewModel") || top.Contains("== FastPlayStandingsViewModel") ? "tap " + top.Substring(top.IndexOf("== ", StringComparison.Ordinal) + 3).Split('\n')[0] + " NavigateBack" : "tap SubMenuHeaderViewModel NavigateBack");
                 return false;
             }, "the main menu");
@@ -211,7 +212,8 @@ namespace Dice.Tests
         }
 
         // The second player in the room completes it: his standings and the room's leaderboard show both scores, and
-        // the lobby lists the completed room; the first player's pending cell opens its standings.
+        // the lobby lists the completed room; the first player's pending cell opens its standings; the winner's prize
+        // is in his reward inbox.
         [Fact]
         public void Job45FastPlayStandingsAndRoomLeaderboard()
         {
@@ -222,7 +224,9 @@ namespace Dice.Tests
             Seen(_bob, "FastPlayConfirmViewModel", "EntryPriceText = Enter 2");
             Once(_bob, "tap FastPlayConfirmViewModel OnOK", "Tapped OnOK");
             Play(_bob);
-            var score = Score(Seen(_bob, "FastPlayStandingsViewModel", "of 2"));
+            var standings = Seen(_bob, "FastPlayStandingsViewModel", "of 2");
+            var score = Score(standings);
+            var winner = standings.Contains("Rank = 1 of 2") ? _bob : _alice;
             var board = Open(_bob, "tap FastPlayStandingsViewModel EnterLeaderboards", "FastPlayLeaderboardViewModel", "ScoreText = " + score);
             Assert.Contains("UserNameText = Player1", board);
             Assert.Contains("UserNameText = Player2", board);
@@ -233,6 +237,11 @@ namespace Dice.Tests
             _alice.Tap("SeasonsTournamentPendingFastPlayCellViewModel", "FastPlayStandings");
             Seen(_alice, "FastPlayStandingsViewModel", "EventName = Fast Play: Duel");
             Assert.Contains("GET /sit-and-go/rooms/room1/leaderboard -> ok", _harness.ServerLog);
+            Home(winner);
+            Open(winner, "tap MainMenuViewModel ShowEventLobby", "EventsRewardsViewmodel", "== EventsRewardsViewmodel");
+            Once(winner, "tap EventsRewardsViewmodel OpenRewardsMenu", "Tapped OpenRewardsMenu");
+            Home(winner);
+            Open(winner, "tap HeaderViewModel ShowInbox", "InboxViewModel", "PrizeLine = 3<sprite name=\"BonusRolls\">");
         }
 
         // The score a standings screen shows.
