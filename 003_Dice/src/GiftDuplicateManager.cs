@@ -196,7 +196,7 @@ public class GiftDuplicateManager : PropertyNotifyingMonoBehaviour
             }
         };
 
-        DomainEvents.RegisterDomainEventHandler<GiftingGameAvailableEvent>(evt => {});
+        DomainEvents.RegisterDomainEventHandler<GiftingGameAvailableEvent>(HandlerGiftingGameAvailableEvent);
 
         AuthenticationManager authManager = CommonServiceFactory.GetService<AuthenticationManager>();
         // The gift-game download below can never be requested before TorneVik services are

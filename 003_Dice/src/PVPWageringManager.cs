@@ -8,6 +8,7 @@ using TorneVik.Dice.Common;
 using Dice.Client;
 using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
+using Dice.Client.Modules.Networking;
 using Dice.Client.Modules.UI;
 using Newtonsoft.Json;
 
@@ -183,10 +184,12 @@ public class PVPWageringManager : PropertyNotifyingMonoBehaviour
         _playerInfoManager = CommonServiceFactory.GetService< PlayerInfoManager >();
         _selectBuddyManager = CommonServiceFactory.GetService< SelectBuddiesChallengeManager >();
         _userService = CommonServiceFactory.GetService< UserService >();
+        RequestConfiguration();
     }
 
     public void RequestConfiguration()
     {
+        NetworkService.QueueNetworkRequest( CommonServiceFactory.GetService< DiceNetworkRequestFactory >().GetWageringConfig( HandleReceivedWageringConfiguration ) );
     }
 
     private void HandleReceivedWageringConfiguration( Response< PvPWageringConfigResponse > response )
@@ -220,6 +223,8 @@ public class PVPWageringManager : PropertyNotifyingMonoBehaviour
         {
             return;
         }
+
+        NetworkService.QueueNetworkRequest( CommonServiceFactory.GetService< DiceNetworkRequestFactory >().CreatePVPWageringGame( _selectedTier.TierKey, "BonusRoll", _selectedTier.Wager, _selectedOpponent, StartContext.Friend, false, response => HandleCreatePVPWageringGame( response, onComplete ) ) );
     }
 
     private void HandleCreatePVPWageringGame( Response< GameGetResponse > response, Action onComplete = null )
@@ -312,6 +317,7 @@ public class PVPWageringManager : PropertyNotifyingMonoBehaviour
     
     public void OnGameConfirmed()
     {
+        CreatePVPWageringGame( OnPVPGameCreationCompleted );
     }
 
     public void OnGameDeclined()
@@ -355,7 +361,6 @@ public class PVPWageringManager : PropertyNotifyingMonoBehaviour
             return;
         }
 
-        Debug.LogWarning("PVP Wagering is not supported in this build");
         // Any previous opponent is cleared before creation starts.
         _selectedOpponent = null;
         CreatePVPWageringGame(OnPVPGameCreationCompleted);

@@ -95,6 +95,10 @@ public class SelectBuddiesChallengeManager : PropertyNotifyingMonoBehaviour
 
         NetworkService.QueueNetworkRequest(req);
     }
+    public void UpdateSuggestedPvPWageringUsers( Action onComplete = null )
+    {
+        NetworkService.QueueNetworkRequest(CommonServiceFactory.GetService<DiceNetworkRequestFactory>().GetPvPWageringBuddies( response => HandleReceivedSuggestedUsers(response, onComplete) ));
+    }
     private void HandleReceivedSuggestedBuddies( Response<SuggestedGiftingGameUsersResponse> response, Action onComplete ) 
     {
         if( response.Error == null ) 

@@ -70,6 +70,7 @@ public class SelectBuddyPVPWageringCellViewModel : SelectBuddyCellViewModel
                 _selectBuddiesChallengeManager.LastSelectedFriendFramePicture = BuddyVanityFrame;
 
                 OnCloseSelectPVPWageringBuddy();
+                CommonServiceFactory.GetService<PVPWageringManager>().OnOpponentSelected(_data.buddy);
             }
         }
     }

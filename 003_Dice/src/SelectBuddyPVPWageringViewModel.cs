@@ -160,6 +160,7 @@ public class SelectBuddyPVPWageringViewModel : SelectBuddyViewModel
         // The gifting flag is cleared before loading so that cells accept their data in SetData.
         _selectBuddiesChallengeManager.IsGiftingGame = false;
         LoadData();
+        _selectBuddiesChallengeManager.UpdateSuggestedPvPWageringUsers(OnLoadUsersCompleted);
         Transition(null, false);
         RaiseAllPropertiesChanged();
     }

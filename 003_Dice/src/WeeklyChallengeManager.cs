@@ -87,6 +87,9 @@ public class WeeklyChallengeManager : PropertyNotifyingMonoBehaviour
     /// </summary>
     private IEnumerator Initialize()
     {
+        // The other singletons register themselves in their own Awake, which may come after this
+        // one's, so the lookup waits a frame.
+        yield return null;
         var authManager = CommonServiceFactory.GetService<AuthenticationManager>();
         // Waits for both service initialization and the player being ready to play.
         yield return new WaitWhile(() => !AppConfig.IsTorneVikServicesInitialized || !authManager.IsReadyToPlay);

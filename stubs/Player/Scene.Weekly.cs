@@ -2,6 +2,7 @@
 // 52-54).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Dice.Client;
 using RentaFen;
 using TorneVik.Common;
@@ -12,8 +13,116 @@ namespace Player
 {
     public static partial class Scene
     {
+        // The weekly challenge's artwork, blank; its lobby, with the challenge's information, a milestone's and the
+        // prize reward dialog; its button on the main menu, put there once a challenge is ready. The gifting game's
+        // screens and the wagering screens come in a prefab each, which the scene puts in once its feature is rolled
+        // out.
         private static void WeeklyScreens()
         {
+            WeeklyChallengeImages();
+            AsleepUntilShown<WeeklyChallengeLobbyViewModel>(lobby =>
+            {
+                lobby.Scrollrect = Child<ScrollRect>(lobby);
+                Cells<WeeklyChallengeLobbyCellViewModel>(lobby, "WeeklyChallengeLobbyCellsData");
+            });
+            Screen<WeeklyChallengeInfosViewModel>(false);
+            Screen<WeeklyChallengeMilestoneInfosViewModel>(false);
+            Screen<WeeklyChallengeProgressRewardViewModel>(false);
+            Prefab("WeeklyChallengeButton", typeof(WeeklyChallengeButtonViewModel));
+            Child<WeeklyChallengeInstantiateIfFeature>(CommonServiceFactory.GetService<Views>().MainMenu, button =>
+            {
+                button.featureName = "RecurringChallenges";
+                button.FeaturePrefabs.Add(new InstantiateIfFeature.PrefabResource { prefabPath = "WeeklyChallengeButton" });
+                Dialogs(button, "_wcPositionDriver");
+            });
+
+            FeatureScreens("RecurringChallenges", () =>
+            {
+                Screen<RecurringChallengeGiftDuplicateViewModel>(false);
+                Screen<SelectBuddyGiftDuplicateViewModel>(false, select =>
+                {
+                    Input(select, "SearchTerm");
+                    Cells<SelectGiftDuplicateBuddyCellChallengeViewModel>(select, "SelectBuddyCellChallengeData");
+                });
+                Screen<RecurringChallengeGiftingGameChallengeRequestViewModel>(false);
+                Screen<RecurringChallengeGiftCompleteViewModel>(false);
+                Screen<RecurringChallengeMysteryDiceSequenceViewModel>(false, sequence =>
+                {
+                    Dialogs(sequence, "_handPrefab");
+                    Serialize(sequence, "_dicePrefab", MysteryDice());
+                });
+            });
+            FeatureScreens("PvPWagering", () =>
+            {
+                Screen<WageringLobbyViewModel>(false, lobby => Cells<TierCardViewModel>(lobby, "Tiers"));
+                Screen<SelectBuddyPVPWageringViewModel>(false, select =>
+                {
+                    Input(select, "SearchTerm");
+                    Cells<SelectBuddyPVPWageringCellViewModel>(select, "SelectBuddyCellChallengeData");
+                });
+                Screen<PVPWageringDialogViewModel>(false);
+            });
+            // The wagering button on the main menu.
+            Prefab("PVPWageringMenuButton", typeof(PVPWageringMenuButtonViewModel));
+            Child<InstantiateIfFeature>(CommonServiceFactory.GetService<Views>().MainMenu, button =>
+            {
+                button.featureName = "PvPWagering";
+                button.FeaturePrefabs.Add(new InstantiateIfFeature.PrefabResource { prefabPath = "PVPWageringMenuButton" });
+            });
+        }
+
+        // The lobby's tiles of mountain, sky and rainbow, with where the caret sits on each, and the rank badges.
+        private static void WeeklyChallengeImages()
+        {
+            Func<int, List<Sprite>> blank = n => Enumerable.Range(0, n).Select(i => Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero)).ToList();
+            var images = new GameObject("WeeklyChallengeStaticImages").AddComponent<WeeklyChallengeStaticImages>();
+            Serialize(images, "_weeklyChallengeMountainTiles", blank(3));
+            Serialize(images, "_weeklyChallengeMountainTilesCaretPosition", new List<float> { 0.3f, 0.5f, 0.7f });
+            Serialize(images, "_weeklyChallengeSkyTiles", blank(2));
+            Serialize(images, "_weeklyChallengeRainbowTiles", blank(2));
+            Serialize(images, "_weeklyChallengeRainbowTilesCaretPosition", new List<float> { 0.4f, 0.6f });
+            Serialize(images, "_weeklyChallengeRanks", blank(4));
+        }
+
+        // A screen whose LoadSource comes before its view model, as the lobby's scene holds it: the view model sleeps
+        // until it is first shown, having been handed its services (OnLoaded) only.
+        private static T AsleepUntilShown<T>(Action<T> build) where T : ViewModel
+        {
+            var root = new GameObject(typeof(T).Name, typeof(RectTransform));
+            root.SetActive(false);
+            root.transform.SetParent(_canvas.transform, false);
+            root.AddComponent<LoadSource>();
+            var screen = root.AddComponent<T>();
+            build(screen);
+            root.SetActive(true);
+            return screen;
+        }
+
+        // Screens that come in a prefab, which an InstantiateIfFeature on the canvas puts in once the feature is rolled
+        // out (after the feature's own singletons, which the screens look up as they wake).
+        private static void FeatureScreens(string feature, Action build)
+        {
+            var canvas = _canvas;
+            _canvas = Prefab(feature + "Screens");
+            build();
+            _canvas = canvas;
+            Child<InstantiateIfFeature>(_canvas.transform, screens =>
+            {
+                screens.featureName = feature;
+                screens.FeaturePrefabs.Add(new InstantiateIfFeature.PrefabResource { prefabPath = feature + "Screens" });
+            }, feature);
+        }
+
+        // The mystery die that the reveal instantiates: a die that the finger spins, with its body, its mesh and the
+        // animator of its reveal.
+        private static GameObject MysteryDice()
+        {
+            var dice = Template("MysteryDice", typeof(MysteryDiceSpinner), typeof(Rigidbody), typeof(MeshRenderer), typeof(Animator));
+            var spinner = dice.GetComponent<MysteryDiceSpinner>();
+            Serialize(spinner, "_affectedRigidbody", dice.GetComponent<Rigidbody>());
+            Serialize(spinner, "_affectedMeshRenderer", dice.GetComponent<MeshRenderer>());
+            Serialize(spinner, "_affectedAnimator", dice.GetComponent<Animator>());
+            return dice;
         }
     }
 }
