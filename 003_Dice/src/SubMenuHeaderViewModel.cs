@@ -48,7 +48,14 @@ public class SubMenuHeaderViewModel : ViewModel
         {
             RaiseTrigger("HeaderButton", null);
 
-            CommonServiceFactory.GetService<Views>().MainStorefrontView.Show("BonusRollStore");
+            // With DiceUXV5 the main storefront is embedded in the application root's store page,
+            // so the store opens as the storefront view, as Settings' bonus rolls button does.
+            var storefront = CommonServiceFactory.GetService<Views>().MainStorefrontView;
+            if (Singleton<FeatureService>.Instance.HasFeature("DiceUXV5"))
+            {
+                storefront = CommonServiceFactory.GetService<Views>().StorefrontView;
+            }
+            storefront.Show("BonusRollStore");
         }
     }
 
