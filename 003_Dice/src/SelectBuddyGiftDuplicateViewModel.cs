@@ -44,6 +44,7 @@ public class SelectBuddyGiftDuplicateViewModel : SelectBuddyViewModel
     public void SelectRandomBuddy()
     {
         _selectBuddiesChallengeManager.IsFeelLucky = true;
-        NavigateBack();
+        CommonServiceFactory.GetService<Views>().RChallengeGiftDuplicateViewModel.OnComingBack();
+        TransitionOut(false);
     }
 }

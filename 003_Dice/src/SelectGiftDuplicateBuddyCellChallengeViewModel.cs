@@ -4,7 +4,7 @@ using Dice.Client;
 
 /// <summary>
 /// A suggested player in the gifting game's buddy list. Selecting the player makes them the one
-/// the duplicate die is given to, and goes back to the gifting panel.
+/// the duplicate die is given to, and the list closes over the gifting panel.
 /// </summary>
 public class SelectGiftDuplicateBuddyCellChallengeViewModel : SelectBuddyCellViewModel
 {
@@ -41,7 +41,8 @@ public class SelectGiftDuplicateBuddyCellChallengeViewModel : SelectBuddyCellVie
         _selectBuddiesChallengeManager.LastSelectedFriendProfilePicture = BuddyPicture;
         _selectBuddiesChallengeManager.LastSelectedFriendFramePicture = BuddyVanityFrame;
         _selectBuddiesChallengeManager.GiftDuplicateBuddySelectedInList = _data.buddy;
-        CommonServiceFactory.GetService<Views>().SelectBuddyGiftDuplicateView.NavigateBack();
+        CommonServiceFactory.GetService<Views>().RChallengeGiftDuplicateViewModel.OnComingBack();
+        CommonServiceFactory.GetService<Views>().SelectBuddyGiftDuplicateView.TransitionOut(false);
     }
 
     protected override void UpdateBuddyPicture()

@@ -56,6 +56,48 @@ namespace GameServer
             Add<PvPWageringBuddiesListResponse>("GET", "pvp-wagering/buddies", true, WageringBuddies);
         }
 
+        // A finished game's points, as the challenge's rules say; each milestone that they reach gives its prize box,
+        // and the goal the featured dice (a second one is a duplicate, which can be given away in a gifting game).
+        private void AddWeeklyPoints(Account account, int score, bool won)
+        {
+            var challenge = _catalog.Get<RecurringChallengeDto>("weekly.challenge");
+            var rules = _catalog.Get<WeeklyRules>("weekly.rules");
+            if (DateTime.UtcNow < challenge.PeriodStartDate || DateTime.UtcNow > challenge.PeriodEndDate)
+            {
+                return;
+            }
+            var before = account.WeeklyScore;
+            account.WeeklyScore += score * rules.PointsPerScore + (won ? rules.PointsForWin : 0);
+            foreach (var milestone in (challenge.Milestones ?? new List<RecurringChallengeMilestoneDto>()).Where(m => m.Score > before && m.Score <= account.WeeklyScore))
+            {
+                var box = PrizeBox(milestone.PrizeBoxTypeId);
+                foreach (var content in box.Contents)
+                {
+                    Adjust(account, content.CommodityKey, content.Quantity);
+                }
+                account.MilestoneBoxes[milestone.Score] = box;
+            }
+            if (before < challenge.Goal && account.WeeklyScore >= challenge.Goal)
+            {
+                Adjust(account, challenge.FeaturedItem.CommodityKey, challenge.FeaturedItem.Quantity);
+            }
+        }
+
+        // A box of the type: each loot line by its chance, in a quantity between its least and most.
+        private PrizeBoxDto PrizeBox(string type)
+        {
+            var loot = _catalog.Get<List<PrizeBoxTypeDto>>("weekly.prizeBoxTypes").First(t => t.Id == type).Loot;
+            return new PrizeBoxDto
+            {
+                Id = Guid.NewGuid().ToString("N"),
+                PrizeBoxTypeId = type,
+                Date = DateTime.UtcNow,
+                Claimed = true,
+                Contents = loot.Where(l => (decimal)_draws.NextDouble() < l.Chance)
+                    .Select(l => new PrizeBoxContentDto { CommodityKey = l.CommodityKey, Quantity = _draws.Next(l.Min, l.Max + 1) }).ToList()
+            };
+        }
+
         // The catalog's challenge as the account stands in it: its points, and the prize box of each milestone reached.
         private RecurringChallengeDto Challenge(Account account)
         {
@@ -84,12 +126,6 @@ namespace GameServer
         private static UserInfo UserInfo(Account account)
         {
             return new UserInfo { UserId = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = new UserPicture(), EquippedVanityItems = new EquippedVanityItems() };
-        }
-
-        private int Count(Account account, string commodityKey)
-        {
-            UserInventoryLineItemDto item;
-            return account.Inventory.TryGetValue(commodityKey, out item) ? item.Count : 0;
         }
 
         // The players to give the die to: the other players, those who don't own it first, then those played most.

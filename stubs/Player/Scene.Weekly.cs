@@ -27,7 +27,7 @@ namespace Player
             });
             Screen<WeeklyChallengeInfosViewModel>(false);
             Screen<WeeklyChallengeMilestoneInfosViewModel>(false);
-            Screen<WeeklyChallengeProgressRewardViewModel>(false);
+            AsleepUntilShown<WeeklyChallengeProgressRewardViewModel>(reward => { });
             Prefab("WeeklyChallengeButton", typeof(WeeklyChallengeButtonViewModel));
             Child<WeeklyChallengeInstantiateIfFeature>(CommonServiceFactory.GetService<Views>().MainMenu, button =>
             {
@@ -84,8 +84,8 @@ namespace Player
             Serialize(images, "_weeklyChallengeRanks", blank(4));
         }
 
-        // A screen whose LoadSource comes before its view model, as the lobby's scene holds it: the view model sleeps
-        // until it is first shown, having been handed its services (OnLoaded) only.
+        // A screen whose LoadSource comes before its view model, as the lobby's and the reward dialog's scenes hold them:
+        // the view model sleeps until it is first shown, having been handed its services (OnLoaded) only.
         private static T AsleepUntilShown<T>(Action<T> build) where T : ViewModel
         {
             var root = new GameObject(typeof(T).Name, typeof(RectTransform));

@@ -45,12 +45,13 @@ namespace Dice.Tests
             return player;
         }
 
-        // A new player, logged in as a new guest who keeps the suggested name, on the main menu.
+        // A new player, logged in as a new guest who keeps the suggested name (once signed up), on the main menu.
         public Player Guest()
         {
             var player = Start();
             player.Tap("TutorialViewModel", "Skip");
             player.Tap("LoginViewModel", "LoginAsGuest");
+            player.Until("Opening session with push token");
             player.Tap("LoginViewModel", "UpdateUsername");
             player.Until(() => player.Look().StartsWith("== MainMenuViewModel"), "the main menu");
             return player;
