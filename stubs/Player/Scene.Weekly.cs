@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Dice.Client;
 using RentaFen;
 using TorneVik.Common;
@@ -71,17 +72,25 @@ namespace Player
             });
         }
 
-        // The lobby's tiles of mountain, sky and rainbow, with where the caret sits on each, and the rank badges.
+        // The weekly challenge's art, blank: its sprites; the lobby's tiles of mountain, sky and rainbow, with where the
+        // caret sits on each, and the rank badges.
         private static void WeeklyChallengeImages()
         {
-            Func<int, List<Sprite>> blank = n => Enumerable.Range(0, n).Select(i => Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero)).ToList();
-            var images = new GameObject("WeeklyChallengeStaticImages").AddComponent<WeeklyChallengeStaticImages>();
-            Serialize(images, "_weeklyChallengeMountainTiles", blank(3));
-            Serialize(images, "_weeklyChallengeMountainTilesCaretPosition", new List<float> { 0.3f, 0.5f, 0.7f });
-            Serialize(images, "_weeklyChallengeSkyTiles", blank(2));
-            Serialize(images, "_weeklyChallengeRainbowTiles", blank(2));
-            Serialize(images, "_weeklyChallengeRainbowTilesCaretPosition", new List<float> { 0.4f, 0.6f });
-            Serialize(images, "_weeklyChallengeRanks", blank(4));
+            Func<int, List<Sprite>> blank = n => Enumerable.Range(0, n).Select(i => Blank()).ToList();
+            var images = new GameObject("WeeklyChallengeStaticImages");
+            images.SetActive(false);
+            var component = images.AddComponent<WeeklyChallengeStaticImages>();
+            foreach (var field in typeof(WeeklyChallengeStaticImages).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Sprite)))
+            {
+                field.SetValue(component, Blank());
+            }
+            Serialize(component, "_weeklyChallengeMountainTiles", blank(3));
+            Serialize(component, "_weeklyChallengeMountainTilesCaretPosition", new List<float> { 0.3f, 0.5f, 0.7f });
+            Serialize(component, "_weeklyChallengeSkyTiles", blank(2));
+            Serialize(component, "_weeklyChallengeRainbowTiles", blank(2));
+            Serialize(component, "_weeklyChallengeRainbowTilesCaretPosition", new List<float> { 0.4f, 0.6f });
+            Serialize(component, "_weeklyChallengeRanks", blank(4));
+            images.SetActive(true);
         }
 
         // A screen whose LoadSource comes before its view model, as the lobby's and the reward dialog's scenes hold them:
