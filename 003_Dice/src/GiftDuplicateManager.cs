@@ -401,7 +401,7 @@ public class GiftDuplicateManager : PropertyNotifyingMonoBehaviour
             return;
         }
 
-        GameInfoDto mostRecentGame = SelectMostRecentGame(gamesManager.YourTurnPVPGames, true);
+        GameInfoDto mostRecentGame = SelectMostRecentGame(gamesManager.YourTurnGames, true);
 
         if (mostRecentGame != null)
         {

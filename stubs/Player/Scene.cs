@@ -92,10 +92,12 @@ namespace Player
             var themes = ScriptableObject.CreateInstance<ThemesDatabase>();
             themes.themes = new List<Theme>();
             Resources.Assets["ThemesDatabase"] = themes;
-            // The string tables of the game's languages, empty: the texts are the English that the code gives.
+            // The string tables of the game's languages, empty: the texts are the English that the code gives; the
+            // English one holds the texts that the code formats and gives no English for (WeeklyStrings).
             foreach (var language in new[] { "en", "fr", "de", "it", "es" })
             {
-                Resources.Assets["Localization/" + language + "/strings"] = new TextAsset("{}");
+                Resources.Assets["Localization/" + language + "/strings"] = new TextAsset(language != "en" ? "{}"
+                    : System.Text.Json.JsonSerializer.Serialize(WeeklyStrings().ToDictionary(text => text.Key, text => new { LocalizedValue = text.Value })));
             }
 
             // With DiceUXV5 on, the main menu holds the application root and its pages (see MainMenuScreen).

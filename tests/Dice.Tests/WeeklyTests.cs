@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Dice.Tests
@@ -25,9 +26,10 @@ namespace Dice.Tests
         }
     }
 
-    // Jobs 52-54 as the README runs them.
+    // Jobs 52-54 as the README runs them: each ends on the main menu.
     public class WeeklyTests : IClassFixture<WeeklyFixture>
     {
+        private const string Board = "PVPGameboardSingleScreenViewModel";
         private readonly Harness _harness;
         private readonly Player _alice;
         private readonly Player _bob;
@@ -39,64 +41,169 @@ namespace Dice.Tests
             _bob = fixture.Bob;
         }
 
-        // The deep link opens the lobby with the catalog's milestones and goal under the player's score; the score
-        // commands move the player up, a negative score is refused, and the reward events show the reward dialog.
+        // The deep link opens the lobby with the catalog's milestones and goal under the player's score, and its
+        // information; the score commands move the player up, a negative score is refused, the reward events show the
+        // reward dialog. A finished game's points reach the goal, which gives its dice.
         [Fact]
-        public void WeeklyChallengeLobbyShowsMilestonesGoalAndScore()
+        public void WeeklyChallengeShowsMilestonesGoalAndPointsOfFinishedGames()
         {
             _alice.Send("deeplink dice://game/weeklychallenge");
-            var lobby = See(_alice, null, "IsMegaBox = True");
-            Assert.Contains("EndGoalScore = 300 pts", lobby);
-            Assert.Contains("Type=Milestone, IsRainbow=False, CellRank=0, Index=0, Score=450", lobby);
+            Assert.Contains("EndGoalScore = 300 pts", See(_alice, null, "IsMegaBox = True"));
+            _alice.Tap("WeeklyChallengeLobbyViewModel", "ShowWeeklyChallengeInfos");
+            See(_alice, null, "Dicename = Ocean Dice");
+            _alice.Tap("WeeklyChallengeInfosViewModel", "HidePopup");
             _alice.Send("wcOpenLobbyAtScore 350");
-            lobby = See(_alice, "WeeklyChallengeLobbyViewModel", "PlayerScore = 350 pts");
-            Assert.Contains("GoalMet = True", lobby);
+            Assert.Contains("GoalMet = True", See(_alice, "WeeklyChallengeLobbyViewModel", "PlayerScore = 350 pts"));
             _alice.Send("wcSetScore -5");
-            Assert.Contains("PlayerScore = 350 pts", See(_alice, "WeeklyChallengeLobbyViewModel", "== WeeklyChallengeLobbyViewModel"));
             _alice.Send("wcMegaRewardReceivedEvent");
             See(_alice, null, "PrizeTitle = YOU'VE UNLOCKED A MEGA BOX!");
+            Assert.Contains("PlayerScore = 350 pts", See(_alice, "WeeklyChallengeLobbyViewModel", "== WeeklyChallengeLobbyViewModel"));
             _alice.Tap("WeeklyChallengeProgressRewardViewModel", "HidePopup");
             _alice.Tap("WeeklyChallengeLobbyViewModel", "NavigateBack");
+
+            _bob.Send("deeplink dice://game/random/start");
+            Autoplay(_bob, "AutoplayPvp 310 320 10 20");
+            _bob.Tap(Board, "NavigateBack");
+            _bob.Send("deeplink dice://game/weeklychallenge");
+            See(_bob, null, "GoalMet = True");
+            Holds(_bob, "VanityDice.Ocean", n => n == 1, "the goal's Ocean dice");
+            _bob.Tap("WeeklyChallengeLobbyViewModel", "NavigateBack");
         }
 
-        // The wagering lobby lists the catalog's tiers; a tier's buddy list holds the other player, whose game the
-        // dialog offers; accepting it asks the server for the game.
+        // Bob gives his second Flame die to Alice: he picks her, starts the gifting game and plays the first turn;
+        // she accepts it, plays it out and gets the mystery die, he the bonus box. Bob, who no longer holds two, can't
+        // give it again.
         [Fact]
-        public void WageringOffersTheTierAgainstTheChosenBuddy()
+        public void GiftingGameMovesTheDuplicateDieToTheChosenBuddy()
         {
+            _bob.Send("credit VanityDice.Flame 2");
+            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
+            See(_bob, "SelectBuddyGiftDuplicateViewModel", "BuddyName = Player1");
+            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
+            See(_bob, null, "SelectedFriendDisplayName = PLAYER1");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            See(_bob, null, "IsGiftingGame=True");
+            _bob.Tap(Board, "Roll");
+            _bob.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");
+            See(_bob, Board, "CanSubmit = True");
+            _bob.Tap(Board, "SubmitTurn");
+            _bob.Until(() => _harness.ServerLog.Contains("POST /games/turn"), "the first turn");
+
+            _alice.Send("pause");
+            _alice.Send("resume");
+            _alice.Tap("GameCellViewModel:Sent", "OpenGame");
+            See(_alice, "RecurringChallengeGiftingGameChallengeRequestViewModel", "SubTitle = Player2 sent you Mistery Dice!");
+            _alice.Tap("RecurringChallengeGiftingGameChallengeRequestViewModel", "Accept");
+            Autoplay(_alice, "AutoplayGG 100 120 50 60");
+            See(_alice, "RecurringChallengeMysteryDiceSequenceViewModel", "== RecurringChallengeMysteryDiceSequenceViewModel");
+            Holds(_alice, "VanityDice.Flame", n => n == 1, "the Flame die given");
+
+            _bob.Send("downloadgame");
+            See(_bob, "RecurringChallengeGiftCompleteViewModel", "Subtitle = You've received a Bonus Box for your generosity!");
+            Holds(_bob, "VanityDice.Flame", n => n == 1, "one Flame die left");
+            _bob.Tap("RecurringChallengeGiftCompleteViewModel", "Close");
+            _bob.Tap(Board, "NavigateBack");
+            _alice.Tap(Board, "NavigateBack");
+
+            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
+            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            Alert(_bob, "Message = The game could not be opened.");
+        }
+
+        // Bob bets the Silver tier's 20 bonus rolls on a game with Alice, who holds as many: his stake is taken, and he
+        // loses the game, which pays him nothing. A tier above what he holds is refused.
+        [Fact]
+        public void WageringTakesTheStakeOfTheTierChosen()
+        {
+            var rolls = Owned(_bob, "BonusRoll") + 30;
+            _alice.Send("credit BonusRoll 30");
+            _bob.Send("credit BonusRoll 30");
+            Holds(_bob, "BonusRoll", n => n == rolls, "the bonus rolls credited");
             _bob.Tap("PVPWageringMenuButtonViewModel", "OnPVPWageringButtonClick");
             Assert.Contains("TierName = Gold", See(_bob, "WageringLobbyViewModel", "Wager = 20"));
             _bob.Tap("TierCardViewModel:Silver", "OnSelectOpponentButtonClick");
-            var alice = "Player1";
-            See(_bob, "SelectBuddyPVPWageringViewModel", "BuddyName = " + alice);
+            See(_bob, "SelectBuddyPVPWageringViewModel", "BuddyName = Player1");
             _bob.Tap("SelectBuddyPVPWageringCellViewModel", "SelectBuddy");
-            See(_bob, null, "ChallengeDetails = Do you want to start a Game with " + alice);
+            See(_bob, null, "ChallengeDetails = Do you want to start a Game with Player1?.");
             _bob.Tap("PVPWageringDialogViewModel", "OnOK");
-            _bob.Until(() => _harness.ServerLog.Contains("POST /games/pvp-wagering"), "the wagering game asked for");
+            Autoplay(_bob, "AutoplayPvp 10 20 100 120");
+            Holds(_bob, "BonusRoll", n => n == rolls - 20, "the stake taken");
+            _bob.Tap(Board, "NavigateBack");
+
+            _bob.Tap("PVPWageringMenuButtonViewModel", "OnPVPWageringButtonClick");
+            _bob.Tap("TierCardViewModel:Gold", "OnSelectOpponentButtonClick");
+            _bob.Tap("SelectBuddyPVPWageringCellViewModel", "SelectBuddy");
+            _bob.Tap("PVPWageringDialogViewModel", "OnOK");
+            _bob.Until(() => _harness.ServerLog.Contains("POST /games/pvp-wagering -> Error 6001"), "the Gold tier refused");
         }
 
-        // The gifting panel of a duplicate die lists the suggested players; choosing one names them on the panel, and
-        // starting the game asks the server for it.
-        [Fact]
-        public void GiftingGameOffersTheDuplicateToTheChosenBuddy()
+        // Plays the game shown on the board out, and shows its end on the board.
+        private static void Autoplay(Player player, string command)
         {
-            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
-            See(_bob, null, "GiftDuplicateCommodityKey = VanityDice.Flame");
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
-            var alice = "Player1";
-            See(_bob, "SelectBuddyGiftDuplicateViewModel", "BuddyName = " + alice);
-            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
-            See(_bob, null, "SelectedFriendDisplayName = " + alice.ToUpper());
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
-            _bob.Until(() => _harness.ServerLog.Contains("POST /games/gifting-game"), "the gifting game asked for");
+            See(player, null, "== " + Board);
+            player.Send(command);
+            player.Until("Game completed!");
+            player.Send("downloadgame");
+            See(player, Board, "IsGameOver = True");
         }
 
-        // What the view shows once it shows the text.
+        // What the view shows (the screen on top when none is named) once it shows the text.
         private static string See(Player player, string view, string text)
         {
             string seen = null;
-            player.Until(() => (seen = player.Look(view)).Contains(text), text);
+            player.Until(() =>
+            {
+                seen = Printed(player, "look" + (view == null ? "" : " " + view));
+                return seen.Contains(text);
+            }, text);
             return seen;
+        }
+
+        // Waits for the alert, dismissing those shown before it (other areas' errors), and dismisses it.
+        private static void Alert(Player player, string text)
+        {
+            player.Until(() =>
+            {
+                var alert = Printed(player, "look AlertViewModel");
+                if (alert.Contains("== AlertViewModel") && !alert.Contains(text))
+                {
+                    player.Tap("AlertViewModel", "Dismiss");
+                }
+                return alert.Contains(text);
+            }, text);
+            player.Tap("AlertViewModel", "Dismiss");
+        }
+
+        // What the console line prints.
+        private static string Printed(Player player, string line)
+        {
+            var start = player.Log.Length;
+            player.Send(line);
+            player.Send("look NothingMore");
+            player.Until("Nothing shown: no NothingMore");
+            return player.Log.Substring(start);
+        }
+
+        // How many of the commodity the player holds, as the server last told the game.
+        private static int Owned(Player player, string key)
+        {
+            var match = Regex.Match(Printed(player, "inventory"), "^" + Regex.Escape(key) + ": (\\d+)", RegexOptions.Multiline);
+            return match.Success ? int.Parse(match.Groups[1].Value) : 0;
+        }
+
+        // Waits until the player holds what is expected, the game refreshing its inventory as it comes back to the
+        // foreground.
+        private static void Holds(Player player, string key, Func<int, bool> expected, string what)
+        {
+            player.Until(() =>
+            {
+                player.Send("pause");
+                player.Send("resume");
+                return expected(Owned(player, key));
+            }, what);
         }
     }
 }

@@ -1243,7 +1243,7 @@ namespace Dice.Client.Modules.Networking
                 OpponentMinScore = opponentMinScore,
                 OpponentMaxScore = opponentMaxScore
             };
-            return CreateNetworkRequest<GameGetResponse>("/games/autoplay", HttpMethod.POST, request, callback, NetworkRequestPriority.HIGH);
+            return CreateNetworkRequest<GameGetResponse>("games/autoplay", HttpMethod.POST, request, callback, NetworkRequestPriority.HIGH);
         }
         #endregion
 
