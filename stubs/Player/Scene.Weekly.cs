@@ -40,11 +40,7 @@ namespace Player
             FeatureScreens("RecurringChallenges", () =>
             {
                 Screen<RecurringChallengeGiftDuplicateViewModel>(false);
-                Screen<SelectBuddyGiftDuplicateViewModel>(false, select =>
-                {
-                    Input(select, "SearchTerm");
-                    Cells<SelectGiftDuplicateBuddyCellChallengeViewModel>(select, "SelectBuddyCellChallengeData");
-                });
+                Screen<SelectBuddyGiftDuplicateViewModel>(false, select => Cells<SelectGiftDuplicateBuddyCellChallengeViewModel>(select, "SelectBuddyCellChallengeData"));
                 Screen<RecurringChallengeGiftingGameChallengeRequestViewModel>(false);
                 Screen<RecurringChallengeGiftCompleteViewModel>(false);
                 Screen<RecurringChallengeMysteryDiceSequenceViewModel>(false, sequence =>
