@@ -386,8 +386,8 @@ using Object = UnityEngine.Object;
         }
 
         /// <summary>
-        /// Only a rise in tier index queues a tier-up; level changes within a tier do not. Both
-        /// seasons need player data.
+        /// Only a rise in tier index queues a tier-up, shown in the rank-up dialog with the new tier's
+        /// prize; level changes within a tier do not. Both seasons need player data.
         /// </summary>
         private void CheckDeviceUserTierUp(RankedPlaySeasonModel oldSeason)
         {
@@ -402,6 +402,7 @@ using Object = UnityEngine.Object;
                 {
                     _queuedTierUp = true;
                     RaisePropertyChanged("QueuedTierUp");
+                    DiceDuelsRankUpViewModel.ShowRankUpDialog(newSeason.Season.Tiers[newTierAndLevel[0]].TierThresholdReward.Rewards);
                 }
             }
         }

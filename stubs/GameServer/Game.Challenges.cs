@@ -1,4 +1,7 @@
 // Stands in for the game's server: the routes of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51).
+// A Dice Duel is a PvP game of the game store (Game.Games.cs) between two accounts, ranked in a season of the catalog
+// ("challenges.rankedSeasons"): its fee, a free duel now and then ("challenges.rankedPlay"), and at its end the rank,
+// the prizes and the leaderboards move by the result.
 // A Dice Master or the Lucky Dice boss is the server's side of a game against the player: it rolls random dice and
 // scores each turn in the best open category by the game board's own scoring; the player's dice for each turn are
 // drawn here too, and the player's turns are scored the same way. Towers, seasons, boss challenges and their terms
@@ -278,6 +281,7 @@ namespace GameServer
     {
         private void AddChallengesRoutes()
         {
+            AddDuelsRoutes();
             AddDiceMastersRoutes();
             AddLuckyDiceRoutes();
         }
@@ -1044,6 +1048,333 @@ namespace GameServer
                 account.Inventory[reward.CommodityKey] = new UserInventoryLineItemDto { Count = (item == null ? 0 : item.Count) + reward.Quantity, Modified = DateTime.UtcNow };
             }
             return granted;
+        }
+    }
+
+    // What an account keeps of Dice Duels: its record in each ranked season.
+    internal partial class Account
+    {
+        public readonly Dictionary<string, DuelRecord> DuelRecords = new Dictionary<string, DuelRecord>();
+    }
+
+    // An account's record in a ranked season: its rank (wins, and the streak of wins since its last loss or the last
+    // level it reached), losses and ties, the scores of its duels, and when its next free duel comes (none: now).
+    internal class DuelRecord
+    {
+        public readonly RankedPlayRankModel Rank = RankedPlayRankModel.Default();
+        public int Losses;
+        public int Ties;
+        public int Games;
+        public int TotalScore;
+        public DateTime? NextFreeDuel;
+
+        public bool HasFreeDuel
+        {
+            get { return NextFreeDuel == null || NextFreeDuel <= DateTime.UtcNow; }
+        }
+    }
+
+    internal partial class Game
+    {
+        private static readonly Error NoSeason = new Error(5101, "That ranked season is not on.", HttpStatusCode.NotFound);
+        private static readonly Error FeeChanged = new Error(5102, "The Dice Duel's fee is not what the client expects.", HttpStatusCode.Conflict);
+        private static readonly Error TooManyDuels = new Error(5103, "Too many Dice Duels are going.", HttpStatusCode.Conflict);
+
+        // The season of each duel, by game id.
+        private readonly Dictionary<string, string> _duelSeasons = new Dictionary<string, string>();
+
+        // Dice Duels (jobs 46-47): the catalog's seasons with their tiers and levels, each with its fee, its prizes for
+        // a win and for a finished duel, and the thresholds (wins, win streak) and prizes of its ranks.
+        private void AddDuelsRoutes()
+        {
+            Add<RankedPlayActiveSeasonsResponseModel>("GET", "ranked-play/seasons", true, call => new RankedPlayActiveSeasonsResponseModel
+            {
+                ActiveSeasons = RankedSeasons().Select(season => RankedSeason(call.Account, season)).ToArray()
+            });
+            Add<GameGetResponse>("POST", "games/ranked", true, CreateDuel);
+            Add<SimpleLeaderboardResponse<DiceUserInfo>>("GET", "ranked-play/leaderboard", true, DuelsLeaderboard);
+            Add<SimpleLeaderboardResponse<DiceUserInfo>>("GET", "ranked-play/buddies/leaderboard", true, call =>
+            {
+                var buddies = Buddies(call.Account).Select(b => b.Id).ToList();
+                var entries = DuelStandings(Query(call, "seasonKey"), _accounts.Where(a => a == call.Account || buddies.Contains(a.Id)));
+                return new SimpleLeaderboardResponse<DiceUserInfo> { Leaderboard = entries, TotalCount = entries.Count };
+            });
+            GameEnded.Add(DuelEnded);
+            // A duel's turn clock starts again with each turn; a duel whose clock has run out is forfeited by the
+            // player whose turn it is, as the games list comes to either player.
+            var turns = Routes.First(r => r.Verb == "POST" && r.Pattern == "games/turn");
+            var takeTurn = turns.Handle;
+            turns.Handle = call =>
+            {
+                PlayedGame game;
+                _games.TryGetValue(call.Read<TurnCreateRequest>().GameId ?? "", out game);
+                var clock = game == null ? null : game.Dto.TimeLimitLastTurnDate;
+                if (game != null && game.Dto.IsRanked)
+                {
+                    game.Dto.TimeLimitLastTurnDate = DateTime.UtcNow;
+                }
+                var answer = takeTurn(call);
+                if (!answer.IsSuccess && game != null && game.Dto.IsRanked)
+                {
+                    game.Dto.TimeLimitLastTurnDate = clock;
+                }
+                return answer;
+            };
+            var list = Routes.First(r => r.Verb == "POST" && r.Pattern == "games");
+            var listGames = list.Handle;
+            list.Handle = call =>
+            {
+                ExpireDuels(call.Account);
+                return listGames(call);
+            };
+        }
+
+        // The seasons on now, as the catalog sets them.
+        private List<RankedPlaySeasonMetadataModel> RankedSeasons()
+        {
+            return _catalog.Get<List<RankedPlaySeasonMetadataModel>>("challenges.rankedSeasons")
+                .Where(s => s.StartDate <= DateTime.UtcNow && DateTime.UtcNow < s.EndDate).ToList();
+        }
+
+        private static DuelRecord Record(Account account, string season)
+        {
+            DuelRecord record;
+            if (!account.DuelRecords.TryGetValue(season, out record))
+            {
+                record = account.DuelRecords[season] = new DuelRecord();
+            }
+            return record;
+        }
+
+        // The season as the account sees it: its rank, record and free duel, and what all players have done in it.
+        private RankedPlaySeasonModel RankedSeason(Account account, RankedPlaySeasonMetadataModel season)
+        {
+            var record = Record(account, season.SeasonKey);
+            return new RankedPlaySeasonModel
+            {
+                Season = season,
+                Player = new RankedPlaySeasonPlayerModel
+                {
+                    Rank = record.Rank,
+                    Losses = record.Losses,
+                    Ties = record.Ties,
+                    AverageScore = record.Games == 0 ? 0 : record.TotalScore / record.Games,
+                    NumGamesForTotalPoints = record.Games,
+                    HasFreeAnte = record.HasFreeDuel,
+                    RemainingSecondsBeforeNextFreeAnte = record.HasFreeDuel ? 0 : (int)(record.NextFreeDuel.Value - DateTime.UtcNow).TotalSeconds
+                },
+                Community = new RankedPlaySeasonCommunityStatsModel
+                {
+                    TotalMatchesPlayed = _duelSeasons.Count(d => d.Value == season.SeasonKey),
+                    NumMasters = _accounts.Count(a => a.DuelRecords.ContainsKey(season.SeasonKey) && TierAndLevel(season, a.DuelRecords[season.SeasonKey].Rank)[0] == season.Tiers.Length - 1)
+                }
+            };
+        }
+
+        // The tier and level that a rank has reached: the last of each whose thresholds it meets (the first if none).
+        private static int[] TierAndLevel(RankedPlaySeasonMetadataModel season, RankedPlayRankModel rank)
+        {
+            Func<RankThresholdModel, bool> met = threshold => rank.Wins >= threshold.Wins && rank.MasterWinStreak >= threshold.WinStreak;
+            var tier = Math.Max(0, Array.FindLastIndex(season.Tiers, t => met(t.TierThresholdReward.Threshold)));
+            var level = Math.Max(0, Array.FindLastIndex(season.Tiers[tier].Levels, l => met(l.ThresholdRewards.Threshold)));
+            return new[] { tier, level };
+        }
+
+        // What a duel costs, pays for a win and pays for a finished game, at the account's tier (a free duel costs
+        // nothing).
+        private static RankedPlayAnteRewardData AnteRewards(RankedPlaySeasonMetadataModel season, DuelRecord record)
+        {
+            var tier = season.Tiers[TierAndLevel(season, record.Rank)[0]];
+            return new RankedPlayAnteRewardData { AnteCost = tier.AnteCost, WinRewards = tier.WinRewards, CompleteGameIncentive = tier.CompleteGameIncentive };
+        }
+
+        // A Dice Duel with another account, no bot: the fee (unless a free duel is due) as the client expects it, taken
+        // from the inventory; the duel goes straight to play, the creator's turn first, on the season's turn clock.
+        private object CreateDuel(Call call)
+        {
+            var request = call.Read<DiceCreateRankedGameRequest>();
+            var account = call.Account;
+            var season = RankedSeasons().FirstOrDefault(s => s.SeasonKey == request.SeasonKey);
+            if (season == null)
+            {
+                return NoSeason;
+            }
+            var record = Record(account, season.SeasonKey);
+            var ante = AnteRewards(season, record);
+            var free = record.HasFreeDuel;
+            var cost = free ? 0 : ante.AnteCost.Quantity;
+            if ((request.ExpectedEntryCost ?? 0) != cost || (!free && request.ExpectedEntryCommodityKey != ante.AnteCost.CommodityKey))
+            {
+                return FeeChanged;
+            }
+            if (season.MaxOpenGames.HasValue && _games.Values.Count(g => g.Dto.IsRanked && !g.IsOver && g.Has(account)) >= season.MaxOpenGames.Value)
+            {
+                return TooManyDuels;
+            }
+            var opponent = request.FembotLust == true ? null : RandomOpponent(account);
+            if (opponent == null)
+            {
+                return NoOpponent;
+            }
+            var refused = NewGameChecks.Select(check => check(account, opponent)).FirstOrDefault(e => e != null);
+            if (refused != null)
+            {
+                return refused;
+            }
+            if (!Pay(account, ante.AnteCost.CommodityKey, cost))
+            {
+                return Errors.Economy.InsufficientFunds;
+            }
+            if (free)
+            {
+                record.NextFreeDuel = DateTime.UtcNow.AddHours(_catalog.Get<DuelTerms>("challenges.rankedPlay").FreeDuelHours);
+            }
+            var game = AddGame(account, opponent, dto =>
+            {
+                dto.IsRanked = true;
+                dto.StartContext = (StartContext)(request.StartContext ?? 0);
+                dto.PlayerCreatedRankedPlayAnteRewards = ante;
+                dto.Player2RankedPlayAnteRewards = AnteRewards(season, Record(opponent, season.SeasonKey));
+                dto.TurnTimeLimitMinutes = season.ForfeitTimeMinutes;
+                dto.TimeLimitLastTurnDate = DateTime.UtcNow;
+            });
+            game.NeedsAcceptance = false;
+            game.Dto.Player1.RankedPlayRank = record.Rank;
+            game.Dto.Player2.RankedPlayRank = Record(opponent, season.SeasonKey).Rank;
+            _duelSeasons[game.Id] = season.SeasonKey;
+            return Answer(game, account);
+        }
+
+        // The duels of the account whose turn clock has run out: the player whose turn it was forfeits.
+        private void ExpireDuels(Account account)
+        {
+            foreach (var game in _games.Values.Where(g => g.Dto.IsRanked && !g.IsOver && g.Has(account) && g.Dto.TimeLimitLastTurnDate.HasValue).ToList())
+            {
+                if (DateTime.UtcNow >= game.Dto.TimeLimitLastTurnDate.Value.AddMinutes(game.Dto.TurnTimeLimitMinutes ?? 0))
+                {
+                    game.Dto.ResigningPlayerId = game.Dto.CurrentPlayerId;
+                    game.Dto.WinningPlayerId = game.Dto.CurrentPlayerId == game.Dto.Player1.UserId ? game.Dto.Player2.UserId : game.Dto.Player1.UserId;
+                    End(game, GameStatus.ExpiredRanked);
+                }
+            }
+        }
+
+        // At a duel's end both ranks move by the result: a win adds a win and one to the streak, anything else ends the
+        // streak, and reaching a level's wins starts it again. The winner gets his tier's win prize, both get the prize
+        // for a finished duel (not for a forfeit), and a new level or tier pays its prize; the seats show the new
+        // ranks.
+        private void DuelEnded(PlayedGame game)
+        {
+            string key;
+            var season = _duelSeasons.TryGetValue(game.Id, out key) ? _catalog.Get<List<RankedPlaySeasonMetadataModel>>("challenges.rankedSeasons").FirstOrDefault(s => s.SeasonKey == key) : null;
+            if (season == null || game.Dto.Status == GameStatus.Rejected)
+            {
+                return;
+            }
+            var finished = game.Dto.Status == GameStatus.Won || game.Dto.Status == GameStatus.Tied;
+            foreach (var account in new[] { game.Player1, game.Player2 })
+            {
+                var record = Record(account, key);
+                var rank = record.Rank;
+                var before = TierAndLevel(season, rank);
+                var seat = game.Seat(account);
+                var rewards = account == game.Player1 ? game.Dto.PlayerCreatedRankedPlayAnteRewards : game.Dto.Player2RankedPlayAnteRewards;
+                if (game.Dto.WinningPlayerId == account.Id)
+                {
+                    rank.Wins++;
+                    rank.MasterWinStreak++;
+                    Credit(account, rewards.WinRewards);
+                }
+                else
+                {
+                    rank.MasterWinStreak = 0;
+                    if (game.Dto.WinningPlayerId.HasValue)
+                    {
+                        record.Losses++;
+                    }
+                    else
+                    {
+                        record.Ties++;
+                    }
+                }
+                if (season.Tiers.Any(t => t.Levels.Any(l => l.ThresholdRewards.Threshold.Wins == rank.Wins)))
+                {
+                    rank.MasterWinStreak = 0;
+                }
+                if (finished)
+                {
+                    Credit(account, rewards.CompleteGameIncentive);
+                }
+                record.Games++;
+                record.TotalScore += seat.Score;
+                var after = TierAndLevel(season, rank);
+                if (after[0] > before[0])
+                {
+                    Credit(account, season.Tiers[after[0]].TierThresholdReward.Rewards);
+                }
+                if (after[0] > before[0] || after[1] > before[1])
+                {
+                    Credit(account, season.Tiers[after[0]].Levels[after[1]].ThresholdRewards.Rewards);
+                }
+                seat.RankedPlayRank = rank;
+            }
+        }
+
+        private static void Credit(Account account, IEnumerable<CommodityAndQuantityModel> rewards)
+        {
+            foreach (var reward in rewards ?? new CommodityAndQuantityModel[0])
+            {
+                Debit(account, reward.CommodityKey, -reward.Quantity);
+            }
+        }
+
+        // The season's standings (by wins, then win streak) of the accounts that have played in it.
+        private List<LeaderboardEntry<DiceUserInfo>> DuelStandings(string season, IEnumerable<Account> accounts)
+        {
+            return accounts.Where(a => a.DuelRecords.ContainsKey(season ?? "") && a.DuelRecords[season].Games > 0)
+                .OrderByDescending(a => a.DuelRecords[season].Rank.Wins).ThenByDescending(a => a.DuelRecords[season].Rank.MasterWinStreak).ThenBy(a => a.Id)
+                .Select((a, i) => new LeaderboardEntry<DiceUserInfo>
+                {
+                    UserId = a.Id,
+                    Rank = i + 1,
+                    Score = a.DuelRecords[season].Rank.Wins,
+                    Player = new DiceUserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, RankedPlayRank = a.DuelRecords[season].Rank }
+                }).ToList();
+        }
+
+        // A page of the standings from a rank on (start), or the page around a user (aroundUser): empty when he has
+        // not played.
+        private object DuelsLeaderboard(Call call)
+        {
+            var entries = DuelStandings(Query(call, "seasonKey"), _accounts);
+            int pageSize, start, user;
+            int.TryParse(Query(call, "pageSize"), out pageSize);
+            if (int.TryParse(Query(call, "aroundUser"), out user))
+            {
+                var mine = entries.FindIndex(e => e.UserId == user);
+                start = mine < 0 ? entries.Count + 1 : Math.Max(1, mine + 1 - pageSize / 2);
+            }
+            else
+            {
+                int.TryParse(Query(call, "start"), out start);
+            }
+            return new SimpleLeaderboardResponse<DiceUserInfo>
+            {
+                Leaderboard = entries.Skip(Math.Max(0, start - 1)).Take(pageSize).ToList(),
+                TotalCount = entries.Count
+            };
+        }
+
+        private static string Query(Call call, string key)
+        {
+            string value;
+            return call.Query.TryGetValue(key, out value) ? value : null;
+        }
+
+        // What the catalog sets for Dice Duels beside the seasons: how long after a free duel the next one comes.
+        private class DuelTerms
+        {
+            public int FreeDuelHours;
         }
     }
 }

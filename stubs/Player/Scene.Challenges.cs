@@ -8,6 +8,7 @@ using RentaFen;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Player
@@ -16,8 +17,84 @@ namespace Player
     {
         private static void ChallengesScreens()
         {
+            DiceDuelsScreens();
             DiceMastersScreens();
             LuckyDiceScreens();
+        }
+
+        // Dice Duels: the menu, a scene loaded by name, with its header and the tab that MenuState shows (the
+        // leaderboard hub, the main tab with the recent duels, the prizes); the dialog that confirms a duel, which
+        // registers itself as it loads, and the rank-up dialog, which also starts before it is shown; the duel's
+        // details and the ranked leaderboard, scenes loaded by name; the ranked game's result over the gameboard, which
+        // hides itself until a ranked game ends. The events lobby holds the ranked cell while a season is on, and the
+        // PvP gameboard the Dice Duels promo while the game waits on the opponent and a free duel is due.
+        private static void DiceDuelsScreens()
+        {
+            SceneOf<DiceDuelsMenuViewModel>(menu =>
+            {
+                Child<SubMenuHeaderViewModel>(menu);
+                Tab<DiceDuelsLeaderboardTabViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Leaderboard);
+                Tab<DiceDuelsMainTabViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Main, main => Cells<RecentGameCellViewModel>(main, "RankedGames"));
+                Tab<DiceDuelsRewardsViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Prizes);
+            });
+            Screen<ConfirmDiceDuelDialogViewModel>(false);
+            Prewarmed<DiceDuelsRankUpViewModel>();
+            SceneOf<DiceDuelDetailsViewModel>();
+            SceneOf<RankedPlayLeaderboardViewModel>(leaderboard => Child<SubMenuHeaderViewModel>(leaderboard));
+            Screen<RankedGameConsequenceViewModel>(true);
+            Into<EventsRewardsViewmodel>(lobby => Child<RankedCellViewModel>(Shows(lobby, "HasActiveSeason")));
+            Into<PVPGameboardSingleScreenViewModel>(board => Child<EndOFTurnDiceDuelsViewModel>(Shows(Shows(board, "ShowPromos"), "ShowDiceDuelsPromo")));
+        }
+
+        // A tab of the Dice Duels menu, shown while the menu's MenuState is its own.
+        private static void Tab<T>(DiceDuelsMenuViewModel menu, DiceDuelsMenuViewModel.DiceDuelsMenuState state, Action<T> build = null) where T : ViewModel
+        {
+            Child<T>(menu, tab =>
+            {
+                var shown = tab.gameObject.AddComponent<IntEqualActiveBinding>();
+                shown.propertyName = "MenuState";
+                Serialize(shown, "_targetInt", (int)state);
+                if (build != null)
+                {
+                    build(tab);
+                }
+            });
+        }
+
+        // A part of a view, active while the view's property is true.
+        private static Component Shows(Component view, string property)
+        {
+            var part = new GameObject(property, typeof(RectTransform));
+            part.SetActive(false);
+            part.transform.SetParent(view.transform, false);
+            part.AddComponent<ActiveBinding>().propertyName = property;
+            part.SetActive(true);
+            return part.transform;
+        }
+
+        // What the scene holds on a screen that another area's file builds: added to the screen when it is built, at
+        // once if it already is, else as its scene loads by name or, for a screen of the main scene, once that has
+        // loaded.
+        private static void Into<T>(Action<T> add) where T : ViewModel
+        {
+            Action addToAll = () => Array.ForEach(_canvas.GetComponentsInChildren<T>(true), add);
+            Action scene;
+            if (_canvas.GetComponentsInChildren<T>(true).Length > 0)
+            {
+                addToAll();
+            }
+            else if (SceneManager.Scenes.TryGetValue(typeof(T).Name, out scene))
+            {
+                SceneManager.Scenes[typeof(T).Name] = () =>
+                {
+                    scene();
+                    addToAll();
+                };
+            }
+            else
+            {
+                SceneLoader.OnMainScenesLoaded += addToAll;
+            }
         }
 
         // Dice Masters: the lobby of towers and defeated masters; the tower (assigned on Views when it loads) with its
