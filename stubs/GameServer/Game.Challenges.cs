@@ -1096,7 +1096,7 @@ namespace GameServer
             Add<SimpleLeaderboardResponse<DiceUserInfo>>("GET", "ranked-play/buddies/leaderboard", true, call =>
             {
                 var buddies = Buddies(call.Account).Select(b => b.Id).ToList();
-                var entries = DuelStandings(Query(call, "seasonKey"), _accounts.Where(a => a == call.Account || buddies.Contains(a.Id)));
+                var entries = DuelStandings(QueryOf(call, "seasonKey"), _accounts.Where(a => a == call.Account || buddies.Contains(a.Id)));
                 return new SimpleLeaderboardResponse<DiceUserInfo> { Leaderboard = entries, TotalCount = entries.Count };
             });
             GameEnded.Add(DuelEnded);
@@ -1136,7 +1136,7 @@ namespace GameServer
                 .Where(s => s.StartDate <= DateTime.UtcNow && DateTime.UtcNow < s.EndDate).ToList();
         }
 
-        private static DuelRecord Record(Account account, string season)
+        private static DuelRecord DuelRecordOf(Account account, string season)
         {
             DuelRecord record;
             if (!account.DuelRecords.TryGetValue(season, out record))
@@ -1149,7 +1149,7 @@ namespace GameServer
         // The season as the account sees it: its rank, record and free duel, and what all players have done in it.
         private RankedPlaySeasonModel RankedSeason(Account account, RankedPlaySeasonMetadataModel season)
         {
-            var record = Record(account, season.SeasonKey);
+            var record = DuelRecordOf(account, season.SeasonKey);
             return new RankedPlaySeasonModel
             {
                 Season = season,
@@ -1199,7 +1199,7 @@ namespace GameServer
             {
                 return NoSeason;
             }
-            var record = Record(account, season.SeasonKey);
+            var record = DuelRecordOf(account, season.SeasonKey);
             var ante = AnteRewards(season, record);
             var free = record.HasFreeDuel;
             var cost = free ? 0 : ante.AnteCost.Quantity;
@@ -1234,13 +1234,13 @@ namespace GameServer
                 dto.IsRanked = true;
                 dto.StartContext = (StartContext)(request.StartContext ?? 0);
                 dto.PlayerCreatedRankedPlayAnteRewards = ante;
-                dto.Player2RankedPlayAnteRewards = AnteRewards(season, Record(opponent, season.SeasonKey));
+                dto.Player2RankedPlayAnteRewards = AnteRewards(season, DuelRecordOf(opponent, season.SeasonKey));
                 dto.TurnTimeLimitMinutes = season.ForfeitTimeMinutes;
                 dto.TimeLimitLastTurnDate = DateTime.UtcNow;
             });
             game.NeedsAcceptance = false;
             game.Dto.Player1.RankedPlayRank = record.Rank;
-            game.Dto.Player2.RankedPlayRank = Record(opponent, season.SeasonKey).Rank;
+            game.Dto.Player2.RankedPlayRank = DuelRecordOf(opponent, season.SeasonKey).Rank;
             _duelSeasons[game.Id] = season.SeasonKey;
             return Answer(game, account);
         }
@@ -1274,7 +1274,7 @@ namespace GameServer
             var finished = game.Dto.Status == GameStatus.Won || game.Dto.Status == GameStatus.Tied;
             foreach (var account in new[] { game.Player1, game.Player2 })
             {
-                var record = Record(account, key);
+                var record = DuelRecordOf(account, key);
                 var rank = record.Rank;
                 var before = TierAndLevel(season, rank);
                 var seat = game.Seat(account);
@@ -1283,7 +1283,7 @@ namespace GameServer
                 {
                     rank.Wins++;
                     rank.MasterWinStreak++;
-                    Credit(account, rewards.WinRewards);
+                    PayOut(account, rewards.WinRewards);
                 }
                 else
                 {
@@ -1303,24 +1303,24 @@ namespace GameServer
                 }
                 if (finished)
                 {
-                    Credit(account, rewards.CompleteGameIncentive);
+                    PayOut(account, rewards.CompleteGameIncentive);
                 }
                 record.Games++;
                 record.TotalScore += seat.Score;
                 var after = TierAndLevel(season, rank);
                 if (after[0] > before[0])
                 {
-                    Credit(account, season.Tiers[after[0]].TierThresholdReward.Rewards);
+                    PayOut(account, season.Tiers[after[0]].TierThresholdReward.Rewards);
                 }
                 if (after[0] > before[0] || after[1] > before[1])
                 {
-                    Credit(account, season.Tiers[after[0]].Levels[after[1]].ThresholdRewards.Rewards);
+                    PayOut(account, season.Tiers[after[0]].Levels[after[1]].ThresholdRewards.Rewards);
                 }
                 seat.RankedPlayRank = rank;
             }
         }
 
-        private static void Credit(Account account, IEnumerable<CommodityAndQuantityModel> rewards)
+        private static void PayOut(Account account, IEnumerable<CommodityAndQuantityModel> rewards)
         {
             foreach (var reward in rewards ?? new CommodityAndQuantityModel[0])
             {
@@ -1346,17 +1346,17 @@ namespace GameServer
         // not played.
         private object DuelsLeaderboard(Call call)
         {
-            var entries = DuelStandings(Query(call, "seasonKey"), _accounts);
+            var entries = DuelStandings(QueryOf(call, "seasonKey"), _accounts);
             int pageSize, start, user;
-            int.TryParse(Query(call, "pageSize"), out pageSize);
-            if (int.TryParse(Query(call, "aroundUser"), out user))
+            int.TryParse(QueryOf(call, "pageSize"), out pageSize);
+            if (int.TryParse(QueryOf(call, "aroundUser"), out user))
             {
                 var mine = entries.FindIndex(e => e.UserId == user);
                 start = mine < 0 ? entries.Count + 1 : Math.Max(1, mine + 1 - pageSize / 2);
             }
             else
             {
-                int.TryParse(Query(call, "start"), out start);
+                int.TryParse(QueryOf(call, "start"), out start);
             }
             return new SimpleLeaderboardResponse<DiceUserInfo>
             {
@@ -1365,7 +1365,7 @@ namespace GameServer
             };
         }
 
-        private static string Query(Call call, string key)
+        private static string QueryOf(Call call, string key)
         {
             string value;
             return call.Query.TryGetValue(key, out value) ? value : null;

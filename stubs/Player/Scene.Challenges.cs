@@ -33,21 +33,21 @@ namespace Player
             SceneOf<DiceDuelsMenuViewModel>(menu =>
             {
                 Child<SubMenuHeaderViewModel>(menu);
-                Tab<DiceDuelsLeaderboardTabViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Leaderboard);
-                Tab<DiceDuelsMainTabViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Main, main => Cells<RecentGameCellViewModel>(main, "RankedGames"));
-                Tab<DiceDuelsRewardsViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Prizes);
+                DuelsTab<DiceDuelsLeaderboardTabViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Leaderboard);
+                DuelsTab<DiceDuelsMainTabViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Main, main => Cells<RecentGameCellViewModel>(main, "RankedGames"));
+                DuelsTab<DiceDuelsRewardsViewModel>(menu, DiceDuelsMenuViewModel.DiceDuelsMenuState.Prizes);
             });
             Screen<ConfirmDiceDuelDialogViewModel>(false);
             Prewarmed<DiceDuelsRankUpViewModel>();
             SceneOf<DiceDuelDetailsViewModel>();
             SceneOf<RankedPlayLeaderboardViewModel>(leaderboard => Child<SubMenuHeaderViewModel>(leaderboard));
             Screen<RankedGameConsequenceViewModel>(true);
-            Into<EventsRewardsViewmodel>(lobby => Child<RankedCellViewModel>(Shows(lobby, "HasActiveSeason")));
-            Into<PVPGameboardSingleScreenViewModel>(board => Child<EndOFTurnDiceDuelsViewModel>(Shows(Shows(board, "ShowPromos"), "ShowDiceDuelsPromo")));
+            Into<EventsRewardsViewmodel>(lobby => Child<RankedCellViewModel>(ShownWhile(lobby, "HasActiveSeason")));
+            Into<PVPGameboardSingleScreenViewModel>(board => Child<EndOFTurnDiceDuelsViewModel>(ShownWhile(ShownWhile(board, "ShowPromos"), "ShowDiceDuelsPromo")));
         }
 
         // A tab of the Dice Duels menu, shown while the menu's MenuState is its own.
-        private static void Tab<T>(DiceDuelsMenuViewModel menu, DiceDuelsMenuViewModel.DiceDuelsMenuState state, Action<T> build = null) where T : ViewModel
+        private static void DuelsTab<T>(DiceDuelsMenuViewModel menu, DiceDuelsMenuViewModel.DiceDuelsMenuState state, Action<T> build = null) where T : ViewModel
         {
             Child<T>(menu, tab =>
             {
@@ -62,7 +62,7 @@ namespace Player
         }
 
         // A part of a view, active while the view's property is true.
-        private static Component Shows(Component view, string property)
+        private static Component ShownWhile(Component view, string property)
         {
             var part = new GameObject(property, typeof(RectTransform));
             part.SetActive(false);

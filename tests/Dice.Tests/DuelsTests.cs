@@ -100,7 +100,7 @@ namespace Dice.Tests
 
         // 47: Ann's free duel, which Bob forfeits; in the Dice Duels menu her new tier comes with the rank-up dialog,
         // and her rank shows in the main tab, the prizes tab and the leaderboards, global and buddies; the deep link
-        // opens the menu again.
+        // and the events lobby's ranked cell, now that her free duel is used, open the menu again.
         [Fact]
         public void RankPrizesAndLeaderboard()
         {
@@ -138,6 +138,17 @@ namespace Dice.Tests
             _ann.Send("deeplink dice://game/rankedPlay/open");
             Shows(_ann, Menu, "MenuState = 0");
             _ann.Tap(Menu, "OpenMainMenu");
+            Shows(_ann, Menu, "RankedWins = " + wins);
+            _ann.Tap("SubMenuHeaderViewModel", "NavigateBack");
+            _ann.Send("tap " + Board + " NavigateBack");
+            _ann.Tap("MainMenuViewModel", "ShowEventLobby");
+            _ann.Send("tap FtueMenuViewModel CloseFtue");
+            _ann.Until("EntryCost = Ante ", "look RankedCellViewModel");
+            _ann.Until(() =>
+            {
+                _ann.Send("tap RankedCellViewModel EnterRankedMenu");
+                return _ann.Look().StartsWith("== " + Menu);
+            }, "the menu, once the lobby has come in");
             Shows(_ann, Menu, "RankedWins = " + wins);
         }
 
