@@ -79,7 +79,7 @@ namespace Player
                 { "WeeklyChallengeScoreProgress", "{0}/{1} pts" },
                 { "WeeklyChallengeKeepPlayingPrize", "Keep playing for the next prize!" },
                 { "WeeklyChallengeKeepRolling", "Keep rolling to stay on top!" },
-                { "ScratcherWinTitle", "You won!" },
+                { "ScratcherWinTitle", "CONGRATULATIONS!" },
                 { "OpenGameErrorTitle", "Sorry!" },
                 { "OpenGameErrorMessage", "The game could not be opened." }
             };

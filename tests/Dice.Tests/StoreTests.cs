@@ -161,8 +161,8 @@ namespace Dice.Tests
                 }, "a card to scratch");
                 Once(_player, "scratch", "Scratched every cell");
                 string scratched = null;
-                _player.Until(() => (scratched = See(_player, "ScratcherViewModel")).Contains("ScratcherCount = " + (2 - played)), "the card redeemed");
-                Assert.Contains("BannerTitle = CONGRATULATIONS!", scratched);
+                _player.Until(() => (scratched = See(_player, "ScratcherViewModel")).Contains("ScratcherCount = " + (2 - played))
+                    && scratched.Contains("BannerTitle = CONGRATULATIONS!"), "the card redeemed and its prize shown");
                 if (scratched.Contains("YOU WON: <sprite name=\"BonusRolls\"> 20"))
                 {
                     rolls += 20;
