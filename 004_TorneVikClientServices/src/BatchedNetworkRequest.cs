@@ -1,7 +1,9 @@
 namespace TorneVik.Client.Services
 {
 	using global::TorneVik.Common;
+	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using System.Text;
 	
 	/// <summary>
@@ -27,7 +29,8 @@ namespace TorneVik.Client.Services
 				req.SerializeRequest();
 				_batchedRequests.Add(new BatchedRequest
 				{
-					MethodName = req.MethodName,
+					// A request's own query parameters go with its route, as they would on its own.
+					MethodName = req.QueryParams == null ? req.MethodName : req.MethodName + "?" + string.Join("&", req.QueryParams.Select(kvp => Uri.EscapeDataString(kvp.Key) + "=" + Uri.EscapeDataString(kvp.Value ?? string.Empty))),
 					Method = req.Method,
 					Content = req.Content == null ? null : new List<byte>(req.Content)
 				});

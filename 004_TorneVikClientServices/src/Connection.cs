@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Threading.Tasks;
 using WebSocketSharp;
 using TorneVik.Common;
 
@@ -39,7 +40,9 @@ namespace TorneVik.Client.Services
             Websocket.OnError += WebsocketOnOnError;
             Websocket.OnClose += WebsocketOnOnClose;
             Websocket.OnMessage += WebsocketOnOnMessage;
-            Websocket.ConnectAsync();
+            // The library's Async calls use delegate BeginInvoke, which this runtime lacks: a task runs them instead.
+            var websocket = Websocket;
+            Task.Run(() => websocket.Connect());
         }
 
         internal void Disconnect()
@@ -51,14 +54,15 @@ namespace TorneVik.Client.Services
 
             if (Websocket.ReadyState != WebSocketState.Closed && Websocket.ReadyState != WebSocketState.Closing)
             {
-                Websocket.CloseAsync();
+                var websocket = Websocket;
+                Task.Run(() => websocket.Close());
             }
             ChangeState(ConnectionState.Disconnecting);
         }
 
         internal void SendAsync(string message)
         {
-            Websocket.SendAsync(message, null);
+            Websocket.Send(message);
         }
 
         private void ChangeState(ConnectionState state)

@@ -96,12 +96,14 @@ namespace GameServer
             };
         }
 
-        // The push and Facebook tokens in the OpenRequest aren't used: the server sends no notifications.
+        // The device's push token, the realtime key and an app update are filled in by OpenDevice (Game.System.cs).
         private object Open(Call call)
         {
             var account = call.Account;
             account.LastLoginDate = DateTime.UtcNow;
-            return new OpenResponse { User = new UserDto { Id = account.Id, Name = account.Name, DisplayName = account.DisplayName } };
+            var response = new OpenResponse { User = new UserDto { Id = account.Id, Name = account.Name, DisplayName = account.DisplayName } };
+            OpenDevice(call, response);
+            return response;
         }
 
         private object UpdateProfile(Call call)

@@ -39,6 +39,7 @@ namespace GameServer
             builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port));
             var app = builder.Build();
             var game = new Game(features);
+            game.MapSystem(app);
 
             foreach (var route in game.Routes)
             {

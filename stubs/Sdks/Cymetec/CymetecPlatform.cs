@@ -1,6 +1,7 @@
 // Stands in for the Cymetec platform SDK's CymetecPlatform (ads, experiments, push, permissions, deep links,
-// notifications, tracking): ads never fill, experiments are loaded and hold their defaults, no push token or device id
-// ever arrives, permissions are denied, no link or notification comes in, and tracking calls do nothing.
+// notifications, tracking): ads never fill, experiments are loaded and hold their defaults, no device id arrives,
+// notifications and push tokens arrive only as the device hands them on (Deliver, ReceivePushToken), permissions are
+// denied, no link comes in, and tracking calls do nothing.
 using System;
 using System.Collections.Generic;
 
@@ -58,6 +59,19 @@ namespace Cymetec
 
         public void SetReadyForRemoteNotificationData()
         {
+        }
+
+        /// <summary>The OS delivers a notification: opened (tapped by the user) or received while the app runs.</summary>
+        public void Deliver(Dictionary<string, object> payload, bool opened)
+        {
+            (opened ? OnRemoteNotificationDataReceived : OnNotificationReceived)?.Invoke(payload);
+        }
+
+        /// <summary>The OS hands the app a new push token.</summary>
+        public void ReceivePushToken(string token)
+        {
+            PushToken = token;
+            OnPushTokenReceived?.Invoke(token);
         }
 
         public void SetNotificationsSoundEnabled(bool enabled)

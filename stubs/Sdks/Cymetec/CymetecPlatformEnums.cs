@@ -13,6 +13,7 @@ namespace Cymetec
 
     public enum DangerousAndroidPermission
     {
-        WRITE_EXTERNAL_STORAGE
+        WRITE_EXTERNAL_STORAGE,
+        POST_NOTIFICATIONS
     }
 }

@@ -95,8 +95,10 @@ namespace UnityEngine
             }
         }
 
+        // Nothing here opens a browser or a store: the URL is printed.
         public static void OpenURL(string url)
         {
+            Debug.Log("Opening URL " + url);
         }
     }
 

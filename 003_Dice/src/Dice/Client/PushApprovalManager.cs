@@ -4,6 +4,7 @@ using Opencoding.CommandHandlerSystem;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using System.Linq;
+using Cymetec;
 
 namespace Dice.Client
 {
@@ -82,7 +83,17 @@ namespace Dice.Client
         {
             // Each Start counts as a new session. A login sets the count back to 1.
             _persistentState.NumSessions++;
+            _pushStatus = new LoudPushStatus { IsLoudPushEnabled = CymetecPlatform.Instance.CheckPermission(DangerousAndroidPermission.POST_NOTIFICATIONS) };
             EvaluateTriggers();
+
+            DomainEvents.RegisterDomainEventHandler<UserPromisedToApprovePushEvent>(evt =>
+            {
+                if (evt.DidAccept)
+                {
+                    CymetecPlatform.Instance.RequestPermission(DangerousAndroidPermission.POST_NOTIFICATIONS,
+                        granted => _pushStatus.IsLoudPushEnabled = true, null, denied => Debug.Log("Push notifications denied: " + denied));
+                }
+            });
 
             DomainEvents.RegisterDomainEventHandler<PlayedTurnEvent>(evt =>
             {

@@ -20,6 +20,20 @@ namespace Dice.Client
         {
         }
 
+        protected override void Start()
+        {
+            base.Start();
+
+            DomainEvents.RegisterDomainEventHandler<RequestPushApprovalEvent>(evt =>
+            {
+                _reason = evt.Reason;
+                IsIncentivized = evt.IsIncentivized;
+                Show();
+            });
+
+            gameObject.SetActive(false);
+        }
+
         /// <summary>
         /// Raises a request event rather than showing the prompt directly. The reason and incentive
         /// flag travel on the event.
