@@ -26,6 +26,13 @@ namespace TorneVik.Client.Services
         public Pusher(IAuthorizer authorizer)
         {
             _authorizer = authorizer;
+            // Channels are joined on the main thread, where the service raises the state change, since joining asks
+            // the server for signatures.
+            DomainEvents.RegisterDomainEventHandler<PusherConnectionStateDomainEvent>(evt =>
+            {
+                if (evt.State == ConnectionState.Connected)
+                    SubscribeAll();
+            });
         }
 
         public event ConnectionStateChangedEventHandler ConnectionStateChanged;
@@ -44,7 +51,6 @@ namespace TorneVik.Client.Services
                 if (ConnectionStateChanged != null)
                     ConnectionStateChanged(this, state);
             };
-            _connection.Connected += sender => SubscribeAll();
             _connection.MessageRecieved += (sender, evt) => OnMessage(evt);
             _connection.Error += (sender, error) => Logger.Warn("Pusher error {0}: {1}", error.ErrorCode, error.Message);
             _connection.ConnectAsync();
