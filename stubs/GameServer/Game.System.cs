@@ -43,7 +43,7 @@ namespace GameServer
             _features.RemoveWhere(f => f.Contains("="));
             Add<FeatureManifestResponse>("GET", NetworkingRoutes.Features, false, call => new FeatureManifestResponse { Manifest = new HashSet<string>(_features) });
             Add<SettingGetResponse>("GET", "config", true, call => new SettingGetResponse { Settings = _catalog.Get<Dictionary<string, string>>("system.settings") });
-            Add<GetContentResponse>("GET", "content/{formFactor}/{fidelity}", true, call => new GetContentResponse { Content = _catalog.Get<List<ContentItem>>("system.content"), Version = CatalogVersion });
+            Add<GetContentResponse>("GET", "content/{formFactor}/{fidelity}", true, call => new GetContentResponse { Content = StoreContent().Concat(_catalog.Get<List<ContentItem>>("system.content")).ToList(), Version = CatalogVersion });
             Add<PusherAuthResponse>("POST", NetworkingRoutes.AuthorizePusher, true, AuthorizePusher);
             // The debug menu's test event: a GiftingGameAvailableEvent on the caller's channel (ggEvent).
             Routes.Add(new Route { Verb = "POST", Pattern = "debug-menu/test-gifting-game", Handle = call => call.Account == null ? Response.Failure(NoSession)
