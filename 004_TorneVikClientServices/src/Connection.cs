@@ -41,8 +41,21 @@ namespace TorneVik.Client.Services
             Websocket.OnClose += WebsocketOnOnClose;
             Websocket.OnMessage += WebsocketOnOnMessage;
             // The library's Async calls use delegate BeginInvoke, which this runtime lacks: a task runs them instead.
+            // Connect itself hands a message that came in while the socket opened to BeginInvoke, and throws: that
+            // message (the service's first, with the socket id) is lost and no later one is handed on, so the socket
+            // is closed, and another opens as after any close.
             var websocket = Websocket;
-            Task.Run(() => websocket.Connect());
+            Task.Run(() =>
+            {
+                try
+                {
+                    websocket.Connect();
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    websocket.Close();
+                }
+            });
         }
 
         internal void Disconnect()

@@ -1,6 +1,7 @@
 // Stands in for the game's server: the routes of features, settings, content, the realtime service's signatures and
 // app updates (jobs 1, 66-69). The settings, the content manifest, the content packages' files and the newest client
-// version are the catalog's "system" part; a command-line word clientversion=X names a newer client version.
+// version are the catalog's "system" part; a command-line word clientversion=X names a newer client version. A game's
+// end sends each player an XpChangedEvent over the realtime channel.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +46,14 @@ namespace GameServer
             Add<SettingGetResponse>("GET", "config", true, call => new SettingGetResponse { Settings = _catalog.Get<Dictionary<string, string>>("system.settings") });
             Add<GetContentResponse>("GET", "content/{formFactor}/{fidelity}", true, call => new GetContentResponse { Content = StoreContent().Concat(_catalog.Get<List<ContentItem>>("system.content")).ToList(), Version = CatalogVersion });
             Add<PusherAuthResponse>("POST", NetworkingRoutes.AuthorizePusher, true, AuthorizePusher);
+            // A game's end tells each player's devices of the XP it brought, as the server's events do.
+            GameEnded.Add(game =>
+            {
+                foreach (var account in new[] { game.Player1, game.Player2 }.Where(a => a != null))
+                {
+                    Publish(account, new XpChangedEvent { CurrentXP = account.Results.Xp });
+                }
+            });
             // The debug menu's test event: a GiftingGameAvailableEvent on the caller's channel (ggEvent).
             Routes.Add(new Route { Verb = "POST", Pattern = "debug-menu/test-gifting-game", Handle = call => call.Account == null ? Response.Failure(NoSession)
                 : Publish(call.Account, new GiftingGameAvailableEvent { CommodityKey = call.Query.GetValueOrDefault("commoditykey") }) });

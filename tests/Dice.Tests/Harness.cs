@@ -79,13 +79,15 @@ namespace Dice.Tests
         public Player(int port, string dataPath)
         {
             DataPath = dataPath;
-            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             start.Environment["http_proxy"] = "http://127.0.0.1:" + port;
             start.Environment["PUSHER_URL"] = "ws://127.0.0.1:" + port;
             start.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataPath;
             _process = Process.Start(start);
             _process.OutputDataReceived += (sender, line) => { lock (_log) _log.AppendLine(line.Data); };
+            _process.ErrorDataReceived += (sender, line) => { lock (_log) _log.AppendLine(line.Data); };
             _process.BeginOutputReadLine();
+            _process.BeginErrorReadLine();
         }
 
         public string Log

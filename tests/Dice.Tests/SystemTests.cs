@@ -1,20 +1,22 @@
+using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace Dice.Tests
 {
-    // One server, which names a newer client version (5.1.0), and one guest for the system jobs (66-69).
+    // One server, which names a newer client version (5.1.0), a guest for the system jobs (66-69), and a second guest
+    // who starts the games that the first is sent pushes of.
     public sealed class SystemFixture : System.IDisposable
     {
         public readonly Harness Harness = new Harness("DiceUXV5", "RecurringChallenges", "PvPWagering", "presence", "clientversion=5.1.0");
         public readonly Player Guest;
-        public readonly int UserId;
+        public readonly Player Other;
 
         public SystemFixture()
         {
             Guest = Harness.Guest();
-            // The server numbers accounts from 1, and this guest is its first.
-            UserId = 1;
+            Other = Harness.Guest();
         }
 
         public void Dispose()
@@ -25,6 +27,9 @@ namespace Dice.Tests
 
     public class SystemTests : IClassFixture<SystemFixture>
     {
+        // The server numbers accounts from 1: the first guest is 1, the second 2.
+        private const int GuestId = 1;
+
         private readonly SystemFixture _fixture;
 
         public SystemTests(SystemFixture fixture)
@@ -32,39 +37,126 @@ namespace Dice.Tests
             _fixture = fixture;
         }
 
-        private static string Turn(int recipient, string game, string guid)
+        private static string Push(string type, string game, int recipient, string guid)
         {
-            return "{\"Message\":{\"Type\":\"Turn\",\"GameId\":\"" + game + "\",\"RecipientId\":" + recipient + ",\"Params\":{\"NotificationGuid\":\"" + guid + "\"}}}";
+            return "{\"Message\":{\"Type\":\"" + type + "\",\"GameId\":\"" + game + "\",\"RecipientId\":" + recipient + ",\"Params\":{\"NotificationGuid\":\"" + guid + "\"}}}";
         }
 
-        // Job 66: a turn push for the user downloads its game; one for another user, and one whose message is not
-        // JSON, are dropped as the code logs them. A server event reaches the client over the realtime channel,
-        // joined with the server's signature.
-        [Fact]
-        public void PushesReachTheGameAndServerEventsTheRealtimeChannel()
+        // What the line prints now ("Nothing shown: ..." for a look at a hidden view).
+        private static string Print(Player player, string line)
         {
-            var player = _fixture.Guest;
-            player.Send("push " + Turn(_fixture.UserId, "41", "t1"));
-            player.Until(() => _fixture.Harness.ServerLog.Contains("/games/41"), "GET games/41");
-            player.Until("recipient is not the logged in user", "push " + Turn(_fixture.UserId + 100, "42", "t2"));
-            Assert.DoesNotContain("/games/42", _fixture.Harness.ServerLog);
-            player.Until("failed to parse push notification", "push {\"Message\":\"not a message\"}");
-
-            player.Send("log trace");
-            player.Until("OnEventReceived GiftingGameAvailableEvent", "ggEvent VanityDice.Gold");
-            player.Send("log info");
-            Assert.Contains("realtime private-" + _fixture.UserId + " <- GiftingGameAvailableEvent (1 socket)", _fixture.Harness.ServerLog);
+            var from = player.Log.Length;
+            player.Send(line);
+            Thread.Sleep(500);
+            return player.Log.Substring(from);
         }
 
-        // Job 67: a new push token re-opens the session with it; the counters' commands answer.
-        [Fact]
-        public void NewPushTokenReopensTheSession()
+        // Sends the line until what it prints matches.
+        private static void Sees(Player player, string line, string pattern)
         {
-            var player = _fixture.Guest;
-            player.Send("pushtoken token-1");
-            player.Until("Opening session with push token [token-1]");
-            player.Until("Session count: 1", "currentPushSessionCount");
-            player.Until("Number of games won: 0", "currentNumberOfGamesWonForPush");
+            player.Until(() => Regex.IsMatch(Print(player, line), pattern), line + ": " + pattern);
+        }
+
+        // The player starts a game from the deep link (the server pairs him with the other guest): its board, his turn.
+        private static string NewGame(Player player)
+        {
+            var before = Regex.Matches(player.Log, @"GameId=(\d+)").Select(m => int.Parse(m.Groups[1].Value)).DefaultIfEmpty(0).Max();
+            player.Send("deeplink dice://game/random/start");
+            var game = 0;
+            player.Until(() =>
+            {
+                var look = Print(player, "look PVPGameboardSingleScreenViewModel");
+                game = int.Parse("0" + Regex.Match(look, @"Game = \{[^\n]*?GameId=(\d+)").Groups[1].Value);
+                return game > before && look.Contains("CanRoll = True");
+            }, "the new game's board");
+            return game.ToString();
+        }
+
+        // Three rolls, holding a die, each once the last has landed, so that the game's prompts to use every roll and
+        // to hold dice stay away.
+        private static void PlayTurn(Player player)
+        {
+            const string board = "PVPGameboardSingleScreenViewModel";
+            player.Tap(board, "Roll");
+            Sees(player, "look " + board, "RollsRemaining = 2");
+            player.Tap(board, "ToggleDieHeld", "0");
+            player.Tap(board, "Roll");
+            Sees(player, "look " + board, "RollsRemaining = 1");
+            player.Tap(board, "Roll");
+            Sees(player, "look " + board, "RollsRemaining = 0");
+            player.Tap("GameBoardCellViewModel:Chance", "PlayDice");
+            player.Tap("GameBoardCellViewModel:Chance", "Submit");
+            Sees(player, "look " + board, "IsPlayerTurn = False");
+        }
+
+        // Jobs 66 and 67. A new push token re-opens the guest's session (the server then pairs the other guest's new
+        // game with him); the opponent plays a turn, and a turn push downloads that game, which the guest's games then
+        // hold with the opponent's move; a push for another user and one whose message is not a message are dropped as
+        // the code logs them; a chat push that the guest opens shows the game and its chat. The guest forfeits: the
+        // game's end reaches both players' realtime channels (and the debug menu's test event the guest's), and the
+        // opponent, opening the game from the forfeit's push, has his first win: the push approval prompt, whose
+        // approval asks the platform, which denies it.
+        [Fact]
+        public void PushesOpenTheGameAndTheWinnerIsAskedForPush()
+        {
+            var guest = _fixture.Guest;
+            var other = _fixture.Other;
+            var opens = Regex.Matches(_fixture.Harness.ServerLog, "POST /device/open -> ok").Count;
+            guest.Send("pushtoken token-1");
+            guest.Until("Opening session with push token [token-1]");
+            guest.Until(() => Regex.Matches(_fixture.Harness.ServerLog, "POST /device/open -> ok").Count > opens, "POST device/open");
+            var game = NewGame(other);
+            PlayTurn(other);
+
+            guest.Send("push " + Push("Turn", game, GuestId, "turn-" + game));
+            guest.Until(() => _fixture.Harness.ServerLog.Contains("GET /games/" + game + " -> ok"), "GET games/" + game);
+            Sees(guest, "logallgames", "GameId=" + game + " OpponentName=Player2 IsGameOver=False LastMove=[0-9]+, ");
+            guest.Until("recipient is not the logged in user", "push " + Push("Turn", "999", GuestId + 100, "other-" + game));
+            guest.Until("failed to parse push notification", "push {\"Message\":\"not a message\"}");
+            Assert.DoesNotContain("/games/999", _fixture.Harness.ServerLog);
+
+            guest.Send("openpush " + Push("MessageNew", game, GuestId, "chat-" + game));
+            Sees(guest, "look ChatViewModel", "GameId=" + game);
+            guest.Tap("ChatViewModel", "CloseChat");
+            Sees(guest, "look PVPGameboardSingleScreenViewModel", "LastOpponentTurnPlayed = (?!No turns)");
+
+            guest.Send("log trace");
+            guest.Tap("PVPGameboardSingleScreenViewModel", "ForfeitButton");
+            // Alerts that came before (the tournaments' history, which nobody serves) are accepted on the way.
+            guest.Until(() =>
+            {
+                var alert = Print(guest, "look AlertViewModel");
+                guest.Send("tap AlertViewModel Accept");
+                return alert.Contains("Title = Forfeiting");
+            }, "the forfeit's confirmation");
+            guest.Until("OnEventReceived XpChangedEvent");
+            guest.Until("OnEventReceived GiftingGameAvailableEvent", "ggEvent VanityDice.Gold");
+            guest.Send("log info");
+            Assert.Contains("realtime private-" + GuestId + " <- XpChangedEvent (1 socket)", _fixture.Harness.ServerLog);
+            Assert.Contains("realtime private-" + (GuestId + 1) + " <- XpChangedEvent (1 socket)", _fixture.Harness.ServerLog);
+
+            other.Send("openpush " + Push("Forfeit", game, GuestId + 1, "forfeit-" + game));
+            Sees(other, "look PushApprovalViewModel", "PromptTitle = Enable push notifications[?]");
+            other.Until("Number of games won: 1", "currentNumberOfGamesWonForPush");
+            other.Tap("PushApprovalViewModel", "ApprovePushNotifications");
+            other.Until("Push notifications denied: POST_NOTIFICATIONS");
+            other.Until("Nothing shown: no PushApprovalViewModel", "look PushApprovalViewModel");
+        }
+
+        // Job 67: a third guest, back for a second session, plays his first turn of it: the prompt, which Dismiss closes.
+        [Fact]
+        public void TurnOfASecondSessionBringsThePushPrompt()
+        {
+            var third = _fixture.Harness.Guest();
+            third.Dispose();
+            third = _fixture.Harness.Start(third.DataPath);
+            Sees(third, "look", "== MainMenuViewModel");
+            third.Until("Session count: 2", "currentPushSessionCount");
+            NewGame(third);
+            PlayTurn(third);
+            Sees(third, "look PushApprovalViewModel", "PromptTitle = Enable push notifications[?]");
+            third.Tap("PushApprovalViewModel", "Dismiss");
+            third.Until("Nothing shown: no PushApprovalViewModel", "look PushApprovalViewModel");
         }
 
         // Job 68: the server's newer version brings the update prompt; UpdateApp opens the store, Dismiss closes it.
@@ -72,7 +164,7 @@ namespace Dice.Tests
         public void NewerClientVersionOffersTheUpdate()
         {
             var player = _fixture.Guest;
-            player.Until(() => player.Look("UpdateAppViewModel").Contains("Title = Update available"), "the update prompt");
+            Sees(player, "look UpdateAppViewModel", "Title = Update available");
             player.Tap("UpdateAppViewModel", "UpdateApp");
             player.Until("Opening URL market://details?id=com.game.dice");
             player.Tap("UpdateAppViewModel", "Dismiss");
@@ -87,7 +179,7 @@ namespace Dice.Tests
             player.Until("toast_passed_buddy_cooldown = 20", "listconfig");
             Assert.Contains("GET /content/Desktop/High -> ok", _fixture.Harness.ServerLog);
             player.Send("credit Stars 5");
-            player.Until("Stars", "inventory");
+            Sees(player, "inventory", "Stars: [1-9]");
         }
     }
 }
