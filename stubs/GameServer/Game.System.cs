@@ -1,7 +1,7 @@
 // Stands in for the game's server: the routes of features, settings, content, the realtime service's signatures and
 // app updates (jobs 1, 66-69). The settings, the content manifest, the content packages' files and the newest client
 // version are the catalog's "system" part; a command-line word clientversion=X names a newer client version. A game's
-// end sends each player an XpChangedEvent over the realtime channel.
+// end sends each player, over the realtime channel, an XpChangedEvent and the achievements now ready to complete.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +21,8 @@ namespace GameServer
     internal partial class Account
     {
         public string PushToken;
+        // The achievements that the account's devices were told are ready to complete.
+        public readonly HashSet<int> AchievementsToldReady = new HashSet<int>();
     }
 
     // The app update offered to clients older than Version.
@@ -46,12 +48,21 @@ namespace GameServer
             Add<SettingGetResponse>("GET", "config", true, call => new SettingGetResponse { Settings = _catalog.Get<Dictionary<string, string>>("system.settings") });
             Add<GetContentResponse>("GET", "content/{formFactor}/{fidelity}", true, call => new GetContentResponse { Content = StoreContent().Concat(_catalog.Get<List<ContentItem>>("system.content")).ToList(), Version = CatalogVersion });
             Add<PusherAuthResponse>("POST", NetworkingRoutes.AuthorizePusher, true, AuthorizePusher);
-            // A game's end tells each player's devices of the XP it brought, as the server's events do.
+            // A game's end tells each player's devices of the XP it brought and of the achievements that are now ready
+            // to complete (each once), as the server's events do.
             GameEnded.Add(game =>
             {
                 foreach (var account in new[] { game.Player1, game.Player2 }.Where(a => a != null))
                 {
                     Publish(account, new XpChangedEvent { CurrentXP = account.Results.Xp });
+                    var ready = _catalog.Get<List<Achievement>>("rewards.achievements")
+                        .Where(a => WithProgress(account, a).Status == AchievementStatus.Available && !account.AchievementsToldReady.Contains(a.Id))
+                        .Select(a => a.Id).ToList();
+                    if (ready.Count > 0)
+                    {
+                        account.AchievementsToldReady.UnionWith(ready);
+                        Publish(account, new AchievementsReadyToCompleteEvent { AchievementIds = ready });
+                    }
                 }
             });
             // The debug menu's test event: a GiftingGameAvailableEvent on the caller's channel (ggEvent).

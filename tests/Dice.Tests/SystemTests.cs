@@ -57,6 +57,18 @@ namespace Dice.Tests
             player.Until(() => Regex.IsMatch(Print(player, line), pattern), line + ": " + pattern);
         }
 
+        // Sends the line until the player warns of the text (the game's warnings go to standard error).
+        private static void Warns(Player player, string line, string text)
+        {
+            var before = Regex.Matches(player.Errors, Regex.Escape(text)).Count;
+            player.Until(() =>
+            {
+                player.Send(line);
+                Thread.Sleep(500);
+                return Regex.Matches(player.Errors, Regex.Escape(text)).Count > before;
+            }, text);
+        }
+
         // The player starts a game from the deep link (the server pairs him with the other guest): its board, his turn.
         private static string NewGame(Player player)
         {
@@ -93,9 +105,10 @@ namespace Dice.Tests
         // game with him); the opponent plays a turn, and a turn push downloads that game, which the guest's games then
         // hold with the opponent's move; a push for another user and one whose message is not a message are dropped as
         // the code logs them; a chat push that the guest opens shows the game and its chat. The guest forfeits: the
-        // game's end reaches both players' realtime channels (and the debug menu's test event the guest's), and the
-        // opponent, opening the game from the forfeit's push, has his first win: the push approval prompt, whose
-        // approval asks the platform, which denies it.
+        // game's end reaches both players' realtime channels (XP, and the achievements now ready, which the game
+        // reloads its awards for; and the debug menu's test event the guest's), and the opponent, opening the game from
+        // the forfeit's push, has his first win: the push approval prompt, whose approval asks the platform, which
+        // denies it.
         [Fact]
         public void PushesOpenTheGameAndTheWinnerIsAskedForPush()
         {
@@ -111,8 +124,8 @@ namespace Dice.Tests
             guest.Send("push " + Push("Turn", game, GuestId, "turn-" + game));
             guest.Until(() => _fixture.Harness.ServerLog.Contains("GET /games/" + game + " -> ok"), "GET games/" + game);
             Sees(guest, "logallgames", "GameId=" + game + " OpponentName=Player2 IsGameOver=False LastMove=[0-9]+, ");
-            guest.Until("recipient is not the logged in user", "push " + Push("Turn", "999", GuestId + 100, "other-" + game));
-            guest.Until("failed to parse push notification", "push {\"Message\":\"not a message\"}");
+            Warns(guest, "push " + Push("Turn", "999", GuestId + 100, "other-" + game), "recipient is not the logged in user");
+            Warns(guest, "push {\"Message\":\"not a message\"}", "failed to parse push notification");
             Assert.DoesNotContain("/games/999", _fixture.Harness.ServerLog);
 
             guest.Send("openpush " + Push("MessageNew", game, GuestId, "chat-" + game));
@@ -121,6 +134,7 @@ namespace Dice.Tests
             Sees(guest, "look PVPGameboardSingleScreenViewModel", "LastOpponentTurnPlayed = (?!No turns)");
 
             guest.Send("log trace");
+            var awardsLoads = Regex.Matches(_fixture.Harness.ServerLog, "GET /me/achievements -> ok").Count;
             guest.Tap("PVPGameboardSingleScreenViewModel", "ForfeitButton");
             // Alerts that came before (the tournaments' history, which nobody serves) are accepted on the way.
             guest.Until(() =>
@@ -130,10 +144,15 @@ namespace Dice.Tests
                 return alert.Contains("Title = Forfeiting");
             }, "the forfeit's confirmation");
             guest.Until("OnEventReceived XpChangedEvent");
+            guest.Until("OnEventReceived AchievementsReadyToCompleteEvent");
+            guest.Until(() => Regex.Matches(_fixture.Harness.ServerLog, "GET /me/achievements -> ok").Count > awardsLoads, "the awards reloaded");
             guest.Until("OnEventReceived GiftingGameAvailableEvent", "ggEvent VanityDice.Gold");
             guest.Send("log info");
-            Assert.Contains("realtime private-" + GuestId + " <- XpChangedEvent (1 socket)", _fixture.Harness.ServerLog);
-            Assert.Contains("realtime private-" + (GuestId + 1) + " <- XpChangedEvent (1 socket)", _fixture.Harness.ServerLog);
+            foreach (var user in new[] { GuestId, GuestId + 1 })
+            {
+                Assert.Contains("realtime private-" + user + " <- XpChangedEvent (1 socket)", _fixture.Harness.ServerLog);
+                Assert.Contains("realtime private-" + user + " <- AchievementsReadyToCompleteEvent (1 socket)", _fixture.Harness.ServerLog);
+            }
 
             other.Send("openpush " + Push("Forfeit", game, GuestId + 1, "forfeit-" + game));
             Sees(other, "look PushApprovalViewModel", "PromptTitle = Enable push notifications[?]");
@@ -171,13 +190,16 @@ namespace Dice.Tests
             player.Until("Nothing shown: no UpdateAppViewModel", "look UpdateAppViewModel");
         }
 
-        // Job 69: the catalog's settings and content manifest arrive; inventory follows a credit.
+        // Job 69: the catalog's settings arrive; the content manifest too, and the community event's package, which is
+        // unpacked into the content cache; inventory follows a credit.
         [Fact]
         public void SettingsContentAndInventorySync()
         {
             var player = _fixture.Guest;
             player.Until("toast_passed_buddy_cooldown = 20", "listconfig");
             Assert.Contains("GET /content/Desktop/High -> ok", _fixture.Harness.ServerLog);
+            var colours = System.IO.Path.Combine(player.DataPath, "DownloadableContent", "CommunityEvent>spring-roll", "ColorSettings.json");
+            player.Until(() => System.IO.File.Exists(colours), "the community event's content unpacked");
             player.Send("credit Stars 5");
             Sees(player, "inventory", "Stars: [1-9]");
         }
