@@ -203,5 +203,47 @@ namespace Dice.Tests
             player.Send("credit Stars 5");
             Sees(player, "inventory", "Stars: [1-9]");
         }
+    
+        private int Downloads(string game)
+        {
+            return Regex.Matches(_fixture.Harness.ServerLog, "GET /games/" + game + " -> ok").Count;
+        }
+
+        // RemoteNotificationManager raises a notification's guid once, and a chat push that the user didn't open the
+        // game from downloads no game; other game pushes (a nudge) do.
+        [Fact]
+        public void APushIsHandledOnceAndAChatPushOnlyWhenOpened()
+        {
+            var guest = _fixture.Guest;
+            var game = NewGame(guest);
+            var before = Downloads(game);
+            guest.Send("push " + Push("Turn", game, GuestId, "once-" + game));
+            guest.Until(() => Downloads(game) == before + 1, "the turn push's download");
+            guest.Send("push " + Push("Turn", game, GuestId, "once-" + game));
+            guest.Send("push " + Push("MessageNew", game, GuestId, "chat-unopened-" + game));
+            guest.Send("push " + Push("Nudge", game, GuestId, "nudge-" + game));
+            guest.Until(() => Downloads(game) == before + 2, "the nudge's download");
+            guest.Send("push " + Push("Invite", game, GuestId, "invite-" + game));
+            guest.Until(() => Downloads(game) == before + 3, "the invite's download");
+            Assert.Equal(before + 3, Downloads(game));
+            guest.Tap("PVPGameboardSingleScreenViewModel", "NavigateBack");
+        }
+
+        // AuthenticationManager re-opens the session for a new push token only (the same token again opens nothing),
+        // and each open's answer offers the update again.
+        [Fact]
+        public void OnlyANewPushTokenReopensTheSession()
+        {
+            var guest = _fixture.Guest;
+            guest.Tap("UpdateAppViewModel", "Dismiss");
+            guest.Until("Nothing shown: no UpdateAppViewModel", "look UpdateAppViewModel");
+            guest.Send("pushtoken same-token");
+            guest.Until("Opening session with push token [same-token]");
+            Sees(guest, "look UpdateAppViewModel", "Title = Update available");
+            guest.Send("pushtoken same-token");
+            guest.Until("Push token: same-token");
+            guest.Until("Opening session with push token [new-token]", "pushtoken new-token");
+            Assert.Single(Regex.Matches(guest.Log, Regex.Escape("Opening session with push token [same-token]")));
+        }
     }
 }
