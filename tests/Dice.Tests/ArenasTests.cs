@@ -1,0 +1,319 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using ProtoBuf.Meta;
+using TorneVik.Client.Services;
+using TorneVik.Common;
+using TorneVik.Common.TournamentSeasons;
+using Xunit;
+
+namespace Dice.Tests
+{
+    // One server with DiceUXV5 and two guests, Alice and Bob, shared by the tournaments' and Fast Play's tests.
+    public sealed class ArenasFixture : IDisposable
+    {
+        public readonly Harness Harness = new Harness("DiceUXV5");
+        public readonly Player Alice;
+        public readonly Player Bob;
+
+        public ArenasFixture()
+        {
+            Alice = Harness.Guest();
+            Bob = Harness.Guest();
+        }
+
+        public void Dispose()
+        {
+            Harness.Dispose();
+        }
+    }
+
+    // Jobs 40-45 as the README runs them, in the jobs' order: a job's test builds on what the ones before it did.
+    [TestCaseOrderer("Dice.Tests.ByName", "Dice.Tests")]
+    public class ArenasTests : IClassFixture<ArenasFixture>
+    {
+        private static readonly TypeModel Model = new Dice.Client.Serializers();
+        private readonly Harness _harness;
+        private readonly Player _alice;
+        private readonly Player _bob;
+
+        public ArenasTests(ArenasFixture fixture)
+        {
+            _harness = fixture.Harness;
+            _alice = fixture.Alice;
+            _bob = fixture.Bob;
+        }
+
+        // What the view shows once it shows the text.
+        private static string Seen(Player player, string view, string text)
+        {
+            string shown = null;
+            player.Until(() => (shown = See(player, view)).Contains(text), text + " on " + view);
+            return shown;
+        }
+
+        // What "look" prints from now on, once it has printed the view or that it is not shown.
+        private static string See(Player player, string view = null)
+        {
+            var from = player.Log.Length;
+            player.Send("look" + (view == null ? "" : " " + view));
+            player.Until(() => player.Log.IndexOf("== ", from, StringComparison.Ordinal) >= 0 || player.Log.IndexOf("Nothing shown", from, StringComparison.Ordinal) >= 0, "look " + view);
+            System.Threading.Thread.Sleep(300);
+            return player.Log.Substring(from);
+        }
+
+        // A line that opens a screen, typed again while a transition swallows it, until the view shows the text.
+        private static string Open(Player player, string line, string view, string text)
+        {
+            string shown = null;
+            player.Until(() =>
+            {
+                player.Send(line);
+                return (shown = See(player, view)).Contains(text);
+            }, text + " on " + view + " after " + line);
+            return shown;
+        }
+
+        // Back from the view, once it has come in, to the one under it.
+        private static void Back(Player player, string view)
+        {
+            System.Threading.Thread.Sleep(1000);
+            player.Tap("SubMenuHeaderViewModel", "NavigateBack");
+            player.Until(() => See(player, view).Contains("Nothing shown"), view + " closed");
+        }
+
+        // A line typed once, and what it prints.
+        private static void Once(Player player, string line, string printed)
+        {
+            player.Send(line);
+            player.Until(printed);
+        }
+
+        // Back to the main menu, closing the screens, popups and first-time help over it.
+        private static void Home(Player player)
+        {
+            player.Until(() =>
+            {
+                var top = See(player);
+                if (top.IndexOf("== ", StringComparison.Ordinal) == top.IndexOf("== MainMenuViewModel", StringComparison.Ordinal))
+                {
+                    return true;
+                }
+                player.Send("tap InsufficientInventoryViewModel Dismiss");
+                player.Send("tap FtueMenuViewModel CloseFtue");
+                player.Send(top.Contains("== StandingsViewModel") || top.Contains("== FastPlayStandingsViewModel") ? "tap " + top.Substring(top.IndexOf("== ", StringComparison.Ordinal) + 3).Split('\n')[0] + " NavigateBack" : "tap SubMenuHeaderViewModel NavigateBack");
+                return false;
+            }, "the main menu");
+        }
+
+        // The lobby lists the running tournaments and the tiers; a cell opens a tournament's details, and so does a deep
+        // link, which falls back on the lobby for a tournament there is not; logtournaments names them.
+        [Fact]
+        public void Job40TournamentsAreBrowsedFromTheLobbyAndByDeepLink()
+        {
+            Home(_alice);
+            var lobby = Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = Star Sprint");
+            Assert.Contains("Name = Free Daily Dice", lobby);
+            Assert.Contains("EntryCost = 3<sprite name=\"BonusRolls\">", lobby);
+            Assert.Contains("Name = Table of Four", lobby);
+            Assert.DoesNotContain("Weekend Cup", lobby);
+            _alice.Tap("TournamentCellViewModel:High", "ClickOnTournamentCell");
+            Assert.Contains("EnterTournamentText = Enter 3", Seen(_alice, "TournamentViewModel", "TournamentName = High Roller"));
+            Back(_alice, "TournamentViewModel");
+            Open(_alice, "deeplink dice://game/tournament/open?tournamentid=star-sprint", "TournamentViewModel", "TournamentName = Star Sprint");
+            Home(_alice);
+            Open(_alice, "deeplink dice://game/tournament/open?tournamentid=no-such-cup", "TournamentLobbyViewModel", "Name = High Roller");
+            _alice.Until("Tournament id free-daily = Free Daily Dice", "logtournaments");
+            Assert.Contains("GET /tournaments/history -> ok", _harness.ServerLog);
+        }
+
+        // Too few bonus rolls for the fee show the code's insufficient-inventory popup; with enough, the confirm
+        // dialog's OK pays it and starts the tournament's game, played to the end on the tournament gameboard, whose
+        // standings show the score; a video to enter again finds no ad.
+        [Fact]
+        public void Job41TournamentEntryIsPaidAndPlayedToTheStandings()
+        {
+            Home(_bob);
+            Open(_bob, "deeplink dice://game/tournament/open?tournamentid=high-roller", "TournamentViewModel", "TournamentName = High Roller");
+            _bob.Tap("TournamentViewModel", "EnterTournament");
+            Seen(_bob, "InsufficientInventoryViewModel", "You need an additional 3");
+            _bob.Tap("InsufficientInventoryViewModel", "Dismiss");
+            _bob.Send("credit BonusRoll 3");
+            _bob.Until("BonusRoll: 3", "inventory");
+            _bob.Tap("TournamentViewModel", "EnterTournament");
+            Seen(_bob, "TournamentConfirmViewModel", "Tournament buy-in: 3");
+            Once(_bob, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
+            Play(_bob);
+            Assert.True(Score(Seen(_bob, "StandingsViewModel", "EventName = High Roller")) > 0);
+            _bob.Until("BonusRoll: 0", "inventory");
+            Once(_bob, "tap StandingsViewModel WatchVideo", "Tapped WatchVideo");
+            Seen(_bob, "StandingsViewModel", "EventName = High Roller");
+        }
+
+        // A second player's game puts both scores on the tournament's leaderboard, best first; a cell invites its
+        // player, and the buddies' list is asked for.
+        [Fact]
+        public void Job42TournamentLeaderboardShowsBothPlayersAndInvites()
+        {
+            Home(_alice);
+            _alice.Send("credit BonusRoll 3");
+            Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = High Roller");
+            _alice.Tap("TournamentCellViewModel:High", "EnterTournament");
+            Seen(_alice, "TournamentConfirmViewModel", "Tournament buy-in: 3");
+            Once(_alice, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
+            Play(_alice);
+            var score = Score(Seen(_alice, "StandingsViewModel", "EventName = High Roller"));
+            Open(_alice, "tap StandingsViewModel EnterLeaderboards", "TournamentLeaderboardViewModel", "UserNameText = Player2");
+            var board = Seen(_alice, "TournamentLeaderboardViewModel", "UserNameText = Player1");
+            Assert.Contains("ScoreText = " + score, board);
+            Assert.Contains("RankText = 2", board);
+            Once(_alice, "tap TournamentLeaderboardCellViewModel:Player2 InviteToTournament", "Tapped InviteToTournament");
+            _alice.Until(() => _harness.ServerLog.Contains("POST /tournaments/invite -> ok"), "the invite");
+            _alice.Tap("TournamentLeaderboardViewModel", "ShowGlobalList", "false");
+            _alice.Until(() => _harness.ServerLog.Contains("GET /leaderboard/buddies -> ok"), "the buddies' leaderboard");
+        }
+
+        // The stats screen's season summary opens the season's leaderboard with its prizes and its players, the
+        // Fast Play room's winner first with the trophy; the buddies' list is asked for too.
+        [Fact]
+        public void Job43SeasonLeaderboardOpensFromTheStats()
+        {
+            Home(_alice);
+            Open(_alice, "tap HeaderViewModel ShowStats", "StatsSeasonsTournamentViewModel", "HasActiveSeason = True");
+            _alice.Tap("StatsSeasonsTournamentViewModel", "SeasonLeaderboard");
+            Seen(_alice, "SeasonsLeaderboardViewModel", "UserNameText = Player2");
+            var board = Seen(_alice, "SeasonsLeaderboardViewModel", "UserNameText = Player1");
+            Assert.Contains("TierTitleText = Grand Prize", board);
+            Assert.Contains("PrizeText = 50<sprite name=\"BonusRolls\">", board);
+            _alice.Tap("SeasonsLeaderboardViewModel", "ShowGlobalList", "false");
+            _alice.Until(() => _harness.ServerLog.Contains("GET /tournaments/seasons/spring/buddies/leaderboard -> ok"), "the buddies' season leaderboard");
+        }
+
+        // A tier's deep link opens its details; entering it without the fee shows the insufficient-inventory popup after
+        // the confirm dialog; with the fee, the entry's game is played and its room's standings show it.
+        [Fact]
+        public void Job44FastPlayTierIsEnteredAndPlayed()
+        {
+            Home(_alice);
+            Open(_alice, "deeplink dice://game/fastPlay/open?tierid=1", "FastPlayDetailsViewModel", "TournamentName = Duel");
+            _alice.Tap("FastPlayDetailsViewModel", "IssueChallenge");
+            Seen(_alice, "FastPlayConfirmViewModel", "EntryPriceText = Enter 2");
+            _alice.Tap("FastPlayConfirmViewModel", "OnOK");
+            Seen(_alice, "InsufficientInventoryViewModel", "You need an additional 2");
+            _alice.Tap("InsufficientInventoryViewModel", "Dismiss");
+            _alice.Send("credit BonusRoll 2");
+            _alice.Until("BonusRoll: 2", "inventory");
+            _alice.Send("deeplink dice://game/fastPlay/enter?tierid=1");
+            Play(_alice);
+            var standings = Seen(_alice, "FastPlayStandingsViewModel", "EventName = Fast Play: Duel");
+            Assert.Contains("Rank = 1 of 1", standings);
+        }
+
+        // The second player in the room completes it: his standings and the room's leaderboard show both scores, and
+        // the lobby lists the completed room; the first player's pending cell opens its standings; the winner's prize
+        // is in his reward inbox.
+        [Fact]
+        public void Job45FastPlayStandingsAndRoomLeaderboard()
+        {
+            Home(_bob);
+            _bob.Send("credit BonusRoll 2");
+            Open(_bob, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = Duel");
+            _bob.Tap("FastPlayCellViewModel:Duel", "EnterTournament");
+            Seen(_bob, "FastPlayConfirmViewModel", "EntryPriceText = Enter 2");
+            Once(_bob, "tap FastPlayConfirmViewModel OnOK", "Tapped OnOK");
+            Play(_bob);
+            var standings = Seen(_bob, "FastPlayStandingsViewModel", "of 2");
+            var score = Score(standings);
+            var winner = standings.Contains("Rank = 1 of 2") ? _bob : _alice;
+            var board = Open(_bob, "tap FastPlayStandingsViewModel EnterLeaderboards", "FastPlayLeaderboardViewModel", "ScoreText = " + score);
+            Assert.Contains("UserNameText = Player1", board);
+            Assert.Contains("UserNameText = Player2", board);
+            Home(_bob);
+            Open(_bob, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "CompletedFastPlays = [1]");
+            Home(_alice);
+            Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "EnteredFastPlays = [1]");
+            _alice.Tap("SeasonsTournamentPendingFastPlayCellViewModel", "FastPlayStandings");
+            Seen(_alice, "FastPlayStandingsViewModel", "EventName = Fast Play: Duel");
+            Assert.Contains("GET /sit-and-go/rooms/room1/leaderboard -> ok", _harness.ServerLog);
+            Home(winner);
+            Open(winner, "tap MainMenuViewModel ShowEventLobby", "EventsRewardsViewmodel", "== EventsRewardsViewmodel");
+            Once(winner, "tap EventsRewardsViewmodel OpenRewardsMenu", "Tapped OpenRewardsMenu");
+            Home(winner);
+            Open(winner, "tap HeaderViewModel ShowInbox", "InboxViewModel", "PrizeLine = 3<sprite name=\"BonusRolls\">");
+        }
+
+        // The score a standings screen shows.
+        private static int Score(string standings)
+        {
+            return int.Parse(Regex.Match(standings, "\n  Score = (\\d+)").Groups[1].Value);
+        }
+
+        // Plays the tournament gameboard's game to its end, a category each turn.
+        private void Play(Player player)
+        {
+            const string board = "TournamentGameBoardSingleScreenViewModel";
+            foreach (var category in new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" })
+            {
+                Seen(player, board, "CanRoll = True");
+                Once(player, "tap " + board + " Roll", "Tapped Roll");
+                Once(player, "tap GameBoardCellViewModel:(" + category + ") PlayDice", "Tapped PlayDice");
+                Seen(player, board, "CanSubmit = True");
+                var turns = Regex.Matches(_harness.ServerLog, "POST /games/turn -> ok").Count;
+                Once(player, "tap " + board + " SubmitTurn", "Tapped SubmitTurn");
+                player.Until(() => Regex.Matches(_harness.ServerLog, "POST /games/turn -> ok").Count > turns, "the turn");
+            }
+        }
+
+        // The lobby's filters pick the running tournaments by type and count; a tournament, season, room or player that
+        // is not there is refused, and so is an invite with nobody in it.
+        [Fact]
+        public void TournamentRoutesFilterRunningTournamentsAndRefuseWhatIsNotThere()
+        {
+            var key = Call<UserLoginResponse>("POST", "users", new UserCreateRequest { AutoGenerateName = true }, null).Data.SecretKey;
+            var all = Call<TournamentResponseModel>("GET", "tournaments", null, key).Data.ActiveTournaments.Select(t => t.TournamentMetadata.Id);
+            Assert.Equal(new[] { "free-daily", "high-roller", "star-sprint" }, all);
+            var filtered = Call<TournamentResponseModel>("GET", "tournaments?filters[0].type=9&filters[0].subtype=3&filters[0].count=1", null, key).Data.ActiveTournaments;
+            Assert.Equal("high-roller", Assert.Single(filtered).TournamentMetadata.Id);
+            Assert.False(filtered[0].PlayerData.HasFreeEntry);
+            Assert.True(Call<TournamentModel>("GET", "tournaments/free-daily", null, key).Data.PlayerData.HasFreeEntry);
+            Assert.Equal(404, (int)Call<TournamentModel>("GET", "tournaments/no-such-cup", null, key).Error.StatusCode);
+            Assert.Equal(404, (int)Call<LeaderboardResponse<TorneVik.Dice.Common.DiceUserInfo>>("GET", "tournaments/seasons/winter/leaderboard", null, key).Error.StatusCode);
+            Assert.Equal(404, (int)Call<TorneVik.Dice.Common.SimpleDiceUserInfoLeaderboardResponse>("GET", "sit-and-go/rooms/room999/leaderboard", null, key).Error.StatusCode);
+            Assert.NotNull(Call<object>("POST", "tournaments/invite", new TournamentInviteRequest(new System.Collections.Generic.List<int> { 9999 }, "high-roller"), key).Error);
+            Assert.NotNull(Call<object>("POST", "tournaments/invite", new TournamentInviteRequest(new System.Collections.Generic.List<int>(), "high-roller"), key).Error);
+            var season = Assert.Single(Call<TournamentSeasonsResponse>("GET", "tournaments/me/seasons", null, key).Data.ActiveSeasons);
+            Assert.Equal(0, season.Player.TotalEntries);
+        }
+
+        private Response<T> Call<T>(string verb, string path, object body, string sessionKey)
+        {
+            using (var client = new HttpClient())
+            {
+                var request = new HttpRequestMessage(new System.Net.Http.HttpMethod(verb), "http://127.0.0.1:" + _harness.Port + "/" + path);
+                if (body != null)
+                {
+                    var content = new MemoryStream();
+                    Model.Serialize(content, body);
+                    request.Content = new ByteArrayContent(content.ToArray());
+                }
+                if (sessionKey != null)
+                {
+                    request.Headers.Add("X-TorneVik-SessionToken", sessionKey);
+                }
+                var answer = client.Send(request).Content.ReadAsStream();
+                return typeof(T) == typeof(object) ? new Response<T> { Error = ((Response)Model.Deserialize(answer, null, typeof(Response))).Error } : (Response<T>)Model.Deserialize(answer, null, typeof(Response<T>));
+            }
+        }
+    }
+
+    // Runs a class's tests in the order of their names.
+    public class ByName : Xunit.Sdk.ITestCaseOrderer
+    {
+        public System.Collections.Generic.IEnumerable<T> OrderTestCases<T>(System.Collections.Generic.IEnumerable<T> testCases) where T : Xunit.Abstractions.ITestCase
+        {
+            return testCases.OrderBy(test => test.TestMethod.Method.Name, StringComparer.Ordinal);
+        }
+    }
+}
