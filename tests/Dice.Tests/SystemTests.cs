@@ -106,7 +106,7 @@ namespace Dice.Tests
         // hold with the opponent's move; a push for another user and one whose message is not a message are dropped as
         // the code logs them; a chat push that the guest opens shows the game and its chat. The guest forfeits: the
         // game's end reaches both players' realtime channels (XP, and the achievements now ready, which the game
-        // reloads its awards for; and the debug menu's test event the guest's), and the opponent, opening the game from
+        // reloads its awards for; and the debug menu's test event the guest's, which opens the gift panel of its die), and the opponent, opening the game from
         // the forfeit's push, has his first win: the push approval prompt, whose approval asks the platform, which
         // denies it.
         [Fact]
@@ -146,7 +146,8 @@ namespace Dice.Tests
             guest.Until("OnEventReceived XpChangedEvent");
             guest.Until("OnEventReceived AchievementsReadyToCompleteEvent");
             guest.Until(() => Regex.Matches(_fixture.Harness.ServerLog, "GET /me/achievements -> ok").Count > awardsLoads, "the awards reloaded");
-            guest.Until("OnEventReceived GiftingGameAvailableEvent", "ggEvent VanityDice.Gold");
+            guest.Until("OnEventReceived GiftingGameAvailableEvent", "ggEvent VanityDice.Flame");
+            Sees(guest, "look RecurringChallengeGiftDuplicateViewModel", "GiftPanelSubTitle = FLAME DICE");
             guest.Send("log info");
             foreach (var user in new[] { GuestId, GuestId + 1 })
             {
