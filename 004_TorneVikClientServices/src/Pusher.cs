@@ -11,7 +11,8 @@ namespace TorneVik.Client.Services
     /// </summary>
     class Pusher
     {
-        private const string Host = "ws.pusherapp.com";
+        // The push service's address; the PUSHER_URL setting (environment) names another, e.g. ws://127.0.0.1:5080.
+        private static readonly string Address = Environment.GetEnvironmentVariable("PUSHER_URL") ?? "wss://ws.pusherapp.com:443";
         private const string PrivateChannelPrefix = "private-";
         private const string SubscriptionSucceededEvent = "pusher_internal:subscription_succeeded";
 
@@ -25,6 +26,13 @@ namespace TorneVik.Client.Services
         public Pusher(IAuthorizer authorizer)
         {
             _authorizer = authorizer;
+            // Channels are joined on the main thread, where the service raises the state change, since joining asks
+            // the server for signatures.
+            DomainEvents.RegisterDomainEventHandler<PusherConnectionStateDomainEvent>(evt =>
+            {
+                if (evt.State == ConnectionState.Connected)
+                    SubscribeAll();
+            });
         }
 
         public event ConnectionStateChangedEventHandler ConnectionStateChanged;
@@ -37,13 +45,12 @@ namespace TorneVik.Client.Services
         public void Connect(string appKey)
         {
             Disconnect();
-            _connection = new Connection(string.Format("wss://{0}:443/app/{1}?protocol=7&client=unity&version=1.0", Host, appKey));
+            _connection = new Connection(string.Format("{0}/app/{1}?protocol=7&client=unity&version=1.0", Address.TrimEnd('/'), appKey));
             _connection.ConnectionStateChanged += (sender, state) =>
             {
                 if (ConnectionStateChanged != null)
                     ConnectionStateChanged(this, state);
             };
-            _connection.Connected += sender => SubscribeAll();
             _connection.MessageRecieved += (sender, evt) => OnMessage(evt);
             _connection.Error += (sender, error) => Logger.Warn("Pusher error {0}: {1}", error.ErrorCode, error.Message);
             _connection.ConnectAsync();

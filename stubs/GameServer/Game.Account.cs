@@ -131,12 +131,14 @@ namespace GameServer
             };
         }
 
-        // The push and Facebook tokens in the OpenRequest aren't used: the server sends no notifications.
+        // The device's push token, the realtime key and an app update are filled in by OpenDevice (Game.System.cs).
         private object Open(Call call)
         {
             var account = call.Account;
             account.LastLoginDate = DateTime.UtcNow;
-            return new OpenResponse { User = new UserDto { Id = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = account.Picture } };
+            var response = new OpenResponse { User = new UserDto { Id = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = account.Picture } };
+            OpenDevice(call, response);
+            return response;
         }
 
         // The picture is kept as it came (a JPEG); its links name it by the account and the number of its upload.
