@@ -62,7 +62,7 @@ public class RematchBuddyListCellViewModel : ViewModel
 
     private InvitableFriendDto _invitableFriendInfo
     {
-        get { return ((InvitableFriendDto)_rawInfo); }
+        get { return _rawInfo as InvitableFriendDto; }
     }
     
     private BuddyListItem _buddyInfo

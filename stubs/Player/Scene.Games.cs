@@ -45,33 +45,49 @@ namespace Player
                     uxv5.FeaturePrefabs.Add(new InstantiateIfFeature.PrefabResource { prefabPath = "ApplicationRoot" });
                 });
             });
-            Screen<CreateGameViewModel>(false);
+            Screen<CreateGameViewModel>(false, Slides);
             Prewarmed<NewGameOverlayViewModel>(overlay => Dialogs(overlay, "_onboardingNewGameOverlayView"));
             views.RematchBuddyView = Screen<RematchBuddyViewModel>(false, rematch =>
             {
+                Slides(rematch);
                 Serialize(rematch, "_headerViewModelPrefab", Template(typeof(RematchBuddyHeaderViewModel).Name, typeof(RematchBuddyHeaderViewModel)).GetComponent<RematchBuddyHeaderViewModel>());
                 MixedCells(rematch, "RematchBuddiesList", typeof(RematchBuddyListCellViewModel), typeof(RematchBuddyHeaderViewModel));
             });
             Screen<BuddiesViewModel>(false, buddies =>
             {
+                Slides(buddies);
                 Serialize(buddies, "_isIsolated", true);
                 Cells<BuddyCellViewModel>(buddies, "BuddiesList");
             });
-            Screen<InviteBuddiesViewModel>(false, invite => Cells<InviteCellViewModel>(invite, "RecommendedBuddies"));
+            Screen<InviteBuddiesViewModel>(false, invite =>
+            {
+                Slides(invite);
+                Cells<InviteCellViewModel>(invite, "RecommendedBuddies");
+            });
             views.StatsView = Screen<StatsHeaderViewModel>(false, stats =>
             {
+                Slides(stats);
                 Child<SubMenuHeaderViewModel>(stats);
                 Cells<StatsHeaderCellViewModel>(stats, "StatsHeaders");
                 Child<PlayerStatsViewModel>(stats);
                 Child<PVPStatsViewModel>(stats);
             });
-            Screen<ComplimentPopupViewModel>(false, compliment => Dialogs(compliment, "_detailedCell"));
+            Screen<ComplimentPopupViewModel>(false, compliment =>
+            {
+                Slides(compliment);
+                Dialogs(compliment, "_detailedCell");
+            });
             Screen<EndOfTurnOverlayPvpViewModel>(false, overlay => Cells<NextGameCellViewModel>(overlay, "YourTurnGames"));
             Screen<PVPGameConsequenceViewModel>(true);
             Screen<ContextualPromptAlertViewModel>(true);
-            SceneOf<SearchBuddyUsernameViewModel>(search => Input(search, "UsernameToSearchFor"));
+            SceneOf<SearchBuddyUsernameViewModel>(search =>
+            {
+                Slides(search);
+                Input(search, "UsernameToSearchFor");
+            });
             SceneOf<ChatViewModel>(chat =>
             {
+                Slides(chat);
                 Cells<ChatContentViewModel>(chat, "Messages");
                 var input = Child<TMP_InputField>(chat, "UserMessage", false);
                 input.gameObject.AddComponent<InputFieldBinding>().propertyName = "UserMessage";
@@ -126,6 +142,12 @@ namespace Player
                 var cell = Cells<GameCellViewModel>(scroll.content, list);
                 Serialize(cell.GetComponent<GameCellViewModel>(), "_isFinishedGame", list == "FinishedGames");
             }
+        }
+
+        // A screen that slides in and out, as those pushed on the view stack do.
+        private static void Slides(ViewModel screen)
+        {
+            screen.gameObject.AddComponent<SlideSegue>();
         }
 
         // A plain area of a view, as a button or a list's content is.
@@ -205,6 +227,7 @@ namespace Player
         // dice and the opponent's.
         private static void Gameboard(PVPGameboardSingleScreenViewModel board)
         {
+            Slides(board);
             Serialize(board, "_dieSkin", new DieSkinHolder());
             board.useSegueOnlyWhenActive = new ActiveBinding[0];
             var categories = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };
@@ -219,6 +242,22 @@ namespace Player
             }
             Child<PlayerRollsViewModel>(board, dice => Serialize(dice, "_isDevicePlayer", true), "PlayerDice");
             Child<PlayerRollsViewModel>(board, "OpponentDice");
+        }
+    }
+}
+namespace Player
+{
+    public static partial class Scene
+    {
+        [CommandHandler(Name = "dbgstack")]
+        private static void DbgStack()
+        {
+            var b = CommonServiceFactory.GetService<PVPGameBoardViewModel>();
+            Debug.Log("DBG board transitioning=" + b.IsTransitioning + " active=" + b.gameObject.activeInHierarchy + " visible=" + b.IsVisible);
+            foreach (var vm in UnityEngine.Object.FindObjectsOfType<ViewModel>().Where(v => v.IsTransitioning || v == CommonServiceFactory.GetService<RootViewStack>().Current))
+            {
+                Debug.Log("DBG " + vm.GetType().Name + " transitioning=" + vm.IsTransitioning + " inh=" + vm.IsTransitioningInHierarchy + " active=" + vm.gameObject.activeInHierarchy);
+            }
         }
     }
 }
