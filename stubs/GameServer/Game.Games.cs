@@ -534,24 +534,31 @@ namespace GameServer
             return used;
         }
 
-        // The other players, most recently seen first: those played before as buddies, the others as smart matches,
-        // and the day's match (an advertised player, as the client reads it).
+        // The other players, most recently seen first, as smart matches; and the day's match again, as the advertised
+        // player that the client takes for it, with its reward.
         private object SuggestedUsers(Call call)
         {
-            var buddies = new HashSet<int>(Buddies(call.Account).Select(b => b.Id));
             var matchOfTheDay = MatchOfTheDay(call.Account);
-            return new SuggestedUsersResponse
+            var users = _accounts.Where(a => a != call.Account).OrderByDescending(a => a.LastLoginDate).Take(20).Select(a => Suggested(a, SuggestedUserType.SmartMatch)).ToList();
+            if (matchOfTheDay != null)
             {
-                SuggestedUsers = _accounts.Where(a => a != call.Account).OrderByDescending(a => a.LastLoginDate).Take(20).Select(a => new SuggestedUser
-                {
-                    Id = a.Id,
-                    Name = a.Name,
-                    DisplayName = a.DisplayName,
-                    LastLoginDate = a.LastLoginDate,
-                    Type = a == matchOfTheDay ? SuggestedUserType.AdvertisedPlayer : buddies.Contains(a.Id) ? SuggestedUserType.InGameBuddies : SuggestedUserType.SmartMatch,
-                    Incentives = a == matchOfTheDay ? _catalog.Get<GamesSettings>("games.settings").MatchOfTheDayIncentives : null
-                }).ToList(),
-                NextRefresh = DateTime.UtcNow.AddHours(1)
+                var advertised = Suggested(matchOfTheDay, SuggestedUserType.AdvertisedPlayer);
+                advertised.Incentives = _catalog.Get<GamesSettings>("games.settings").MatchOfTheDayIncentives;
+                users.Add(advertised);
+            }
+            return new SuggestedUsersResponse { SuggestedUsers = users, NextRefresh = DateTime.UtcNow.AddHours(1) };
+        }
+
+        private SuggestedUser Suggested(Account account, SuggestedUserType type)
+        {
+            return new SuggestedUser
+            {
+                Id = account.Id,
+                Name = account.Name,
+                DisplayName = account.DisplayName,
+                LastLoginDate = account.LastLoginDate,
+                StarLevel = Level(account),
+                Type = type
             };
         }
 

@@ -20,9 +20,9 @@ namespace Player
     {
         // The main menu, with its header, its lists of games and its cells for a suggested match, the match of the
         // day and suggested opponents, assigned on Views; with DiceUXV5 on, the application root is put in it. The
-        // new-game screens, the rematch lists, the invite list, the stats screen and the compliment popup, docked; the
-        // end-of-turn overlay and the game's result over the gameboard; the alert of the gameboard's prompts (it
-        // hides itself). The images and colours that boards and cells look up.
+        // new-game screens, the rematch lists, the invite list, the stats screen, the compliment popup and the prompt
+        // for what the user lacks, docked; the end-of-turn overlay and the game's result over the gameboard; the alert
+        // of the gameboard's prompts (it hides itself). The images and colours that boards and cells look up.
         private static void GamesScreens()
         {
             var views = CommonServiceFactory.GetService<Views>();
@@ -79,6 +79,7 @@ namespace Player
             });
             Screen<EndOfTurnOverlayPvpViewModel>(false, overlay => Cells<NextGameCellViewModel>(overlay, "YourTurnGames"));
             Screen<PVPGameConsequenceViewModel>(true);
+            Screen<InsufficientInventoryViewModel>(false, Slides);
             Screen<ContextualPromptAlertViewModel>(true);
             SceneOf<SearchBuddyUsernameViewModel>(search =>
             {
