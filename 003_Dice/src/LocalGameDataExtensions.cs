@@ -122,6 +122,9 @@ public static class LocalGameDataExtensions
 		var user = CommonServiceFactory.GetService<UserService>().User;
 		var player1 = new PlayerDto { UserId = user.Id, Name = user.Name, DisplayName = user.DisplayName, Score = localGameData.player1Score, LastRoll = localGameData.player1LastRoll, State = ClientGameState.Initial() };
 		var player2 = new PlayerDto { UserId = -1, Name = summary.OpponentName, DisplayName = summary.OpponentDisplayName, Score = localGameData.player2Score, LastRoll = localGameData.player2LastRoll, State = ClientGameState.Initial() };
+		// Each seat draws its dice on this device, as the board draws them again after each turn.
+		player1.RolledDice = DrawDice();
+		player2.RolledDice = DrawDice();
 		player1.State.GameBoard = localGameData.player1Gameboard;
 		player1.State.TurnCount = player1TurnCount;
 		player2.State.GameBoard = localGameData.player2Gameboard;
@@ -140,6 +143,19 @@ public static class LocalGameDataExtensions
 		});
 		game.SetLocalStatus(true);
 		return game;
+	}
+
+	/// <summary>
+	/// A turn's dice: three rolls of five.
+	/// </summary>
+	static int[] DrawDice()
+	{
+		var dice = new int[15];
+		for (int i = 0; i < dice.Length; i++)
+		{
+			dice[i] = UnityEngine.Random.Range(1, 7);
+		}
+		return dice;
 	}
 
     /// <summary>
