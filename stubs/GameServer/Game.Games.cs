@@ -191,7 +191,8 @@ namespace GameServer
                 StateVersion = 0,
                 RolledDice = Roll(),
                 GameBonusRollCount = _catalog.Get<GamesSettings>("games.settings").BonusRollsPerGame,
-                Level = 1
+                Level = Level(account),
+                EquippedVanityItems = new EquippedVanityItems { Items = new Dictionary<string, string> { { "VanityDice", "VanityDice.Classic" }, { "VanityFrames", "VanityFrames.Classic" } } }
             };
         }
 

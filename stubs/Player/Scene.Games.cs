@@ -246,19 +246,3 @@ namespace Player
         }
     }
 }
-namespace Player
-{
-    public static partial class Scene
-    {
-        [CommandHandler(Name = "dbgstack")]
-        private static void DbgStack()
-        {
-            var b = CommonServiceFactory.GetService<PVPGameBoardViewModel>();
-            Debug.Log("DBG board transitioning=" + b.IsTransitioning + " active=" + b.gameObject.activeInHierarchy + " visible=" + b.IsVisible);
-            foreach (var vm in UnityEngine.Object.FindObjectsOfType<ViewModel>().Where(v => v.IsTransitioning || v == CommonServiceFactory.GetService<RootViewStack>().Current))
-            {
-                Debug.Log("DBG " + vm.GetType().Name + " transitioning=" + vm.IsTransitioning + " inh=" + vm.IsTransitioningInHierarchy + " active=" + vm.gameObject.activeInHierarchy);
-            }
-        }
-    }
-}
