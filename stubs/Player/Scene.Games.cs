@@ -46,7 +46,8 @@ namespace Player
                 });
             });
             Screen<CreateGameViewModel>(false, Slides);
-            Prewarmed<NewGameOverlayViewModel>(overlay => Dialogs(overlay, "_onboardingNewGameOverlayView"));
+            // The new-game overlay starts shown and hides itself once it has started.
+            Screen<NewGameOverlayViewModel>(true, overlay => Dialogs(overlay, "_onboardingNewGameOverlayView"));
             views.RematchBuddyView = Screen<RematchBuddyViewModel>(false, rematch =>
             {
                 Slides(rematch);

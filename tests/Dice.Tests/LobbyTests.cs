@@ -1,0 +1,305 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace Dice.Tests
+{
+    // One server (DiceUXV5, RecurringChallenges) and two guests who have left onboarding, shared by the lobby and play
+    // tests; each test starts its own games.
+    public sealed class TwoPlayers : IDisposable
+    {
+        public const string Board = "PVPGameboardSingleScreenViewModel";
+
+        public readonly Harness Harness = new Harness("DiceUXV5", "RecurringChallenges");
+        public readonly Player One;
+        public readonly Player Two;
+
+        public TwoPlayers()
+        {
+            One = Harness.Guest();
+            Two = Harness.Guest();
+            foreach (var player in new[] { One, Two })
+            {
+                player.Send("completeOnboarding");
+                ClearAlerts(player);
+            }
+        }
+
+        // A property of what "look" prints for the view, or null.
+        public static string Prop(string look, string name)
+        {
+            var match = Regex.Match(look, "^  " + name + " = (.*)$", RegexOptions.Multiline);
+            return match.Success ? match.Groups[1].Value : null;
+        }
+
+        public static string Top(Player player)
+        {
+            return player.Look().Split('\n')[0];
+        }
+
+        // What "look <view>" prints, or "Nothing shown" while the view isn't.
+        public static string LookAt(Player player, string view)
+        {
+            var from = player.Log.Length;
+            player.Send("look " + view);
+            player.Until(() => player.Log.IndexOf("== ", from, StringComparison.Ordinal) >= 0 || player.Log.IndexOf("Nothing shown", from, StringComparison.Ordinal) >= 0, "look " + view, 10);
+            Thread.Sleep(300);
+            return player.Log.Substring(from);
+        }
+
+        // Until the view shows the text.
+        public static void Shows(Player player, string view, string text)
+        {
+            player.Until(() => LookAt(player, view).Contains(text), text + " on " + view);
+        }
+
+        // Back to the main menu, closing what is open.
+        public static void Home(Player player)
+        {
+            for (var i = 0; i < 8; i++)
+            {
+                ClearAlerts(player);
+                var top = Top(player).Split(' ')[1];
+                if (top == "MainMenuViewModel")
+                {
+                    return;
+                }
+                player.Send("tap " + top + " " + (top == "ChatViewModel" ? "CloseChat" : "NavigateBack"));
+                Thread.Sleep(1000);
+            }
+        }
+
+        // Taps the alerts away, whatever they say; gives the last one seen.
+        public static string ClearAlerts(Player player, string until = null)
+        {
+            string last = null;
+            for (var i = 0; i < 30; i++)
+            {
+                var look = player.Look();
+                var at = look.IndexOf("== AlertViewModel", StringComparison.Ordinal);
+                var prompt = look.IndexOf("== ContextualPromptAlertViewModel", StringComparison.Ordinal);
+                if (at < 0 && prompt < 0)
+                {
+                    return last;
+                }
+                last = look.Substring(Math.Max(at, prompt));
+                if (until != null && last.Contains(until))
+                {
+                    return last;
+                }
+                player.Send("tap " + (prompt >= 0 ? "ContextualPromptAlertViewModel" : "AlertViewModel") + " Accept");
+                Thread.Sleep(400);
+            }
+            return last;
+        }
+
+        // Shows the screen that the tap opens, as the top of the view stack.
+        public static void Open(Player player, string view, string command, string screen, string argument = null)
+        {
+            player.Tap(view, command, argument);
+            player.Until(() => Top(player).StartsWith("== " + screen), screen);
+        }
+
+        public static void Leave(Player player)
+        {
+            Home(player);
+            player.Until(() => Top(player).StartsWith("== MainMenuViewModel"), "the main menu");
+        }
+
+        // A new random game of the first player, shown on his board; gives its id.
+        public string NewGame()
+        {
+            Leave(One);
+            One.Send("deeplink dice://game/random/start");
+            One.Until(() => Top(One).StartsWith("== " + Board), "the gameboard");
+            return One.Until("GameId:", "loggameinfo").Substring(7).Split('\n')[0].Trim();
+        }
+
+        // Waits for the player's turn (downloading the game), rolls three times holding the first die, plays the
+        // category and submits; the turn passes.
+        public static void Turn(Player player, string category)
+        {
+            player.Until(() =>
+            {
+                if (Prop(player.Look(Board), "IsPlayerTurn") == "True")
+                {
+                    return true;
+                }
+                player.Send("downloadgame");
+                Thread.Sleep(500);
+                return false;
+            }, "the turn of " + category, 60);
+            Roll(player, 3);
+            player.Tap("GameBoardCellViewModel:(" + category + ")", "PlayDice");
+            player.Tap("GameBoardCellViewModel:(" + category + ")", "Submit");
+            player.Until(() => Prop(player.Look(Board), "IsPlayerTurn") == "False", "the turn submitted");
+        }
+
+        public static void Roll(Player player, int times)
+        {
+            for (var i = 0; i < times; i++)
+            {
+                player.Tap(Board, "Roll");
+                Thread.Sleep(300);
+                if (i == 0)
+                {
+                    player.Tap(Board, "ToggleDieHeld", "0");
+                }
+            }
+        }
+
+        // The second player opens the game and answers the challenge.
+        public void Challenged(string id, string answer)
+        {
+            Leave(Two);
+            Two.Send("loadpvpgame " + id);
+            Assert.Contains("has challenged you", ClearAlerts(Two, "Challenge!"));
+            Two.Tap("AlertViewModel", answer);
+        }
+
+        public void Dispose()
+        {
+            Harness.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Games")]
+    public class GamesCollection : ICollectionFixture<TwoPlayers>
+    {
+    }
+
+    // Jobs 14-23: the games list, tabs, and starting a PvP game, from the Player against the server stand-in.
+    [Collection("Games")]
+    public class LobbyTests
+    {
+        private readonly TwoPlayers _players;
+        private readonly Player _one;
+        private readonly Player _two;
+
+        public LobbyTests(TwoPlayers players)
+        {
+            _players = players;
+            _one = players.One;
+            _two = players.Two;
+        }
+
+        // The challenged player pulls his lobby to refresh it: the game shows among the challenges, and logallgames
+        // prints it; the old menu's Edit shows the delete buttons; a view without a list can't be pulled.
+        [Fact]
+        public void GamesListRefreshesAndPrints()
+        {
+            var id = _players.NewGame();
+            TwoPlayers.Turn(_one, "Chance");
+            _two.Until(() =>
+            {
+                _two.Send("pull TurnsModuleViewModel");
+                return TwoPlayers.LookAt(_two, "TurnsModuleViewModel").Contains("GameId=" + id);
+            }, "the game in the lobby");
+            Assert.Contains("ShowUnacceptedGames = True", TwoPlayers.LookAt(_two, "TurnsModuleViewModel"));
+            Assert.StartsWith("GameId=" + id + " OpponentName=Player1", _two.Until("GameId=" + id, "logallgames"));
+            _two.Tap("MainMenuViewModel", "ToggleEdit");
+            Assert.Contains("ShowDelete = True", TwoPlayers.LookAt(_two, "MainMenuViewModel"));
+            _two.Until("Nothing to pull", "pull HeaderViewModel");
+        }
+
+        // Tabs change the page, by tap and by deep link; the header opens the stats screen and its own header closes
+        // it.
+        [Fact]
+        public void TabsAndHeaderOpenTheirScreens()
+        {
+            TwoPlayers.Leave(_one);
+            _one.Tap("ApplicationRootViewModel", "OpenGoals");
+            TwoPlayers.Shows(_one, "ApplicationRootViewModel", "ActivePage = Goals");
+            _one.Send("deeplink dice://game/buddies");
+            TwoPlayers.Shows(_one, "ApplicationRootViewModel", "ActivePage = Buddies");
+            _one.Send("deeplink dice://game/home");
+            TwoPlayers.Shows(_one, "ApplicationRootViewModel", "ActivePage = MainLobby");
+            TwoPlayers.Open(_one, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
+            TwoPlayers.Open(_one, "SubMenuHeaderViewModel", "NavigateBack", "MainMenuViewModel");
+        }
+
+        // A new user's first random game asks for a bot, which the server refuses as the code expects; the next finds
+        // the other account, the user's turn first. Then the rematch list holds him, and its cell starts a game.
+        [Fact]
+        public void RandomOpponentThenRematchList()
+        {
+            TwoPlayers.Leave(_two);
+            TwoPlayers.Open(_two, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
+            _two.Tap("CreateGameViewModel", "PlayWithNewBuddy");
+            Assert.Contains("error while creating your game", TwoPlayers.ClearAlerts(_two, "Sorry!"));
+            TwoPlayers.ClearAlerts(_two);
+            _two.Tap("CreateGameViewModel", "PlayWithNewBuddy");
+            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            var board = _two.Look(TwoPlayers.Board);
+            Assert.Contains("IsPlayerTurn = True", board);
+            Assert.Contains("OpponentName = Player1", board);
+            Assert.Contains("POST /games/random -> Error 4003", _players.Harness.ServerLog);
+
+            TwoPlayers.Leave(_two);
+            TwoPlayers.Open(_two, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
+            TwoPlayers.Open(_two, "CreateGameViewModel", "PlayRematch", "RematchBuddyViewModel");
+            TwoPlayers.Shows(_two, "RematchBuddyListCellViewModel", "PlayerName = Player1");
+            TwoPlayers.Open(_two, "RematchBuddyListCellViewModel", "PlayBuddy", TwoPlayers.Board);
+            Assert.Contains("OpponentName = Player1", _two.Look(TwoPlayers.Board));
+        }
+
+        // A typed username finds the account; an unknown name and one's own come back as the code's messages.
+        [Fact]
+        public void ByUsername()
+        {
+            TwoPlayers.Leave(_one);
+            _one.Tap("HeaderViewModel", "ShowNewGame");
+            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "ShowUsernamePrompt", "SearchBuddyUsernameViewModel");
+            foreach (var name in new[] { "Nobody", "Player1" })
+            {
+                _one.Type("SearchBuddyUsernameViewModel", "UsernameToSearchFor", name);
+                _one.Tap("SearchBuddyUsernameViewModel", "SearchForBuddy");
+                Assert.Contains(name == "Nobody" ? "could not find a user named: Nobody" : "cannot start a game with yourself", TwoPlayers.ClearAlerts(_one, "OK"));
+                TwoPlayers.ClearAlerts(_one);
+            }
+            _one.Type("SearchBuddyUsernameViewModel", "UsernameToSearchFor", "Player2");
+            _one.Tap("SearchBuddyUsernameViewModel", "SearchForBuddy");
+            _one.Until(() => TwoPlayers.Top(_one).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            Assert.Contains("OpponentName = Player2", _one.Look(TwoPlayers.Board));
+        }
+
+        // The deck of suggested games plays its card, and the match of the day starts a game with the account the
+        // server picked, its reward shown.
+        [Fact]
+        public void SuggestedOpponentAndMatchOfTheDay()
+        {
+            TwoPlayers.Leave(_two);
+            TwoPlayers.Shows(_two, "RecommendedGamesModuleViewModel", "OpponentName=Player1");
+            _two.Tap("RecommendedGamesModuleViewModel", "PlayCurrent");
+            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            TwoPlayers.Leave(_two);
+            Assert.Contains("RewardText = Earn 2", TwoPlayers.LookAt(_two, "MatchOfDayViewModel"));
+            _two.Tap("MatchOfDayViewModel", "StartMatchOfTheDayGame");
+            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            Assert.Contains("POST /games/motd -> ok", _players.Harness.ServerLog);
+        }
+
+        // With nobody signed in to Facebook the friends list is empty, and signing in comes back cancelled; a local
+        // game passes the device between two seats.
+        [Fact]
+        public void FacebookInviteAndLocalGame()
+        {
+            TwoPlayers.Leave(_one);
+            _one.Tap("HeaderViewModel", "ShowNewGame");
+            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "ShowInvite", "InviteBuddiesViewModel");
+            Assert.Contains("RecommendedBuddies = [0]", TwoPlayers.LookAt(_one, "InviteBuddiesViewModel"));
+            _one.Tap("InviteBuddiesViewModel", "LoginFacebook");
+            _one.Tap("InviteBuddiesViewModel", "NavigateBack");
+
+            _one.Until(() => TwoPlayers.Top(_one).StartsWith("== MainMenuViewModel"), "the main menu");
+            _one.Tap("HeaderViewModel", "ShowNewGame");
+            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "CreateLocalGame", TwoPlayers.Board);
+            Assert.Contains("IsLocalGame = True", _one.Look(TwoPlayers.Board));
+            TwoPlayers.Roll(_one, 3);
+            _one.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");
+            _one.Tap("GameBoardCellViewModel:(Chance)", "Submit");
+            _one.Until(() => TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "PlayerName") == "Local Match", "the other seat's turn");
+        }
+    }
+}

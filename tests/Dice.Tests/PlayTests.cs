@@ -1,0 +1,164 @@
+using System.Linq;
+using Xunit;
+
+namespace Dice.Tests
+{
+    // Jobs 24-34: playing a PvP game between the two players of the shared server.
+    [Collection("Games")]
+    public class PlayTests
+    {
+        private const string Board = TwoPlayers.Board;
+
+        private readonly TwoPlayers _players;
+        private readonly Player _one;
+        private readonly Player _two;
+
+        public PlayTests(TwoPlayers players)
+        {
+            _players = players;
+            _one = players.One;
+            _two = players.Two;
+        }
+
+        // A whole game: the challenge accepted, thirteen turns each (one out of turn refused), the scores on both
+        // boards as the game's rules add them, the winner the higher score; the result screen shows and clears the
+        // game from the list; the stats count it.
+        [Fact]
+        public void WholeGameEndsWithTheWinnerAndCounts()
+        {
+            var id = _players.NewGame();
+            var categories = new[] { "Chance", "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind" };
+            TwoPlayers.Turn(_one, categories[0]);
+            _players.Challenged(id, "Accept");
+            TwoPlayers.Turn(_two, categories[0]);
+
+            // Out of turn, the board still lets him roll and score, but the server refuses the turn.
+            TwoPlayers.Roll(_two, 3);
+            _two.Tap("GameBoardCellViewModel:(Ones)", "PlayDice");
+            _two.Tap("GameBoardCellViewModel:(Ones)", "Submit");
+            Assert.Contains("error while submitting your turn", TwoPlayers.ClearAlerts(_two, "Unable to Submit Turn"));
+            TwoPlayers.ClearAlerts(_two);
+            Assert.Contains("POST /games/turn -> Error 5002 (409): It is not your turn.", _players.Harness.ServerLog);
+
+            foreach (var category in categories.Skip(1))
+            {
+                TwoPlayers.Turn(_one, category);
+                TwoPlayers.Turn(_two, category);
+            }
+            _one.Until(() =>
+            {
+                _one.Send("downloadgame");
+                return TwoPlayers.Prop(_one.Look(Board), "IsGameOver") == "True";
+            }, "the end of the game");
+            var one = _one.Look(Board);
+            var two = _two.Look(Board);
+            int mine = int.Parse(TwoPlayers.Prop(one, "TotalPlayerScore")), theirs = int.Parse(TwoPlayers.Prop(two, "TotalPlayerScore"));
+            Assert.Equal(mine.ToString(), TwoPlayers.Prop(two, "TotalOpponentScore"));
+            Assert.Contains(mine == theirs ? "Status=Tied" : "WinningPlayerId=" + (mine > theirs ? 1 : 2), one);
+
+            var result = TwoPlayers.LookAt(_two, "PVPGameConsequenceViewModel");
+            Assert.Contains("TotalPlayerScore = " + theirs, result);
+            _two.Until(() => _players.Harness.ServerLog.Contains("DELETE /games/" + id), "the finished game cleared");
+
+            TwoPlayers.Leave(_two);
+            TwoPlayers.Open(_two, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
+            TwoPlayers.Shows(_two, "PlayerStatsViewModel", "HighestScore = " + theirs);
+            Assert.Contains("GET /xp", _players.Harness.ServerLog);
+            TwoPlayers.Open(_two, "SubMenuHeaderViewModel", "NavigateBack", "MainMenuViewModel");
+        }
+
+        // Declining the challenge ends the game for both; the decline shows on the result.
+        [Fact]
+        public void DeclinedChallengeEndsTheGame()
+        {
+            var id = _players.NewGame();
+            TwoPlayers.Turn(_one, "Chance");
+            _players.Challenged(id, "Dismiss");
+            TwoPlayers.Shows(_two, "PVPGameConsequenceViewModel", "DECLINED");
+            _one.Until(() =>
+            {
+                _one.Send("downloadgame");
+                return _one.Look(Board).Contains("Status=Rejected");
+            }, "the decline on the other board");
+        }
+
+        // A triple replay paid in bonus rolls draws the turn again; with too few, the code's prompt for what is lacking.
+        // Without bonus rolls the board offers to buy them, and no video fills.
+        [Fact]
+        public void TripleReplayAndBonusRolls()
+        {
+            _players.NewGame();
+            TwoPlayers.Roll(_one, 3);
+            var board = _one.Look(Board);
+            Assert.Equal("BuyPlay", TwoPlayers.Prop(board, "RollState"));
+            Assert.Equal("False", TwoPlayers.Prop(board, "IsIncentivizedVideoAvailable"));
+            _one.Tap(Board, "WatchVideo");
+
+            _one.Send("credit BonusRoll 3");
+            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "HaveBonusRolls") == "True", "the bonus rolls");
+            _one.Tap(Board, "Roll");
+            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "ShowTripleReplayButton") == "True", "the triple replay");
+            _one.Tap(Board, "Roll");
+            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "CurrentRollSequenceNumber") == "-1", "the turn drawn again");
+            Assert.Contains("/do-over -> ok", _players.Harness.ServerLog);
+
+            _one.Send("credit BonusRoll 2");
+            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "HaveBonusRolls") == "True", "the bonus rolls");
+            TwoPlayers.Roll(_one, 4);
+            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "ShowTripleReplayButton") == "True", "the triple replay");
+            _one.Tap(Board, "Roll");
+            TwoPlayers.Shows(_one, "InsufficientInventoryViewModel", "You need an additional 1");
+        }
+
+        // A forfeit ends the game and the other player wins; a nudge before the opponent has let a day go by is refused
+        // and the code says so.
+        [Fact]
+        public void ForfeitAndNudge()
+        {
+            var id = _players.NewGame();
+            TwoPlayers.Turn(_one, "Chance");
+            TwoPlayers.Leave(_one);
+            _one.Until(() =>
+            {
+                _one.Send("pull TurnsModuleViewModel");
+                return TwoPlayers.LookAt(_one, "TurnsModuleViewModel").Contains("GameId=" + id);
+            }, "the game in the list");
+            Assert.Contains("ShowNudge = False", TwoPlayers.LookAt(_one, "GameCellViewModel:Player2"));
+            _one.Tap("GameCellViewModel:Player2", "NudgeUser");
+            Assert.Contains("problem nudging", TwoPlayers.ClearAlerts(_one, "Nudge Failed"));
+            TwoPlayers.ClearAlerts(_one);
+
+            _players.Challenged(id, "Accept");
+            _two.Until(() => TwoPlayers.Prop(_two.Look(Board), "IsPlayerTurn") == "True", "his turn");
+            _two.Tap(Board, "ForfeitButton");
+            TwoPlayers.ClearAlerts(_two, "Forfeiting");
+            _two.Tap("AlertViewModel", "Accept");
+            _two.Until(() => _two.Look(Board).Contains("Status=Resigned"), "the forfeit");
+            Assert.Contains("WinningPlayerId=1", _two.Look(Board));
+        }
+
+        // A chat line reaches the other player; an empty one is not sent; clearing empties the chat.
+        [Fact]
+        public void ChatReachesTheOtherPlayer()
+        {
+            var id = _players.NewGame();
+            _one.Tap(Board, "OpenChat");
+            _one.Until(() => TwoPlayers.Top(_one).StartsWith("== ChatViewModel"), "the chat");
+            _one.Type("ChatViewModel", "UserMessage", "Good luck");
+            _one.Tap("ChatViewModel", "Send");
+            _one.Tap("ChatViewModel", "Send");
+            _one.Until(() => _players.Harness.ServerLog.Contains("POST /messages/" + id), "the message sent");
+            TwoPlayers.Open(_one, "ChatViewModel", "CloseChat", Board);
+
+            TwoPlayers.Leave(_two);
+            _two.Send("loadpvpgame " + id);
+            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + Board), "the gameboard");
+            _two.Tap(Board, "OpenChat");
+            TwoPlayers.Shows(_two, "ChatViewModel", "Text=Good luck");
+            Assert.Single(_players.Harness.ServerLog.Split('\n').Where(line => line.Contains("POST /messages/" + id)));
+            _two.Tap("ChatViewModel", "ClearMessages");
+            TwoPlayers.Shows(_two, "ChatViewModel", "Messages = [0]");
+            _two.Tap("ChatViewModel", "CloseChat");
+        }
+    }
+}
