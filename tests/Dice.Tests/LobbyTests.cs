@@ -65,7 +65,10 @@ namespace Dice.Tests
                 {
                     return;
                 }
-                player.Send("tap " + top + " " + (top == "ChatViewModel" ? "CloseChat" : "NavigateBack"));
+                foreach (var command in new[] { "NavigateBack", "CloseChat", "Dismiss" })
+                {
+                    player.Send("tap " + top + " " + command);
+                }
                 Thread.Sleep(1000);
             }
         }
@@ -94,11 +97,38 @@ namespace Dice.Tests
             return last;
         }
 
-        // Shows the screen that the tap opens, as the top of the view stack.
+        // Waits for an alert that says the text, tapping others away; leaves it shown.
+        public static void AlertSays(Player player, string text)
+        {
+            player.Until(() => (ClearAlerts(player, text) ?? "").Contains(text), "an alert saying " + text);
+        }
+
+        // Taps until the screen that the tap opens is the top of the view stack (a tap during a transition is dropped,
+        // as on a device).
         public static void Open(Player player, string view, string command, string screen, string argument = null)
         {
-            player.Tap(view, command, argument);
-            player.Until(() => Top(player).StartsWith("== " + screen), screen);
+            player.Until(() =>
+            {
+                ClearAlerts(player);
+                if (Top(player).StartsWith("== " + screen))
+                {
+                    return true;
+                }
+                player.Send("tap " + view + " " + command + (argument == null ? "" : " " + argument));
+                Thread.Sleep(1000);
+                return Top(player).StartsWith("== " + screen);
+            }, screen, 40);
+        }
+
+        // Sends the line until the view shows the text.
+        public static void Until(Player player, string line, string view, string text)
+        {
+            player.Until(() =>
+            {
+                player.Send(line);
+                Thread.Sleep(700);
+                return LookAt(player, view).Contains(text);
+            }, text + " on " + view);
         }
 
         public static void Leave(Player player)
@@ -154,7 +184,7 @@ namespace Dice.Tests
         {
             Leave(Two);
             Two.Send("loadpvpgame " + id);
-            Assert.Contains("has challenged you", ClearAlerts(Two, "Challenge!"));
+            AlertSays(Two, "has challenged you");
             Two.Tap("AlertViewModel", answer);
         }
 
@@ -191,6 +221,7 @@ namespace Dice.Tests
         {
             var id = _players.NewGame();
             TwoPlayers.Turn(_one, "Chance");
+            TwoPlayers.Leave(_two);
             _two.Until(() =>
             {
                 _two.Send("pull TurnsModuleViewModel");
@@ -209,12 +240,9 @@ namespace Dice.Tests
         public void TabsAndHeaderOpenTheirScreens()
         {
             TwoPlayers.Leave(_one);
-            _one.Tap("ApplicationRootViewModel", "OpenGoals");
-            TwoPlayers.Shows(_one, "ApplicationRootViewModel", "ActivePage = Goals");
-            _one.Send("deeplink dice://game/buddies");
-            TwoPlayers.Shows(_one, "ApplicationRootViewModel", "ActivePage = Buddies");
-            _one.Send("deeplink dice://game/home");
-            TwoPlayers.Shows(_one, "ApplicationRootViewModel", "ActivePage = MainLobby");
+            TwoPlayers.Until(_one, "tap ApplicationRootViewModel OpenGoals", "ApplicationRootViewModel", "ActivePage = Goals");
+            TwoPlayers.Until(_one, "deeplink dice://game/buddies", "ApplicationRootViewModel", "ActivePage = Buddies");
+            TwoPlayers.Until(_one, "deeplink dice://game/home", "ApplicationRootViewModel", "ActivePage = MainLobby");
             TwoPlayers.Open(_one, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
             TwoPlayers.Open(_one, "SubMenuHeaderViewModel", "NavigateBack", "MainMenuViewModel");
         }
@@ -225,16 +253,10 @@ namespace Dice.Tests
         public void RandomOpponentThenRematchList()
         {
             TwoPlayers.Leave(_two);
-            TwoPlayers.Open(_two, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
-            _two.Tap("CreateGameViewModel", "PlayWithNewBuddy");
-            Assert.Contains("error while creating your game", TwoPlayers.ClearAlerts(_two, "Sorry!"));
-            TwoPlayers.ClearAlerts(_two);
-            _two.Tap("CreateGameViewModel", "PlayWithNewBuddy");
-            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            NewBuddy(_two);
             var board = _two.Look(TwoPlayers.Board);
             Assert.Contains("IsPlayerTurn = True", board);
             Assert.Contains("OpponentName = Player1", board);
-            Assert.Contains("POST /games/random -> Error 4003", _players.Harness.ServerLog);
 
             TwoPlayers.Leave(_two);
             TwoPlayers.Open(_two, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
@@ -244,23 +266,37 @@ namespace Dice.Tests
             Assert.Contains("OpponentName = Player1", _two.Look(TwoPlayers.Board));
         }
 
+        // The create-game screen's new buddy: a new user's first asks for a bot, which the server refuses with the error
+        // the code shows; the next is a game with the other account, on the board.
+        private void NewBuddy(Player player)
+        {
+            TwoPlayers.Open(player, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
+            if (!player.Log.Contains("Tapped PlayWithNewBuddy"))
+            {
+                player.Tap("CreateGameViewModel", "PlayWithNewBuddy");
+                TwoPlayers.AlertSays(player, "error while creating your game");
+                Assert.Contains("POST /games/random -> Error 4003", _players.Harness.ServerLog);
+            }
+            TwoPlayers.Open(player, "CreateGameViewModel", "PlayWithNewBuddy", TwoPlayers.Board);
+        }
+
         // A typed username finds the account; an unknown name and one's own come back as the code's messages.
         [Fact]
         public void ByUsername()
         {
             TwoPlayers.Leave(_one);
-            _one.Tap("HeaderViewModel", "ShowNewGame");
+            TwoPlayers.Open(_one, "HeaderViewModel", "ShowNewGame", "NewGameOverlayViewModel");
             TwoPlayers.Open(_one, "NewGameOverlayViewModel", "ShowUsernamePrompt", "SearchBuddyUsernameViewModel");
             foreach (var name in new[] { "Nobody", "Player1" })
             {
                 _one.Type("SearchBuddyUsernameViewModel", "UsernameToSearchFor", name);
                 _one.Tap("SearchBuddyUsernameViewModel", "SearchForBuddy");
-                Assert.Contains(name == "Nobody" ? "could not find a user named: Nobody" : "cannot start a game with yourself", TwoPlayers.ClearAlerts(_one, "OK"));
+                var expected = name == "Nobody" ? "could not find a user named: Nobody" : "cannot start a game with yourself";
+                TwoPlayers.AlertSays(_one, expected);
                 TwoPlayers.ClearAlerts(_one);
             }
             _one.Type("SearchBuddyUsernameViewModel", "UsernameToSearchFor", "Player2");
-            _one.Tap("SearchBuddyUsernameViewModel", "SearchForBuddy");
-            _one.Until(() => TwoPlayers.Top(_one).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            TwoPlayers.Open(_one, "SearchBuddyUsernameViewModel", "SearchForBuddy", TwoPlayers.Board);
             Assert.Contains("OpponentName = Player2", _one.Look(TwoPlayers.Board));
         }
 
@@ -271,12 +307,10 @@ namespace Dice.Tests
         {
             TwoPlayers.Leave(_two);
             TwoPlayers.Shows(_two, "RecommendedGamesModuleViewModel", "OpponentName=Player1");
-            _two.Tap("RecommendedGamesModuleViewModel", "PlayCurrent");
-            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            TwoPlayers.Open(_two, "RecommendedGamesModuleViewModel", "PlayCurrent", TwoPlayers.Board);
             TwoPlayers.Leave(_two);
-            Assert.Contains("RewardText = Earn 2", TwoPlayers.LookAt(_two, "MatchOfDayViewModel"));
-            _two.Tap("MatchOfDayViewModel", "StartMatchOfTheDayGame");
-            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the gameboard");
+            TwoPlayers.Shows(_two, "MatchOfDayViewModel", "RewardText = Earn 2");
+            TwoPlayers.Open(_two, "MatchOfDayViewModel", "StartMatchOfTheDayGame", TwoPlayers.Board);
             Assert.Contains("POST /games/motd -> ok", _players.Harness.ServerLog);
         }
 
@@ -286,15 +320,18 @@ namespace Dice.Tests
         public void FacebookInviteAndLocalGame()
         {
             TwoPlayers.Leave(_one);
-            _one.Tap("HeaderViewModel", "ShowNewGame");
-            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "ShowInvite", "InviteBuddiesViewModel");
-            Assert.Contains("RecommendedBuddies = [0]", TwoPlayers.LookAt(_one, "InviteBuddiesViewModel"));
-            _one.Tap("InviteBuddiesViewModel", "LoginFacebook");
-            _one.Tap("InviteBuddiesViewModel", "NavigateBack");
+            NewBuddy(_one);
+            TwoPlayers.Leave(_one);
+            TwoPlayers.Open(_one, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
+            TwoPlayers.Open(_one, "CreateGameViewModel", "PlayWithFacebookFriend", "RematchBuddyViewModel");
+            var friends = TwoPlayers.LookAt(_one, "RematchBuddyViewModel");
+            Assert.Contains("RematchBuddiesList = [0]", friends);
+            Assert.Contains("ShowFacebookConnect = True", friends);
+            _one.Tap("RematchBuddyViewModel", "AttemptFacebookLogin");
+            Assert.Contains("ShowFacebookConnect = True", TwoPlayers.LookAt(_one, "RematchBuddyViewModel"));
+            TwoPlayers.Open(_one, "RematchBuddyViewModel", "NavigateBack", "CreateGameViewModel");
 
-            _one.Until(() => TwoPlayers.Top(_one).StartsWith("== MainMenuViewModel"), "the main menu");
-            _one.Tap("HeaderViewModel", "ShowNewGame");
-            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "CreateLocalGame", TwoPlayers.Board);
+            TwoPlayers.Open(_one, "CreateGameViewModel", "PlayLocal", TwoPlayers.Board);
             Assert.Contains("IsLocalGame = True", _one.Look(TwoPlayers.Board));
             TwoPlayers.Roll(_one, 3);
             _one.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");

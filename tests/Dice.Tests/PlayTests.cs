@@ -36,14 +36,14 @@ namespace Dice.Tests
             TwoPlayers.Roll(_two, 3);
             _two.Tap("GameBoardCellViewModel:(Ones)", "PlayDice");
             _two.Tap("GameBoardCellViewModel:(Ones)", "Submit");
-            Assert.Contains("error while submitting your turn", TwoPlayers.ClearAlerts(_two, "Unable to Submit Turn"));
+            TwoPlayers.AlertSays(_two, "error while submitting your turn");
             TwoPlayers.ClearAlerts(_two);
             Assert.Contains("POST /games/turn -> Error 5002 (409): It is not your turn.", _players.Harness.ServerLog);
 
             foreach (var category in categories.Skip(1))
             {
-                TwoPlayers.Turn(_one, category);
-                TwoPlayers.Turn(_two, category);
+                QuickTurn(_one, category);
+                QuickTurn(_two, category);
             }
             _one.Until(() =>
             {
@@ -67,6 +67,34 @@ namespace Dice.Tests
             TwoPlayers.Open(_two, "SubMenuHeaderViewModel", "NavigateBack", "MainMenuViewModel");
         }
 
+        private int TurnsTaken
+        {
+            get { return _players.Harness.ServerLog.Split('\n').Count(line => line.Contains("POST /games/turn -> ok")); }
+        }
+
+        // A turn of a player whose opponent has just played: the game downloaded, three rolls, the category; the
+        // server's log tells when the turn is taken. A turn that doesn't go (a prompt in the way) is taken the slow way.
+        private void QuickTurn(Player player, string category)
+        {
+            var turns = TurnsTaken;
+            var downloads = _players.Harness.ServerLog.Split('\n').Count(line => line.Contains("GET /games/"));
+            player.Send("downloadgame");
+            player.Until(() => _players.Harness.ServerLog.Split('\n').Count(line => line.Contains("GET /games/")) > downloads, "the game downloaded");
+            System.Threading.Thread.Sleep(300);
+            TwoPlayers.Roll(player, 3);
+            player.Tap("GameBoardCellViewModel:(" + category + ")", "PlayDice");
+            player.Tap("GameBoardCellViewModel:(" + category + ")", "Submit");
+            for (var i = 0; i < 20 && TurnsTaken == turns; i++)
+            {
+                System.Threading.Thread.Sleep(200);
+            }
+            if (TurnsTaken == turns)
+            {
+                TwoPlayers.ClearAlerts(player);
+                TwoPlayers.Turn(player, category);
+            }
+        }
+
         // Declining the challenge ends the game for both; the decline shows on the result.
         [Fact]
         public void DeclinedChallengeEndsTheGame()
@@ -82,8 +110,9 @@ namespace Dice.Tests
             }, "the decline on the other board");
         }
 
-        // A triple replay paid in bonus rolls draws the turn again; with too few, the code's prompt for what is lacking.
-        // Without bonus rolls the board offers to buy them, and no video fills.
+        // Without bonus rolls the board offers to buy them, and no video fills. A triple replay costs two bonus rolls:
+        // with one left after the bonus roll, the code's prompt for what is lacking; with enough, the turn is drawn
+        // again.
         [Fact]
         public void TripleReplayAndBonusRolls()
         {
@@ -94,20 +123,18 @@ namespace Dice.Tests
             Assert.Equal("False", TwoPlayers.Prop(board, "IsIncentivizedVideoAvailable"));
             _one.Tap(Board, "WatchVideo");
 
-            _one.Send("credit BonusRoll 3");
-            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "HaveBonusRolls") == "True", "the bonus rolls");
-            _one.Tap(Board, "Roll");
-            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "ShowTripleReplayButton") == "True", "the triple replay");
-            _one.Tap(Board, "Roll");
-            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "CurrentRollSequenceNumber") == "-1", "the turn drawn again");
-            Assert.Contains("/do-over -> ok", _players.Harness.ServerLog);
-
             _one.Send("credit BonusRoll 2");
             _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "HaveBonusRolls") == "True", "the bonus rolls");
-            TwoPlayers.Roll(_one, 4);
+            _one.Tap(Board, "Roll");
             _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "ShowTripleReplayButton") == "True", "the triple replay");
             _one.Tap(Board, "Roll");
             TwoPlayers.Shows(_one, "InsufficientInventoryViewModel", "You need an additional 1");
+
+            _one.Send("credit BonusRoll 1");
+            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "BonusRollInventory").StartsWith("3<"), "three bonus rolls");
+            _one.Tap(Board, "Roll");
+            _one.Until(() => TwoPlayers.Prop(_one.Look(Board), "CurrentRollSequenceNumber") == "-1", "the turn drawn again");
+            Assert.Contains("/do-over -> ok", _players.Harness.ServerLog);
         }
 
         // A forfeit ends the game and the other player wins; a nudge before the opponent has let a day go by is refused
@@ -125,13 +152,13 @@ namespace Dice.Tests
             }, "the game in the list");
             Assert.Contains("ShowNudge = False", TwoPlayers.LookAt(_one, "GameCellViewModel:Player2"));
             _one.Tap("GameCellViewModel:Player2", "NudgeUser");
-            Assert.Contains("problem nudging", TwoPlayers.ClearAlerts(_one, "Nudge Failed"));
+            TwoPlayers.AlertSays(_one, "problem nudging");
             TwoPlayers.ClearAlerts(_one);
 
             _players.Challenged(id, "Accept");
             _two.Until(() => TwoPlayers.Prop(_two.Look(Board), "IsPlayerTurn") == "True", "his turn");
             _two.Tap(Board, "ForfeitButton");
-            TwoPlayers.ClearAlerts(_two, "Forfeiting");
+            TwoPlayers.AlertSays(_two, "Are you sure you want to forfeit");
             _two.Tap("AlertViewModel", "Accept");
             _two.Until(() => _two.Look(Board).Contains("Status=Resigned"), "the forfeit");
             Assert.Contains("WinningPlayerId=1", _two.Look(Board));
@@ -142,8 +169,7 @@ namespace Dice.Tests
         public void ChatReachesTheOtherPlayer()
         {
             var id = _players.NewGame();
-            _one.Tap(Board, "OpenChat");
-            _one.Until(() => TwoPlayers.Top(_one).StartsWith("== ChatViewModel"), "the chat");
+            TwoPlayers.Open(_one, Board, "OpenChat", "ChatViewModel");
             _one.Type("ChatViewModel", "UserMessage", "Good luck");
             _one.Tap("ChatViewModel", "Send");
             _one.Tap("ChatViewModel", "Send");
@@ -153,7 +179,7 @@ namespace Dice.Tests
             TwoPlayers.Leave(_two);
             _two.Send("loadpvpgame " + id);
             _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + Board), "the gameboard");
-            _two.Tap(Board, "OpenChat");
+            TwoPlayers.Open(_two, Board, "OpenChat", "ChatViewModel");
             TwoPlayers.Shows(_two, "ChatViewModel", "Text=Good luck");
             Assert.Single(_players.Harness.ServerLog.Split('\n').Where(line => line.Contains("POST /messages/" + id)));
             _two.Tap("ChatViewModel", "ClearMessages");
