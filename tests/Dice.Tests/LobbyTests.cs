@@ -228,7 +228,7 @@ namespace Dice.Tests
                 return TwoPlayers.LookAt(_two, "TurnsModuleViewModel").Contains("GameId=" + id);
             }, "the game in the lobby");
             Assert.Contains("ShowUnacceptedGames = True", TwoPlayers.LookAt(_two, "TurnsModuleViewModel"));
-            Assert.StartsWith("GameId=" + id + " OpponentName=Player1", _two.Until("GameId=" + id, "logallgames"));
+            Assert.StartsWith("[GameInfoDto] GameId=" + id + " OpponentName=Player1", _two.Until("[GameInfoDto] GameId=" + id, "logallgames"));
             _two.Tap("MainMenuViewModel", "ToggleEdit");
             Assert.Contains("ShowDelete = True", TwoPlayers.LookAt(_two, "MainMenuViewModel"));
             _two.Until("Nothing to pull", "pull HeaderViewModel");

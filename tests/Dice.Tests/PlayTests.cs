@@ -81,9 +81,17 @@ namespace Dice.Tests
             player.Send("downloadgame");
             player.Until(() => _players.Harness.ServerLog.Split('\n').Count(line => line.Contains("GET /games/")) > downloads, "the game downloaded");
             System.Threading.Thread.Sleep(300);
-            TwoPlayers.Roll(player, 3);
-            player.Tap("GameBoardCellViewModel:(" + category + ")", "PlayDice");
-            player.Tap("GameBoardCellViewModel:(" + category + ")", "Submit");
+            foreach (var line in new[] { "Roll", "ToggleDieHeld 0", "", "Roll", "", "Roll", "" })
+            {
+                if (line == "")
+                {
+                    System.Threading.Thread.Sleep(250);
+                    continue;
+                }
+                player.Send("tap " + Board + " " + line);
+            }
+            player.Send("tap GameBoardCellViewModel:(" + category + ") PlayDice");
+            player.Send("tap GameBoardCellViewModel:(" + category + ") Submit");
             for (var i = 0; i < 20 && TurnsTaken == turns; i++)
             {
                 System.Threading.Thread.Sleep(200);
