@@ -54,7 +54,7 @@ namespace GameServer
                 {
                     var route = game.Routes.FirstOrDefault(r => r.Verb == request.Method.ToString().ToUpperInvariant() && r.Matches(request.MethodName));
                     var answer = route == null ? NotServed(request.Method + " " + request.MethodName) : Run(game, route, context, request.Content?.ToArray(), request.MethodName);
-                    Console.WriteLine("  " + request.Method.ToString().ToUpperInvariant() + " /" + request.MethodName.TrimStart('/') + " -> " + (answer.Error == null ? "ok" : answer.Error.ToString()));
+                    Console.WriteLine("  " + request.Method.ToString().ToUpperInvariant() + " /" + request.MethodName.Split('?')[0].TrimStart('/') + " -> " + (answer.Error == null ? "ok" : answer.Error.ToString()));
                     answers.Add(Encode(answer, route != null && route.Obfuscated));
                 }
                 await Send(context, new BatchedResponse { Data = answers });

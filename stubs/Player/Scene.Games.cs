@@ -20,9 +20,9 @@ namespace Player
     {
         // The main menu, with its header, its lists of games and its cells for a suggested match, the match of the
         // day and suggested opponents, assigned on Views; with DiceUXV5 on, the application root is put in it. The
-        // new-game screens, the rematch lists, the invite list, the stats screen, the compliment popup and the prompt
-        // for what the user lacks, docked; the end-of-turn overlay and the game's result over the gameboard; the alert
-        // of the gameboard's prompts (it hides itself). The images and colours that boards and cells look up.
+        // new-game screens, the rematch lists, the invite list, the stats screen and the compliment popup, docked; the
+        // end-of-turn overlay and the game's result over the gameboard; the alert of the gameboard's prompts (it hides
+        // itself). The colours that the lobby's cells look up.
         private static void GamesScreens()
         {
             var views = CommonServiceFactory.GetService<Views>();
@@ -80,7 +80,6 @@ namespace Player
             });
             Screen<EndOfTurnOverlayPvpViewModel>(false, overlay => Cells<NextGameCellViewModel>(overlay, "YourTurnGames"));
             Screen<PVPGameConsequenceViewModel>(true);
-            Screen<InsufficientInventoryViewModel>(false, Slides);
             Screen<ContextualPromptAlertViewModel>(true);
             SceneOf<SearchBuddyUsernameViewModel>(search =>
             {
@@ -95,8 +94,6 @@ namespace Player
                 input.gameObject.AddComponent<InputFieldBinding>().propertyName = "UserMessage";
                 input.gameObject.SetActive(true);
             });
-            SceneOf<VideoRewardPopupViewmodel>();
-            StaticImagesObject();
             foreach (var color in new[] { "UXV5ThemeColorNextGameMainText", "WBThemeColorLightTextOnLightBackgroundContrast" })
             {
                 ActiveColorDatabase.Instance.ColorDatabase.AddEntry(new ColorDatabaseEntry { entryKey = color, colorValue = Color.white });
@@ -204,25 +201,6 @@ namespace Player
             refresh.RefreshGame();
             UnityEngine.Input.touches = new Touch[0];
             scroll.content.localPosition = rest;
-        }
-
-        // The scene's images: blank, but for the dice faces, named by the number they show ("3", or "3 held").
-        private static void StaticImagesObject()
-        {
-            var images = new GameObject("StaticImages").AddComponent<StaticImages>();
-            var faces = Enumerable.Range(0, 12).Select(i => Sprite(((i % 6) + 1) + (i < 6 ? "" : " held"))).ToArray();
-            Serialize(images, "_defaultDiceSkinSprite", faces);
-            Serialize(images, "_gameboardsCellIcons", Enumerable.Range(0, 13).Select(i => Sprite("")).ToArray());
-            Serialize(images, "_defaultProfilePictureSprite", Enumerable.Range(0, 12).Select(i => Sprite("")).ToArray());
-            Serialize(images, "_defaultVanityFrameSprite", Sprite(""));
-            Serialize(images, "_defaultDieSprite", Sprite(""));
-        }
-
-        private static Sprite Sprite(string name)
-        {
-            var sprite = UnityEngine.Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
-            sprite.name = name;
-            return sprite;
         }
 
         // The single-screen PvP gameboard: a cell for each category in their order, named by it, the device player's

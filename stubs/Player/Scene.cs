@@ -44,25 +44,30 @@ namespace Player
             {
                 boot.AddComponent(component);
             }
+            var audio = boot.GetComponent<AudioManager>();
+            Serialize(audio, "_clips", new AudioClip[0]);
+            Serialize(audio, "_clipInfos", new GameAudioClip[0]);
             var bootstrap = boot.GetComponent<Bootstrap>();
             Serialize(bootstrap, "_serverConfig", Bootstrap.ServerConfig.LocalDevServer);
             Serialize(bootstrap, "_language", Bootstrap.Language.English);
-            Serialize(boot.GetComponent<AudioManager>(), "_clips", new AudioClip[0]);
-            Serialize(boot.GetComponent<AudioManager>(), "_clipInfos", new GameAudioClip[0]);
             // The scenes that singletons load by name as they start (the gameboards), held before they do.
             GamesScenes();
             boot.SetActive(true);
+            // The application object, on which screens run their coroutines, made as the first screen asks for it.
+            _ = MojoApplication.Instance;
 
             // The main scene, which the SceneLoader loads once the singletons have started: the screens of each area
             // shown or docked up front, and the scenes that it loads by name.
             Serialize(CommonServiceFactory.GetService<SceneLoader>(), "_mainScenes", new[] { "Main" });
             SceneManager.Scenes["Main"] = () =>
             {
+                StaticImages();
                 GamesScreens();
                 AccountScreens();
                 SocialScreens();
                 ArenasScreens();
                 ChallengesScreens();
+                WeeklyScreens();
                 RewardsScreens();
                 StoreScreens();
                 SystemScreens();
@@ -85,6 +90,11 @@ namespace Player
             var themes = ScriptableObject.CreateInstance<ThemesDatabase>();
             themes.themes = new List<Theme>();
             Resources.Assets["ThemesDatabase"] = themes;
+            // The string tables of the game's languages, empty: the texts are the English that the code gives.
+            foreach (var language in new[] { "en", "fr", "de", "it", "es" })
+            {
+                Resources.Assets["Localization/" + language + "/strings"] = new TextAsset("{}");
+            }
 
             // With DiceUXV5 on, the main menu holds the application root and its pages (see MainMenuScreen).
             var root = Prefab("ApplicationRoot", typeof(ApplicationRootViewModel));
@@ -107,6 +117,36 @@ namespace Player
                 Serialize(shown, "_targetInt", (int)screen);
                 fill(content);
             }, screen + "Page");
+        }
+
+        // The art that the screens are given in the scene, blank: each sprite, and each list of sprites (board icons,
+        // profile pictures, ranks) long enough for every index that the code looks up; the dice faces are named by
+        // the number they show ("3", or "3 held").
+        private static void StaticImages()
+        {
+            var images = new GameObject("StaticImages");
+            images.SetActive(false);
+            var component = images.AddComponent<StaticImages>();
+            foreach (var field in typeof(StaticImages).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (field.FieldType == typeof(Sprite))
+                {
+                    field.SetValue(component, Sprite(""));
+                }
+                else if (field.FieldType == typeof(Sprite[]))
+                {
+                    field.SetValue(component, Enumerable.Range(0, 13).Select(i => Sprite("")).ToArray());
+                }
+            }
+            Serialize(component, "_defaultDiceSkinSprite", Enumerable.Range(0, 12).Select(i => Sprite(((i % 6) + 1) + (i < 6 ? "" : " held"))).ToArray());
+            images.SetActive(true);
+        }
+
+        private static Sprite Sprite(string name)
+        {
+            var sprite = UnityEngine.Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero, 100, 0, SpriteMeshType.FullRect, Vector4.zero);
+            sprite.name = name;
+            return sprite;
         }
 
         // A prefab in the Resources folder: a GameObject with the components that its loaders get from it.
@@ -407,7 +447,15 @@ namespace Player
             }
             if (value is IEnumerable)
             {
-                var items = ((IEnumerable)value).Cast<object>().Take(50).ToList();
+                List<object> items;
+                try
+                {
+                    items = ((IEnumerable)value).Cast<object>().Take(50).ToList();
+                }
+                catch (Exception e)
+                {
+                    return "(" + e.GetType().Name + ")";
+                }
                 return "[" + items.Count + "]" + string.Concat(items.Select(i => "\n" + indent + "- " + Value(i, indent + "  ")));
             }
             var fields = value.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetIndexParameters().Length == 0)

@@ -54,7 +54,7 @@ namespace Dice.Tests
             player.Until(() => LookAt(player, view).Contains(text), text + " on " + view);
         }
 
-        // Back to the main menu, closing what is open.
+        // Back to the main menu, closing what is open (a lesson that the menu brings up too).
         public static void Home(Player player)
         {
             for (var i = 0; i < 8; i++)
@@ -65,7 +65,7 @@ namespace Dice.Tests
                 {
                     return;
                 }
-                foreach (var command in new[] { "NavigateBack", "CloseChat", "Dismiss" })
+                foreach (var command in new[] { "NavigateBack", "CloseChat", "Dismiss", "CloseFtue" })
                 {
                     player.Send("tap " + top + " " + command);
                 }
