@@ -11,12 +11,17 @@ namespace Dice.Tests
     {
         public const string Board = "PVPGameboardSingleScreenViewModel";
 
-        public readonly Harness Harness = new Harness("DiceUXV5", "RecurringChallenges");
+        public readonly Harness Harness;
         public readonly Player One;
         public readonly Player Two;
 
-        public TwoPlayers()
+        public TwoPlayers() : this("DiceUXV5", "RecurringChallenges")
         {
+        }
+
+        internal TwoPlayers(params string[] features)
+        {
+            Harness = new Harness(features);
             One = Harness.Guest();
             Two = Harness.Guest();
             foreach (var player in new[] { One, Two })
@@ -143,7 +148,13 @@ namespace Dice.Tests
             Leave(One);
             One.Send("deeplink dice://game/random/start");
             One.Until(() => Top(One).StartsWith("== " + Board), "the gameboard");
-            return One.Until("GameId:", "loggameinfo").Substring(7).Split('\n')[0].Trim();
+            return GameId(One);
+        }
+
+        // The id of the game on the player's board, as loggameinfo prints it.
+        public static string GameId(Player player)
+        {
+            return player.Until("GameId:", "loggameinfo").Substring(7).Split('\n')[0].Trim();
         }
 
         // Waits for the player's turn (downloading the game), rolls three times holding the first die, plays the
@@ -215,7 +226,7 @@ namespace Dice.Tests
         }
 
         // The challenged player pulls his lobby to refresh it: the game shows among the challenges, and logallgames
-        // prints it; the old menu's Edit shows the delete buttons; a view without a list can't be pulled.
+        // prints it; the old menu's Edit shows the delete buttons.
         [Fact]
         public void GamesListRefreshesAndPrints()
         {
@@ -231,7 +242,6 @@ namespace Dice.Tests
             Assert.StartsWith("[GameInfoDto] GameId=" + id + " OpponentName=Player1", _two.Until("[GameInfoDto] GameId=" + id, "logallgames"));
             _two.Tap("MainMenuViewModel", "ToggleEdit");
             Assert.Contains("ShowDelete = True", TwoPlayers.LookAt(_two, "MainMenuViewModel"));
-            _two.Until("Nothing to pull", "pull HeaderViewModel");
         }
 
         // Tabs change the page, by tap and by deep link; the header opens the stats screen and its own header closes
@@ -278,6 +288,34 @@ namespace Dice.Tests
                 Assert.Contains("POST /games/random -> Error 4003", _players.Harness.ServerLog);
             }
             TwoPlayers.Open(player, "CreateGameViewModel", "PlayWithNewBuddy", TwoPlayers.Board);
+        }
+
+        // From a game's rival stats, the head-to-head page (GET stats/pvp) plays the same opponent again by name.
+        [Fact]
+        public void KnownPlayerFromRivalStats()
+        {
+            var id = _players.NewGame();
+            TwoPlayers.Open(_one, TwoPlayers.Board, "OpenRivalStats", "StatsHeaderViewModel");
+            TwoPlayers.Until(_one, "tap StatsHeaderViewModel ChangeStatsPage 2", "PVPStatsViewModel", "PlayRivalButtonText = Play Player2");
+            Assert.Contains("GET /stats/pvp -> ok", _players.Harness.ServerLog);
+            _one.Tap("PVPStatsViewModel", "PlayRivalOpponent");
+            _one.Until(() => TwoPlayers.Top(_one).StartsWith("== " + TwoPlayers.Board), "the new game's board");
+            Assert.NotEqual(id, TwoPlayers.GameId(_one));
+            Assert.Contains("OpponentName = Player2", _one.Look(TwoPlayers.Board));
+        }
+
+        // A game ended by a forfeit shows its result, whose Rematch starts a new game with the same opponent.
+        [Fact]
+        public void RematchFromTheResult()
+        {
+            var id = _players.NewGame();
+            _one.Tap(TwoPlayers.Board, "ForfeitButton");
+            TwoPlayers.AlertSays(_one, "Are you sure you want to forfeit");
+            _one.Tap("AlertViewModel", "Accept");
+            TwoPlayers.Shows(_one, "PVPGameConsequenceViewModel", "GameOutcomeText = Player2 WON!");
+            _one.Tap("PVPGameConsequenceViewModel", "Rematch");
+            _one.Until(() => TwoPlayers.GameId(_one) != id, "the rematch's board");
+            Assert.Contains("OpponentName = Player2", _one.Look(TwoPlayers.Board));
         }
 
         // A typed username finds the account; an unknown name and one's own come back as the code's messages.

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -189,10 +190,59 @@ namespace Dice.Tests
             _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + Board), "the gameboard");
             TwoPlayers.Open(_two, Board, "OpenChat", "ChatViewModel");
             TwoPlayers.Shows(_two, "ChatViewModel", "Text=Good luck");
-            Assert.Single(_players.Harness.ServerLog.Split('\n').Where(line => line.Contains("POST /messages/" + id)));
+            Assert.Single(_players.Harness.ServerLog.Split('\n'), line => line.Contains("POST /messages/" + id));
             _two.Tap("ChatViewModel", "ClearMessages");
             TwoPlayers.Shows(_two, "ChatViewModel", "Messages = [0]");
             _two.Tap("ChatViewModel", "CloseChat");
+        }
+
+        // The same account on a second device, whose board a turn played on the first has left behind: once it is his
+        // turn again, the server refuses the stale turn and the code says it could not be submitted.
+        [Fact]
+        public void StaleTurnFromASecondDeviceIsRefused()
+        {
+            var id = _players.NewGame();
+            var copy = Directory.CreateTempSubdirectory().FullName;
+            foreach (var file in Directory.GetFiles(_one.DataPath, "*", SearchOption.AllDirectories))
+            {
+                var to = Path.Combine(copy, Path.GetRelativePath(_one.DataPath, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(file, to);
+            }
+            var other = _players.Harness.Start(copy);
+            other.Until("== MainMenuViewModel", "look", 60);
+            TwoPlayers.ClearAlerts(other);
+            other.Send("loadpvpgame " + id);
+            other.Until(() => TwoPlayers.Prop(TwoPlayers.LookAt(other, Board), "IsPlayerTurn") == "True", "the board on the second device");
+
+            TwoPlayers.Turn(_one, "Chance");
+            _players.Challenged(id, "Accept");
+            TwoPlayers.Turn(_two, "Chance");
+            TwoPlayers.Roll(other, 3);
+            other.Tap("GameBoardCellViewModel:(Ones)", "PlayDice");
+            other.Tap("GameBoardCellViewModel:(Ones)", "Submit");
+            TwoPlayers.AlertSays(other, "error while submitting your turn");
+            Assert.Contains("POST /games/turn -> Error 5003", _players.Harness.ServerLog);
+            other.Dispose();
+        }
+
+        // With DiceUXV5 off, the opponent's profile offers a compliment on his dice, which reaches his chat.
+        [Fact]
+        public void ComplimentReachesTheOpponentsChat()
+        {
+            using (var players = new TwoPlayers(new string[0]))
+            {
+                var id = players.NewGame();
+                TwoPlayers.Open(players.One, Board, "OpenPlayerStats", "StatsHeaderViewModel");
+                TwoPlayers.Until(players.One, "tap StatsHeaderViewModel OpenOpponentStats", "PlayerStatsViewModel", "StatsPlayerName = Player2");
+                TwoPlayers.Open(players.One, "PlayerStatsViewModel", "OpenDice", "ComplimentPopupViewModel");
+                players.One.Tap("ComplimentPopupViewModel", "Compliment");
+                players.One.Until(() => players.Harness.ServerLog.Contains("POST /messages/" + id), "the compliment sent");
+
+                players.Two.Send("loadpvpgame " + id);
+                TwoPlayers.Open(players.Two, Board, "OpenChat", "ChatViewModel");
+                TwoPlayers.Shows(players.Two, "ChatViewModel", "Text=I love your");
+            }
         }
     }
 }
