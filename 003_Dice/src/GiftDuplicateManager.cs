@@ -196,7 +196,7 @@ public class GiftDuplicateManager : PropertyNotifyingMonoBehaviour
             }
         };
 
-        DomainEvents.RegisterDomainEventHandler<GiftingGameAvailableEvent>(evt => {});
+        DomainEvents.RegisterDomainEventHandler<GiftingGameAvailableEvent>(HandlerGiftingGameAvailableEvent);
 
         AuthenticationManager authManager = CommonServiceFactory.GetService<AuthenticationManager>();
         // The gift-game download below can never be requested before TorneVik services are
@@ -401,7 +401,7 @@ public class GiftDuplicateManager : PropertyNotifyingMonoBehaviour
             return;
         }
 
-        GameInfoDto mostRecentGame = SelectMostRecentGame(gamesManager.YourTurnPVPGames, true);
+        GameInfoDto mostRecentGame = SelectMostRecentGame(gamesManager.YourTurnGames, true);
 
         if (mostRecentGame != null)
         {
