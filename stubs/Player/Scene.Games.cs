@@ -143,12 +143,6 @@ namespace Player
             }
         }
 
-        // A screen that slides in and out, as those pushed on the view stack do.
-        private static void Slides(ViewModel screen)
-        {
-            screen.gameObject.AddComponent<SlideSegue>();
-        }
-
         // A plain area of a view, as a button or a list's content is.
         private static RectTransform Area(Component parent, string name)
         {
