@@ -21,8 +21,8 @@ namespace Player
         // The main menu, with its header, its lists of games and its cells for a suggested match, the match of the
         // day and suggested opponents, assigned on Views; with DiceUXV5 on, the application root is put in it. The
         // new-game screens, the rematch lists, the invite list, the stats screen and the compliment popup, docked; the
-        // end-of-turn overlay and the game's result over the gameboard; the alert of the gameboard's prompts (it
-        // hides itself). The images and colours that boards and cells look up.
+        // end-of-turn overlay and the game's result over the gameboard; the alert of the gameboard's prompts (it hides
+        // itself). The colours that the lobby's cells look up.
         private static void GamesScreens()
         {
             var views = CommonServiceFactory.GetService<Views>();
@@ -45,39 +45,55 @@ namespace Player
                     uxv5.FeaturePrefabs.Add(new InstantiateIfFeature.PrefabResource { prefabPath = "ApplicationRoot" });
                 });
             });
-            Screen<CreateGameViewModel>(false);
-            Prewarmed<NewGameOverlayViewModel>(overlay => Dialogs(overlay, "_onboardingNewGameOverlayView"));
+            Screen<CreateGameViewModel>(false, Slides);
+            // The new-game overlay starts shown and hides itself once it has started.
+            Screen<NewGameOverlayViewModel>(true, overlay => Dialogs(overlay, "_onboardingNewGameOverlayView"));
             views.RematchBuddyView = Screen<RematchBuddyViewModel>(false, rematch =>
             {
+                Slides(rematch);
                 Serialize(rematch, "_headerViewModelPrefab", Template(typeof(RematchBuddyHeaderViewModel).Name, typeof(RematchBuddyHeaderViewModel)).GetComponent<RematchBuddyHeaderViewModel>());
                 MixedCells(rematch, "RematchBuddiesList", typeof(RematchBuddyListCellViewModel), typeof(RematchBuddyHeaderViewModel));
             });
             Screen<BuddiesViewModel>(false, buddies =>
             {
+                Slides(buddies);
                 Serialize(buddies, "_isIsolated", true);
                 Cells<BuddyCellViewModel>(buddies, "BuddiesList");
             });
-            Screen<InviteBuddiesViewModel>(false, invite => Cells<InviteCellViewModel>(invite, "RecommendedBuddies"));
+            Screen<InviteBuddiesViewModel>(false, invite =>
+            {
+                Slides(invite);
+                Cells<InviteCellViewModel>(invite, "RecommendedBuddies");
+            });
             views.StatsView = Screen<StatsHeaderViewModel>(false, stats =>
             {
+                Slides(stats);
                 Child<SubMenuHeaderViewModel>(stats);
                 Cells<StatsHeaderCellViewModel>(stats, "StatsHeaders");
                 Child<PlayerStatsViewModel>(stats);
                 Child<PVPStatsViewModel>(stats);
             });
-            Screen<ComplimentPopupViewModel>(false, compliment => Dialogs(compliment, "_detailedCell"));
+            Screen<ComplimentPopupViewModel>(false, compliment =>
+            {
+                Slides(compliment);
+                Dialogs(compliment, "_detailedCell");
+            });
             Screen<EndOfTurnOverlayPvpViewModel>(false, overlay => Cells<NextGameCellViewModel>(overlay, "YourTurnGames"));
             Screen<PVPGameConsequenceViewModel>(true);
             Screen<ContextualPromptAlertViewModel>(true);
-            SceneOf<SearchBuddyUsernameViewModel>(search => Input(search, "UsernameToSearchFor"));
+            SceneOf<SearchBuddyUsernameViewModel>(search =>
+            {
+                Slides(search);
+                Input(search, "UsernameToSearchFor");
+            });
             SceneOf<ChatViewModel>(chat =>
             {
+                Slides(chat);
                 Cells<ChatContentViewModel>(chat, "Messages");
                 var input = Child<TMP_InputField>(chat, "UserMessage", false);
                 input.gameObject.AddComponent<InputFieldBinding>().propertyName = "UserMessage";
                 input.gameObject.SetActive(true);
             });
-            SceneOf<VideoRewardPopupViewmodel>();
             foreach (var color in new[] { "UXV5ThemeColorNextGameMainText", "WBThemeColorLightTextOnLightBackgroundContrast" })
             {
                 ActiveColorDatabase.Instance.ColorDatabase.AddEntry(new ColorDatabaseEntry { entryKey = color, colorValue = Color.white });
@@ -185,6 +201,7 @@ namespace Player
         // dice and the opponent's.
         private static void Gameboard(PVPGameboardSingleScreenViewModel board)
         {
+            Slides(board);
             Serialize(board, "_dieSkin", new DieSkinHolder());
             board.useSegueOnlyWhenActive = new ActiveBinding[0];
             var categories = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };

@@ -50,8 +50,6 @@ namespace Player
             var bootstrap = boot.GetComponent<Bootstrap>();
             Serialize(bootstrap, "_serverConfig", Bootstrap.ServerConfig.LocalDevServer);
             Serialize(bootstrap, "_language", Bootstrap.Language.English);
-            Serialize(boot.GetComponent<AudioManager>(), "_clips", new AudioClip[0]);
-            Serialize(boot.GetComponent<AudioManager>(), "_clipInfos", new GameAudioClip[0]);
             // The scenes that singletons load by name as they start (the gameboards), held before they do.
             GamesScenes();
             ArenasScenes();
