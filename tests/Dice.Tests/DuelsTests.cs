@@ -141,9 +141,15 @@ namespace Dice.Tests
             Shows(_ann, Menu, "RankedWins = " + wins);
             _ann.Tap("SubMenuHeaderViewModel", "NavigateBack");
             _ann.Send("tap " + Board + " NavigateBack");
-            _ann.Tap("MainMenuViewModel", "ShowEventLobby");
-            _ann.Send("tap FtueMenuViewModel CloseFtue");
-            _ann.Until("EntryCost = Ante ", "look RankedCellViewModel");
+            var from = _ann.Log.Length;
+            _ann.Until(() =>
+            {
+                _ann.Send("tap MainMenuViewModel ShowEventLobby");
+                _ann.Send("tap FtueMenuViewModel CloseFtue");
+                _ann.Send("look RankedCellViewModel");
+                Thread.Sleep(1000);
+                return _ann.Log.IndexOf("EntryCost = Ante ", from, StringComparison.Ordinal) >= 0;
+            }, "the events lobby's ranked cell, once the board has gone", 40);
             _ann.Until(() =>
             {
                 _ann.Send("tap RankedCellViewModel EnterRankedMenu");
@@ -158,7 +164,7 @@ namespace Dice.Tests
         {
             player.Send("tap RankedGameConsequenceViewModel Dismiss");
             player.Send("tap " + Board + " NavigateBack");
-            player.Tap("MainMenuViewModel", "CreateGame");
+            TwoPlayers.Open(player, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
             player.Tap("CreateGameViewModel", "PlayDiceDuel");
             Shows(player, Confirm, confirm);
             player.Tap(Confirm, "OnOK");

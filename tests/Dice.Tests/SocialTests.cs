@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Xunit;
 
 namespace Dice.Tests
@@ -28,8 +29,8 @@ namespace Dice.Tests
             _played = true;
             var player = Second;
             SocialTests.MainMenu(player);
-            player.Tap("HeaderViewModel", "ShowStats");
-            player.Tap("StatsXPLevelViewModel", "OpenLeaderboard");
+            TwoPlayers.Open(player, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
+            TwoPlayers.Open(player, "StatsXPLevelViewModel", "OpenLeaderboard", "StatsLeaderboardViewModel");
             player.Tap("StatsLeaderboardCellViewModel:Player1", "CreatePVPGame");
             player.Tap("PVPGameboardSingleScreenViewModel", "Roll");
             player.Until(() => player.Look("PVPGameboardSingleScreenViewModel").Contains("DevicePlayerHasRolled = True"), "the dice");
@@ -47,7 +48,7 @@ namespace Dice.Tests
             SocialTests.Alert(player, "Forfeiting");
             player.Send("tap AlertViewModel Accept");
             player.Until(() => Harness.ServerLog.Split("POST /games/turn -> ok").Length == 3, "the forfeit");
-            player.Tap("PVPGameboardSingleScreenViewModel", "NavigateBack");
+            SocialTests.Home(player);
         }
 
         public void Dispose()
@@ -108,13 +109,12 @@ namespace Dice.Tests
             _players.Played();
             var blocked = _players.First;
             MainMenu(blocked);
-            blocked.Tap("HeaderViewModel", "ShowStats");
-            blocked.Tap("StatsXPLevelViewModel", "OpenLeaderboard");
+            TwoPlayers.Open(blocked, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
+            TwoPlayers.Open(blocked, "StatsXPLevelViewModel", "OpenLeaderboard", "StatsLeaderboardViewModel");
             blocked.Tap("StatsLeaderboardCellViewModel:Player2", "CreatePVPGame");
             Assert.Contains("Player2 has blocked game requests from you.", Alert(blocked, "Blocked Request"));
             blocked.Send("tap AlertViewModel Accept");
-            blocked.Tap("SubMenuHeaderViewModel", "NavigateBack");
-            blocked.Tap("SubMenuHeaderViewModel", "NavigateBack");
+            Home(blocked);
 
             var player = _players.Second;
             MainMenu(player);
@@ -180,8 +180,8 @@ namespace Dice.Tests
             _players.Played();
             var player = _players.Second;
             MainMenu(player);
-            player.Tap("HeaderViewModel", "ShowStats");
-            player.Tap("StatsXPLevelViewModel", "OpenLeaderboard");
+            TwoPlayers.Open(player, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
+            TwoPlayers.Open(player, "StatsXPLevelViewModel", "OpenLeaderboard", "StatsLeaderboardViewModel");
             var board = "";
             player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("DeviceUser = {UserId=2, Rank=1"), "the leaderboard");
             Assert.Matches("GlobalEntries = \\[2\\]\n    - \\{UserId=2, Rank=1, Score=[1-9][0-9]*\\}\n    - \\{UserId=1, Rank=2, Score=0\\}", board);
@@ -194,8 +194,7 @@ namespace Dice.Tests
             player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("IsGlobalList = False"), "the buddies' list");
             Assert.Contains("BuddiesEntries = [0]\n  EmptyGlobalCells", board);
             Assert.Contains("EmptyBuddyCells = [7]", board);
-            player.Tap("SubMenuHeaderViewModel", "NavigateBack");
-            player.Tap("SubMenuHeaderViewModel", "NavigateBack");
+            Home(player);
         }
 
         // Job 39: nobody is signed in to Google Play, so the header's and the stats screen's leaderboard buttons and its
@@ -213,12 +212,12 @@ namespace Dice.Tests
             player.Until("GoogleAuthManager: Cancelled");
             Warns(player, NoLeaderboard, () => player.Tap("HeaderViewModel", "ShowLeaderboard"));
 
-            player.Tap("HeaderViewModel", "ShowStats");
+            TwoPlayers.Open(player, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
             player.Until(() => player.Look().Contains("OfferGooglePlayAchievements = False"), "the stats screen");
             Warns(player, "Warning: Attempt to show achievements but not logged in", () => player.Tap("GoogleAchievementsCellViewModel", "ShowAchievements"));
             Warns(player, NoLeaderboard, () => player.Tap("SubMenuHeaderViewModel", "ShowLeaderboard"));
             Assert.DoesNotContain("Exception", player.Errors.Substring(start));
-            player.Tap("SubMenuHeaderViewModel", "NavigateBack");
+            Home(player);
         }
 
         // Waits for the main menu to be in, with no screen coming or going: the header's buttons and deep links act then.
@@ -229,6 +228,23 @@ namespace Dice.Tests
                 var shown = player.Look();
                 return shown.StartsWith("== MainMenuViewModel") && shown.Contains("CurrentViewTransitioning = False");
             }, "the main menu");
+        }
+
+        // Back to the main menu a screen at a time, each tap once the screen on top has come in.
+        internal static void Home(Player player)
+        {
+            player.Until(() =>
+            {
+                var top = TwoPlayers.Top(player);
+                if (top.StartsWith("== MainMenuViewModel"))
+                {
+                    return true;
+                }
+                player.Send("tap " + top.Split(' ')[1] + " NavigateBack");
+                player.Send("tap SubMenuHeaderViewModel NavigateBack");
+                Thread.Sleep(1000);
+                return false;
+            }, "the main menu", 40);
         }
 
         // Does what the action does, and waits for the game to warn with that text once more.

@@ -1,6 +1,6 @@
 // Stands in for the Unity engine: UnityWebRequest, doing real HTTP with System.Net.Http. The transfer runs on a
 // background task; Engine.RunFrame() hands the received bytes to the download handler and then sets isDone.
-// Requests go through the proxy named by the http_proxy environment variable, if any.
+// Requests go through the proxy named by the http_proxy environment variable, if any; a file:// URL reads the file.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -146,23 +146,35 @@ namespace UnityEngine.Experimental.Networking
         {
             try
             {
-                using (var response = await Client().SendAsync(message, HttpCompletionOption.ResponseHeadersRead, _cancel.Token))
+                if (message.RequestUri.IsFile)
                 {
-                    Interlocked.Exchange(ref _uploadedBytes, message.Content?.Headers.ContentLength ?? 0);
-                    foreach (var header in response.Headers.Concat(response.Content.Headers))
+                    // A file:// URL reads the local file, as the engine does.
+                    var bytes = await System.IO.File.ReadAllBytesAsync(message.RequestUri.LocalPath, _cancel.Token);
+                    responseCode = 200;
+                    _contentLength = bytes.Length;
+                    _received.Enqueue(bytes);
+                    Interlocked.Add(ref _downloadedBytes, bytes.Length);
+                }
+                else
+                {
+                    using (var response = await Client().SendAsync(message, HttpCompletionOption.ResponseHeadersRead, _cancel.Token))
                     {
-                        _responseHeaders[header.Key] = string.Join(", ", header.Value);
-                    }
-                    _contentLength = response.Content.Headers.ContentLength ?? -1;
-                    responseCode = (long)response.StatusCode;
-                    using (var body = await response.Content.ReadAsStreamAsync(_cancel.Token))
-                    {
-                        var buffer = new byte[16384];
-                        int read;
-                        while ((read = await body.ReadAsync(buffer, 0, buffer.Length, _cancel.Token)) > 0)
+                        Interlocked.Exchange(ref _uploadedBytes, message.Content?.Headers.ContentLength ?? 0);
+                        foreach (var header in response.Headers.Concat(response.Content.Headers))
                         {
-                            _received.Enqueue(buffer.Take(read).ToArray());
-                            Interlocked.Add(ref _downloadedBytes, read);
+                            _responseHeaders[header.Key] = string.Join(", ", header.Value);
+                        }
+                        _contentLength = response.Content.Headers.ContentLength ?? -1;
+                        responseCode = (long)response.StatusCode;
+                        using (var body = await response.Content.ReadAsStreamAsync(_cancel.Token))
+                        {
+                            var buffer = new byte[16384];
+                            int read;
+                            while ((read = await body.ReadAsync(buffer, 0, buffer.Length, _cancel.Token)) > 0)
+                            {
+                                _received.Enqueue(buffer.Take(read).ToArray());
+                                Interlocked.Add(ref _downloadedBytes, read);
+                            }
                         }
                     }
                 }
