@@ -37,6 +37,10 @@ namespace TorneVik.Client.Services
             ChangeState(ConnectionState.Connecting);
             AllowReconnect = true;
             Websocket = new WebSocket(_url);
+            // The socket goes through the proxy setting, as the API's requests do.
+            var proxy = Environment.GetEnvironmentVariable("http_proxy");
+            if (!string.IsNullOrEmpty(proxy))
+                Websocket.SetProxy(proxy, null, null);
             Websocket.OnError += WebsocketOnOnError;
             Websocket.OnClose += WebsocketOnOnClose;
             Websocket.OnMessage += WebsocketOnOnMessage;

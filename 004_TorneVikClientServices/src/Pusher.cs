@@ -11,8 +11,7 @@ namespace TorneVik.Client.Services
     /// </summary>
     class Pusher
     {
-        // The push service's address; the PUSHER_URL setting (environment) names another, e.g. ws://127.0.0.1:5080.
-        private static readonly string Address = Environment.GetEnvironmentVariable("PUSHER_URL") ?? "wss://ws.pusherapp.com:443";
+        private const string Host = "ws.pusherapp.com";
         private const string PrivateChannelPrefix = "private-";
         private const string SubscriptionSucceededEvent = "pusher_internal:subscription_succeeded";
 
@@ -45,7 +44,7 @@ namespace TorneVik.Client.Services
         public void Connect(string appKey)
         {
             Disconnect();
-            _connection = new Connection(string.Format("{0}/app/{1}?protocol=7&client=unity&version=1.0", Address.TrimEnd('/'), appKey));
+            _connection = new Connection(string.Format("wss://{0}:443/app/{1}?protocol=7&client=unity&version=1.0", Host, appKey));
             _connection.ConnectionStateChanged += (sender, state) =>
             {
                 if (ConnectionStateChanged != null)

@@ -36,7 +36,7 @@ namespace GameServer
         {
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
-            builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port));
+            builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port, listen => listen.Use(next => connection => Realtime.Tunnel(connection, next, port))));
             var app = builder.Build();
             var game = new Game(features);
             game.MapSystem(app);

@@ -82,7 +82,7 @@ namespace Dice.Tests
             DataPath = dataPath;
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             start.Environment["http_proxy"] = "http://127.0.0.1:" + port;
-            start.Environment["PUSHER_URL"] = "ws://127.0.0.1:" + port;
+            start.Environment["OPENSSL_CONF"] = Path.Combine(AppContext.BaseDirectory, "openssl.cnf");
             start.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataPath;
             _process = Process.Start(start);
             _process.OutputDataReceived += (sender, line) => { lock (_log) _log.AppendLine(line.Data); };
