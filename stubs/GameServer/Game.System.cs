@@ -82,7 +82,8 @@ namespace GameServer
             });
         }
 
-        // A package: a zip of the catalog's files (name: text).
+        // A package: a zip of the catalog's files (name: text). A data file (.json) is stored as the game's storage
+        // reads it back (LocalStorage, through ObfuscatedFileStream); images are read as they are.
         private static byte[] Zip(Dictionary<string, string> files)
         {
             var zip = new MemoryStream();
@@ -92,7 +93,12 @@ namespace GameServer
                 {
                     using (var entry = archive.CreateEntry(file.Key).Open())
                     {
-                        entry.Write(Encoding.UTF8.GetBytes(file.Value));
+                        var bytes = Encoding.UTF8.GetBytes(file.Value);
+                        if (file.Key.EndsWith(".json"))
+                        {
+                            ObfuscatorUtility.Obfuscate(bytes, 0, bytes.Length);
+                        }
+                        entry.Write(bytes);
                     }
                 }
             }

@@ -111,7 +111,8 @@ namespace Player
         // A screen that slides in and out.
         private static void Slides(ViewModel screen)
         {
-            screen.gameObject.AddComponent<SlideSegue>();
+            // Its time is the scene's, shorter than the second that a board waits before it opens its chat on top.
+            screen.gameObject.AddComponent<SlideSegue>().segueTime = 0.3f;
         }
 
         // The arenas page of the application root.

@@ -64,6 +64,7 @@ namespace Dice.Tests
             _bob.Send("deeplink dice://game/random/start");
             Autoplay(_bob, "AutoplayPvp 310 320 10 20");
             _bob.Tap(Board, "NavigateBack");
+            SocialTests.MainMenu(_bob);
             _bob.Send("deeplink dice://game/weeklychallenge");
             See(_bob, null, "GoalMet = True");
             Holds(_bob, "VanityDice.Ocean", n => n == 1, "the goal's Ocean dice");
