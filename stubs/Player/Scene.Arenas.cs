@@ -91,21 +91,7 @@ namespace Player
         // category in their order, named by it, and the device player's dice.
         private static void ArenasScenes()
         {
-            SceneOf<TournamentGameBoardSingleScreenViewModel>(board =>
-            {
-                Serialize(board, "_dieSkin", new DieSkinHolder());
-                var categories = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };
-                for (var i = 0; i < categories.Length; i++)
-                {
-                    var category = (RollCategory)i;
-                    Child<GameBoardCellViewModel>(board, cell =>
-                    {
-                        Serialize(cell, "_rollCategory", category);
-                        Serialize(cell, "_inputScoreTargetTransform", Area(cell, "ScoreTarget"));
-                    }, categories[i]);
-                }
-                Child<PlayerRollsViewModel>(board, dice => Serialize(dice, "_isDevicePlayer", true), "PlayerDice");
-            });
+            SceneOf<TournamentGameBoardSingleScreenViewModel>(BoardCells);
         }
 
         // A screen that slides in and out.

@@ -202,8 +202,15 @@ namespace Player
         private static void Gameboard(PVPGameboardSingleScreenViewModel board)
         {
             Slides(board);
-            Serialize(board, "_dieSkin", new DieSkinHolder());
             board.useSegueOnlyWhenActive = new ActiveBinding[0];
+            BoardCells(board);
+            Child<PlayerRollsViewModel>(board, "OpponentDice");
+        }
+
+        // A board's die skin, a cell for each category in their order, named by it, and the device player's dice.
+        private static void BoardCells(ViewModel board)
+        {
+            Serialize(board, "_dieSkin", new DieSkinHolder());
             var categories = new[] { "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind", "Chance" };
             for (var i = 0; i < categories.Length; i++)
             {
@@ -215,7 +222,6 @@ namespace Player
                 }, categories[i]);
             }
             Child<PlayerRollsViewModel>(board, dice => Serialize(dice, "_isDevicePlayer", true), "PlayerDice");
-            Child<PlayerRollsViewModel>(board, "OpponentDice");
         }
     }
 }

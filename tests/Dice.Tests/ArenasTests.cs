@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Text.RegularExpressions;
-using ProtoBuf.Meta;
 using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Common.TournamentSeasons;
@@ -34,7 +31,6 @@ namespace Dice.Tests
     [TestCaseOrderer("Dice.Tests.ByName", "Dice.Tests")]
     public class ArenasTests : IClassFixture<ArenasFixture>
     {
-        private static readonly TypeModel Model = new Dice.Client.Serializers();
         private readonly Harness _harness;
         private readonly Player _alice;
         private readonly Player _bob;
@@ -145,9 +141,9 @@ namespace Dice.Tests
             _bob.Tap("TournamentViewModel", "EnterTournament");
             Seen(_bob, "TournamentConfirmViewModel", "Tournament buy-in: 3");
             Once(_bob, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
+            _bob.Until("BonusRoll: 0", "inventory");
             Play(_bob);
             Assert.True(Score(Seen(_bob, "StandingsViewModel", "EventName = High Roller")) > 0);
-            _bob.Until("BonusRoll: 0", "inventory");
             Once(_bob, "tap StandingsViewModel WatchVideo", "Tapped WatchVideo");
             Seen(_bob, "StandingsViewModel", "EventName = High Roller");
         }
@@ -197,6 +193,7 @@ namespace Dice.Tests
         public void Job44FastPlayTierIsEnteredAndPlayed()
         {
             Home(_alice);
+            TwoPlayers.NoBonusRolls(_alice);
             Open(_alice, "deeplink dice://game/fastPlay/open?tierid=1", "FastPlayDetailsViewModel", "TournamentName = Duel");
             _alice.Tap("FastPlayDetailsViewModel", "IssueChallenge");
             Seen(_alice, "FastPlayConfirmViewModel", "EntryPriceText = Enter 2");
@@ -271,41 +268,22 @@ namespace Dice.Tests
         [Fact]
         public void TournamentRoutesFilterRunningTournamentsAndRefuseWhatIsNotThere()
         {
-            var key = Call<UserLoginResponse>("POST", "users", new UserCreateRequest { AutoGenerateName = true }, null).Data.SecretKey;
-            var all = Call<TournamentResponseModel>("GET", "tournaments", null, key).Data.ActiveTournaments.Select(t => t.TournamentMetadata.Id);
+            var key = _harness.Call<UserLoginResponse>("POST", "users", new UserCreateRequest { AutoGenerateName = true }, null).Data.SecretKey;
+            var all = _harness.Call<TournamentResponseModel>("GET", "tournaments", null, key).Data.ActiveTournaments.Select(t => t.TournamentMetadata.Id);
             Assert.Equal(new[] { "free-daily", "high-roller", "star-sprint" }, all);
-            var filtered = Call<TournamentResponseModel>("GET", "tournaments?filters[0].type=9&filters[0].subtype=3&filters[0].count=1", null, key).Data.ActiveTournaments;
+            var filtered = _harness.Call<TournamentResponseModel>("GET", "tournaments?filters[0].type=9&filters[0].subtype=3&filters[0].count=1", null, key).Data.ActiveTournaments;
             Assert.Equal("high-roller", Assert.Single(filtered).TournamentMetadata.Id);
             Assert.False(filtered[0].PlayerData.HasFreeEntry);
-            Assert.True(Call<TournamentModel>("GET", "tournaments/free-daily", null, key).Data.PlayerData.HasFreeEntry);
-            Assert.Equal(404, (int)Call<TournamentModel>("GET", "tournaments/no-such-cup", null, key).Error.StatusCode);
-            Assert.Equal(404, (int)Call<LeaderboardResponse<TorneVik.Dice.Common.DiceUserInfo>>("GET", "tournaments/seasons/winter/leaderboard", null, key).Error.StatusCode);
-            Assert.Equal(404, (int)Call<TorneVik.Dice.Common.SimpleDiceUserInfoLeaderboardResponse>("GET", "sit-and-go/rooms/room999/leaderboard", null, key).Error.StatusCode);
-            Assert.NotNull(Call<object>("POST", "tournaments/invite", new TournamentInviteRequest(new System.Collections.Generic.List<int> { 9999 }, "high-roller"), key).Error);
-            Assert.NotNull(Call<object>("POST", "tournaments/invite", new TournamentInviteRequest(new System.Collections.Generic.List<int>(), "high-roller"), key).Error);
-            var season = Assert.Single(Call<TournamentSeasonsResponse>("GET", "tournaments/me/seasons", null, key).Data.ActiveSeasons);
+            Assert.True(_harness.Call<TournamentModel>("GET", "tournaments/free-daily", null, key).Data.PlayerData.HasFreeEntry);
+            Assert.Equal(404, (int)_harness.Call<TournamentModel>("GET", "tournaments/no-such-cup", null, key).Error.StatusCode);
+            Assert.Equal(404, (int)_harness.Call<LeaderboardResponse<TorneVik.Dice.Common.DiceUserInfo>>("GET", "tournaments/seasons/winter/leaderboard", null, key).Error.StatusCode);
+            Assert.Equal(404, (int)_harness.Call<TorneVik.Dice.Common.SimpleDiceUserInfoLeaderboardResponse>("GET", "sit-and-go/rooms/room999/leaderboard", null, key).Error.StatusCode);
+            Assert.NotNull(_harness.Call<object>("POST", "tournaments/invite", new TournamentInviteRequest(new System.Collections.Generic.List<int> { 9999 }, "high-roller"), key).Error);
+            Assert.NotNull(_harness.Call<object>("POST", "tournaments/invite", new TournamentInviteRequest(new System.Collections.Generic.List<int>(), "high-roller"), key).Error);
+            var season = Assert.Single(_harness.Call<TournamentSeasonsResponse>("GET", "tournaments/me/seasons", null, key).Data.ActiveSeasons);
             Assert.Equal(0, season.Player.TotalEntries);
         }
 
-        private Response<T> Call<T>(string verb, string path, object body, string sessionKey)
-        {
-            using (var client = new HttpClient())
-            {
-                var request = new HttpRequestMessage(new System.Net.Http.HttpMethod(verb), "http://127.0.0.1:" + _harness.Port + "/" + path);
-                if (body != null)
-                {
-                    var content = new MemoryStream();
-                    Model.Serialize(content, body);
-                    request.Content = new ByteArrayContent(content.ToArray());
-                }
-                if (sessionKey != null)
-                {
-                    request.Headers.Add("X-TorneVik-SessionToken", sessionKey);
-                }
-                var answer = client.Send(request).Content.ReadAsStream();
-                return typeof(T) == typeof(object) ? new Response<T> { Error = ((Response)Model.Deserialize(answer, null, typeof(Response))).Error } : (Response<T>)Model.Deserialize(answer, null, typeof(Response<T>));
-            }
-        }
     }
 
     // Runs a class's tests in the order of their names.

@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Microsoft.AspNetCore.Builder;
+using ProtoBuf.Meta;
+using TorneVik.Common;
 using Xunit;
 
 namespace Dice.Tests
@@ -20,6 +23,7 @@ namespace Dice.Tests
         private readonly WebApplication _server;
         private readonly List<Player> _players = new List<Player>();
 
+        private static readonly TypeModel Model = new Dice.Client.Serializers();
         public readonly int Port;
 
         public Harness(params string[] features)
@@ -55,6 +59,28 @@ namespace Dice.Tests
             player.Tap("LoginViewModel", "UpdateUsername");
             player.Until(() => player.Look().StartsWith("== MainMenuViewModel"), "the main menu");
             return player;
+        }
+
+        // A request of the client's own encoding straight to the server, with a session key or none; a Call<object>
+        // gives the error alone.
+        public Response<T> Call<T>(string verb, string path, object body, string sessionKey)
+        {
+            using (var client = new HttpClient())
+            {
+                var request = new HttpRequestMessage(new System.Net.Http.HttpMethod(verb), "http://127.0.0.1:" + Port + "/" + path);
+                if (body != null)
+                {
+                    var content = new MemoryStream();
+                    Model.Serialize(content, body);
+                    request.Content = new ByteArrayContent(content.ToArray());
+                }
+                if (sessionKey != null)
+                {
+                    request.Headers.Add("X-TorneVik-SessionToken", sessionKey);
+                }
+                var answer = client.Send(request).Content.ReadAsStream();
+                return typeof(T) == typeof(object) ? new Response<T> { Error = ((Response)Model.Deserialize(answer, null, typeof(Response))).Error } : (Response<T>)Model.Deserialize(answer, null, typeof(Response<T>));
+            }
         }
 
         public void Dispose()

@@ -125,6 +125,20 @@ namespace Dice.Tests
             }, screen, 40);
         }
 
+        // Spends the bonus rolls that earlier games gave (their rewards), so that what follows starts with none.
+        public static void NoBonusRolls(Player player)
+        {
+            var from = player.Log.Length;
+            player.Send("inventory");
+            player.Until("Nothing shown: no InventoryEnd", "look InventoryEnd");
+            var held = Regex.Match(player.Log.Substring(from), "^BonusRoll: (\\d+)", RegexOptions.Multiline).Groups[1].Value;
+            if (held != "" && held != "0")
+            {
+                player.Send("credit BonusRoll -" + held);
+                player.Until("BonusRoll: 0", "inventory");
+            }
+        }
+
         // Sends the line until the view shows the text.
         public static void Until(Player player, string line, string view, string text)
         {

@@ -126,6 +126,7 @@ namespace Dice.Tests
         public void TripleReplayAndBonusRolls()
         {
             _players.NewGame();
+            TwoPlayers.NoBonusRolls(_one);
             TwoPlayers.Roll(_one, 3);
             var board = _one.Look(Board);
             Assert.Equal("BuyPlay", TwoPlayers.Prop(board, "RollState"));

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
-using System.Net.Http;
 using System.Text.RegularExpressions;
-using ProtoBuf.Meta;
 using TorneVik.Common;
 using Xunit;
 
@@ -29,7 +26,6 @@ namespace Dice.Tests
     // Jobs 58-62 as the README runs them, and the server's rules for purchases, videos and vanity items.
     public class StoreTests : IClassFixture<StoreFixture>
     {
-        private static readonly TypeModel Model = new Dice.Client.Serializers();
         private readonly Harness _harness;
         private readonly Player _player;
 
@@ -75,7 +71,7 @@ namespace Dice.Tests
         public void StorePurchaseTakesEachReceiptOnceForItsProductWithinTheLimit()
         {
             var key = Account();
-            Func<string, string, string, Response<PurchaseResponse>> buy = (listing, order, product) => Call<PurchaseResponse>("POST", "store/purchase", new PurchaseRequest
+            Func<string, string, string, Response<PurchaseResponse>> buy = (listing, order, product) => _harness.Call<PurchaseResponse>("POST", "store/purchase", new PurchaseRequest
             {
                 StoreListingName = listing,
                 StoreReceiptData = "{\"orderId\":\"" + order + "\",\"productId\":\"" + product + "\",\"purchaseToken\":\"t\"}",
@@ -131,10 +127,10 @@ namespace Dice.Tests
             var key = Account();
             for (var video = 1; video <= 3; video++)
             {
-                Assert.Equal(video, Call<InventoryTransactionResponse>("POST", "offerwall/redeem/video-incentives/bonus-rolls", null, key).Data.Inventory.OwnedItems["BonusRoll"].Count);
+                Assert.Equal(video, _harness.Call<InventoryTransactionResponse>("POST", "offerwall/redeem/video-incentives/bonus-rolls", null, key).Data.Inventory.OwnedItems["BonusRoll"].Count);
             }
-            Assert.NotNull(Call<InventoryTransactionResponse>("POST", "offerwall/redeem/video-incentives/bonus-rolls", null, key).Error);
-            Assert.Equal(1, Call<InventoryTransactionResponse>("POST", "offerwall/redeem/video-incentives/scratchers", null, key).Data.Inventory.OwnedItems["UnknownScratcher"].Count);
+            Assert.NotNull(_harness.Call<InventoryTransactionResponse>("POST", "offerwall/redeem/video-incentives/bonus-rolls", null, key).Error);
+            Assert.Equal(1, _harness.Call<InventoryTransactionResponse>("POST", "offerwall/redeem/video-incentives/scratchers", null, key).Data.Inventory.OwnedItems["UnknownScratcher"].Count);
         }
 
         // Without a card the scratcher shows the empty path and can't be scratched; a card owned is scratched, and the
@@ -222,19 +218,19 @@ namespace Dice.Tests
         public void VanityPurchasesAndEquipsFollowTheInventory()
         {
             var key = Account();
-            Func<string, Response<PurchaseResponse>> buy = listing => Call<PurchaseResponse>("POST", "store/internal/purchase", new PurchaseRequest { StoreListingName = listing }, key);
-            Func<string, string, Response<EquippedVanityItems>> equip = (domain, item) => Call<EquippedVanityItems>("PUT", "me/vanity-items/" + domain, new TorneVik.Dice.Common.DiceEquipVanityItemRequest { CommodityKey = item }, key);
+            Func<string, Response<PurchaseResponse>> buy = listing => _harness.Call<PurchaseResponse>("POST", "store/internal/purchase", new PurchaseRequest { StoreListingName = listing }, key);
+            Func<string, string, Response<EquippedVanityItems>> equip = (domain, item) => _harness.Call<EquippedVanityItems>("PUT", "me/vanity-items/" + domain, new TorneVik.Dice.Common.DiceEquipVanityItemRequest { CommodityKey = item }, key);
             Assert.Equal(Errors.Economy.InsufficientFunds.ErrorCode, buy("SilverFrame").Error.ErrorCode);
             Assert.NotNull(equip("VanityFrames", "VanityFrames.Silver").Error);
-            Call<InventoryGetResponse>("POST", "inventory/adjust", new CommodityCreditRequest { CommodityKey = "Stars", Quantity = 600 }, key);
+            _harness.Call<InventoryGetResponse>("POST", "inventory/adjust", new CommodityCreditRequest { CommodityKey = "Stars", Quantity = 600 }, key);
             Assert.Equal(100, buy("SilverFrame").Data.TransactionResponse.Inventory.OwnedItems["Stars"].Count);
             Assert.NotNull(buy("BonusRolls10").Error);
-            Call<InventoryGetResponse>("POST", "inventory/adjust", new CommodityCreditRequest { CommodityKey = "Stars", Quantity = 500 }, key);
+            _harness.Call<InventoryGetResponse>("POST", "inventory/adjust", new CommodityCreditRequest { CommodityKey = "Stars", Quantity = 500 }, key);
             Assert.NotNull(buy("SilverFrame").Error);
             Assert.Equal("VanityFrames.Silver", equip("VanityFrames", "VanityFrames.Silver").Data.Items["VanityFrames"]);
             Assert.NotNull(equip("VanityDice", "VanityFrames.Silver").Error);
             Assert.Equal("VanityDice.Classic", equip("VanityDice", "VanityDice.Classic").Data.Items["VanityDice"]);
-            var frames = Call<InventoryGetResponse>("GET", "inventory?commodityCategoryKey=VanityFrames", null, key).Data.Items;
+            var frames = _harness.Call<InventoryGetResponse>("GET", "inventory?commodityCategoryKey=VanityFrames", null, key).Data.Items;
             Assert.Equal("VanityFrames.Silver", Assert.Single(frames).CommodityKey);
         }
 
@@ -301,26 +297,8 @@ namespace Dice.Tests
         // A new account of the server's own, and its session key.
         private string Account()
         {
-            return Call<UserLoginResponse>("POST", "users", new UserCreateRequest { AutoGenerateName = true }, null).Data.SecretKey;
+            return _harness.Call<UserLoginResponse>("POST", "users", new UserCreateRequest { AutoGenerateName = true }, null).Data.SecretKey;
         }
 
-        private Response<T> Call<T>(string verb, string path, object body, string sessionKey)
-        {
-            using (var client = new HttpClient())
-            {
-                var request = new HttpRequestMessage(new System.Net.Http.HttpMethod(verb), "http://127.0.0.1:" + _harness.Port + "/" + path);
-                if (body != null)
-                {
-                    var content = new MemoryStream();
-                    Model.Serialize(content, body);
-                    request.Content = new ByteArrayContent(content.ToArray());
-                }
-                if (sessionKey != null)
-                {
-                    request.Headers.Add("X-TorneVik-SessionToken", sessionKey);
-                }
-                return (Response<T>)Model.Deserialize(client.Send(request).Content.ReadAsStream(), null, typeof(Response<T>));
-            }
-        }
     }
 }
