@@ -335,7 +335,8 @@ namespace GameServer
         }
 
         // One turn of any kind of game: a board with one more category filled, a decline of the challenge, or a
-        // forfeit. The turn passes to the other seat; the game ends when both boards are full.
+        // forfeit. The turn passes to the other seat, also on the turn that ends the game, as the client takes the
+        // player not on turn for the one who moved, declined or resigned last; the game ends when both boards are full.
         private object TakeTurn(Call call)
         {
             var turn = call.Read<TurnCreateRequest>();
@@ -356,6 +357,7 @@ namespace GameServer
                 game.Turns.Add(turn);
                 dto.ResigningPlayerId = account.Id;
                 dto.WinningPlayerId = game.OtherSeat(account).UserId;
+                dto.CurrentPlayerId = game.OtherSeat(account).UserId;
                 End(game, GameStatus.Resigned);
                 return Answer(game, account);
             }
@@ -366,6 +368,7 @@ namespace GameServer
                     return NotYourTurn;
                 }
                 game.Turns.Add(turn);
+                dto.CurrentPlayerId = game.OtherSeat(account).UserId;
                 End(game, GameStatus.Rejected);
                 return Answer(game, account);
             }
@@ -423,6 +426,7 @@ namespace GameServer
             if (seat.State.GetScoreCount() == before.Length && other.State.GetScoreCount() == before.Length)
             {
                 dto.WinningPlayerId = seat.Score == other.Score ? (int?)null : seat.Score > other.Score ? seat.UserId : other.UserId;
+                dto.CurrentPlayerId = other.UserId;
                 End(game, seat.Score == other.Score ? GameStatus.Tied : GameStatus.Won);
                 return Answer(game, account);
             }

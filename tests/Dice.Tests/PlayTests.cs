@@ -22,8 +22,8 @@ namespace Dice.Tests
         }
 
         // A whole game: the challenge accepted, thirteen turns each (one out of turn refused), the scores on both
-        // boards as the game's rules add them, the winner the higher score; the result screen shows and clears the
-        // game from the list; the stats count it.
+        // boards as the game's rules add them, the winner the higher score, the last turn's player on both banners;
+        // the result screen shows and clears the game from the list; the stats count it.
         [Fact]
         public void WholeGameEndsWithTheWinnerAndCounts()
         {
@@ -56,6 +56,9 @@ namespace Dice.Tests
             int mine = int.Parse(TwoPlayers.Prop(one, "TotalPlayerScore")), theirs = int.Parse(TwoPlayers.Prop(two, "TotalPlayerScore"));
             Assert.Equal(mine.ToString(), TwoPlayers.Prop(two, "TotalOpponentScore"));
             Assert.Contains(mine == theirs ? "Status=Tied" : "WinningPlayerId=" + (mine > theirs ? 1 : 2), one);
+            // The second player's turn ended the game; both banners name him.
+            Assert.StartsWith("Player2 played ", TwoPlayers.Prop(one, "LastTurnPlayed"));
+            Assert.StartsWith("Player2 played ", TwoPlayers.Prop(two, "LastTurnPlayed"));
 
             var result = TwoPlayers.LookAt(_two, "PVPGameConsequenceViewModel");
             Assert.Contains("TotalPlayerScore = " + theirs, result);
@@ -104,19 +107,20 @@ namespace Dice.Tests
             }
         }
 
-        // Declining the challenge ends the game for both; the decline shows on the result.
+        // Declining the challenge ends the game for both; each result says who declined.
         [Fact]
         public void DeclinedChallengeEndsTheGame()
         {
             var id = _players.NewGame();
             TwoPlayers.Turn(_one, "Chance");
             _players.Challenged(id, "Dismiss");
-            TwoPlayers.Shows(_two, "PVPGameConsequenceViewModel", "DECLINED");
+            TwoPlayers.Shows(_two, "PVPGameConsequenceViewModel", "GameOutcomeText = YOU DECLINED");
             _one.Until(() =>
             {
                 _one.Send("downloadgame");
                 return _one.Look(Board).Contains("Status=Rejected");
             }, "the decline on the other board");
+            TwoPlayers.Shows(_one, "PVPGameConsequenceViewModel", "GameOutcomeText = Player2 DECLINED");
         }
 
         // Without bonus rolls the board offers to buy them, and no video fills. A triple replay costs two bonus rolls:
@@ -147,8 +151,8 @@ namespace Dice.Tests
             Assert.Contains("/do-over -> ok", _players.Harness.ServerLog);
         }
 
-        // A forfeit ends the game and the other player wins; a nudge before the opponent has let a day go by is refused
-        // and the code says so.
+        // A forfeit ends the game and the other player wins, both boards naming the one who resigned; a nudge before
+        // the opponent has let a day go by is refused and the code says so.
         [Fact]
         public void ForfeitAndNudge()
         {
@@ -172,6 +176,9 @@ namespace Dice.Tests
             _two.Tap("AlertViewModel", "Accept");
             _two.Until(() => _two.Look(Board).Contains("Status=Resigned"), "the forfeit");
             Assert.Contains("WinningPlayerId=1", _two.Look(Board));
+            Assert.Contains("LastTurnPlayed = Player2 resigned!", _two.Look(Board));
+            _one.Send("loadpvpgame " + id);
+            TwoPlayers.Shows(_one, Board, "LastTurnPlayed = Player2 resigned!");
         }
 
         // A chat line reaches the other player; an empty one is not sent; clearing empties the chat.
