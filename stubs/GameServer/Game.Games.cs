@@ -98,6 +98,9 @@ namespace GameServer
     internal partial class Account
     {
         public readonly GameResults Results = new GameResults();
+        // The account's match of the day, and the day it was picked on (days since 1970).
+        public Account DayMatch;
+        public int DayMatchPicked;
     }
 
     internal partial class Game
@@ -567,11 +570,18 @@ namespace GameServer
             };
         }
 
-        // Today's match for the account: another account, taken in turn by the day.
+        // Today's match for the account: another account, taken in turn by the day, and kept for the rest of the day
+        // (the client holds the card it was shown), however many accounts register meanwhile.
         private Account MatchOfTheDay(Account account)
         {
-            var others = _accounts.Where(a => a != account).ToList();
-            return others.Count == 0 ? null : others[(int)(DateTime.UtcNow - DateTime.UnixEpoch).TotalDays % others.Count];
+            var day = (int)(DateTime.UtcNow - DateTime.UnixEpoch).TotalDays;
+            if (account.DayMatch == null || account.DayMatchPicked != day)
+            {
+                var others = _accounts.Where(a => a != account).ToList();
+                account.DayMatch = others.Count == 0 ? null : others[day % others.Count];
+                account.DayMatchPicked = day;
+            }
+            return account.DayMatch;
         }
 
         // Today's match, with the account the client names.

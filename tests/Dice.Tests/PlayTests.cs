@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using TorneVik.Common;
 using Xunit;
 
 namespace Dice.Tests
@@ -234,9 +235,11 @@ namespace Dice.Tests
             other.Dispose();
         }
 
-        // With DiceUXV5 off, the opponent's profile offers a compliment on his dice, which reaches his chat.
+        // With DiceUXV5 off, the opponent's profile offers a compliment on his dice, which reaches his chat. On this
+        // server of its own, where more accounts can register without changing the other tests' opponents, the match
+        // of the day (job 21) that the second player's card names still starts the game after they have.
         [Fact]
-        public void ComplimentReachesTheOpponentsChat()
+        public void ComplimentReachesTheOpponentsChatAndTheMatchOfTheDayStays()
         {
             using (var players = new TwoPlayers(new string[0]))
             {
@@ -250,6 +253,22 @@ namespace Dice.Tests
                 players.Two.Send("loadpvpgame " + id);
                 TwoPlayers.Open(players.Two, Board, "OpenChat", "ChatViewModel");
                 TwoPlayers.Shows(players.Two, "ChatViewModel", "Text=I love your");
+
+                TwoPlayers.Leave(players.Two);
+                TwoPlayers.Shows(players.Two, "MatchOfDayViewModel", "<b>Player1</b>");
+                // Enough accounts register that a pick taken afresh in turn by the day (the day's number modulo the
+                // number of the others) would be another account; the card still starts the game with Player1.
+                var day = (int)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalDays;
+                var others = 1;
+                do
+                {
+                    players.Harness.Call<UserLoginResponse>("POST", "users", new UserCreateRequest { AutoGenerateName = true }, null);
+                    others++;
+                }
+                while (day % others == 0);
+                TwoPlayers.Open(players.Two, "MatchOfDayViewModel", "StartMatchOfTheDayGame", Board);
+                Assert.Contains("OpponentName = Player1", players.Two.Look(Board));
+                Assert.DoesNotContain("POST /games/motd -> Error", players.Harness.ServerLog);
             }
         }
     }
