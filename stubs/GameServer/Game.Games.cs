@@ -98,6 +98,9 @@ namespace GameServer
     internal partial class Account
     {
         public readonly GameResults Results = new GameResults();
+        // The account's match of the day, and the day it was picked on (days since 1970).
+        public Account DayMatch;
+        public int DayMatchPicked;
     }
 
     internal partial class Game
@@ -335,7 +338,8 @@ namespace GameServer
         }
 
         // One turn of any kind of game: a board with one more category filled, a decline of the challenge, or a
-        // forfeit. The turn passes to the other seat; the game ends when both boards are full.
+        // forfeit. The turn passes to the other seat, also on the turn that ends the game, as the client takes the
+        // player not on turn for the one who moved, declined or resigned last; the game ends when both boards are full.
         private object TakeTurn(Call call)
         {
             var turn = call.Read<TurnCreateRequest>();
@@ -356,6 +360,7 @@ namespace GameServer
                 game.Turns.Add(turn);
                 dto.ResigningPlayerId = account.Id;
                 dto.WinningPlayerId = game.OtherSeat(account).UserId;
+                dto.CurrentPlayerId = game.OtherSeat(account).UserId;
                 End(game, GameStatus.Resigned);
                 return Answer(game, account);
             }
@@ -366,6 +371,7 @@ namespace GameServer
                     return NotYourTurn;
                 }
                 game.Turns.Add(turn);
+                dto.CurrentPlayerId = game.OtherSeat(account).UserId;
                 End(game, GameStatus.Rejected);
                 return Answer(game, account);
             }
@@ -423,6 +429,7 @@ namespace GameServer
             if (seat.State.GetScoreCount() == before.Length && other.State.GetScoreCount() == before.Length)
             {
                 dto.WinningPlayerId = seat.Score == other.Score ? (int?)null : seat.Score > other.Score ? seat.UserId : other.UserId;
+                dto.CurrentPlayerId = other.UserId;
                 End(game, seat.Score == other.Score ? GameStatus.Tied : GameStatus.Won);
                 return Answer(game, account);
             }
@@ -563,11 +570,18 @@ namespace GameServer
             };
         }
 
-        // Today's match for the account: another account, taken in turn by the day.
+        // Today's match for the account: another account, taken in turn by the day, and kept for the rest of the day
+        // (the client holds the card it was shown), however many accounts register meanwhile.
         private Account MatchOfTheDay(Account account)
         {
-            var others = _accounts.Where(a => a != account).ToList();
-            return others.Count == 0 ? null : others[(int)(DateTime.UtcNow - DateTime.UnixEpoch).TotalDays % others.Count];
+            var day = (int)(DateTime.UtcNow - DateTime.UnixEpoch).TotalDays;
+            if (account.DayMatch == null || account.DayMatchPicked != day)
+            {
+                var others = _accounts.Where(a => a != account).ToList();
+                account.DayMatch = others.Count == 0 ? null : others[day % others.Count];
+                account.DayMatchPicked = day;
+            }
+            return account.DayMatch;
         }
 
         // Today's match, with the account the client names.
