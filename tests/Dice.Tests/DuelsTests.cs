@@ -96,6 +96,7 @@ namespace Dice.Tests
             _bob.Tap(Confirm, "OnOK");
             Shows(_bob, "DiceDuelDetailsViewModel", "HasOpponent = True");
             _bob.Until("BonusRoll: " + (6 - fee), "inventory");
+            Assert.DoesNotContain("at DiceDuelsMainTabViewModel", _bob.Errors);
         }
 
         // 47: Ann's free duel, which Bob forfeits; in the Dice Duels menu her new tier comes with the rank-up dialog,
@@ -156,6 +157,7 @@ namespace Dice.Tests
                 return _ann.Look().StartsWith("== " + Menu);
             }, "the menu, once the lobby has come in");
             Shows(_ann, Menu, "RankedWins = " + wins);
+            Assert.DoesNotContain("at DiceDuelsMainTabViewModel", _ann.Errors);
         }
 
         // From the new-game screen to the board of a new duel, through the dialog that confirms it (showing the

@@ -51,6 +51,7 @@ namespace Dice.Tests
             Assert.Contains("EndGoalScore = 300 pts", See(_alice, null, "IsMegaBox = True"));
             _alice.Tap("WeeklyChallengeLobbyViewModel", "ShowWeeklyChallengeInfos");
             See(_alice, null, "Dicename = Ocean Dice");
+            _alice.Until(() => _harness.ServerLog.Contains("GET /content-packages/VanityDice.Ocean -> ok"), "the Ocean dice's package");
             _alice.Tap("WeeklyChallengeInfosViewModel", "HidePopup");
             _alice.Send("wcOpenLobbyAtScore 350");
             Assert.Contains("GoalMet = True", See(_alice, "WeeklyChallengeLobbyViewModel", "PlayerScore = 350 pts"));
@@ -83,6 +84,8 @@ namespace Dice.Tests
             See(_bob, "SelectBuddyGiftDuplicateViewModel", "BuddyName = Player1");
             _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
             See(_bob, null, "SelectedFriendDisplayName = PLAYER1");
+            _bob.Until(() => _harness.ServerLog.Contains("GET /content-packages/VanityDice.Flame -> ok"), "the Flame dice's package");
+            Assert.DoesNotContain("at GiftDuplicateManager", _bob.Errors);
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
             See(_bob, null, "IsGiftingGame=True");
             _bob.Tap(Board, "Roll");
