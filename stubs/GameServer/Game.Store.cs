@@ -17,8 +17,8 @@ namespace GameServer
     {
         // The equipped vanity item of each domain ("VanityDice", "VanityFrames"); none means the classic one.
         public readonly Dictionary<string, string> VanityItems = new Dictionary<string, string>();
-        // The prize of the next card of each scratcher type, drawn from the type's prize table; null for a losing card.
-        public readonly Dictionary<string, InventoryAdjustmentDto> ScratcherPrizes = new Dictionary<string, InventoryAdjustmentDto>();
+        // The prizes of the cards of each scratcher type, in the order they are played; null for a losing card.
+        public readonly Dictionary<string, List<InventoryAdjustmentDto>> ScratcherPrizes = new Dictionary<string, List<InventoryAdjustmentDto>>();
         // The store orders already credited, and how many times each listing was bought.
         public readonly HashSet<string> Orders = new HashSet<string>();
         public readonly Dictionary<string, int> Purchases = new Dictionary<string, int>();
@@ -57,7 +57,7 @@ namespace GameServer
         }
 
         // Credits a commodity of the catalog, or debits it with a negative quantity, down to none; answers the inventory.
-        // Taking a scratcher card away uses up the prize drawn for the next card of its type.
+        // A scratcher card taken away is a losing one (the client takes away only those), or else the last of its type.
         private object AdjustInventory(Call call)
         {
             var request = call.Read<CommodityCreditRequest>();
@@ -69,11 +69,12 @@ namespace GameServer
             {
                 return Errors.Economy.InsufficientFunds;
             }
-            Adjust(call.Account, request.CommodityKey, request.Quantity);
-            if (request.Quantity < 0)
+            var prizes = Scratchers().ContainsKey(request.CommodityKey) ? Prizes(call.Account, request.CommodityKey, Count(call.Account, request.CommodityKey)) : null;
+            for (var card = request.Quantity; card < 0 && prizes != null; card++)
             {
-                call.Account.ScratcherPrizes.Remove(request.CommodityKey);
+                prizes.RemoveAt(prizes.Contains(null) ? prizes.IndexOf(null) : prizes.Count - 1);
             }
+            Adjust(call.Account, request.CommodityKey, request.Quantity);
             return Inventory(call);
         }
 
@@ -245,13 +246,14 @@ namespace GameServer
             return Transaction(account, reward[kind]);
         }
 
-        // For each scratcher type, the prize of the account's next card of it; a losing card's type is left out.
+        // For each scratcher type, the prize of the account's next card of it (drawn ahead of a card not credited yet, as
+        // the client asks before its credit arrives); a losing card's type is left out.
         private object ScratchersManifest(Call call)
         {
             var prizes = new Dictionary<string, InventoryAdjustmentDto>();
-            foreach (var type in _catalog.Get<Dictionary<string, List<InventoryAdjustmentDto>>>("store.scratchers").Keys)
+            foreach (var type in Scratchers().Keys)
             {
-                var prize = NextPrize(call.Account, type);
+                var prize = Prizes(call.Account, type, Math.Max(1, Count(call.Account, type)))[0];
                 if (prize != null)
                 {
                     prizes[type] = prize;
@@ -260,17 +262,18 @@ namespace GameServer
             return new ScratcherManifestResponse { ScratcherInventoryAdjustments = prizes };
         }
 
-        // A card owned is scratched: it is used up and its prize credited; the next card of its type draws anew.
+        // A card owned is scratched: the next card of its type is used up and its prize credited.
         private object RedeemScratcher(Call call)
         {
             var type = call.Path["key"];
             var account = call.Account;
-            if (!_catalog.Get<Dictionary<string, List<InventoryAdjustmentDto>>>("store.scratchers").ContainsKey(type) || Count(account, type) < 1)
+            if (!Scratchers().ContainsKey(type) || Count(account, type) < 1)
             {
                 return new Error(0, "There is no " + type + " scratcher to redeem", HttpStatusCode.BadRequest);
             }
-            var prize = NextPrize(account, type);
-            account.ScratcherPrizes.Remove(type);
+            var prizes = Prizes(account, type, Count(account, type));
+            var prize = prizes[0];
+            prizes.RemoveAt(0);
             Adjust(account, type, -1);
             var lines = new List<LineItemAdjustmentDto> { new LineItemAdjustmentDto { CommodityKey = type, Quantity = -1 } };
             foreach (var credit in Lines(prize))
@@ -281,22 +284,29 @@ namespace GameServer
             return new RedeemScratcherResponse { Adjustments = new InventoryAdjustmentDto { Adjustments = lines } };
         }
 
-        // The prize drawn for the next card of the type, each entry of its prize table as likely; an entry without
-        // adjustments is a losing card.
-        private InventoryAdjustmentDto NextPrize(Account account, string type)
+        // The prizes of the account's cards of the type, at least as many as the cards: each drawn once, as its card is
+        // first asked for, from the type's prize table (each entry as likely; one without adjustments is a losing card),
+        // and kept until that card is used.
+        private List<InventoryAdjustmentDto> Prizes(Account account, string type, int cards)
         {
-            InventoryAdjustmentDto prize;
-            if (!account.ScratcherPrizes.TryGetValue(type, out prize))
+            List<InventoryAdjustmentDto> prizes;
+            if (!account.ScratcherPrizes.TryGetValue(type, out prizes))
             {
-                var table = _catalog.Get<Dictionary<string, List<InventoryAdjustmentDto>>>("store.scratchers")[type];
-                prize = table.Count == 0 ? null : table[_draws.Next(table.Count)];
-                if (prize != null && Lines(prize).Count == 0)
-                {
-                    prize = null;
-                }
-                account.ScratcherPrizes[type] = prize;
+                account.ScratcherPrizes[type] = prizes = new List<InventoryAdjustmentDto>();
             }
-            return prize;
+            var table = Scratchers()[type];
+            while (prizes.Count < cards)
+            {
+                var prize = table.Count == 0 ? null : table[_draws.Next(table.Count)];
+                prizes.Add(prize != null && Lines(prize).Count == 0 ? null : prize);
+            }
+            return prizes;
+        }
+
+        // The prize table of each scratcher type.
+        private Dictionary<string, List<InventoryAdjustmentDto>> Scratchers()
+        {
+            return _catalog.Get<Dictionary<string, List<InventoryAdjustmentDto>>>("store.scratchers");
         }
 
         // The downloadable content of the vanity items (their art), which the content manifest lists.

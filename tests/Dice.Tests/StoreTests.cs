@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using TorneVik.Common;
 using Xunit;
@@ -134,7 +136,8 @@ namespace Dice.Tests
         }
 
         // Without a card the scratcher shows the empty path and can't be scratched; a card owned is scratched, and the
-        // prize it shows is the one credited; the next card is played after the used one flips.
+        // prize it shows is the one credited; the next card is played after the used one flips. Each card keeps its
+        // prize: the code asks for the prizes before it takes a losing card away, and shows the next card with them.
         [Fact]
         public void ScratchersRedeemTheCardsOwnedForThePrizesTheyShow()
         {
@@ -177,6 +180,24 @@ namespace Dice.Tests
             Assert.Equal(rolls, Owned(_player, "BonusRoll"));
             Assert.Equal(diamonds, Owned(_player, "DiamondDice"));
             _player.Tap("ScratcherViewModel", "Dismiss");
+
+            var key = Account();
+            Action<int> adjust = quantity => _harness.Call<InventoryGetResponse>("POST", "inventory/adjust", new CommodityCreditRequest { CommodityKey = "UnknownScratcher", Quantity = quantity }, key);
+            Func<InventoryAdjustmentDto> shown = () => _harness.Call<ScratcherManifestResponse>("GET", "scratchers/manifest", null, key).Data.ScratcherInventoryAdjustments.GetValueOrDefault("UnknownScratcher");
+            adjust(60);
+            var card = shown();
+            for (var left = 60; left > 0; left--)
+            {
+                if (card == null)
+                {
+                    card = shown();
+                    adjust(-1);
+                    continue;
+                }
+                var credited = _harness.Call<RedeemScratcherResponse>("POST", "scratchers/redeem/UnknownScratcher", null, key).Data.Adjustments.Adjustments.Last();
+                Assert.Equal(card.Adjustments[0].CommodityKey + " " + card.Adjustments[0].Quantity, credited.CommodityKey + " " + credited.Quantity);
+                card = shown();
+            }
         }
 
         // The dice page lists the classic die and the store's dice; one dearer than the diamonds held shows what is
