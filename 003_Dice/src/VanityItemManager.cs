@@ -25,8 +25,10 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
     public const string FacebookVanityDiceCommodityKey = "Social.VanityDice";
     public const string FacebookVanityFrameCommodityKey = "Social.VanityFrame.1";
 
-    public static readonly VanityItem ClassicDie = new VanityItem(ClassicVanityDiceCommodityKey);
-    public static readonly VanityItem ClassicFrame = new VanityItem(ClassicVanityFrameCommodityKey);
+    // Named "Classic", as the game names a classic item where it has none (the compliment, the
+    // collection's cells).
+    public static readonly VanityItem ClassicDie = new VanityItem(ClassicVanityDiceCommodityKey).WithName("Classic");
+    public static readonly VanityItem ClassicFrame = new VanityItem(ClassicVanityFrameCommodityKey).WithName("Classic");
 
     private static readonly string[] Domains = { VanityDiceDomain, VanityFrameDomain };
 
@@ -207,9 +209,14 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
             .OrderByDescending(item => item.FeaturePriority.Value).FirstOrDefault();
     }
 
+    /// <summary>
+    /// Owned as the last fetch found it, or as the inventory holds it now: an item credited since
+    /// (a prize, a gift, a credit) is owned before the items are fetched again.
+    /// </summary>
     public bool IsItemUnlocked(VanityItem item)
     {
-        return item.Equals(ClassicDie) || item.Equals(ClassicFrame) || item.IsAlwaysAvailable || _unlockedKeys[item.VanityDomain.ToString()].Contains(item.CommodityKey);
+        var owned = CommonServiceFactory.GetService<InventoryService>().Inventory?.Get(item.CommodityKey);
+        return item.Equals(ClassicDie) || item.Equals(ClassicFrame) || item.IsAlwaysAvailable || _unlockedKeys[item.VanityDomain.ToString()].Contains(item.CommodityKey) || owned != null && owned.Quantity > 0;
     }
 
     /// <summary>

@@ -242,7 +242,7 @@ namespace Dice.Tests
 
                 players.Two.Send("loadpvpgame " + id);
                 TwoPlayers.Open(players.Two, Board, "OpenChat", "ChatViewModel");
-                TwoPlayers.Shows(players.Two, "ChatViewModel", "Text=I love your");
+                TwoPlayers.Shows(players.Two, "ChatViewModel", "Text=I love your Classic Dice!");
             }
         }
     }

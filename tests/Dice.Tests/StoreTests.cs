@@ -201,12 +201,11 @@ namespace Dice.Tests
         }
 
         // The dice page lists the classic die and the store's dice; one dearer than the diamonds held shows what is
-        // lacking, one affordable is bought, equipped and unequipped; a frame owned is equipped.
+        // lacking, one affordable is bought, equipped and unequipped; frames credited show owned, and one is equipped.
         [Fact]
         public void VanityDiceAreBoughtWithDiamondsAndVanityItemsEquipped()
         {
             Home();
-            Once(_player, "credit VanityFrames.Gold 1", "Inventory adjusted");
             _player.Send("deeplink dice://game/vanityDice");
             _player.Until(() => See(_player, "VanityCollectionViewModel").Contains("CommodityName=Ocean Dice"), "the vanity dice");
             var diamonds = Owned(_player, "DiamondDice");
@@ -226,8 +225,10 @@ namespace Dice.Tests
             _player.Until(() => _harness.ServerLog.Contains("DELETE /me/vanity-items/VanityDice -> ok"), "the classic die again");
             _player.Tap("SubMenuHeaderViewModel", "NavigateBack");
 
+            Once(_player, "credit VanityFrames.Gold 1", "Inventory adjusted");
+            Once(_player, "credit VanityFrames.Silver 1", "Inventory adjusted");
             _player.Send("deeplink dice://game/vanityFrames");
-            _player.Until(() => See(_player, "VanityFrameCollectionViewModel").Contains("CommodityName=Gold Frame, UnlockDate="), "the gold frame owned");
+            _player.Until(() => Regex.IsMatch(See(_player, "VanityFrameCollectionViewModel"), "CollectedItems = \\[3\\]\\n.*\\n.*Gold Frame.*\\n.*Silver Frame"), "the frames credited owned");
             _player.Tap("VanityCollectionCellViewModel:VanityFrames.Gold", "OnEquipDetailedView");
             _player.Until(() => See(_player, "VanityFrameCollectionViewModel").Contains("EquippedItem = {CommodityKey=VanityFrames.Gold"), "the gold frame equipped");
             _player.Tap("SubMenuHeaderViewModel", "NavigateBack");
