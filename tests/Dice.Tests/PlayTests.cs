@@ -252,7 +252,7 @@ namespace Dice.Tests
 
                 players.Two.Send("loadpvpgame " + id);
                 TwoPlayers.Open(players.Two, Board, "OpenChat", "ChatViewModel");
-                TwoPlayers.Shows(players.Two, "ChatViewModel", "Text=I love your");
+                TwoPlayers.Shows(players.Two, "ChatViewModel", "Text=I love your Classic Dice!");
 
                 TwoPlayers.Leave(players.Two);
                 TwoPlayers.Shows(players.Two, "MatchOfDayViewModel", "<b>Player1</b>");

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using TorneVik.Common;
 using Xunit;
@@ -134,7 +136,8 @@ namespace Dice.Tests
         }
 
         // Without a card the scratcher shows the empty path and can't be scratched; a card owned is scratched, and the
-        // prize it shows is the one credited; the next card is played after the used one flips.
+        // prize it shows is the one credited; the next card is played after the used one flips. Each card keeps its
+        // prize: the code asks for the prizes before it takes a losing card away, and shows the next card with them.
         [Fact]
         public void ScratchersRedeemTheCardsOwnedForThePrizesTheyShow()
         {
@@ -177,15 +180,32 @@ namespace Dice.Tests
             Assert.Equal(rolls, Owned(_player, "BonusRoll"));
             Assert.Equal(diamonds, Owned(_player, "DiamondDice"));
             _player.Tap("ScratcherViewModel", "Dismiss");
+
+            var key = Account();
+            Action<int> adjust = quantity => _harness.Call<InventoryGetResponse>("POST", "inventory/adjust", new CommodityCreditRequest { CommodityKey = "UnknownScratcher", Quantity = quantity }, key);
+            Func<InventoryAdjustmentDto> shown = () => _harness.Call<ScratcherManifestResponse>("GET", "scratchers/manifest", null, key).Data.ScratcherInventoryAdjustments.GetValueOrDefault("UnknownScratcher");
+            adjust(60);
+            var card = shown();
+            for (var left = 60; left > 0; left--)
+            {
+                if (card == null)
+                {
+                    card = shown();
+                    adjust(-1);
+                    continue;
+                }
+                var credited = _harness.Call<RedeemScratcherResponse>("POST", "scratchers/redeem/UnknownScratcher", null, key).Data.Adjustments.Adjustments.Last();
+                Assert.Equal(card.Adjustments[0].CommodityKey + " " + card.Adjustments[0].Quantity, credited.CommodityKey + " " + credited.Quantity);
+                card = shown();
+            }
         }
 
         // The dice page lists the classic die and the store's dice; one dearer than the diamonds held shows what is
-        // lacking, one affordable is bought, equipped and unequipped; a frame owned is equipped.
+        // lacking, one affordable is bought, equipped and unequipped; frames credited show owned, and one is equipped.
         [Fact]
         public void VanityDiceAreBoughtWithDiamondsAndVanityItemsEquipped()
         {
             Home();
-            Once(_player, "credit VanityFrames.Gold 1", "Inventory adjusted");
             _player.Send("deeplink dice://game/vanityDice");
             _player.Until(() => See(_player, "VanityCollectionViewModel").Contains("CommodityName=Ocean Dice"), "the vanity dice");
             var diamonds = Owned(_player, "DiamondDice");
@@ -205,8 +225,10 @@ namespace Dice.Tests
             _player.Until(() => _harness.ServerLog.Contains("DELETE /me/vanity-items/VanityDice -> ok"), "the classic die again");
             _player.Tap("SubMenuHeaderViewModel", "NavigateBack");
 
+            Once(_player, "credit VanityFrames.Gold 1", "Inventory adjusted");
+            Once(_player, "credit VanityFrames.Silver 1", "Inventory adjusted");
             _player.Send("deeplink dice://game/vanityFrames");
-            _player.Until(() => See(_player, "VanityFrameCollectionViewModel").Contains("CommodityName=Gold Frame, UnlockDate="), "the gold frame owned");
+            _player.Until(() => Regex.IsMatch(See(_player, "VanityFrameCollectionViewModel"), "CollectedItems = \\[3\\]\\n.*\\n.*Gold Frame.*\\n.*Silver Frame"), "the frames credited owned");
             _player.Tap("VanityCollectionCellViewModel:VanityFrames.Gold", "OnEquipDetailedView");
             _player.Until(() => See(_player, "VanityFrameCollectionViewModel").Contains("EquippedItem = {CommodityKey=VanityFrames.Gold"), "the gold frame equipped");
             _player.Tap("SubMenuHeaderViewModel", "NavigateBack");
