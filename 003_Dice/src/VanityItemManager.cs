@@ -139,7 +139,7 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
         if (_pendingRequests == 0)
         {
             HasFinishedLoadingItems = true;
-            RaisePropertyChanged("VanityItems");
+            RaisePropertyChanged("VanityMaps");
         }
     }
 
@@ -227,7 +227,7 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
         if (item != null)
         {
             _unlockedKeys[domain].Add(item.CommodityKey);
-            RaisePropertyChanged("VanityItems");
+            RaisePropertyChanged("VanityMaps");
         }
     }
 
