@@ -68,12 +68,16 @@ namespace Dice.Tests
 
         // Job 2: the tutorial plays its scripted board to the end without the server: rolling before holding the dice
         // that the script asks for gets its hint; the end-of-game screen shows both scores, and leaving it shows the
-        // login screen. The board's roll state is printed while it is up.
+        // login screen. The board's roll state is printed while it is up. The landing screen is tapped once it is the
+        // screen on top: before it has pushed itself onto the view stack, it would push itself over the board, and the
+        // end-of-game screen shows only over a board on top. The board is read once it is shown.
         [Fact]
         public void TutorialPlaysToItsEndAndShowsLogin()
         {
             var player = _harness.Start();
+            OnTop(player, "TutorialViewModel");
             player.Tap("TutorialViewModel", "StartTutorial");
+            OnTop(player, Board);
             Shows(player, "In Dice, the goal is to score more");
             Do(player, "ProgressTutorial");
             Shows(player, "Score points by rolling combinations");
