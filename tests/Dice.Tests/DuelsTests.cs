@@ -48,9 +48,10 @@ namespace Dice.Tests
             _bob = server.Bob;
         }
 
-        // 46: Bob's free duel against Ann, played to its end on both boards: the result and the prizes. Back in the
-        // Dice Duels menu (a tier won shows the rank-up dialog first), a duel refused on the device for too few Bonus
-        // Rolls, and one paid for.
+        // 46: Bob's free duel against Ann, played to its end on both boards: the result and the prizes (a score of 50
+        // or more also reaches the weekly challenge's first milestone, whose box adds Bonus Rolls, and Stars half the
+        // time). Back in the Dice Duels menu (a tier won shows the rank-up dialog first), with the Bonus Rolls that
+        // the end gave spent, a duel refused on the device for too few Bonus Rolls, and one paid for.
         [Fact]
         public void PlayADiceDuel()
         {
@@ -71,8 +72,9 @@ namespace Dice.Tests
             Assert.Contains(tied ? "WinRewardLeftSide = \n" : "WinRewardLeftSide = + 1", bobWon ? bob : ann);
             if (bobWon)
             {
-                _bob.Until("Stars: 15", "inventory");
+                _bob.Until("DiamondDice: 2", "inventory");
             }
+            SpendBonusRollsOfTheEnd(_bob);
 
             _bob.Tap("RankedGameConsequenceViewModel", "EnterDiceDuels");
             Shows(_bob, Menu, "MenuState = 1");
@@ -87,7 +89,7 @@ namespace Dice.Tests
             var fee = bobWon ? 3 : 2;
             Shows(_bob, Menu, "PlayText = Play Ranked - " + fee);
             _bob.Tap("DiceDuelsMainTabViewModel", "CreateRankedGameButtonPressed");
-            Assert.Contains("to start a Dice Duel game", Shows(_bob, "InsufficientInventoryViewModel", "You need an additional " + (fee - 1) + " "));
+            Assert.Contains("to start a Dice Duel game", Shows(_bob, "InsufficientInventoryViewModel", "You need an additional " + fee + " "));
             _bob.Tap("InsufficientInventoryViewModel", "Dismiss");
             _bob.Send("credit BonusRoll 5");
             _bob.Until("Inventory adjusted");
@@ -95,7 +97,7 @@ namespace Dice.Tests
             Shows(_bob, Confirm, "BuyInText = Starting a Dice Duel costs " + fee);
             _bob.Tap(Confirm, "OnOK");
             Shows(_bob, "DiceDuelDetailsViewModel", "HasOpponent = True");
-            _bob.Until("BonusRoll: " + (6 - fee), "inventory");
+            _bob.Until("BonusRoll: " + (5 - fee), "inventory");
         }
 
         // 47: Ann's free duel, which Bob forfeits; in the Dice Duels menu her new tier comes with the rank-up dialog,
@@ -191,6 +193,20 @@ namespace Dice.Tests
             Thread.Sleep(300);
             player.Tap("GameBoardCellViewModel:(" + category + ")", "PlayDice");
             player.Tap("GameBoardCellViewModel:(" + category + ")", "Submit");
+        }
+
+        // Spends the Bonus Rolls that the duel's end gave, once they are in the player's inventory: the one for finishing
+        // it, and those of a weekly milestone box.
+        private static void SpendBonusRollsOfTheEnd(Player player)
+        {
+            var from = player.Log.Length;
+            player.Until(() =>
+            {
+                player.Send("inventory");
+                Thread.Sleep(300);
+                return Regex.IsMatch(player.Log.Substring(from), "^BonusRoll: [1-9]", RegexOptions.Multiline);
+            }, "the Bonus Roll for finishing the duel");
+            TwoPlayers.NoBonusRolls(player);
         }
 
         // The ranked game's result, once the board has the game's end.
