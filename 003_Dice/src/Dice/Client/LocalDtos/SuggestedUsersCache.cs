@@ -11,9 +11,14 @@ namespace Dice.Client.LocalDtos
     [ProtoContract]
     public class SuggestedUsersCache
     {
+        /// <summary>
+        /// An empty list is saved as nothing, so a cache saved without suggestions still reads back as
+        /// an empty list rather than null.
+        /// </summary>
         public SuggestedUsersCache()
         {
             LastRefreshed = DateTime.UtcNow;
+            SuggestedUsers = new List<SuggestedUser>();
         }
 
         [ProtoMember(1)]
