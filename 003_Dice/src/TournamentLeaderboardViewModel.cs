@@ -15,6 +15,7 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
     private List<LeaderboardUserInfoEntry> _entries = new List<LeaderboardUserInfoEntry>();
     private List<PlayerEntry> _invites = new List<PlayerEntry>();
     private LeaderboardType _leaderboardType = LeaderboardType.Global;
+    private bool _hasMore;
 
     public LeaderboardUserInfoEntry DeviceUser { get; private set; }
 
@@ -49,11 +50,12 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
         _entries = new List<LeaderboardUserInfoEntry>();
         _invites = new List<PlayerEntry>();
         DeviceUser = null;
+        _hasMore = false;
         var tournament = CommonServiceFactory.GetService<TournamentManager>().CurrentTournament;
         if (tournament != null)
         {
             var manager = CommonServiceFactory.GetService<TournamentManager>();
-            manager.FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, 1, PageSize, AddEntries, invites =>
+            manager.FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, 1, PageSize, AddPage, invites =>
             {
                 _invites = invites;
                 RaisePropertyChanged("InviteEntries", InviteEntries);
@@ -79,15 +81,24 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
     }
 
     /// <summary>
-    /// The next page of leaders, from the place after the last one shown.
+    /// A full page may have more after it; a short one is the last.
+    /// </summary>
+    private void AddPage(List<LeaderboardUserInfoEntry> entries)
+    {
+        _hasMore = entries.Count == PageSize;
+        AddEntries(entries);
+    }
+
+    /// <summary>
+    /// The next page of leaders, from the place after the last one shown, while the last page was full.
     /// </summary>
     public void LoadMore()
     {
         var tournament = CommonServiceFactory.GetService<TournamentManager>().CurrentTournament;
-        if (tournament != null)
+        if (tournament != null && _hasMore)
         {
             var next = _entries.Count == 0 ? 1 : _entries.Max(entry => entry.Rank) + 1;
-            CommonServiceFactory.GetService<TournamentManager>().FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, next, PageSize, AddEntries, null);
+            CommonServiceFactory.GetService<TournamentManager>().FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, next, PageSize, AddPage, null);
         }
     }
 
