@@ -63,6 +63,7 @@ namespace Player
             Screen<InviteBuddiesViewModel>(false, invite =>
             {
                 Slides(invite);
+                Serialize(invite, "_isIsolated", true);
                 Cells<InviteCellViewModel>(invite, "RecommendedBuddies");
             });
             views.StatsView = Screen<StatsHeaderViewModel>(false, stats =>
