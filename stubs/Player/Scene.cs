@@ -91,12 +91,12 @@ namespace Player
             var themes = ScriptableObject.CreateInstance<ThemesDatabase>();
             themes.themes = new List<Theme>();
             Resources.Assets["ThemesDatabase"] = themes;
-            // The string tables of the game's languages, empty: the texts are the English that the code gives; the
-            // English one holds the texts that the code formats and gives no English for (WeeklyStrings).
+            // The string tables of the game's languages: the texts are the English that the code gives; each holds the
+            // texts that the code formats or shows and gives no English for (FormattedStrings, WeeklyStrings).
+            var strings = System.Text.Json.JsonSerializer.Serialize(FormattedStrings().Concat(WeeklyStrings()).ToDictionary(text => text.Key, text => new { LocalizedValue = text.Value }));
             foreach (var language in new[] { "en", "fr", "de", "it", "es" })
             {
-                Resources.Assets["Localization/" + language + "/strings"] = new TextAsset(language != "en" ? "{}"
-                    : System.Text.Json.JsonSerializer.Serialize(WeeklyStrings().ToDictionary(text => text.Key, text => new { LocalizedValue = text.Value })));
+                Resources.Assets["Localization/" + language + "/strings"] = new TextAsset(strings);
             }
 
             // With DiceUXV5 on, the main menu holds the application root and its pages (see MainMenuScreen).
@@ -107,6 +107,33 @@ namespace Player
             Page(root, ApplicationRootViewModel.RootScreens.Buddies, BuddiesPage);
             Page(root, ApplicationRootViewModel.RootScreens.Store, StorePage);
             Serialize(root.AddComponent<LoadSource>(), "_stayVisibleOnLoad", true);
+        }
+
+        // The texts that the lobby, the tournaments and the Dice Masters format (with string.Format's {0}, or LeanFormat's
+        // ~) and give no English for, in the plainest English that takes what the code passes.
+        private static Dictionary<string, string> FormattedStrings()
+        {
+            return new Dictionary<string, string>
+            {
+                { "StartNewGame", "Currently Playing {0} Games" },
+                { "FBConnectedNewGameSubtext", "~ friends to play" },
+                { "RematchNewGameCellSubtext", "Rematch ~" },
+                { "GetMore", "Get more {0}" },
+                { "TournamentLobbyPendingSubtitle", "Score {0} to reach {1}" },
+                { "DailyDiceCellTimer", "~ hours left to enter for free!" },
+                { "SeasonsTournamentFastPlayName", "Fast Play: {0}" },
+                { "MasterLevel", "{0} Level {1}" },
+                { "DMSStartsAt", "Starts at {0}" },
+                { "DMSChallengeEndsIn", "Ends in {0}" },
+                { "DMSMainMenuCellExpires", "Expires in {0}" },
+                { "EvemtMasterSinglePrize", "Win: {0}{1}" },
+                { "EventMasterTwoPrizes", "Win: {0}{1} + {2}{3}" },
+                { "CellEndTimerV2", "Ends in ~" },
+                { "NUXDMSTowerDialogMessage", "Challenge {0} to climb the tower!" },
+                { "ChallengeWithTime", "Challenge" },
+                { "ComeBackSoonWithTime", "Come back soon" },
+                { "WinStreak", "{0} Streak" }
+            };
         }
 
         // A page of the application root: shown while it is the active page, sliding in and out; its area fills it.
