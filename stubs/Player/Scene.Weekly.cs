@@ -68,23 +68,6 @@ namespace Player
             });
         }
 
-        // The texts of the weekly challenge and gifting game that the code formats or shows and gives no English for.
-        private static Dictionary<string, string> WeeklyStrings()
-        {
-            return new Dictionary<string, string>
-            {
-                { "WeeklyChallengeTitle", "Weekly Challenge" },
-                { "WeeklyChallengeTimeLeft", "{0}d {1}h {2}m {3}s" },
-                { "WeeklyChallengeTimeLeftNoDays", "{0}h {1}m {2}s" },
-                { "WeeklyChallengeScoreProgress", "{0}/{1} pts" },
-                { "WeeklyChallengeKeepPlayingPrize", "Keep playing for the next prize!" },
-                { "WeeklyChallengeKeepRolling", "Keep rolling to stay on top!" },
-                { "ScratcherWinTitle", "CONGRATULATIONS!" },
-                { "OpenGameErrorTitle", "Sorry!" },
-                { "OpenGameErrorMessage", "The game could not be opened." }
-            };
-        }
-
         // The weekly challenge's art, blank: its sprites; the lobby's tiles of mountain, sky and rainbow, with where the
         // caret sits on each, and the rank badges.
         private static void WeeklyChallengeImages()

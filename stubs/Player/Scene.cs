@@ -92,8 +92,8 @@ namespace Player
             themes.themes = new List<Theme>();
             Resources.Assets["ThemesDatabase"] = themes;
             // The string tables of the game's languages: the texts are the English that the code gives; each holds the
-            // texts that the code formats or shows and gives no English for (FormattedStrings, WeeklyStrings).
-            var strings = System.Text.Json.JsonSerializer.Serialize(FormattedStrings().Concat(WeeklyStrings()).ToDictionary(text => text.Key, text => new { LocalizedValue = text.Value }));
+            // texts that the code formats or shows and gives no English for (Strings).
+            var strings = System.Text.Json.JsonSerializer.Serialize(Strings().ToDictionary(text => text.Key, text => new { LocalizedValue = text.Value }));
             foreach (var language in new[] { "en", "fr", "de", "it", "es" })
             {
                 Resources.Assets["Localization/" + language + "/strings"] = new TextAsset(strings);
@@ -109,9 +109,10 @@ namespace Player
             Serialize(root.AddComponent<LoadSource>(), "_stayVisibleOnLoad", true);
         }
 
-        // The texts that the lobby, the tournaments and the Dice Masters format (with string.Format's {0}, or LeanFormat's
-        // ~) and give no English for, in the plainest English that takes what the code passes.
-        private static Dictionary<string, string> FormattedStrings()
+        // The texts that the code formats (with string.Format's {0}, or LeanFormat's ~) or shows and gives no English
+        // for, in the plainest English that takes what the code passes (the English that another call of the key gives,
+        // where one does): the lobby's, the tournaments', the Dice Masters', the weekly challenge's and gifting game's.
+        private static Dictionary<string, string> Strings()
         {
             return new Dictionary<string, string>
             {
@@ -121,18 +122,27 @@ namespace Player
                 { "GetMore", "Get more {0}" },
                 { "TournamentLobbyPendingSubtitle", "Score {0} to reach {1}" },
                 { "DailyDiceCellTimer", "~ hours left to enter for free!" },
-                { "SeasonsTournamentFastPlayName", "Fast Play: {0}" },
-                { "MasterLevel", "{0} Level {1}" },
+                { "SeasonsTournamentFastPlayName", "{0}" },
+                { "MasterLevel", "{0} -{1}" },
                 { "DMSStartsAt", "Starts at {0}" },
                 { "DMSChallengeEndsIn", "Ends in {0}" },
                 { "DMSMainMenuCellExpires", "Expires in {0}" },
                 { "EvemtMasterSinglePrize", "Win: {0}{1}" },
                 { "EventMasterTwoPrizes", "Win: {0}{1} + {2}{3}" },
-                { "CellEndTimerV2", "Ends in ~" },
+                { "CellEndTimerV2", "Ends in: ~" },
                 { "NUXDMSTowerDialogMessage", "Challenge {0} to climb the tower!" },
                 { "ChallengeWithTime", "Challenge" },
                 { "ComeBackSoonWithTime", "Come back soon" },
-                { "WinStreak", "{0} Streak" }
+                { "WinStreak", "{0} Streak" },
+                { "WeeklyChallengeTitle", "Weekly Challenge" },
+                { "WeeklyChallengeTimeLeft", "{0}d {1}h {2}m {3}s" },
+                { "WeeklyChallengeTimeLeftNoDays", "{0}h {1}m {2}s" },
+                { "WeeklyChallengeScoreProgress", "{0}/{1} pts" },
+                { "WeeklyChallengeKeepPlayingPrize", "Keep playing for the next prize!" },
+                { "WeeklyChallengeKeepRolling", "Keep rolling to stay on top!" },
+                { "ScratcherWinTitle", "CONGRATULATIONS!" },
+                { "OpenGameErrorTitle", "Sorry!" },
+                { "OpenGameErrorMessage", "The game could not be opened." }
             };
         }
 
