@@ -148,8 +148,8 @@ namespace Dice.Tests
             Seen(_bob, "StandingsViewModel", "EventName = High Roller");
         }
 
-        // A second player's game puts both scores on the tournament's leaderboard, best first; a cell invites its
-        // player, and the buddies' list is asked for.
+        // A second player's game puts both scores on the tournament's leaderboard, best first; both are on its first
+        // page, so there is no next page to load; a cell invites its player, and the buddies' list is asked for.
         [Fact]
         public void Job42TournamentLeaderboardShowsBothPlayersAndInvites()
         {
@@ -165,10 +165,13 @@ namespace Dice.Tests
             var board = Seen(_alice, "TournamentLeaderboardViewModel", "UserNameText = Player1");
             Assert.Contains("ScoreText = " + score, board);
             Assert.Contains("RankText = 2", board);
+            Once(_alice, "tap TournamentLeaderboardViewModel LoadMore", "Tapped LoadMore");
             Once(_alice, "tap TournamentLeaderboardCellViewModel:Player2 InviteToTournament", "Tapped InviteToTournament");
             _alice.Until(() => _harness.ServerLog.Contains("POST /tournaments/invite -> ok"), "the invite");
             _alice.Tap("TournamentLeaderboardViewModel", "ShowGlobalList", "false");
             _alice.Until(() => _harness.ServerLog.Contains("GET /leaderboard/buddies -> ok"), "the buddies' leaderboard");
+            See(_alice, "TournamentLeaderboardViewModel");
+            Assert.DoesNotContain("/Tournament.cs:line", _alice.Errors);
         }
 
         // The stats screen's season summary opens the season's leaderboard with its prizes and its players, the

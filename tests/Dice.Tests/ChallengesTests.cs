@@ -30,8 +30,8 @@ namespace Dice.Tests
             _harness = server.Harness;
         }
 
-        // 48: the lobby lists both towers and the season; with a tower id that isn't a number the first tower opens; a
-        // win shows in the season's history and the tower's streak.
+        // 48: the lobby lists both towers, the Blitz Tower's with the time it has left, and the season; with a tower id
+        // that isn't a number the first tower opens; a win shows in the season's history and the tower's streak.
         [Fact]
         public void TowersSeasonsAndHistory()
         {
@@ -41,6 +41,7 @@ namespace Dice.Tests
             var lobby = Shows(player, "EventsDMSViewmodel", "DefeatedMasters = [0]");
             Assert.Contains("ActiveDMS = [2]", lobby);
             Assert.Contains("Season Ends in: ", lobby);
+            Assert.Contains("TimeRemaining = Ends in: ", player.Look("DMSCellViewModel:2"));
             Assert.Contains("GET /dms/me/seasons -> ok", Since(mark));
 
             player.Send("deeplink dice://game/diceMaster/open?towerid=abc");
@@ -61,7 +62,7 @@ namespace Dice.Tests
 
         // 49: a turn played by hand and answered by the master; a triple replay with too few Bonus Rolls goes no
         // further than the client, and with enough draws the turn's dice again; a win pays the master's prize and moves
-        // up the tower, a loss doesn't.
+        // up the tower, whose next master waits, to be challenged now for its price; a loss doesn't.
         [Fact]
         public void ChallengeAMaster()
         {
@@ -95,7 +96,9 @@ namespace Dice.Tests
             Play(player, Board, "pveautoplaywin", PrePost, "DisplayState = 2");
             player.Until("Stars: 10", "inventory");
             player.Tap(PrePost, "PostContinue");
-            Assert.Contains("CanPlay = False", Shows(player, Tower, "MastersDefeatedString = 1/5"));
+            var tower = Shows(player, Tower, "MastersDefeatedString = 1/5");
+            Assert.Contains("CanPlay = False", tower);
+            Assert.Contains("ChallengeButtonText = Challenge<size=30> <b>2</b>", tower);
 
             player.Send("deeplink dice://game/diceMaster/open?towerid=102");
             Shows(player, Tower, "MastersDefeatedString = 0/2");

@@ -366,13 +366,16 @@ namespace Dice.Tests
             Assert.Contains("POST /games/motd -> ok", _players.Harness.ServerLog);
         }
 
-        // With nobody signed in to Facebook the friends list is empty, and signing in comes back cancelled; a local
-        // game passes the device between two seats.
+        // With nobody signed in to Facebook the friends list is empty, and signing in comes back cancelled; the new-game
+        // overlay's invite shows the invite screen; a local game passes the device between two seats.
         [Fact]
         public void FacebookInviteAndLocalGame()
         {
             TwoPlayers.Leave(_one);
             NewBuddy(_one);
+            TwoPlayers.Leave(_one);
+            TwoPlayers.Open(_one, "HeaderViewModel", "ShowNewGame", "NewGameOverlayViewModel");
+            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "ShowInvite", "InviteBuddiesViewModel");
             TwoPlayers.Leave(_one);
             TwoPlayers.Open(_one, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
             TwoPlayers.Open(_one, "CreateGameViewModel", "PlayWithFacebookFriend", "RematchBuddyViewModel");

@@ -10,8 +10,9 @@ using Xunit;
 
 namespace Dice.Tests
 {
-    // One server with DiceUXV5 and five guests, logged in side by side: one for the inbox (it restarts), one for the
-    // events, community event and help, one for the goals and onboarding, and two that stay on game boards.
+    // One server with DiceUXV5 and five guests: first, alone, the one for the inbox (it restarts, and the suggested
+    // players it saved are none, as for the first account on a server), then, side by side, one for the events,
+    // community event and help, one for the goals and onboarding, and two that stay on game boards.
     public sealed class RewardsPlayers : IDisposable
     {
         public readonly Harness Harness = new Harness("DiceUXV5");
@@ -24,13 +25,16 @@ namespace Dice.Tests
         public RewardsPlayers()
         {
             var players = Enumerable.Range(0, 5).Select(i => Harness.Start()).ToArray();
-            Task.WaitAll(players.Select(player => Task.Run(() =>
+            Action<Player> login = player =>
             {
                 player.Tap("TutorialViewModel", "Skip");
                 player.Tap("LoginViewModel", "LoginAsGuest");
                 // Keeping the suggested name works once the guest account is made.
                 RewardsTests.Reach(player, "LoginViewModel", "UpdateUsername", "MainMenuViewModel");
-            })).ToArray());
+            };
+            login(players[0]);
+            players[0].Until(() => Harness.ServerLog.Contains("GET /suggested-users -> ok"), "the suggested players");
+            Task.WaitAll(players.Skip(1).Select(player => Task.Run(() => login(player))).ToArray());
             Inbox = players[0];
             Events = players[1];
             Goals = players[2];
@@ -161,8 +165,10 @@ namespace Dice.Tests
         }
 
         // Job 55: a completed daily goal puts its reward in the inbox; the inbox claims it once into the inventory. After a
-        // restart the header counts the waiting reward, and the events lobby's reward list, read when it is first shown,
-        // still holds it after the inbox has claimed it: claiming it there again is refused and credits nothing.
+        // restart the header counts the waiting reward, the inbox's deep link opens it (deep links wait for the suggested
+        // players, which the restart asks for as it saved none), and the events lobby's reward list, read when it is
+        // first shown, still holds it after the inbox has claimed it: claiming it there again is refused and credits
+        // nothing.
         [Fact]
         public void ARewardInTheInboxIsClaimedIntoTheInventoryOnce()
         {
@@ -176,6 +182,9 @@ namespace Dice.Tests
 
             player = _players.Harness.Start(player.DataPath);
             Shows(player, null, "UnclaimedRewardsCount = 1");
+            player.Send("deeplink dice://game/inbox");
+            Reach(player, null, null, "InboxViewModel");
+            Home(player);
             Assert.Contains("Title=Log in today, ItemType=Currency", Lobby(player));
             Home(player);
             Assert.Contains("HeaderTitle = Inbox (1)", Reach(player, "HeaderViewModel", "ShowInbox", "InboxViewModel"));
@@ -225,7 +234,7 @@ namespace Dice.Tests
 
         // Job 57: the community event's details, its help on the first visit, and its leaderboard of every player by
         // the event's score, with the user among them: a PvP game forfeited by another player scores 10 for him and 20
-        // for his opponent; the buddies' list and the next page.
+        // for his opponent; the buddies' list, and the next page, past the last player, ends the list.
         [Fact]
         public void TheCommunityEventShowsItsGoalsAndLeaderboard()
         {
@@ -264,7 +273,7 @@ namespace Dice.Tests
             Assert.Contains("IsGlobalList = False", See(player));
             player.Tap("CommunityEventLeaderboardViewModel", "ToggleGlobalList");
             player.Tap("CommunityEventLeaderboardViewModel", "LoadMoreGlobal");
-            Assert.Contains("IsGlobalList = True", See(player));
+            Assert.Contains("IsGlobalList = True", Shows(player, null, "HasMoreGlobal = False"));
             Home(player);
         }
 

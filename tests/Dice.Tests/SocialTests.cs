@@ -67,9 +67,9 @@ namespace Dice.Tests
             _players = players;
         }
 
-        // Job 35: after their game, each player's buddies list holds the other (the list is fetched again as onboarding
-        // completes); a search that matches nobody empties it and clearing it brings the buddy back; removing the buddy
-        // takes him off the list, on the server too.
+        // Job 35: after their game, each player's buddies list holds the other, with no game going on between them (the
+        // list is fetched again as onboarding completes); a search that matches nobody empties it and clearing it brings
+        // the buddy back; removing the buddy takes him off the list, on the server too.
         [Fact]
         public void BuddyListHoldsThePlayersPlayedAndLetsThemGo()
         {
@@ -86,6 +86,7 @@ namespace Dice.Tests
             player.Tap("ApplicationRootViewModel", "OpenBuddies");
             const string Buddy = "BuddiesList = [1]\n    - {Id=2, Name=Player2";
             player.Until(() => player.Look("BuddiesViewModel").Contains(Buddy), "Player2 a buddy");
+            Assert.Contains("PlayerSubtitle = Currently Playing 0 Games", player.Look("BuddyCellViewModel:Player2"));
             player.Type("BuddiesViewModel", "SearchTerm", "zz");
             player.Until(() => player.Look("BuddiesViewModel").Contains("BuddiesList = [0]"), "no buddy named zz");
             player.Tap("BuddiesViewModel", "ClearSearch");

@@ -42,15 +42,16 @@ namespace Dice.Tests
         }
 
         // The deep link opens the lobby with the catalog's milestones and goal under the player's score, and its
-        // information; the score commands move the player up, a negative score is refused, the reward events show the
-        // reward dialog. A finished game's points reach the goal, which gives its dice.
+        // information, in French as in English; the score commands move the player up, a negative score is refused, the
+        // reward events show the reward dialog. A finished game's points reach the goal, which gives its dice.
         [Fact]
         public void WeeklyChallengeShowsMilestonesGoalAndPointsOfFinishedGames()
         {
+            Language(_alice, "SetFrenchLocale");
             _alice.Send("deeplink dice://game/weeklychallenge");
             Assert.Contains("EndGoalScore = 300 pts", See(_alice, null, "IsMegaBox = True"));
             _alice.Tap("WeeklyChallengeLobbyViewModel", "ShowWeeklyChallengeInfos");
-            See(_alice, null, "Dicename = Ocean Dice");
+            Assert.Matches(@"WeeklyScoreProgressFormatted = \d+/300 pts", See(_alice, null, "Dicename = Ocean Dice"));
             _alice.Tap("WeeklyChallengeInfosViewModel", "HidePopup");
             _alice.Send("wcOpenLobbyAtScore 350");
             Assert.Contains("GoalMet = True", See(_alice, "WeeklyChallengeLobbyViewModel", "PlayerScore = 350 pts"));
@@ -60,6 +61,8 @@ namespace Dice.Tests
             Assert.Contains("PlayerScore = 350 pts", See(_alice, "WeeklyChallengeLobbyViewModel", "== WeeklyChallengeLobbyViewModel"));
             _alice.Tap("WeeklyChallengeProgressRewardViewModel", "HidePopup");
             _alice.Tap("WeeklyChallengeLobbyViewModel", "NavigateBack");
+            Language(_alice, "SetEnglishLocale");
+            Assert.DoesNotContain("WeeklyChallengeManager.cs", _alice.Errors);
 
             _bob.Send("deeplink dice://game/random/start");
             Autoplay(_bob, "AutoplayPvp 310 320 10 20");
@@ -139,6 +142,15 @@ namespace Dice.Tests
             _bob.Tap("SelectBuddyPVPWageringCellViewModel", "SelectBuddy");
             _bob.Tap("PVPWageringDialogViewModel", "OnOK");
             _bob.Until(() => _harness.ServerLog.Contains("POST /games/pvp-wagering -> Error 6001"), "the Gold tier refused");
+        }
+
+        // The language picked in Settings, from the main menu, and back there.
+        private static void Language(Player player, string locale)
+        {
+            SocialTests.MainMenu(player);
+            player.Tap("HeaderViewModel", "ShowSettings");
+            player.Tap("SettingsViewModel", locale);
+            SocialTests.Home(player);
         }
 
         // Plays the game shown on the board out, and shows its end on the board.
