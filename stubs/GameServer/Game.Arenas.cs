@@ -225,7 +225,7 @@ namespace GameServer
             var metadata = tournament.TournamentMetadata;
             TournamentEntry entry;
             account.TournamentEntries.TryGetValue(metadata.Id, out entry);
-            var free = (metadata.EntryCost == null || metadata.EntryCost.Count == 0) && (entry == null || entry.FreeEntryUsed == null || entry.FreeEntryUsed.Value.Date < DateTime.UtcNow.Date);
+            var free = metadata.Type == TournamentType.FreeDaily && (entry == null || entry.FreeEntryUsed == null || entry.FreeEntryUsed.Value.Date < DateTime.UtcNow.Date);
             return new TournamentModel
             {
                 TournamentMetadata = new TournamentMetadataModel
@@ -302,8 +302,8 @@ namespace GameServer
             };
         }
 
-        // Enters an account in a tournament: a free entry once a day where it costs nothing, else the fee the client
-        // expects, taken from the inventory. Gives the error, or null.
+        // Enters an account in a tournament: a free daily's one free entry a day, else the fee the client expects,
+        // taken from the inventory. Gives the error, or null.
         private Error EnterTournament(Account account, DiceCreateTournamentGameRequest request)
         {
             var tournament = TournamentOf(request.TournamentId);

@@ -285,6 +285,15 @@ namespace Dice.Tests
             Assert.NotNull(_harness.Call<object>("POST", "tournaments/invite", new TournamentInviteRequest(new System.Collections.Generic.List<int>(), "high-roller"), key).Error);
             var season = Assert.Single(_harness.Call<TournamentSeasonsResponse>("GET", "tournaments/me/seasons", null, key).Data.ActiveSeasons);
             Assert.Equal(0, season.Player.TotalEntries);
+            // The free daily carries the cost of entering again, which its standings show: its first entry of the day
+            // is free, the next one asks the cost and takes it.
+            Assert.Equal(2, (int)Assert.Single(_harness.Call<TournamentModel>("GET", "tournaments/free-daily", null, key).Data.TournamentMetadata.EntryCost).Quantity);
+            var daily = new TorneVik.Dice.Common.DiceCreateTournamentGameRequest { TournamentId = "free-daily", ExpectedEntryCommodityKey = "BonusRoll", ExpectedEntryCost = 2 };
+            Assert.Null(_harness.Call<object>("POST", "games/tournament", daily, key).Error);
+            Assert.NotNull(_harness.Call<object>("POST", "games/tournament", daily, key).Error);
+            _harness.Call<object>("POST", "inventory/adjust", new CommodityCreditRequest { CommodityKey = "BonusRoll", Quantity = 2 }, key);
+            Assert.Null(_harness.Call<object>("POST", "games/tournament", daily, key).Error);
+            Assert.Equal(0, _harness.Call<InventoryResponse>("GET", "inventory/me/inventory", null, key).Data.OwnedItems["BonusRoll"].Count);
         }
 
     }
