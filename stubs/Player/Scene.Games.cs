@@ -8,6 +8,7 @@ using Dice.Client.Themes;
 using Opencoding.CommandHandlerSystem;
 using RentaFen;
 using TMPro;
+using TorneVik.Client.Services;
 using TorneVik.Common;
 using TorneVik.Dice.Common;
 using UnityEngine;
@@ -18,17 +19,20 @@ namespace Player
 {
     public static partial class Scene
     {
-        // The main menu, with its header, its lists of games and its cells for a suggested match, the match of the
-        // day and suggested opponents, assigned on Views; with DiceUXV5 on, the application root is put in it. The
+        // The main menu, assigned on Views, which RootViewStack takes as the bottom of its stack: with DiceUXV5 on, the
+        // application root; without it, the old main menu with its header, its lists of games and its cells for a
+        // suggested match, the match of the day and suggested opponents. The features come with the log-in, after the
+        // stack has taken its bottom, so the scene goes by those that the client kept from its last session; a new
+        // install, which has none, takes the application root, the main menu of this version of the client. The
         // new-game screens, the rematch lists, the invite list, the stats screen and the compliment popup, docked; the
         // end-of-turn overlay and the game's result over the gameboard; the alert of the gameboard's prompts (it hides
         // itself). The colours that the lobby's cells look up.
         private static void GamesScreens()
         {
             var views = CommonServiceFactory.GetService<Views>();
-            views.MainMenu = Screen<MainMenuViewModel>(true, menu =>
+            views.MainMenu = Singleton<FeatureService>.Instance.HasFeature("DiceUXV5") || !DiskBasedCache.Exists(CacheKeys.FeatureManifestResponseKey) ? ApplicationRoot() : Screen<MainMenuViewModel>(true, menu =>
             {
-                Child<HeaderViewModel>(menu, header => header._isOnMainMenu = true);
+                Header(menu);
                 GamesList(menu, false, "YourTurnGames", "TheirTurnGames", "PendingCompletedGames", "FinishedGames");
                 Child<SuggestedMatchViewModel>(menu);
                 Child<MatchOfDayViewModel>(menu);
@@ -38,11 +42,6 @@ namespace Player
                     Serialize(suggested, "_animator", suggested.gameObject.AddComponent<Animator>());
                     Serialize(suggested, "_playButton", Area(suggested, "PlayButton"));
                     Serialize(suggested, "_passButton", Area(suggested, "PassButton"));
-                });
-                Child<InstantiateIfFeature>(menu, uxv5 =>
-                {
-                    uxv5.featureName = "DiceUXV5";
-                    uxv5.FeaturePrefabs.Add(new InstantiateIfFeature.PrefabResource { prefabPath = "ApplicationRoot" });
                 });
             });
             Screen<CreateGameViewModel>(false, Slides);
@@ -106,11 +105,10 @@ namespace Player
             SceneOf<PVPGameboardSingleScreenViewModel>(Gameboard, "_onboardingPvpGameboardView", "_onboardingPvpBehindRollGameboardView");
         }
 
-        // The lobby page of the application root, with the header over it: the turns module with its lists of games,
-        // and the deck of recommended games.
+        // The lobby page of the application root: the turns module with its lists of games, and the deck of recommended
+        // games.
         private static void MainLobbyPage(ApplicationRootContentViewModel page)
         {
-            Child<HeaderViewModel>(page, header => header._isOnMainMenu = true);
             Child<MainLobbyViewModel>(page, lobby =>
             {
                 Dialogs(lobby, "_onboardingTurnsModuleView", "_onboardingRecommendedGamesView");
@@ -122,6 +120,16 @@ namespace Player
                     Serialize(deck, "_playButtonTransform", Area(deck, "PlayButton"));
                     Serialize(deck, "_passButtonTransform", Area(deck, "PassButton"));
                 });
+            });
+        }
+
+        // A main menu's header, with the user's avatar, to which a claimed award flies (AwardsCellViewModel).
+        private static void Header(Component menu)
+        {
+            Child<HeaderViewModel>(menu, header =>
+            {
+                header._isOnMainMenu = true;
+                Child<AvatarViewModel>(Area(Area(header, "Grid"), "AvatarContainer"), "Avatar");
             });
         }
 

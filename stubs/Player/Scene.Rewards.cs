@@ -34,11 +34,7 @@ namespace Player
             {
                 Moves<SlideSegue>(lobby);
                 Child<SubMenuHeaderViewModel>(lobby);
-                Cells<MarqueeViewModel>(lobby, "Marquees");
-                Cells<CommunityEventCellViewModel>(lobby, "CommunityEvent");
-                Cells<EventCellViewModel>(lobby, "ActiveEvents");
-                Moves<FadeSegue>(Cells<RewardCellViewModel>(lobby, "Rewards").GetComponent<RewardCellViewModel>());
-                Cells<DailyAwardCellViewModel>(lobby, "DailyAchievement");
+                EventsLobby(lobby);
             });
             Screen<DiceEventDetailsViewModel>(false, Moves<SlideSegue>);
             Screen<CommunityEventViewModel>(false, Moves<SlideSegue>);
@@ -64,6 +60,16 @@ namespace Player
                 help.gameObject.AddComponent<ActiveTriggerBinding>().bindingTag = "ToggleHelpDropDown";
             }, null, false));
             Screen<WeeklyChallengeHelpScreenViewModel>(false, Moves<FadeSegue>);
+        }
+
+        // The events lobby's lists: its marquees, events, community events, rewards and daily awards.
+        private static void EventsLobby(EventsRewardsViewmodel lobby)
+        {
+            Cells<MarqueeViewModel>(lobby, "Marquees");
+            Cells<CommunityEventCellViewModel>(lobby, "CommunityEvent");
+            Cells<EventCellViewModel>(lobby, "ActiveEvents");
+            Moves<FadeSegue>(Cells<RewardCellViewModel>(lobby, "Rewards").GetComponent<RewardCellViewModel>());
+            Cells<DailyAwardCellViewModel>(lobby, "DailyAchievement");
         }
 
         // The awards menu's sections (its achievement groups), each with its award cells; a cell's claim plays its

@@ -36,6 +36,8 @@ namespace Player
             _assets = new GameObject("Assets");
             _assets.SetActive(false);
             _canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(RootCanvasInfoService));
+            // Where the achievements' toasts show, copies of the CustomToast prefab.
+            new GameObject("Toasts", typeof(RectTransform)) { tag = "Toasts" }.transform.SetParent(_canvas.transform, false);
             Assets();
             Screen<PreloaderViewModel>(true);
             var boot = new GameObject("Bootstrap");
@@ -76,14 +78,15 @@ namespace Player
             CommandHandlers.RegisterCommandHandlers(typeof(Scene));
         }
 
-        // The Resources folder: the animation curves that segues read, and the databases that screens look colours
-        // and themes up in, blank; each area adds the prefabs that its screens load.
+        // The Resources folder: the animation curves that segues read, the achievements' toast, and the databases that
+        // screens look colours and themes up in, blank; each area adds the prefabs that its screens load.
         private static void Assets()
         {
             foreach (var curve in new[] { "ArriveCurveNormalized", "ScreechCurveNormalized", "PulseCurveNormalized", "SlideCurveNormalized", "ShakeCurveNormalized", "SpringCurveNormalized" })
             {
                 Prefab(curve, typeof(CurveHost)).GetComponent<CurveHost>().curve = new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
             }
+            Prefab("CustomToast", typeof(AchievementToastViewModel));
             var colors = ScriptableObject.CreateInstance<ActiveColorDatabase>();
             colors.ColorDatabase = ScriptableObject.CreateInstance<ColorDatabase>();
             Serialize(colors.ColorDatabase, "colorLibrary", new List<ColorDatabaseEntry>());
@@ -98,22 +101,40 @@ namespace Player
                 Resources.Assets["Localization/" + language + "/strings"] = new TextAsset(language != "en" ? "{}"
                     : System.Text.Json.JsonSerializer.Serialize(WeeklyStrings().ToDictionary(text => text.Key, text => new { LocalizedValue = text.Value })));
             }
-
-            // With DiceUXV5 on, the main menu holds the application root and its pages (see MainMenuScreen).
-            var root = Prefab("ApplicationRoot", typeof(ApplicationRootViewModel));
-            Page(root, ApplicationRootViewModel.RootScreens.MainLobby, MainLobbyPage);
-            Page(root, ApplicationRootViewModel.RootScreens.Goals, GoalsPage);
-            Page(root, ApplicationRootViewModel.RootScreens.Arenas, ArenasPage);
-            Page(root, ApplicationRootViewModel.RootScreens.Buddies, BuddiesPage);
-            Page(root, ApplicationRootViewModel.RootScreens.Store, StorePage);
-            Serialize(root.AddComponent<LoadSource>(), "_stayVisibleOnLoad", true);
         }
 
-        // A page of the application root: shown while it is the active page, sliding in and out; its area fills it.
-        private static void Page(GameObject root, ApplicationRootViewModel.RootScreens screen, Action<ApplicationRootContentViewModel> fill)
+        // With DiceUXV5 on, the main menu: the application root, with the header over its pages; the arenas page is the
+        // events lobby too.
+        private static ApplicationRootViewModel ApplicationRoot()
         {
-            var page = Child<ApplicationRootContentViewModel>(root.transform, content =>
+            return Screen<ApplicationRootViewModel>(true, root =>
             {
+                Header(root);
+                Page<ApplicationRootContentViewModel>(root, ApplicationRootViewModel.RootScreens.MainLobby, MainLobbyPage);
+                Page<ApplicationRootContentViewModel>(root, ApplicationRootViewModel.RootScreens.Goals, GoalsPage);
+                Page<EventsRewardsViewmodel>(root, ApplicationRootViewModel.RootScreens.Arenas, page =>
+                {
+                    ArenasPage(page);
+                    EventsLobby(page.GetComponent<EventsRewardsViewmodel>());
+                });
+                Page<ApplicationRootContentViewModel>(root, ApplicationRootViewModel.RootScreens.Buddies, BuddiesPage);
+                Page<ApplicationRootContentViewModel>(root, ApplicationRootViewModel.RootScreens.Store, StorePage);
+            });
+        }
+
+        // A page of the application root: shown while it is the active page, sliding in and out; its area fills it. A
+        // page that is a screen too has the screen's view model first, which its coming and going reach, and comes and
+        // goes at once, as that screen does, so that what it shows is read when it first comes in.
+        private static void Page<TView>(ApplicationRootViewModel root, ApplicationRootViewModel.RootScreens screen, Action<ApplicationRootContentViewModel> fill) where TView : ViewModel
+        {
+            var page = Child<TView>(root, view =>
+            {
+                var content = view as ApplicationRootContentViewModel;
+                if (content == null)
+                {
+                    content = view.gameObject.AddComponent<ApplicationRootContentViewModel>();
+                    view.gameObject.AddComponent<EmptySegue>();
+                }
                 content.gameObject.AddComponent<SlideSegue>();
                 var shown = content.gameObject.AddComponent<IntEqualActiveBinding>();
                 shown.propertyName = "ActivePage";
