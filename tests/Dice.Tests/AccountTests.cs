@@ -142,7 +142,7 @@ namespace Dice.Tests
             var accounts = Count("POST /users -> ok");
 
             var again = _harness.Start(first.DataPath);
-            OnTop(again, "MainMenuViewModel");
+            OnTop(again, "ApplicationRootViewModel");
             Assert.Equal(name, Setting(again, "UsernameInputField"));
             Assert.Equal(accounts, Count("POST /users -> ok"));
 
@@ -208,7 +208,7 @@ namespace Dice.Tests
             OnTop(player, "ViewModel (_usernameViewModel)");
             player.Type("LoginViewModel", "Username", "Carol");
             player.Tap("LoginViewModel", "UpdateUsername");
-            OnTop(player, "MainMenuViewModel");
+            OnTop(player, "ApplicationRootViewModel");
 
             var other = EmailDialog(_players.LoginScreen.Value, false);
             other.Type("LoginViewModel", "EmailAddress", "carol@example.com");
@@ -219,7 +219,7 @@ namespace Dice.Tests
             other.Until("Opening URL http://www.gamesite.example/forgotpassword?email=carol%40example.com");
             other.Type("LoginViewModel", "Password", "secret1");
             other.Tap("LoginViewModel", "SubmitLogin");
-            OnTop(other, "MainMenuViewModel");
+            OnTop(other, "ApplicationRootViewModel");
             var settings = Settings(other);
             Assert.Contains("UsernameInputField = Carol", settings);
             Assert.Contains("EmailInputField = carol@example.com", settings);
@@ -252,7 +252,7 @@ namespace Dice.Tests
             OnTop(player, "ViewModel (_usernameViewModel)");
             player.Type("LoginViewModel", "Username", "Dora");
             player.Tap("LoginViewModel", "UpdateUsername");
-            OnTop(player, "MainMenuViewModel");
+            OnTop(player, "ApplicationRootViewModel");
             Assert.Contains("UsernameInputField = Dora", Settings(player));
         }
 
@@ -274,7 +274,7 @@ namespace Dice.Tests
             Alert(guest, "Please enter a valid email address.");
             guest.Type("LoginViewModel", "EmailAddress", "erin@example.com");
             guest.Tap("LoginViewModel", "SubmitLogin");
-            OnTop(guest, "MainMenuViewModel");
+            OnTop(guest, "ApplicationRootViewModel");
             guest.Until("Stars: 5", "inventory");
             var settings = Settings(guest);
             Assert.Contains("UsernameInputField = " + name, settings);
@@ -317,9 +317,8 @@ namespace Dice.Tests
             guest.Tap("SettingsViewModel", "ExitSettings");
         }
 
-        // Job 10 (the guest's last: it is renamed, and left on the new-game screen): a guest can't save account
-        // settings; a name too short is refused; a new name, presence and promoted buddies are saved to the server and
-        // read back from it; the new-game screen turns promoted buddies on again.
+        // Job 10 (the guest's last: it is renamed): a guest can't save account settings; a name too short is refused; a
+        // new name, presence and promoted buddies are saved to the server and read back from it.
         [Fact]
         public void ProfileAndSettingsAreSavedAndReadBack()
         {
@@ -342,9 +341,6 @@ namespace Dice.Tests
             Assert.Contains("TogglePromotedBuddies = False", settings);
             Assert.Contains("TogglePresence = False", settings);
             player.Tap("SettingsViewModel", "ExitSettings");
-            player.Tap("MainMenuViewModel", "CreateGame");
-            player.Tap("CreateGameViewModel", "ActivatePromotedBuddies");
-            player.Until(() => player.Look("CreateGameViewModel").Contains("PromotedBuddiesActivated = True"), "promoted buddies on");
         }
 
         // Job 13: the languages switch the string tables LocalizationManager reads; the legal pages open their URLs; a

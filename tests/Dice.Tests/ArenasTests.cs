@@ -93,7 +93,7 @@ namespace Dice.Tests
             player.Until(() =>
             {
                 var top = See(player);
-                if (top.IndexOf("== ", StringComparison.Ordinal) == top.IndexOf("== MainMenuViewModel", StringComparison.Ordinal))
+                if (top.IndexOf("== ", StringComparison.Ordinal) == top.IndexOf("== ApplicationRootViewModel", StringComparison.Ordinal))
                 {
                     return true;
                 }
@@ -110,7 +110,7 @@ namespace Dice.Tests
         public void Job40TournamentsAreBrowsedFromTheLobbyAndByDeepLink()
         {
             Home(_alice);
-            var lobby = Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = Star Sprint");
+            var lobby = Open(_alice, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "Name = Star Sprint");
             Assert.Contains("Name = Free Daily Dice", lobby);
             Assert.Contains("EntryCost = 3<sprite name=\"BonusRolls\">", lobby);
             Assert.Contains("Name = Table of Four", lobby);
@@ -155,7 +155,7 @@ namespace Dice.Tests
         {
             Home(_alice);
             _alice.Send("credit BonusRoll 3");
-            Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = High Roller");
+            Open(_alice, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "Name = High Roller");
             _alice.Tap("TournamentCellViewModel:High", "EnterTournament");
             Seen(_alice, "TournamentConfirmViewModel", "Tournament buy-in: 3");
             Once(_alice, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
@@ -216,7 +216,7 @@ namespace Dice.Tests
         {
             Home(_bob);
             _bob.Send("credit BonusRoll 2");
-            Open(_bob, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "Name = Duel");
+            Open(_bob, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "Name = Duel");
             _bob.Tap("FastPlayCellViewModel:Duel", "EnterTournament");
             Seen(_bob, "FastPlayConfirmViewModel", "EntryPriceText = Enter 2");
             Once(_bob, "tap FastPlayConfirmViewModel OnOK", "Tapped OnOK");
@@ -228,16 +228,17 @@ namespace Dice.Tests
             Assert.Contains("UserNameText = Player1", board);
             Assert.Contains("UserNameText = Player2", board);
             Home(_bob);
-            Open(_bob, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "CompletedFastPlays = [1]");
+            Open(_bob, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "CompletedFastPlays = [1]");
             Home(_alice);
-            Open(_alice, "tap MainMenuViewModel ShowTournamentLobby", "TournamentLobbyViewModel", "EnteredFastPlays = [1]");
+            Open(_alice, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "EnteredFastPlays = [1]");
             _alice.Tap("SeasonsTournamentPendingFastPlayCellViewModel", "FastPlayStandings");
             Seen(_alice, "FastPlayStandingsViewModel", "EventName = Fast Play: Duel");
             Assert.Contains("GET /sit-and-go/rooms/room1/leaderboard -> ok", _harness.ServerLog);
             Home(winner);
-            Open(winner, "tap MainMenuViewModel ShowEventLobby", "EventsRewardsViewmodel", "== EventsRewardsViewmodel");
+            winner.Send("completeOnboarding");
+            winner.Send("nonux");
+            Open(winner, "tap ApplicationRootViewModel OpenArenas", "EventsRewardsViewmodel", "== EventsRewardsViewmodel");
             Once(winner, "tap EventsRewardsViewmodel OpenRewardsMenu", "Tapped OpenRewardsMenu");
-            Home(winner);
             Open(winner, "tap HeaderViewModel ShowInbox", "InboxViewModel", "PrizeLine = 3<sprite name=\"BonusRolls\">");
         }
 

@@ -144,7 +144,7 @@ namespace Dice.Tests
             var from = _ann.Log.Length;
             _ann.Until(() =>
             {
-                _ann.Send("tap MainMenuViewModel ShowEventLobby");
+                _ann.Send("tap ApplicationRootViewModel OpenArenas");
                 _ann.Send("tap FtueMenuViewModel CloseFtue");
                 _ann.Send("look RankedCellViewModel");
                 Thread.Sleep(1000);
@@ -158,14 +158,22 @@ namespace Dice.Tests
             Shows(_ann, Menu, "RankedWins = " + wins);
         }
 
-        // From the new-game screen to the board of a new duel, through the dialog that confirms it (showing the
-        // text) and the duel's details; gives the game's id.
+        // From the Dice Duels menu's main tab (the arenas page's ranked cell opens the menu) to the board of a new duel,
+        // through the dialog that confirms it (showing the text) and the duel's details; gives the game's id.
         private static string Start(Player player, string confirm)
         {
             player.Send("tap RankedGameConsequenceViewModel Dismiss");
             player.Send("tap " + Board + " NavigateBack");
-            TwoPlayers.Open(player, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
-            player.Tap("CreateGameViewModel", "PlayDiceDuel");
+            player.Send("completeOnboarding");
+            player.Until(() =>
+            {
+                player.Send("tap ApplicationRootViewModel OpenArenas");
+                player.Send("tap RankedCellViewModel EnterRankedMenu");
+                Thread.Sleep(1000);
+                return player.Look().StartsWith("== " + Menu);
+            }, "the Dice Duels menu", 40);
+            player.Tap(Menu, "OpenMainMenu");
+            player.Tap("DiceDuelsMainTabViewModel", "CreateRankedGameButtonPressed");
             Shows(player, Confirm, confirm);
             player.Tap(Confirm, "OnOK");
             Assert.Contains("WinnerReward = Winner receives ", Shows(player, "DiceDuelDetailsViewModel", "HasOpponent = True"));

@@ -49,7 +49,8 @@ namespace Dice.Tests
             return player;
         }
 
-        // A new player, logged in as a new guest who keeps the suggested name, on the main menu.
+        // A new player, logged in as a new guest who keeps the suggested name, on the main menu: the application root,
+        // which a new install takes.
         public Player Guest()
         {
             var player = Start();
@@ -57,7 +58,7 @@ namespace Dice.Tests
             player.Tap("LoginViewModel", "LoginAsGuest");
             player.Until(() => player.Look().Contains("(_usernameViewModel)"), "the username dialog");
             player.Tap("LoginViewModel", "UpdateUsername");
-            player.Until(() => player.Look().StartsWith("== MainMenuViewModel"), "the main menu");
+            player.Until(() => player.Look().StartsWith("== ApplicationRootViewModel"), "the main menu");
             return player;
         }
 

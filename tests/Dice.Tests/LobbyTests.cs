@@ -66,7 +66,7 @@ namespace Dice.Tests
             {
                 ClearAlerts(player);
                 var top = Top(player).Split(' ')[1];
-                if (top == "MainMenuViewModel")
+                if (top == "ApplicationRootViewModel")
                 {
                     return;
                 }
@@ -153,7 +153,7 @@ namespace Dice.Tests
         public static void Leave(Player player)
         {
             Home(player);
-            player.Until(() => Top(player).StartsWith("== MainMenuViewModel"), "the main menu");
+            player.Until(() => Top(player).StartsWith("== ApplicationRootViewModel"), "the main menu");
         }
 
         // A new random game of the first player, shown on his board; gives its id.
@@ -240,7 +240,7 @@ namespace Dice.Tests
         }
 
         // The challenged player pulls his lobby to refresh it: the game shows among the challenges, and logallgames
-        // prints it; the old menu's Edit shows the delete buttons.
+        // prints it.
         [Fact]
         public void GamesListRefreshesAndPrints()
         {
@@ -254,8 +254,6 @@ namespace Dice.Tests
             }, "the game in the lobby");
             Assert.Contains("ShowUnacceptedGames = True", TwoPlayers.LookAt(_two, "TurnsModuleViewModel"));
             Assert.StartsWith("[GameInfoDto] GameId=" + id + " OpponentName=Player1", _two.Until("[GameInfoDto] GameId=" + id, "logallgames"));
-            _two.Tap("MainMenuViewModel", "ToggleEdit");
-            Assert.Contains("ShowDelete = True", TwoPlayers.LookAt(_two, "MainMenuViewModel"));
         }
 
         // Tabs change the page, by tap and by deep link; the header opens the stats screen and its own header closes
@@ -268,11 +266,11 @@ namespace Dice.Tests
             TwoPlayers.Until(_one, "deeplink dice://game/buddies", "ApplicationRootViewModel", "ActivePage = Buddies");
             TwoPlayers.Until(_one, "deeplink dice://game/home", "ApplicationRootViewModel", "ActivePage = MainLobby");
             TwoPlayers.Open(_one, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
-            TwoPlayers.Open(_one, "SubMenuHeaderViewModel", "NavigateBack", "MainMenuViewModel");
+            TwoPlayers.Open(_one, "SubMenuHeaderViewModel", "NavigateBack", "ApplicationRootViewModel");
         }
 
-        // A new user's first random game asks for a bot, which the server refuses as the code expects; the next finds
-        // the other account, the user's turn first. Then the rematch list holds him, and its cell starts a game.
+        // The new-game overlay's smart match finds the other account, the user's turn first. Then the rematch list
+        // holds him, and its cell starts a game.
         [Fact]
         public void RandomOpponentThenRematchList()
         {
@@ -283,25 +281,18 @@ namespace Dice.Tests
             Assert.Contains("OpponentName = Player1", board);
 
             TwoPlayers.Leave(_two);
-            TwoPlayers.Open(_two, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
-            TwoPlayers.Open(_two, "CreateGameViewModel", "PlayRematch", "RematchBuddyViewModel");
-            TwoPlayers.Shows(_two, "RematchBuddyListCellViewModel", "PlayerName = Player1");
-            TwoPlayers.Open(_two, "RematchBuddyListCellViewModel", "PlayBuddy", TwoPlayers.Board);
+            TwoPlayers.Open(_two, "HeaderViewModel", "ShowNewGame", "NewGameOverlayViewModel");
+            TwoPlayers.Open(_two, "NewGameOverlayViewModel", "ShowRematch", "BuddiesViewModel");
+            TwoPlayers.Shows(_two, "BuddyCellViewModel", "PlayerName = Player1");
+            TwoPlayers.Open(_two, "BuddyCellViewModel:Player1", "PlayBuddy", TwoPlayers.Board);
             Assert.Contains("OpponentName = Player1", _two.Look(TwoPlayers.Board));
         }
 
-        // The create-game screen's new buddy: a new user's first asks for a bot, which the server refuses with the error
-        // the code shows; the next is a game with the other account, on the board.
+        // The new-game overlay's smart match: a game with the other account, on the board.
         private void NewBuddy(Player player)
         {
-            TwoPlayers.Open(player, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
-            if (!player.Log.Contains("Tapped PlayWithNewBuddy"))
-            {
-                player.Tap("CreateGameViewModel", "PlayWithNewBuddy");
-                TwoPlayers.AlertSays(player, "error while creating your game");
-                Assert.Contains("POST /games/random -> Error 4003", _players.Harness.ServerLog);
-            }
-            TwoPlayers.Open(player, "CreateGameViewModel", "PlayWithNewBuddy", TwoPlayers.Board);
+            TwoPlayers.Open(player, "HeaderViewModel", "ShowNewGame", "NewGameOverlayViewModel");
+            TwoPlayers.Open(player, "NewGameOverlayViewModel", "CreateSmartMatch", TwoPlayers.Board);
         }
 
         // From a game's rival stats, the head-to-head page (GET stats/pvp) plays the same opponent again by name.
@@ -352,38 +343,30 @@ namespace Dice.Tests
             Assert.Contains("OpponentName = Player2", _one.Look(TwoPlayers.Board));
         }
 
-        // The deck of suggested games plays its card, and the match of the day starts a game with the account the
-        // server picked, its reward shown.
+        // The deck of suggested games plays its card.
         [Fact]
         public void SuggestedOpponentAndMatchOfTheDay()
         {
             TwoPlayers.Leave(_two);
             TwoPlayers.Shows(_two, "RecommendedGamesModuleViewModel", "OpponentName=Player1");
             TwoPlayers.Open(_two, "RecommendedGamesModuleViewModel", "PlayCurrent", TwoPlayers.Board);
-            TwoPlayers.Leave(_two);
-            TwoPlayers.Shows(_two, "MatchOfDayViewModel", "RewardText = Earn 2");
-            TwoPlayers.Open(_two, "MatchOfDayViewModel", "StartMatchOfTheDayGame", TwoPlayers.Board);
-            Assert.Contains("POST /games/motd -> ok", _players.Harness.ServerLog);
         }
 
-        // With nobody signed in to Facebook the friends list is empty, and signing in comes back cancelled; a local
-        // game passes the device between two seats.
+        // With nobody signed in to Facebook, signing in from the rematch list comes back cancelled; a local game passes
+        // the device between two seats.
         [Fact]
         public void FacebookInviteAndLocalGame()
         {
             TwoPlayers.Leave(_one);
-            NewBuddy(_one);
-            TwoPlayers.Leave(_one);
-            TwoPlayers.Open(_one, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
-            TwoPlayers.Open(_one, "CreateGameViewModel", "PlayWithFacebookFriend", "RematchBuddyViewModel");
-            var friends = TwoPlayers.LookAt(_one, "RematchBuddyViewModel");
-            Assert.Contains("RematchBuddiesList = [0]", friends);
-            Assert.Contains("ShowFacebookConnect = True", friends);
-            _one.Tap("RematchBuddyViewModel", "AttemptFacebookLogin");
-            Assert.Contains("ShowFacebookConnect = True", TwoPlayers.LookAt(_one, "RematchBuddyViewModel"));
-            TwoPlayers.Open(_one, "RematchBuddyViewModel", "NavigateBack", "CreateGameViewModel");
+            TwoPlayers.Open(_one, "HeaderViewModel", "ShowNewGame", "NewGameOverlayViewModel");
+            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "ShowRematch", "BuddiesViewModel");
+            _one.Tap("BuddiesViewModel", "LoginFacebook");
+            _one.Until("Facebook login cancelled");
+            Assert.Contains("IsFacebookConnected = False", TwoPlayers.LookAt(_one, "BuddiesViewModel"));
+            TwoPlayers.Open(_one, "BuddiesViewModel", "NavigateBack", "ApplicationRootViewModel");
 
-            TwoPlayers.Open(_one, "CreateGameViewModel", "PlayLocal", TwoPlayers.Board);
+            TwoPlayers.Open(_one, "HeaderViewModel", "ShowNewGame", "NewGameOverlayViewModel");
+            TwoPlayers.Open(_one, "NewGameOverlayViewModel", "CreateLocalGame", TwoPlayers.Board);
             Assert.Contains("IsLocalGame = True", _one.Look(TwoPlayers.Board));
             TwoPlayers.Roll(_one, 3);
             _one.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");

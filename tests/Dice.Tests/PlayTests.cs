@@ -65,7 +65,7 @@ namespace Dice.Tests
             TwoPlayers.Open(_two, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
             TwoPlayers.Shows(_two, "PlayerStatsViewModel", "HighestScore = " + theirs);
             Assert.Contains("GET /xp", _players.Harness.ServerLog);
-            TwoPlayers.Open(_two, "SubMenuHeaderViewModel", "NavigateBack", "MainMenuViewModel");
+            TwoPlayers.Open(_two, "SubMenuHeaderViewModel", "NavigateBack", "ApplicationRootViewModel");
         }
 
         private int TurnsTaken
@@ -211,7 +211,7 @@ namespace Dice.Tests
                 File.Copy(file, to);
             }
             var other = _players.Harness.Start(copy);
-            other.Until("== MainMenuViewModel", "look", 60);
+            other.Until("== ApplicationRootViewModel", "look", 60);
             TwoPlayers.ClearAlerts(other);
             other.Send("loadpvpgame " + id);
             other.Until(() => TwoPlayers.Prop(TwoPlayers.LookAt(other, Board), "IsPlayerTurn") == "True", "the board on the second device");

@@ -29,7 +29,7 @@ namespace Dice.Tests
                 player.Tap("TutorialViewModel", "Skip");
                 player.Tap("LoginViewModel", "LoginAsGuest");
                 // Keeping the suggested name works once the guest account is made.
-                RewardsTests.Reach(player, "LoginViewModel", "UpdateUsername", "MainMenuViewModel");
+                RewardsTests.Reach(player, "LoginViewModel", "UpdateUsername", "ApplicationRootViewModel");
             })).ToArray());
             Inbox = players[0];
             Events = players[1];
@@ -111,20 +111,22 @@ namespace Dice.Tests
             }, "the " + page + " page", 60);
         }
 
-        // The events lobby, past the lesson that comes up over it on the first visit once its slide is over.
+        // The events lobby, the arenas page (which onboarding keeps shut), past the lesson that comes up over it on the
+        // first visit once its slide is over.
         private static string Lobby(Player player)
         {
             string shown = null;
+            player.Send("completeOnboarding");
             player.Until(() =>
             {
-                if ((shown = See(player)).StartsWith("== EventsRewardsViewmodel"))
+                if ((shown = See(player)).StartsWith("== ApplicationRootViewModel\n  ActivePage = Arenas"))
                 {
                     Thread.Sleep(2000);
-                    return (shown = See(player)).StartsWith("== EventsRewardsViewmodel");
+                    return See(player).StartsWith("== ApplicationRootViewModel") && (shown = See(player, "EventsRewardsViewmodel")) != "";
                 }
                 if (!shown.StartsWith("== FtueMenuViewModel"))
                 {
-                    player.Send("tap MainMenuViewModel ShowEventLobby");
+                    player.Send("tap ApplicationRootViewModel OpenArenas");
                 }
                 else if (shown.Contains("TransitionComplete = True"))
                 {
@@ -149,7 +151,7 @@ namespace Dice.Tests
             player.Until(() =>
             {
                 var shown = See(player);
-                if (shown.StartsWith("== MainMenuViewModel"))
+                if (shown.StartsWith("== ApplicationRootViewModel"))
                 {
                     return true;
                 }
@@ -184,7 +186,7 @@ namespace Dice.Tests
             Assert.Contains("Stars: 5", player.Until("Stars:", "inventory"));
 
             Home(player);
-            Reach(player, "MainMenuViewModel", "ShowEventLobby", "EventsRewardsViewmodel");
+            Lobby(player);
             player.Tap("RewardCellViewModel", "OnClickReward");
             player.Until(() => Regex.IsMatch(_players.Harness.ServerLog, @"/reward-inbox/r\d+/claim -> Error 0 \(404\): There is no reward"), "the second claim refused");
             Assert.Contains("Stars: 5", player.Until("Stars:", "inventory"));
@@ -193,8 +195,8 @@ namespace Dice.Tests
         }
 
         // Job 56: the lobby lists the events and marquees that are on; an event's details follow its link (the goals
-        // page, under the lobby); a marquee's link opens the inbox; DeepLinkManager opens a Google Play link outside
-        // the game and drops links that nothing handles.
+        // page, in the lobby's place under them); a marquee's link opens the inbox; DeepLinkManager opens a Google Play
+        // link outside the game and drops links that nothing handles.
         [Fact]
         public void EventsAndMarqueesShowWhatIsOnAndFollowTheirLinks()
         {
@@ -212,7 +214,9 @@ namespace Dice.Tests
             Assert.Contains("LongDescription = Complete achievements this week for extra rewards.", details);
             Thread.Sleep(1000);
             player.Tap("DiceEventDetailsViewModel", "GoToEvent");
-            Reach(player, "DiceEventDetailsViewModel", "OnPressBack", "EventsRewardsViewmodel");
+            Reach(player, "DiceEventDetailsViewModel", "OnPressBack", "ApplicationRootViewModel");
+            Shows(player, "ApplicationRootViewModel", "ActivePage = Goals");
+            Lobby(player);
             Reach(player, "MarqueeViewModel:inbox", "OnClickMarquee", "InboxViewModel");
 
             player.Until("Opening URL https://play.google.com/store/apps/details?id=dice", "deeplink https://play.google.com/store/apps/details?id=dice");
@@ -220,7 +224,6 @@ namespace Dice.Tests
             player.Send("deeplink nowhere");
             Reach(player, null, null, "InboxViewModel");
             Home(player);
-            Assert.Contains("ActivePage = Goals", See(player, "ApplicationRootViewModel"));
         }
 
         // Job 57: the community event's details, its help on the first visit, and its leaderboard of every player by
@@ -231,8 +234,8 @@ namespace Dice.Tests
         {
             var rival = _players.Rival;
             rival.Send("nonux");
-            Reach(rival, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
-            Reach(rival, "CreateGameViewModel", "PlayWithNewBuddy", "PVPGameboardSingleScreenViewModel");
+            Reach(rival, "HeaderViewModel", "ShowNewGame", "NewGameOverlayViewModel");
+            Reach(rival, "NewGameOverlayViewModel", "CreateSmartMatch", "PVPGameboardSingleScreenViewModel");
             rival.Tap("PVPGameboardSingleScreenViewModel", "ForfeitButton");
             rival.Until(() =>
             {
@@ -268,9 +271,9 @@ namespace Dice.Tests
             Home(player);
         }
 
-        // Job 63: a daily goal is claimed once (a second claim from a fresh card is refused); the goals page's tabs and
-        // its info dialog; the awards menu with its sections and the player's level; a level-up overlay, and a level
-        // that doesn't exist.
+        // Job 63: a daily goal is claimed once, from its award in the awards menu, whose reward flies to the header's
+        // avatar (a second claim from a fresh card is refused); the goals page's tabs and its info dialog; the awards
+        // menu with its sections and the player's level; a level-up overlay, and a level that doesn't exist.
         [Fact]
         public void DailyGoalsAreClaimedOnceAndAwardsAndLevelsShow()
         {
@@ -282,8 +285,6 @@ namespace Dice.Tests
             Shows(player, "DailyGoalsDialogViewModel", "ShouldShowInfoDialog = True");
             player.Send("toggleinfodialog");
             Shows(player, "DailyGoalsDialogViewModel", "ShouldShowInfoDialog = False");
-            player.Tap("DailyGoalCellViewModel:Log", "ClaimAward");
-            Shows(player, "GoalsViewModel", "Status=Rewarded, ValidTo");
             player.Tap("GoalsViewModel", "ShowAchievements");
             Assert.Contains("ActiveTab = Achievements", See(player, "GoalsViewModel"));
 
@@ -291,9 +292,11 @@ namespace Dice.Tests
             Assert.Contains("MenuState = 2", awards);
             Assert.Contains("GroupName = Basic Mastery", awards);
             Assert.Contains("AchievementTitle = Collector", awards);
+            player.Tap("AwardsCellViewModel:Log", "ClaimAward");
             Home(player);
             Page(player, "MainLobby");
             Page(player, "Goals");
+            Shows(player, "GoalsViewModel", "Status=Rewarded, ValidTo");
             Shows(player, "DailyGoalCellViewModel:Log", "HasClaimed = False");
             player.Tap("DailyGoalCellViewModel:Log", "ClaimAward");
             player.Until(() => _players.Harness.ServerLog.Contains("POST /me/achievements/complete -> Error 0 (409)"), "the second claim refused");
@@ -304,7 +307,7 @@ namespace Dice.Tests
             player.Until("Couldn't find the level", "levelUp 9");
         }
 
-        // Job 64: help from the header and the main menu meets the device's refusal of the storage permission; the
+        // Job 64: help from the header meets the device's refusal of the storage permission; the
         // community event's and the Dice Masters' help screens open and close; on a game board the info button opens the
         // help drop-down, whose guide and score combos reach the support chat stand-in, which opens nothing.
         [Fact]
@@ -312,8 +315,6 @@ namespace Dice.Tests
         {
             var player = _players.Events;
             player.Tap("HeaderViewModel", "ShowHelp");
-            player.Until("WRITE_EXTERNAL_STORAGE permission denied");
-            player.Tap("MainMenuViewModel", "ShowHelp");
             player.Until("WRITE_EXTERNAL_STORAGE permission denied");
             var refused = false;
             player.Until(() =>
@@ -355,8 +356,9 @@ namespace Dice.Tests
         }
 
         // Job 65: onboarding keeps the nav bar shut until completed; its next button does nothing at the first step;
-        // the goals and arenas pages' first-visit prompts are dismissed; the events lobby's lesson pages back and forth
-        // and, finished, follows its link to the goals page's achievements.
+        // the goals and arenas pages' first-visit prompts are dismissed; the lesson of the arenas page (the events
+        // lobby) pages back and forth and, finished, follows its link to the goals page's achievements, which show when
+        // the page is next opened.
         [Fact]
         public void OnboardingAndLessonsGuideANewPlayer()
         {
@@ -377,13 +379,8 @@ namespace Dice.Tests
             player.Tap("GoalsViewModel", "DismissOnboardingGoals");
             player.Tap("GoalsViewModel", "ShowGeneral");
             Assert.Contains("OnboardingOverlayActive = False", See(player, "GoalsViewModel"));
-            Page(player, "Arenas");
-            Shows(player, "ArenasViewModel", "OnboardingOverlayActive = True");
-            player.Tap("ArenasViewModel", "DismissOnboardingArenas");
-            Assert.Contains("OnboardingOverlayActive = False", See(player, "ArenasViewModel"));
-            Page(player, "MainLobby");
 
-            Assert.Contains("Name = Events", Reach(player, "MainMenuViewModel", "ShowEventLobby", "FtueMenuViewModel"));
+            Assert.Contains("Name = Events", Reach(player, "ApplicationRootViewModel", "OpenArenas", "FtueMenuViewModel"));
             Shows(player, null, "TransitionComplete = True");
             player.Tap("FtueMenuViewModel", "NextSlide");
             Assert.Contains("IsFinalSlide = True", See(player));
@@ -391,8 +388,9 @@ namespace Dice.Tests
             player.Tap("FtueMenuViewModel", "PreviousSlide");
             Assert.Contains("IsFirstSlide = True", See(player));
             player.Tap("FtueMenuViewModel", "FinishFtue");
-            Reach(player, null, null, "EventsRewardsViewmodel");
-            Home(player);
+            Shows(player, "ArenasViewModel", "OnboardingOverlayActive = True");
+            player.Tap("ArenasViewModel", "DismissOnboardingArenas");
+            Assert.Contains("OnboardingOverlayActive = False", See(player, "ArenasViewModel"));
             Page(player, "Goals");
             Shows(player, "GoalsViewModel", "ActiveTab = Achievements");
             Assert.Contains("/ftue-lessons -> ok", _players.Harness.ServerLog);

@@ -226,7 +226,7 @@ namespace Dice.Tests
             player.Until(() =>
             {
                 var shown = player.Look();
-                return shown.StartsWith("== MainMenuViewModel") && shown.Contains("CurrentViewTransitioning = False");
+                return shown.StartsWith("== ApplicationRootViewModel") && shown.Contains("CurrentViewTransitioning = False");
             }, "the main menu");
         }
 
@@ -236,7 +236,7 @@ namespace Dice.Tests
             player.Until(() =>
             {
                 var top = TwoPlayers.Top(player);
-                if (top.StartsWith("== MainMenuViewModel"))
+                if (top.StartsWith("== ApplicationRootViewModel"))
                 {
                     return true;
                 }

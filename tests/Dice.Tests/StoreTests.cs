@@ -100,8 +100,9 @@ namespace Dice.Tests
             _player.Tap("SubMenuHeaderViewModel", "NavigateBack");
         }
 
-        // No ad fills: the store offers no video, tapping one shows none and counts none, the ads commands act and
-        // check their argument; a video that completes is redeemed for its reward, three a day.
+        // No ad fills: the store offers no video, tapping one shows none and counts none; the ads manager, started once
+        // the application root has come in, reads the caps and refreshes them; the ads commands act and check their
+        // argument; a video that completes is redeemed for its reward, three a day.
         [Fact]
         public void VideosDoNotFillAndCompletedOnesAreRedeemedUpToTheCap()
         {
@@ -113,8 +114,9 @@ namespace Dice.Tests
             _player.Tap("StorefrontViewModel", "WatchVideo");
             _player.Tap("StorefrontViewModel", "WatchScratcherVideo");
             _player.Tap("StorefrontViewModel", "VisitOfferwall");
+            _player.Until("Ad cap settings refreshed", "refreshvideocaps", 60);
             _player.Send("videocaps");
-            Assert.Contains("Scratcher Max:3 Watched:0", Alert(_player, "BonusRoll Max:3 Watched:0"));
+            Assert.Contains("Scratcher Max:1 Watched:0", Alert(_player, "BonusRoll Max:1 Watched:0"));
             _player.Tap("AlertViewModel:Caps", "Dismiss");
             _player.Until("Invalid adType - ignoring", "unmute Banner");
             _player.Until("Disabled incentivized mute period", "unmute incentivized");
@@ -250,7 +252,7 @@ namespace Dice.Tests
             _player.Until(() =>
             {
                 var top = _player.Look();
-                if (top.StartsWith("== MainMenuViewModel", StringComparison.Ordinal))
+                if (top.StartsWith("== ApplicationRootViewModel", StringComparison.Ordinal))
                 {
                     return true;
                 }

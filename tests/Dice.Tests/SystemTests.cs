@@ -170,7 +170,7 @@ namespace Dice.Tests
             var third = _fixture.Harness.Guest();
             third.Dispose();
             third = _fixture.Harness.Start(third.DataPath);
-            Sees(third, "look", "== MainMenuViewModel");
+            Sees(third, "look", "== ApplicationRootViewModel");
             third.Until("Session count: 2", "currentPushSessionCount");
             NewGame(third);
             PlayTurn(third);
