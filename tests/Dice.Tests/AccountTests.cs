@@ -66,13 +66,15 @@ namespace Dice.Tests
             _harness = players.Harness;
         }
 
-        // Job 2: the tutorial plays its scripted board to the end without the server: rolling before holding the dice
+        // Job 2: the landing page, once it has come in, plays the tutorial's scripted board to the end without the
+        // server (a tap before then starts a board that the landing then covers): rolling before holding the dice
         // that the script asks for gets its hint; the end-of-game screen shows both scores, and leaving it shows the
         // login screen. The board's roll state is printed while it is up.
         [Fact]
         public void TutorialPlaysToItsEndAndShowsLogin()
         {
             var player = _harness.Start();
+            OnTop(player, "TutorialViewModel");
             player.Tap("TutorialViewModel", "StartTutorial");
             Shows(player, "In Dice, the goal is to score more");
             Do(player, "ProgressTutorial");

@@ -75,15 +75,15 @@ namespace Dice.Tests
             }
 
             _bob.Tap("RankedGameConsequenceViewModel", "EnterDiceDuels");
-            Shows(_bob, Menu, "MenuState = 1");
-            _bob.Tap(Menu, "OpenPrizesMenu");
-            Shows(_bob, Menu, "MenuState = 2");
-            _bob.Tap(Menu, "OpenMainMenu");
             if (bobWon)
             {
                 Shows(_bob, "DiceDuelsRankUpViewModel", "Reward = You win 2");
                 _bob.Tap("DiceDuelsRankUpViewModel", "ClickContinue");
             }
+            Shows(_bob, Menu, "MenuState = 1");
+            _bob.Tap(Menu, "OpenPrizesMenu");
+            Shows(_bob, Menu, "MenuState = 2");
+            _bob.Tap(Menu, "OpenMainMenu");
             var fee = bobWon ? 3 : 2;
             Shows(_bob, Menu, "PlayText = Play Ranked - " + fee);
             _bob.Tap("DiceDuelsMainTabViewModel", "CreateRankedGameButtonPressed");
@@ -114,12 +114,12 @@ namespace Dice.Tests
             Assert.Contains("GameOutcomeText = YOU WON!", Outcome(_ann));
 
             _ann.Tap("RankedGameConsequenceViewModel", "EnterDiceDuels");
+            Assert.Contains("Reward = You win ", Shows(_ann, "DiceDuelsRankUpViewModel", "Rewards = [1]"));
+            _ann.Tap("DiceDuelsRankUpViewModel", "ClickContinue");
             Shows(_ann, Menu, "MenuState = 1");
             _ann.Tap(Menu, "OpenPrizesMenu");
             Assert.Contains("SilverTierRewardsString = <b>Reach Silver", Shows(_ann, Menu, "MenuState = 2"));
             _ann.Tap(Menu, "OpenMainMenu");
-            Assert.Contains("Reward = You win ", Shows(_ann, "DiceDuelsRankUpViewModel", "Rewards = [1]"));
-            _ann.Tap("DiceDuelsRankUpViewModel", "ClickContinue");
             var wins = Regex.Match(Shows(_ann, Menu, "RankedWins = "), "RankedWins = (\\d)").Groups[1].Value;
             Assert.NotEqual("0", wins);
 
