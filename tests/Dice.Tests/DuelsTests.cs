@@ -77,15 +77,15 @@ namespace Dice.Tests
             SpendBonusRollsOfTheEnd(_bob);
 
             _bob.Tap("RankedGameConsequenceViewModel", "EnterDiceDuels");
-            Shows(_bob, Menu, "MenuState = 1");
-            _bob.Tap(Menu, "OpenPrizesMenu");
-            Shows(_bob, Menu, "MenuState = 2");
-            _bob.Tap(Menu, "OpenMainMenu");
             if (bobWon)
             {
                 Shows(_bob, "DiceDuelsRankUpViewModel", "Reward = You win 2");
                 _bob.Tap("DiceDuelsRankUpViewModel", "ClickContinue");
             }
+            Shows(_bob, Menu, "MenuState = 1");
+            _bob.Tap(Menu, "OpenPrizesMenu");
+            Shows(_bob, Menu, "MenuState = 2");
+            _bob.Tap(Menu, "OpenMainMenu");
             var fee = bobWon ? 3 : 2;
             Shows(_bob, Menu, "PlayText = Play Ranked - " + fee);
             _bob.Tap("DiceDuelsMainTabViewModel", "CreateRankedGameButtonPressed");
@@ -117,12 +117,12 @@ namespace Dice.Tests
             Assert.Contains("GameOutcomeText = YOU WON!", Outcome(_ann));
 
             _ann.Tap("RankedGameConsequenceViewModel", "EnterDiceDuels");
+            Assert.Contains("Reward = You win ", Shows(_ann, "DiceDuelsRankUpViewModel", "Rewards = [1]"));
+            _ann.Tap("DiceDuelsRankUpViewModel", "ClickContinue");
             Shows(_ann, Menu, "MenuState = 1");
             _ann.Tap(Menu, "OpenPrizesMenu");
             Assert.Contains("SilverTierRewardsString = <b>Reach Silver", Shows(_ann, Menu, "MenuState = 2"));
             _ann.Tap(Menu, "OpenMainMenu");
-            Assert.Contains("Reward = You win ", Shows(_ann, "DiceDuelsRankUpViewModel", "Rewards = [1]"));
-            _ann.Tap("DiceDuelsRankUpViewModel", "ClickContinue");
             var wins = Regex.Match(Shows(_ann, Menu, "RankedWins = "), "RankedWins = (\\d)").Groups[1].Value;
             Assert.NotEqual("0", wins);
 
@@ -147,7 +147,7 @@ namespace Dice.Tests
             var from = _ann.Log.Length;
             _ann.Until(() =>
             {
-                _ann.Send("tap MainMenuViewModel ShowEventLobby");
+                _ann.Send("tap ApplicationRootViewModel OpenArenas");
                 _ann.Send("tap FtueMenuViewModel CloseFtue");
                 _ann.Send("look RankedCellViewModel");
                 Thread.Sleep(1000);
@@ -162,14 +162,22 @@ namespace Dice.Tests
             Assert.DoesNotContain("at DiceDuelsMainTabViewModel", _ann.Errors);
         }
 
-        // From the new-game screen to the board of a new duel, through the dialog that confirms it (showing the
-        // text) and the duel's details; gives the game's id.
+        // From the Dice Duels menu's main tab (the arenas page's ranked cell opens the menu) to the board of a new duel,
+        // through the dialog that confirms it (showing the text) and the duel's details; gives the game's id.
         private static string Start(Player player, string confirm)
         {
             player.Send("tap RankedGameConsequenceViewModel Dismiss");
             player.Send("tap " + Board + " NavigateBack");
-            TwoPlayers.Open(player, "MainMenuViewModel", "CreateGame", "CreateGameViewModel");
-            player.Tap("CreateGameViewModel", "PlayDiceDuel");
+            player.Send("completeOnboarding");
+            player.Until(() =>
+            {
+                player.Send("tap ApplicationRootViewModel OpenArenas");
+                player.Send("tap RankedCellViewModel EnterRankedMenu");
+                Thread.Sleep(1000);
+                return player.Look().StartsWith("== " + Menu);
+            }, "the Dice Duels menu", 40);
+            player.Tap(Menu, "OpenMainMenu");
+            player.Tap("DiceDuelsMainTabViewModel", "CreateRankedGameButtonPressed");
             Shows(player, Confirm, confirm);
             player.Tap(Confirm, "OnOK");
             Assert.Contains("WinnerReward = Winner receives ", Shows(player, "DiceDuelDetailsViewModel", "HasOpponent = True"));

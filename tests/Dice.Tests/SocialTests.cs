@@ -227,7 +227,7 @@ namespace Dice.Tests
             player.Until(() =>
             {
                 var shown = player.Look();
-                return shown.StartsWith("== MainMenuViewModel") && shown.Contains("CurrentViewTransitioning = False");
+                return shown.StartsWith("== ApplicationRootViewModel") && shown.Contains("CurrentViewTransitioning = False");
             }, "the main menu");
         }
 
@@ -237,7 +237,7 @@ namespace Dice.Tests
             player.Until(() =>
             {
                 var top = TwoPlayers.Top(player);
-                if (top.StartsWith("== MainMenuViewModel"))
+                if (top.StartsWith("== ApplicationRootViewModel"))
                 {
                     return true;
                 }
