@@ -66,12 +66,11 @@ namespace Dice.Tests
             _harness = players.Harness;
         }
 
-        // Job 2: the landing page, once it has come in, plays the tutorial's scripted board to the end without the
-        // server (a tap before then starts a board that the landing then covers): rolling before holding the dice
-        // that the script asks for gets its hint; the end-of-game screen shows both scores, and leaving it shows the
-        // login screen. The board's roll state is printed while it is up. The landing screen is tapped once it is the
-        // screen on top: before it has pushed itself onto the view stack, it would push itself over the board, and the
-        // end-of-game screen shows only over a board on top. The board is read once it is shown.
+        // Job 2: the landing page plays the tutorial's scripted board to the end without the server: rolling before
+        // holding the dice that the script asks for gets its hint; the end-of-game screen shows both scores, and leaving
+        // it shows the login screen. The board's roll state is printed while it is up. The landing screen is tapped once
+        // it is the screen on top: before it has pushed itself onto the view stack, it would push itself over the board,
+        // and the end-of-game screen shows only over a board on top. The board is read once it is shown.
         [Fact]
         public void TutorialPlaysToItsEndAndShowsLogin()
         {
