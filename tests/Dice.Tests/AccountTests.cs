@@ -30,7 +30,7 @@ namespace Dice.Tests
             LoginScreen = new Lazy<Player>(() =>
             {
                 var player = Harness.Start();
-                player.Tap("TutorialViewModel", "Skip");
+                player.SkipTutorial();
                 player.Until(() => player.Look("LoginViewModel").Contains("IsInteractable = True"), "the login screen");
                 return player;
             });
@@ -75,9 +75,9 @@ namespace Dice.Tests
         public void TutorialPlaysToItsEndAndShowsLogin()
         {
             var player = _harness.Start();
-            OnTop(player, "TutorialViewModel");
+            player.OnTop("TutorialViewModel");
             player.Tap("TutorialViewModel", "StartTutorial");
-            OnTop(player, Board);
+            player.OnTop(Board);
             Shows(player, "In Dice, the goal is to score more");
             Do(player, "ProgressTutorial");
             Shows(player, "Score points by rolling combinations");
@@ -132,7 +132,7 @@ namespace Dice.Tests
             Assert.Matches(@"TotalPlayerScore = [1-9]\d\d", end);
             Assert.Matches(@"TotalOpponentScore = [1-9]\d\d", end);
             player.Tap("PVPGameConsequenceViewModel", "TutorialEnd");
-            OnTop(player, "LoginViewModel");
+            player.OnTop("LoginViewModel");
         }
 
         // Job 3: a second start with the same persistent data is the same user, back on the main menu without logging
@@ -146,7 +146,7 @@ namespace Dice.Tests
             var accounts = Count("POST /users -> ok");
 
             var again = _harness.Start(first.DataPath);
-            OnTop(again, "ApplicationRootViewModel");
+            again.OnTop("ApplicationRootViewModel");
             Assert.Equal(name, Setting(again, "UsernameInputField"));
             Assert.Equal(accounts, Count("POST /users -> ok"));
 
@@ -209,10 +209,10 @@ namespace Dice.Tests
             player.Send("allowemailcreate");
             player.Type("LoginViewModel", "EmailAddress", "carol@example.com");
             player.Tap("LoginViewModel", "SubmitLogin");
-            OnTop(player, "ViewModel (_usernameViewModel)");
+            player.OnTop("ViewModel (_usernameViewModel)");
             player.Type("LoginViewModel", "Username", "Carol");
             player.Tap("LoginViewModel", "UpdateUsername");
-            OnTop(player, "ApplicationRootViewModel");
+            player.OnTop("ApplicationRootViewModel");
 
             var other = EmailDialog(_players.LoginScreen.Value, false);
             other.Type("LoginViewModel", "EmailAddress", "carol@example.com");
@@ -223,7 +223,7 @@ namespace Dice.Tests
             other.Until("Opening URL http://www.gamesite.example/forgotpassword?email=carol%40example.com");
             other.Type("LoginViewModel", "Password", "secret1");
             other.Tap("LoginViewModel", "SubmitLogin");
-            OnTop(other, "ApplicationRootViewModel");
+            other.OnTop("ApplicationRootViewModel");
             var settings = Settings(other);
             Assert.Contains("UsernameInputField = Carol", settings);
             Assert.Contains("EmailInputField = carol@example.com", settings);
@@ -237,9 +237,9 @@ namespace Dice.Tests
             var taken = Setting(_players.Guest, "UsernameInputField");
             _players.Guest.Tap("SettingsViewModel", "ExitSettings");
             var player = _harness.Start();
-            player.Tap("TutorialViewModel", "Skip");
+            player.SkipTutorial();
             player.Tap("LoginViewModel", "LoginAsGuest");
-            OnTop(player, "ViewModel (_usernameViewModel)");
+            player.OnTop("ViewModel (_usernameViewModel)");
             player.Type("LoginViewModel", "Username", "Dee");
             player.Tap("LoginViewModel", "UpdateUsername");
             Alert(player, "Username must be between 4 and 20 characters.");
@@ -249,14 +249,14 @@ namespace Dice.Tests
             Assert.Contains("PUT /me/profile -> Error 3003", _harness.ServerLog);
             player.Send("tap AlertViewModel Accept");
             player.Tap("LoginViewModel", "CloseUsernameDialog");
-            OnTop(player, "LoginViewModel");
+            player.OnTop("LoginViewModel");
             Assert.Contains("IsNavigationLocked = True", player.Look("LoginViewModel"));
 
             player.Tap("LoginViewModel", "LoginAsGuest");
-            OnTop(player, "ViewModel (_usernameViewModel)");
+            player.OnTop("ViewModel (_usernameViewModel)");
             player.Type("LoginViewModel", "Username", "Dora");
             player.Tap("LoginViewModel", "UpdateUsername");
-            OnTop(player, "ApplicationRootViewModel");
+            player.OnTop("ApplicationRootViewModel");
             Assert.Contains("UsernameInputField = Dora", Settings(player));
         }
 
@@ -278,7 +278,7 @@ namespace Dice.Tests
             Alert(guest, "Please enter a valid email address.");
             guest.Type("LoginViewModel", "EmailAddress", "erin@example.com");
             guest.Tap("LoginViewModel", "SubmitLogin");
-            OnTop(guest, "ApplicationRootViewModel");
+            guest.OnTop("ApplicationRootViewModel");
             guest.Until("Stars: 5", "inventory");
             var settings = Settings(guest);
             Assert.Contains("UsernameInputField = " + name, settings);
@@ -373,8 +373,8 @@ namespace Dice.Tests
             player.Dispose();
             var again = _harness.Start(player.DataPath);
             again.Until("Running against service [Staging]");
-            again.Tap("TutorialViewModel", "Skip");
-            OnTop(again, "LoginViewModel");
+            again.SkipTutorial();
+            again.OnTop("LoginViewModel");
         }
 
         // Job 1: the session opens after log-in; the app back from a pause of 90 seconds or more opens it again
@@ -400,12 +400,6 @@ namespace Dice.Tests
             player.Send("resume");
             player.Until("Opening session with push token");
             player.Until(() => Count("POST /device/open -> ok") > opens && Count("/heartbeat/object -> ok") > heartbeats, "the session reopened");
-        }
-
-        // Waits for the view to be the screen on top.
-        private static void OnTop(Player player, string view)
-        {
-            player.Until("\n== " + view, "look", 60);
         }
 
         // Taps the board's buttons, each once.
@@ -446,10 +440,10 @@ namespace Dice.Tests
         {
             if (skip)
             {
-                player.Tap("TutorialViewModel", "Skip");
+                player.SkipTutorial();
             }
             player.Tap("LoginViewModel", "LoginWithEmail");
-            OnTop(player, "ViewModel (_emailSignInViewModel)");
+            player.OnTop("ViewModel (_emailSignInViewModel)");
             return player;
         }
 

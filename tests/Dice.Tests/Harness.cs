@@ -54,7 +54,7 @@ namespace Dice.Tests
         public Player Guest()
         {
             var player = Start();
-            player.Tap("TutorialViewModel", "Skip");
+            player.SkipTutorial();
             player.Tap("LoginViewModel", "LoginAsGuest");
             player.Until(() => player.Look().Contains("(_usernameViewModel)"), "the username dialog");
             player.Tap("LoginViewModel", "UpdateUsername");
@@ -165,6 +165,20 @@ namespace Dice.Tests
             {
                 Assert.True(DateTime.UtcNow - start < TimeSpan.FromSeconds(seconds), "not seen: " + what + "\n" + Log + "\n" + Errors);
             }
+        }
+
+        // Skips the tutorial once the landing screen is the screen on top: tapped before it has pushed itself onto the
+        // view stack, it would push itself over the login screen.
+        public void SkipTutorial()
+        {
+            OnTop("TutorialViewModel");
+            Tap("TutorialViewModel", "Skip");
+        }
+
+        // Waits until the view is the screen on top.
+        public void OnTop(string view)
+        {
+            Until("\n== " + view, "look", 60);
         }
 
         // Taps until the view shown has the button.

@@ -27,7 +27,7 @@ namespace Dice.Tests
             var players = Enumerable.Range(0, 5).Select(i => Harness.Start()).ToArray();
             Action<Player> login = player =>
             {
-                player.Tap("TutorialViewModel", "Skip");
+                player.SkipTutorial();
                 player.Tap("LoginViewModel", "LoginAsGuest");
                 // Keeping the suggested name works once the guest account is made.
                 RewardsTests.Reach(player, "LoginViewModel", "UpdateUsername", "ApplicationRootViewModel");
