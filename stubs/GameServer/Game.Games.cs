@@ -542,17 +542,17 @@ namespace GameServer
             return used;
         }
 
-        // The other players, most recently seen first, as smart matches; and the day's match again, as the advertised
-        // player that the client takes for it, with its reward.
+        // The other players, most recently seen first, as smart matches; and the day's match again, of the type that
+        // the client takes for it (the older menu's cell and the lobby deck's card), with its reward.
         private object SuggestedUsers(Call call)
         {
             var matchOfTheDay = MatchOfTheDay(call.Account);
             var users = _accounts.Where(a => a != call.Account).OrderByDescending(a => a.LastLoginDate).Take(20).Select(a => Suggested(a, SuggestedUserType.SmartMatch)).ToList();
             if (matchOfTheDay != null)
             {
-                var advertised = Suggested(matchOfTheDay, SuggestedUserType.AdvertisedPlayer);
-                advertised.Incentives = _catalog.Get<GamesSettings>("games.settings").MatchOfTheDayIncentives;
-                users.Add(advertised);
+                var match = Suggested(matchOfTheDay, SuggestedUserType.MatchOfTheDay);
+                match.Incentives = _catalog.Get<GamesSettings>("games.settings").MatchOfTheDayIncentives;
+                users.Add(match);
             }
             return new SuggestedUsersResponse { SuggestedUsers = users, NextRefresh = DateTime.UtcNow.AddHours(1) };
         }

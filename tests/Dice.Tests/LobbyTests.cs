@@ -343,10 +343,18 @@ namespace Dice.Tests
             Assert.Contains("OpponentName = Player2", _one.Look(TwoPlayers.Board));
         }
 
-        // The deck of suggested games plays its card.
+        // The deck of suggested games deals the match of the day first, with the account the server picked and its
+        // reward, and its card starts that game; then it plays the suggested opponent's card.
         [Fact]
         public void SuggestedOpponentAndMatchOfTheDay()
         {
+            TwoPlayers.Leave(_two);
+            TwoPlayers.Shows(_two, "RecommendedGamesModuleViewModel", "TopContentText = Start a game with <b> Player1</b>");
+            Assert.Contains("BottomContentText = Earn 2<sprite name=\"BonusRolls\"> for playing!", TwoPlayers.LookAt(_two, "RecommendedGamesModuleViewModel"));
+            _two.Tap("RecommendedGamesModuleViewModel", "PlayCurrent");
+            _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the match of the day's board");
+            Assert.Contains("POST /games/motd -> ok", _players.Harness.ServerLog);
+            Assert.Contains("OpponentName = Player1", _two.Look(TwoPlayers.Board));
             TwoPlayers.Leave(_two);
             TwoPlayers.Shows(_two, "RecommendedGamesModuleViewModel", "OpponentName=Player1");
             TwoPlayers.Open(_two, "RecommendedGamesModuleViewModel", "PlayCurrent", TwoPlayers.Board);

@@ -237,7 +237,8 @@ namespace Dice.Tests
 
         // With DiceUXV5 off, the opponent's profile offers a compliment on his dice, which reaches his chat. On this
         // server of its own, where more accounts can register without changing the other tests' opponents, the match
-        // of the day (job 21) that the second player's card names still starts the game after they have.
+        // of the day's card (job 21) that the second player's lobby deck deals still starts the game with the account
+        // it names after they have.
         [Fact]
         public void ComplimentReachesTheOpponentsChatAndTheMatchOfTheDayStays()
         {
@@ -255,7 +256,7 @@ namespace Dice.Tests
                 TwoPlayers.Shows(players.Two, "ChatViewModel", "Text=I love your Classic Dice!");
 
                 TwoPlayers.Leave(players.Two);
-                TwoPlayers.Shows(players.Two, "MatchOfDayViewModel", "<b>Player1</b>");
+                TwoPlayers.Shows(players.Two, "RecommendedGamesModuleViewModel", "TopContentText = Start a game with <b> Player1</b>");
                 // Enough accounts register that a pick taken afresh in turn by the day (the day's number modulo the
                 // number of the others) would be another account; the card still starts the game with Player1.
                 var day = (int)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalDays;
@@ -266,9 +267,10 @@ namespace Dice.Tests
                     others++;
                 }
                 while (day % others == 0);
-                TwoPlayers.Open(players.Two, "MatchOfDayViewModel", "StartMatchOfTheDayGame", Board);
+                players.Two.Tap("RecommendedGamesModuleViewModel", "PlayCurrent");
+                players.Two.Until(() => TwoPlayers.Top(players.Two).StartsWith("== " + Board), "the match of the day's board");
                 Assert.Contains("OpponentName = Player1", players.Two.Look(Board));
-                Assert.DoesNotContain("POST /games/motd -> Error", players.Harness.ServerLog);
+                Assert.Contains("POST /games/motd -> ok", players.Harness.ServerLog);
             }
         }
     }

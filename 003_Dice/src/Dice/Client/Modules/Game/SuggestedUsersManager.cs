@@ -176,8 +176,8 @@ namespace Dice.Client.Modules.Game
         }
 
         /// <summary>
-        /// If several advertised players are present, the last one wins. An empty or null list
-        /// leaves the previous match-of-the-day user in place.
+        /// If several advertised players or matches of the day are present, the last one wins. An
+        /// empty or null list leaves the previous match-of-the-day user in place.
         /// </summary>
         void ParseSuggestedUsers()
         {
@@ -185,7 +185,7 @@ namespace Dice.Client.Modules.Game
             {
                 foreach (var user in _suggestedUsers)
                 {
-                    if (user.Type == SuggestedUserType.AdvertisedPlayer)
+                    if (user.Type == SuggestedUserType.AdvertisedPlayer || user.Type == SuggestedUserType.MatchOfTheDay)
                     {
                         _matchOfTheDayUser = user;
                     }
