@@ -55,7 +55,7 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
         if (tournament != null)
         {
             var manager = CommonServiceFactory.GetService<TournamentManager>();
-            manager.FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, 1, PageSize, AddPage, invites =>
+            manager.FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, 1, PageSize + 1, AddPage, invites =>
             {
                 _invites = invites;
                 RaisePropertyChanged("InviteEntries", InviteEntries);
@@ -81,16 +81,16 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
     }
 
     /// <summary>
-    /// A full page may have more after it; a short one is the last.
+    /// A page is asked for with one place more than it shows, which tells whether another page follows.
     /// </summary>
     private void AddPage(List<LeaderboardUserInfoEntry> entries)
     {
-        _hasMore = entries.Count == PageSize;
-        AddEntries(entries);
+        _hasMore = entries.Count > PageSize;
+        AddEntries(entries.Take(PageSize).ToList());
     }
 
     /// <summary>
-    /// The next page of leaders, from the place after the last one shown, while the last page was full.
+    /// The next page of leaders, from the place after the last one shown, while one follows.
     /// </summary>
     public void LoadMore()
     {
@@ -98,7 +98,7 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
         if (tournament != null && _hasMore)
         {
             var next = _entries.Count == 0 ? 1 : _entries.Max(entry => entry.Rank) + 1;
-            CommonServiceFactory.GetService<TournamentManager>().FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, next, PageSize, AddPage, null);
+            CommonServiceFactory.GetService<TournamentManager>().FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, next, PageSize + 1, AddPage, null);
         }
     }
 
