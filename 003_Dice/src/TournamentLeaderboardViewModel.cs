@@ -16,6 +16,7 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
     private List<PlayerEntry> _invites = new List<PlayerEntry>();
     private LeaderboardType _leaderboardType = LeaderboardType.Global;
     private bool _hasMore;
+    private long _nextStart;
 
     public LeaderboardUserInfoEntry DeviceUser { get; private set; }
 
@@ -51,6 +52,7 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
         _invites = new List<PlayerEntry>();
         DeviceUser = null;
         _hasMore = false;
+        _nextStart = 1;
         var tournament = CommonServiceFactory.GetService<TournamentManager>().CurrentTournament;
         if (tournament != null)
         {
@@ -86,19 +88,19 @@ public class TournamentLeaderboardViewModel : RentaFen.ViewModel
     private void AddPage(List<LeaderboardUserInfoEntry> entries)
     {
         _hasMore = entries.Count > PageSize;
+        _nextStart += PageSize;
         AddEntries(entries.Take(PageSize).ToList());
     }
 
     /// <summary>
-    /// The next page of leaders, from the place after the last one shown, while one follows.
+    /// The next page of leaders, from the place after the last page fetched, while one follows.
     /// </summary>
     public void LoadMore()
     {
         var tournament = CommonServiceFactory.GetService<TournamentManager>().CurrentTournament;
         if (tournament != null && _hasMore)
         {
-            var next = _entries.Count == 0 ? 1 : _entries.Max(entry => entry.Rank) + 1;
-            CommonServiceFactory.GetService<TournamentManager>().FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, next, PageSize + 1, AddPage, null);
+            CommonServiceFactory.GetService<TournamentManager>().FetchLeaderboardEntries(tournament.TournamentMetadata.Id, _leaderboardType, _nextStart, PageSize + 1, AddPage, null);
         }
     }
 

@@ -25,8 +25,13 @@ namespace TorneVik.Common
         [ProtoMember(2)] public Int64 TotalEntries { get; set; }
         [ProtoMember(3)] public StandingsResponse Standings { get; set; }
 
+        /// <summary>
+        /// An empty list is sent as nothing, so a page with no entries still reads as an empty list
+        /// rather than null.
+        /// </summary>
         public LeaderboardUserInfoResponse()
         {
+            Leaderboard = new List<LeaderboardUserInfoEntry>();
         }
 
         /// <summary>

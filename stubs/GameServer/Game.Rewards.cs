@@ -47,10 +47,16 @@ namespace GameServer
             {
                 CommonServiceFactory.Register<IRandom>(new ServerRandom());
             }
-            Add<UnclaimedRewardsResponse>("GET", "reward-inbox", true, call => new UnclaimedRewardsResponse
+            Add<UnclaimedRewardsResponse>("GET", "reward-inbox", true, call =>
             {
-                UnclaimedRewards = call.Account.Inbox.ToList(),
-                Version = call.Account.InboxVersion.ToString()
+                // A tournament or room that has ended puts its prizes in the inbox before it is read.
+                FinishTournaments();
+                FinishRooms();
+                return new UnclaimedRewardsResponse
+                {
+                    UnclaimedRewards = call.Account.Inbox.ToList(),
+                    Version = call.Account.InboxVersion.ToString()
+                };
             });
             Add<ClaimRewardResponse>("POST", "reward-inbox/{id}/claim", true, ClaimReward);
             Add<EventsResponse>("GET", "event-lobby", true, Events);

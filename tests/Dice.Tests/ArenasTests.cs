@@ -119,6 +119,11 @@ namespace Dice.Tests
             Assert.Contains("EnterTournamentText = Enter 3", Seen(_alice, "TournamentViewModel", "TournamentName = High Roller"));
             Back(_alice, "TournamentViewModel");
             Open(_alice, "deeplink dice://game/tournament/open?tournamentid=star-sprint", "TournamentViewModel", "TournamentName = Star Sprint");
+            // Nobody has finished Star Sprint yet: its leaderboard's pages come back empty, and it opens with no entries.
+            Open(_alice, "tap TournamentViewModel EnterLeaderboards", "TournamentLeaderboardViewModel", "LeaderboardEntries = [0]");
+            _alice.Until(() => Regex.Matches(_harness.ServerLog, "GET /leaderboard/global -> ok").Count >= 2, "the empty pages");
+            See(_alice, "TournamentLeaderboardViewModel");
+            Assert.DoesNotContain("/Tournament.cs:line", _alice.Errors);
             Home(_alice);
             Open(_alice, "deeplink dice://game/tournament/open?tournamentid=no-such-cup", "TournamentLobbyViewModel", "Name = High Roller");
             _alice.Until("Tournament id free-daily = Free Daily Dice", "logtournaments");
@@ -146,6 +151,15 @@ namespace Dice.Tests
             Assert.True(Score(Seen(_bob, "StandingsViewModel", "EventName = High Roller")) > 0);
             Once(_bob, "tap StandingsViewModel WatchVideo", "Tapped WatchVideo");
             Seen(_bob, "StandingsViewModel", "EventName = High Roller");
+            // The lobby's cell enters Star Sprint, which ends while the server runs (its prize: job 45's test).
+            Home(_bob);
+            _bob.Send("credit Stars 10");
+            Open(_bob, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "Name = Star Sprint");
+            _bob.Tap("TournamentCellViewModel:Star", "EnterTournament");
+            Seen(_bob, "TournamentConfirmViewModel", "Tournament buy-in: 10");
+            Once(_bob, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
+            Play(_bob);
+            Seen(_bob, "StandingsViewModel", "EventName = Star Sprint");
         }
 
         // A second player's game puts both scores on the tournament's leaderboard, best first; both are on its first
@@ -165,9 +179,12 @@ namespace Dice.Tests
             var board = Seen(_alice, "TournamentLeaderboardViewModel", "UserNameText = Player1");
             Assert.Contains("ScoreText = " + score, board);
             Assert.Contains("RankText = 2", board);
-            Once(_alice, "tap TournamentLeaderboardViewModel LoadMore", "Tapped LoadMore");
             Once(_alice, "tap TournamentLeaderboardCellViewModel:Player2 InviteToTournament", "Tapped InviteToTournament");
             _alice.Until(() => _harness.ServerLog.Contains("POST /tournaments/invite -> ok"), "the invite");
+            var pages = Regex.Matches(_harness.ServerLog, "GET /leaderboard/global").Count;
+            Once(_alice, "tap TournamentLeaderboardViewModel LoadMore", "Tapped LoadMore");
+            See(_alice, "TournamentLeaderboardViewModel");
+            Assert.Equal(pages, Regex.Matches(_harness.ServerLog, "GET /leaderboard/global").Count);
             _alice.Tap("TournamentLeaderboardViewModel", "ShowGlobalList", "false");
             _alice.Until(() => _harness.ServerLog.Contains("GET /leaderboard/buddies -> ok"), "the buddies' leaderboard");
             See(_alice, "TournamentLeaderboardViewModel");
@@ -243,6 +260,16 @@ namespace Dice.Tests
             Open(winner, "tap ApplicationRootViewModel OpenArenas", "EventsRewardsViewmodel", "== EventsRewardsViewmodel");
             Once(winner, "tap EventsRewardsViewmodel OpenRewardsMenu", "Tapped OpenRewardsMenu");
             Open(winner, "tap HeaderViewModel ShowInbox", "InboxViewModel", "PrizeLine = 3<sprite name=\"BonusRolls\">");
+            // Star Sprint ends 4 minutes after the server starts: Bob's rewards, asked for again, list its prize.
+            Home(_bob);
+            _bob.Send("completeOnboarding");
+            _bob.Send("nonux");
+            Open(_bob, "tap ApplicationRootViewModel OpenArenas", "EventsRewardsViewmodel", "== EventsRewardsViewmodel");
+            _bob.Until(() =>
+            {
+                _bob.Send("tap EventsRewardsViewmodel OpenRewardsMenu");
+                return See(_bob, "EventsRewardsViewmodel").Contains("Title=Star Sprint");
+            }, "Star Sprint's prize", 150);
         }
 
         // The score a standings screen shows.
@@ -274,7 +301,8 @@ namespace Dice.Tests
         {
             var key = _harness.Call<UserLoginResponse>("POST", "users", new UserCreateRequest { AutoGenerateName = true }, null).Data.SecretKey;
             var all = _harness.Call<TournamentResponseModel>("GET", "tournaments", null, key).Data.ActiveTournaments.Select(t => t.TournamentMetadata.Id);
-            Assert.Equal(new[] { "free-daily", "high-roller", "star-sprint" }, all);
+            // Star Sprint runs until 4 minutes after the server starts, so it may have ended by now.
+            Assert.Equal(new[] { "free-daily", "high-roller" }, all.Where(id => id != "star-sprint"));
             var filtered = _harness.Call<TournamentResponseModel>("GET", "tournaments?filters[0].type=9&filters[0].subtype=3&filters[0].count=1", null, key).Data.ActiveTournaments;
             Assert.Equal("high-roller", Assert.Single(filtered).TournamentMetadata.Id);
             Assert.False(filtered[0].PlayerData.HasFreeEntry);
