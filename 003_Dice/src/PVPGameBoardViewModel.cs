@@ -600,7 +600,7 @@ public class PVPGameBoardViewModel : BaseGameBoardViewModel
 
 		_localTurnCount++;
 		
-		_game.LastMove = string.Format(LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll"), _game.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_game.LastRoll.CategoryOrdinal));
+		_game.LastMove = LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll").LeanFormat(_game.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_game.LastRoll.CategoryOrdinal));
 		// Passes the turn to the other player on the same device.
 		_game.CurrentPlayerId = _game.OpponentPlayer.UserId;
 
@@ -763,7 +763,7 @@ public class PVPGameBoardViewModel : BaseGameBoardViewModel
 
 					_localTurnCount++;
 					
-					_game.LastMove = string.Format(LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll"), _game.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_game.LastRoll.CategoryOrdinal));
+					_game.LastMove = LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll").LeanFormat(_game.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_game.LastRoll.CategoryOrdinal));
 					_game.CurrentPlayerId = _game.OpponentPlayer.UserId;
 
 					_game.DevicePlayer.GameBonusRollCount = 1;

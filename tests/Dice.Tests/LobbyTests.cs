@@ -361,7 +361,7 @@ namespace Dice.Tests
         }
 
         // With nobody signed in to Facebook, signing in from the rematch list comes back cancelled; the new-game overlay's
-        // invite shows the invite screen; a local game passes the device between two seats.
+        // invite shows the invite screen; a local game passes the device between two seats, the banner naming the roll.
         [Fact]
         public void FacebookInviteAndLocalGame()
         {
@@ -383,6 +383,7 @@ namespace Dice.Tests
             _one.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");
             _one.Tap("GameBoardCellViewModel:(Chance)", "Submit");
             _one.Until(() => TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "PlayerName") == "Local Match", "the other seat's turn");
+            Assert.Matches("^Player1 played \\d+, Chance$", TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "LastTurnPlayed"));
         }
     }
 }
