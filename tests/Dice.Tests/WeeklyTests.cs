@@ -47,6 +47,15 @@ namespace Dice.Tests
         [Fact]
         public void WeeklyChallengeShowsMilestonesGoalAndPointsOfFinishedGames()
         {
+            // A new player's first visit brings the lesson over the lobby; closing it, once it is in, leaves the lobby.
+            foreach (var player in new[] { _alice, _bob })
+            {
+                player.Send("deeplink dice://game/weeklychallenge");
+                Assert.Contains("== FtueMenuViewModel", See(player, null, "TransitionComplete = True"));
+                player.Tap("FtueMenuViewModel", "CloseFtue");
+                See(player, null, "== WeeklyChallengeLobbyViewModel");
+                SocialTests.Home(player);
+            }
             Language(_alice, "SetFrenchLocale");
             _alice.Send("deeplink dice://game/weeklychallenge");
             Assert.Contains("EndGoalScore = 300 pts", See(_alice, null, "IsMegaBox = True"));
