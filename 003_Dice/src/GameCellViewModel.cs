@@ -828,7 +828,7 @@ public class GameCellViewModel : ViewModel
 
     private string CreateStringFromLastRoll()
     {
-        return string.Format(LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll"), _gameInfo.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_gameInfo.LastRoll.CategoryOrdinal));
+        return LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll").LeanFormat(_gameInfo.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_gameInfo.LastRoll.CategoryOrdinal));
     }
 
     public string GameOverSummary

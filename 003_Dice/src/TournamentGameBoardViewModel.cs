@@ -190,7 +190,7 @@ public class TournamentGameBoardViewModel : BaseGameBoardViewModel {
                 return LocalizationManager.GetString("NoTurns", "No turns have been made", "Detail text in game cells in the main menu, shown in place of the opponent's last move");
             }
             
-            var rollString = string.Format(LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll"), _game.DevicePlayer.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_game.DevicePlayer.LastRoll.CategoryOrdinal));
+            var rollString = LocalizationManager.GetString("LastRollString", "~, ~", "String to show for last roll").LeanFormat(_game.DevicePlayer.LastRoll.Points, RollCategoryLocalizedNames.GetLocalizedName((RollCategory)_game.DevicePlayer.LastRoll.CategoryOrdinal));
             return string.Format(LocalizationManager.GetString("LastTurnPlayedText", "{0} played {1}", "Shown on the gameboard banner to display the last player's move"), _game.DevicePlayer.DisplayName, rollString);
         }
     }

@@ -252,7 +252,9 @@ namespace Dice.Tests
                 _two.Send("pull TurnsModuleViewModel");
                 return TwoPlayers.LookAt(_two, "TurnsModuleViewModel").Contains("GameId=" + id);
             }, "the game in the lobby");
-            Assert.Contains("ShowUnacceptedGames = True", TwoPlayers.LookAt(_two, "TurnsModuleViewModel"));
+            var lobby = TwoPlayers.LookAt(_two, "TurnsModuleViewModel");
+            Assert.Contains("ShowUnacceptedGames = True", lobby);
+            Assert.Matches(@"LocalizedTurnString = \d+, Chance", lobby);
             Assert.StartsWith("[GameInfoDto] GameId=" + id + " OpponentName=Player1", _two.Until("[GameInfoDto] GameId=" + id, "logallgames"));
         }
 
