@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Dice.Client;
@@ -40,6 +41,17 @@ public class CommunityEventManager : PropertyNotifyingMonoBehaviour
     {
         CommonServiceFactory.Register(this);
         DomainEvents.RegisterDomainEventHandler<UserLoggedInEvent>(evt => FetchEvents());
+    }
+
+    /// <summary>
+    /// A session read back at start raises no log-in, so the events are fetched once the
+    /// inventory is loaded too.
+    /// </summary>
+    private IEnumerator Start()
+    {
+        var inventoryManager = CommonServiceFactory.GetService<InventoryManager>();
+        yield return new WaitUntil(() => inventoryManager.IsLoaded);
+        FetchEvents();
     }
 
     private void FetchEvents()

@@ -62,7 +62,8 @@ namespace Dice.Tests
 
         // 49: a turn played by hand and answered by the master; a triple replay with too few Bonus Rolls goes no
         // further than the client, and with enough draws the turn's dice again; a win pays the master's prize and moves
-        // up the tower, whose next master waits, to be challenged now for its price; a loss doesn't.
+        // up the tower, whose next master waits, to be challenged now for its price, and shows in the lobby's season
+        // history; a loss doesn't.
         [Fact]
         public void ChallengeAMaster()
         {
@@ -99,6 +100,11 @@ namespace Dice.Tests
             var tower = Shows(player, Tower, "MastersDefeatedString = 1/5");
             Assert.Contains("CanPlay = False", tower);
             Assert.Contains("ChallengeButtonText = Challenge<size=30> <b>2</b>", tower);
+            Taps(player, Tower, "NavigateBack", "ApplicationRootViewModel", "ActivePage");
+            player.Send("deeplink dice://game/diceMaster/lobby/open");
+            Shows(player, "EventsDMSViewmodel", "DefeatedMasters = [1]");
+            player.Until("DiceMasterName = Rolling Rita", "look DMSRewardCellViewModel");
+            Assert.DoesNotContain("at DMSRewardCellViewModel", player.Errors);
 
             player.Send("deeplink dice://game/diceMaster/open?towerid=102");
             Shows(player, Tower, "MastersDefeatedString = 0/2");

@@ -237,7 +237,8 @@ namespace Dice.Tests
 
         // Job 57: the community event's details, its help on the first visit, and its leaderboard of every player by
         // the event's score, with the user among them: a PvP game forfeited by another player scores 10 for him and 20
-        // for his opponent; the buddies' list, and the next page, past the last player, ends the list.
+        // for his opponent; the buddies' list, and the next page, past the last player, ends the list. A player started
+        // again on his saved session has the event too.
         [Fact]
         public void TheCommunityEventShowsItsGoalsAndLeaderboard()
         {
@@ -278,6 +279,13 @@ namespace Dice.Tests
             player.Tap("CommunityEventLeaderboardViewModel", "LoadMoreGlobal");
             Assert.Contains("IsGlobalList = True", Shows(player, null, "HasMoreGlobal = False"));
             Home(player);
+
+            var mark = _players.Harness.ServerLog.Length;
+            rival.Dispose();
+            rival = _players.Harness.Start(rival.DataPath);
+            rival.Until(() => _players.Harness.ServerLog.Substring(mark).Contains("GET /community-events -> ok"), "the community events");
+            Lobby(rival);
+            Reach(rival, "CommunityEventCellViewModel", "ClickCell", "CommunityEvent");
         }
 
         // Job 63: a daily goal is claimed once, from its award in the awards menu, whose reward flies to the header's
