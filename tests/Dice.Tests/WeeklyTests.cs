@@ -118,6 +118,9 @@ namespace Dice.Tests
             _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
             Alert(_bob, "Message = The game could not be opened.");
+            // The console's own command outlives the panel's command of the same name.
+            _bob.Send("startgiftgame 1 Flame");
+            Alert(_bob, "Message = The game could not be opened.");
         }
 
         // Bob bets the Silver tier's 20 bonus rolls on a game with Alice, who holds as many: his stake is taken, and he

@@ -13,15 +13,17 @@ namespace Opencoding.CommandHandlerSystem
     {
         private class Handler
         {
+            public string Name;
             public object Target;
             public MethodInfo Method;
         }
 
-        private static readonly Dictionary<string, Handler> _handlers = new Dictionary<string, Handler>(StringComparer.OrdinalIgnoreCase);
+        // In the order registered; a name runs the latest of its handlers.
+        private static readonly List<Handler> _handlers = new List<Handler>();
 
         /// <summary>
         /// Registers every [CommandHandler] method of the object's class and its base classes (static ones only when a
-        /// Type is passed). A later registration of the same name replaces the earlier one.
+        /// Type is passed). A later registration of the same name takes the name over until its object unregisters.
         /// </summary>
         public static void RegisterCommandHandlers(object target)
         {
@@ -37,7 +39,8 @@ namespace Opencoding.CommandHandlerSystem
                     if (attribute != null)
                     {
                         var name = string.IsNullOrEmpty(attribute.Name) ? method.Name : attribute.Name;
-                        _handlers[name] = new Handler { Target = method.IsStatic ? null : instance, Method = method };
+                        _handlers.RemoveAll(h => h.Method == method);
+                        _handlers.Add(new Handler { Name = name, Target = method.IsStatic ? null : instance, Method = method });
                     }
                 }
             }
@@ -46,10 +49,7 @@ namespace Opencoding.CommandHandlerSystem
         /// <summary>Removes the commands registered for this object; those of other objects stay.</summary>
         public static void UnregisterCommandHandlers(object target)
         {
-            foreach (var name in _handlers.Where(h => h.Value.Target == target).Select(h => h.Key).ToList())
-            {
-                _handlers.Remove(name);
-            }
+            _handlers.RemoveAll(h => h.Target == target);
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace Opencoding.CommandHandlerSystem
                 return;
             }
 
-            Handler handler;
-            if (!_handlers.TryGetValue(words[0].Value, out handler))
+            var handler = _handlers.LastOrDefault(h => string.Equals(h.Name, words[0].Value, StringComparison.OrdinalIgnoreCase));
+            if (handler == null)
             {
                 Console.WriteLine("Unknown command: " + words[0].Value);
                 return;
