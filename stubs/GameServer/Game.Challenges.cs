@@ -540,6 +540,7 @@ namespace GameServer
             if (run.Match.Over)
             {
                 EndTowerGame(call.Account, tower, run, response);
+                AddWeeklyPoints(call.Account, run.Match.PlayerScore, run.Match.PlayerWon);
                 states.Add(TowerState<GameStateModel>(call.Account, tower, run));
             }
             response.States = states.ToArray();
@@ -967,6 +968,7 @@ namespace GameServer
             if (run.Match.Over)
             {
                 run.Status = run.Match.PlayerWon ? PvEGameStatus.PlayerWon : PvEGameStatus.PlayerLost;
+                AddWeeklyPoints(call.Account, run.Match.PlayerScore, run.Match.PlayerWon);
                 if (run.Match.PlayerWon)
                 {
                     run.NextChallengeAvailable = boss.Challenge.NextChallengeAvailable;

@@ -1,5 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
+using TorneVik.Common;
+using TorneVik.Common.RecurringChallenges;
 using Xunit;
 
 namespace Dice.Tests
@@ -73,6 +75,13 @@ namespace Dice.Tests
             See(_bob, null, "GoalMet = True");
             Holds(_bob, "VanityDice.Ocean", n => n == 1, "the goal's Ocean dice");
             _bob.Tap("WeeklyChallengeLobbyViewModel", "NavigateBack");
+
+            // A Dice Masters game's points count too, as the game counts its turns (Anna is named so that the buddy
+            // lists, sorted by name from the end, keep Player1 first).
+            var key = _harness.Call<UserLoginResponse>("POST", "users", new UserCreateRequest { Name = "Anna" }, null).Data.SecretKey;
+            _harness.Call<object>("GET", "me/towers/101", null, key);
+            _harness.Call<object>("POST", "me/towers/101/autoplay?win=true", null, key);
+            Assert.True(_harness.Call<RecurringChallengesResponse>("GET", "me/challenges", null, key).Data.Challenges[0].CurrentScore > 0);
         }
 
         // Bob gives his second Flame die to Alice: he picks her, starts the gifting game and plays the first turn;
