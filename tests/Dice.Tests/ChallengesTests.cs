@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -95,7 +96,7 @@ namespace Dice.Tests
             Assert.Contains("POST /me/towers/101/do-over -> ok", Since(mark));
 
             Play(player, Board, "pveautoplaywin", PrePost, "DisplayState = 2");
-            player.Until("Stars: 10", "inventory");
+            Assert.True(Held(player, "Stars") >= 10, "the master's 10 Stars");
             player.Tap(PrePost, "PostContinue");
             var tower = Shows(player, Tower, "MastersDefeatedString = 1/5");
             Assert.Contains("CanPlay = False", tower);
@@ -124,6 +125,7 @@ namespace Dice.Tests
             player.Send("deeplink dice://game/diceMaster/open?towerid=102");
             Shows(player, Tower, "MastersDefeatedString = 0/2");
             Play(player, Tower, "pveautoplaywin", PrePost, "DisplayState = 2");
+            NoneLeft(player, "BonusRoll");
             player.Tap(PrePost, "PostContinue");
             Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = 0");
             player.Tap(PrePost, "PreContinue");
@@ -141,6 +143,7 @@ namespace Dice.Tests
             Assert.Contains("POST /me/towers/102/rewind -> ok", Since(mark));
 
             Play(player, Board, "pveautoplaylose", PrePost, "FreshStartAvailable = True");
+            NoneLeft(player, "BonusRoll");
             player.Tap(PrePost, "RequestDmsFreshStart");
             Lacks(player, "1");
             player.Send("credit BonusRoll 1");
@@ -160,6 +163,8 @@ namespace Dice.Tests
             player.Send("deeplink dice://game/diceMaster/open?towerid=101");
             Shows(player, Tower, "MastersDefeatedString = 0/5");
             Play(player, Tower, "pveautoplaywin", PrePost, "DisplayState = 2");
+            NoneLeft(player, "DiamondDice");
+            NoneLeft(player, "BonusRoll");
             player.Tap(PrePost, "PostContinue");
             Assert.Contains("PayAheadText = Use 2", Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = -1"));
             player.Tap(PrePost, "PayAhead");
@@ -203,6 +208,8 @@ namespace Dice.Tests
             Shows(player, LuckyBoard, "TurnsRemaining = 12");
             Assert.Contains("POST /boss-challenges/norsavan-lucky-dice/game/turn -> ok", Since(mark));
             Play(player, LuckyBoard, "pveautoplaylose", LuckyBoard, "IsGameOver = True");
+            NoneLeft(player, "BonusRoll");
+            var stars = Held(player, "Stars");
 
             player.Send("deeplink dice://game/luckydiceevent");
             Shows(player, "LuckyDiceConfirmDialogViewModel", "NumDice = 3");
@@ -222,7 +229,7 @@ namespace Dice.Tests
             Shows(player, LuckyBoard, "CurrentRollSequenceNumber = -1");
             Assert.Contains("POST /boss-challenges/norsavan-lucky-dice/game/do-over -> ok", Since(mark));
             Play(player, LuckyBoard, "pveautoplaywin", LuckyBoard, "IsLuckyDiceBuffActive = True");
-            player.Until("Stars: 20", "inventory");
+            Assert.True(Held(player, "Stars") >= stars + 20, "the win's 20 Stars");
             Assert.Contains("GET /me/buffs/active -> ok", Since(mark));
 
             player.Send("toggleluckydicebuff");
@@ -258,6 +265,36 @@ namespace Dice.Tests
         {
             Shows(player, "InsufficientInventoryViewModel", "You need an additional " + quantity + " ");
             player.Tap("InsufficientInventoryViewModel", "Dismiss");
+        }
+
+        // How many of the commodity the player holds, once the inventory fetched after the game's last turn (with the
+        // prize box of each weekly milestone that the game's points reached) has come in, a round trip ago.
+        private int Held(Player player, string key)
+        {
+            player.Until(() =>
+            {
+                var log = _harness.ServerLog;
+                return log.IndexOf("GET /inventory/me/inventory -> ok", log.LastIndexOf("/autoplay -> ok", StringComparison.Ordinal), StringComparison.Ordinal) >= 0;
+            }, "the inventory after the game");
+            player.Until("Nothing shown: no InventoryEnd", "look InventoryEnd");
+            var from = player.Log.Length;
+            player.Send("inventory");
+            player.Until("Nothing shown: no InventoryEnd", "look InventoryEnd");
+            var held = Regex.Match(player.Log.Substring(from), "^" + key + ": (\\d+)", RegexOptions.Multiline).Groups[1].Value;
+            return held == "" ? 0 : int.Parse(held);
+        }
+
+        // Spends all of the commodity that the player holds at the game's end, at the server and on the player.
+        private void NoneLeft(Player player, string key)
+        {
+            var held = Held(player, key);
+            if (held > 0)
+            {
+                var mark = _harness.ServerLog.Length;
+                player.Send("credit " + key + " -" + held);
+                player.Until(() => Since(mark).Contains("POST /inventory/adjust -> ok"), "the " + key + " spent");
+                player.Until(key + ": 0", "inventory");
+            }
         }
 
         // What the server logged from the mark on.
