@@ -14,15 +14,16 @@ namespace Player
 {
     public static partial class Scene
     {
-        // The weekly challenge's artwork, blank; its lobby, with the challenge's information, a milestone's and the
-        // prize reward dialog; its button on the main menu, put there once a challenge is ready. The gifting game's
-        // screens and the wagering screens come in a prefab each, which the scene puts in once its feature is rolled
-        // out.
+        // The weekly challenge's artwork, blank; its lobby, sliding in, with the challenge's information, a milestone's
+        // and the prize reward dialog; its button on the main menu, put there once a challenge is ready. The gifting
+        // game's screens and the wagering screens come in a prefab each, which the scene puts in once its feature is
+        // rolled out.
         private static void WeeklyScreens()
         {
             WeeklyChallengeImages();
             AsleepUntilShown<WeeklyChallengeLobbyViewModel>(lobby =>
             {
+                Moves<SlideSegue>(lobby);
                 lobby.Scrollrect = Child<ScrollRect>(lobby);
                 Cells<WeeklyChallengeLobbyCellViewModel>(lobby, "WeeklyChallengeLobbyCellsData");
             });

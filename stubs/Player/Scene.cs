@@ -161,7 +161,7 @@ namespace Player
 
         // A page of the application root: shown while it is the active page, sliding in and out; its area fills it. A
         // page that is a screen too has the screen's view model first, which its coming and going reach, and comes and
-        // goes unanimated, as that screen does, so that what it shows is read when it first comes in.
+        // goes at once, as that screen does, so that what it shows is read when it first comes in.
         private static void Page<TView>(ApplicationRootViewModel root, ApplicationRootViewModel.RootScreens screen, Action<ApplicationRootContentViewModel> fill) where TView : ViewModel
         {
             var page = Child<TView>(root, view =>

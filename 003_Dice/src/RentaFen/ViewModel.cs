@@ -362,7 +362,7 @@ namespace RentaFen {
 		}
 
 		/// <summary>
-		/// A view without a Segue component moves with a temporary EmptySegue, on the next frame.
+		/// A view without a Segue component moves with a temporary EmptySegue, at once.
 		/// </summary>
 		private static Segue SegueOf(ViewModel vm) {
 			var segue = vm.GetComponent<Segue>();
