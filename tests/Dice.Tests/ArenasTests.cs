@@ -152,14 +152,7 @@ namespace Dice.Tests
             Once(_bob, "tap StandingsViewModel WatchVideo", "Tapped WatchVideo");
             Seen(_bob, "StandingsViewModel", "EventName = High Roller");
             // The lobby's cell enters Star Sprint, which ends while the server runs (its prize: job 45's test).
-            Home(_bob);
-            _bob.Send("credit Stars 10");
-            Open(_bob, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "Name = Star Sprint");
-            _bob.Tap("TournamentCellViewModel:Star", "EnterTournament");
-            Seen(_bob, "TournamentConfirmViewModel", "Tournament buy-in: 10");
-            Once(_bob, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
-            Play(_bob);
-            Seen(_bob, "StandingsViewModel", "EventName = Star Sprint");
+            FromTheLobby(_bob, "Stars 10", "Star Sprint", "10");
         }
 
         // A second player's game puts both scores on the tournament's leaderboard, best first; both are on its first
@@ -167,14 +160,7 @@ namespace Dice.Tests
         [Fact]
         public void Job42TournamentLeaderboardShowsBothPlayersAndInvites()
         {
-            Home(_alice);
-            _alice.Send("credit BonusRoll 3");
-            Open(_alice, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "Name = High Roller");
-            _alice.Tap("TournamentCellViewModel:High", "EnterTournament");
-            Seen(_alice, "TournamentConfirmViewModel", "Tournament buy-in: 3");
-            Once(_alice, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
-            Play(_alice);
-            var score = Score(Seen(_alice, "StandingsViewModel", "EventName = High Roller"));
+            var score = Score(FromTheLobby(_alice, "BonusRoll 3", "High Roller", "3"));
             Open(_alice, "tap StandingsViewModel EnterLeaderboards", "TournamentLeaderboardViewModel", "UserNameText = Player2");
             var board = Seen(_alice, "TournamentLeaderboardViewModel", "UserNameText = Player1");
             Assert.Contains("ScoreText = " + score, board);
@@ -276,6 +262,20 @@ namespace Dice.Tests
         private static int Score(string standings)
         {
             return int.Parse(Regex.Match(standings, "\n  Score = (\\d+)").Groups[1].Value);
+        }
+
+        // The tournament entered from the lobby's cell with what the credit gives, its buy-in paid, and played: its
+        // standings.
+        private string FromTheLobby(Player player, string credit, string name, string buyIn)
+        {
+            Home(player);
+            player.Send("credit " + credit);
+            Open(player, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "Name = " + name);
+            player.Tap("TournamentCellViewModel:" + name.Split(' ')[0], "EnterTournament");
+            Seen(player, "TournamentConfirmViewModel", "Tournament buy-in: " + buyIn);
+            Once(player, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
+            Play(player);
+            return Seen(player, "StandingsViewModel", "EventName = " + name);
         }
 
         // Plays the tournament gameboard's game to its end, a category each turn.
