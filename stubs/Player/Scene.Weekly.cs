@@ -41,6 +41,7 @@ namespace Player
             FeatureScreens("RecurringChallenges", () =>
             {
                 Screen<RecurringChallengeGiftDuplicateViewModel>(false);
+                Screen<RecurringChallengeGiftForfeitAlertViewModel>(true);
                 Screen<SelectBuddyGiftDuplicateViewModel>(false, select => Cells<SelectGiftDuplicateBuddyCellChallengeViewModel>(select, "SelectBuddyCellChallengeData"));
                 Screen<RecurringChallengeGiftingGameChallengeRequestViewModel>(false);
                 Screen<RecurringChallengeGiftCompleteViewModel>(false);

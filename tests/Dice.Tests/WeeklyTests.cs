@@ -95,7 +95,7 @@ namespace Dice.Tests
 
         // Bob gives his second Flame die to Alice: he picks her, starts the gifting game and plays the first turn;
         // she accepts it, plays it out and gets the mystery die, he the bonus box. Bob, who no longer holds two, can't
-        // give it again.
+        // give it again. Closing the panel and forfeiting a gifting game each raise the forfeit alert.
         [Fact]
         public void GiftingGameMovesTheDuplicateDieToTheChosenBuddy()
         {
@@ -139,6 +139,20 @@ namespace Dice.Tests
             // The console's own command outlives the panel's command of the same name.
             _bob.Send("startgiftgame 1 Flame");
             Alert(_bob, "Message = The game could not be opened.");
+
+            _bob.Send("credit VanityDice.Flame 1");
+            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "Close");
+            _bob.Tap("RecurringChallengeGiftForfeitAlertViewModel", "Accept");
+            See(_bob, "RecurringChallengeGiftDuplicateViewModel", "Nothing shown");
+            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
+            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            _bob.Tap(Board, "ForfeitButton");
+            _bob.Tap("RecurringChallengeGiftForfeitAlertViewModel", "Accept");
+            See(_bob, Board, "Status=Resigned");
+            _bob.Tap(Board, "NavigateBack");
         }
 
         // Bob bets the Silver tier's 20 bonus rolls on a game with Alice, who holds as many: his stake is taken, and he
