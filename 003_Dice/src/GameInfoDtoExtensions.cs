@@ -5,15 +5,11 @@ using TorneVik.Dice.Common;
 public static class GameInfoDtoExtensions
 {
     /// <summary>
-    /// Sets the fields the client works out from a received summary: whose turn it is, from the
-    /// id of the user to play.
+    /// A summary's own fields are all set already: whose turn it is comes with the games list, and
+    /// GamesManager.UpdateGameSummary sets it from the game's current player before calling this.
     /// </summary>
     public static void FetchClientFields(this GameInfoDto dto)
     {
-        if (!dto.IsLocalGame())
-        {
-            dto.IsYourTurn = dto.UsersTurn == CommonServiceFactory.GetService<UserService>().User.Id;
-        }
     }
 
     /// <summary>

@@ -94,7 +94,7 @@ namespace Player
                 input.gameObject.AddComponent<InputFieldBinding>().propertyName = "UserMessage";
                 input.gameObject.SetActive(true);
             });
-            foreach (var color in new[] { "UXV5ThemeColorNextGameMainText", "WBThemeColorLightTextOnLightBackgroundContrast" })
+            foreach (var color in new[] { "UXV5ThemeColorNextGameMainText", "UXV5ThemeColorListItemTitle", "WBThemeColorLightTextOnLightBackgroundContrast" })
             {
                 ActiveColorDatabase.Instance.ColorDatabase.AddEntry(new ColorDatabaseEntry { entryKey = color, colorValue = Color.white });
             }

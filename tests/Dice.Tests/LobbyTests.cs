@@ -346,7 +346,8 @@ namespace Dice.Tests
         }
 
         // The deck of suggested games deals the match of the day first, with the account the server picked and its
-        // reward, and its card starts that game; then it plays the suggested opponent's card.
+        // reward, and its card starts that game; then it plays the suggested opponent's card, whose title takes the
+        // theme's colour.
         [Fact]
         public void SuggestedOpponentAndMatchOfTheDay()
         {
@@ -359,6 +360,9 @@ namespace Dice.Tests
             Assert.Contains("OpponentName = Player1", _two.Look(TwoPlayers.Board));
             TwoPlayers.Leave(_two);
             TwoPlayers.Shows(_two, "RecommendedGamesModuleViewModel", "OpponentName=Player1");
+            var deck = TwoPlayers.LookAt(_two, "RecommendedGamesModuleViewModel");
+            Assert.Contains("CardTitleColor = {}", deck);
+            Assert.DoesNotContain("CardTitleColor = (", deck);
             TwoPlayers.Open(_two, "RecommendedGamesModuleViewModel", "PlayCurrent", TwoPlayers.Board);
         }
 

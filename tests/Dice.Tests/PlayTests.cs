@@ -31,6 +31,9 @@ namespace Dice.Tests
             var id = _players.NewGame();
             var categories = new[] { "Chance", "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes", "ThreeOfAKind", "FourOfAKind", "FullHouse", "SmallStraight", "LargeStraight", "FiveOfAKind" };
             TwoPlayers.Turn(_one, categories[0]);
+            // The turn sent, the game waits on the opponent: the end-of-turn overlay doesn't offer it as his turn.
+            TwoPlayers.Shows(_one, "EndOfTurnOverlayPvpViewModel", "IsShown = True");
+            Assert.DoesNotContain("{GameId=" + id + ",", TwoPlayers.LookAt(_one, "EndOfTurnOverlayPvpViewModel"));
             _players.Challenged(id, "Accept");
             TwoPlayers.Turn(_two, categories[0]);
 
