@@ -27,8 +27,14 @@ namespace TorneVik.Common
         [ProtoMember(2)] public List<PlayerEntry> InviteList { get; set; }
         [ProtoMember(3)] public List<String> Messages { get; set; }
 
+        /// <summary>
+        /// An empty list is sent as nothing, so a page with no entries or none to invite still reads as empty lists
+        /// rather than null.
+        /// </summary>
         public BuddiesLeaderboardUserInfoResponse()
         {
+            Leaderboard = new List<LeaderboardUserInfoEntry>();
+            InviteList = new List<PlayerEntry>();
         }
 
         /// <summary>

@@ -122,8 +122,14 @@ namespace Dice.Tests
             // Nobody has finished Star Sprint yet: its leaderboard's pages come back empty, and it opens with no entries.
             Open(_alice, "tap TournamentViewModel EnterLeaderboards", "TournamentLeaderboardViewModel", "LeaderboardEntries = [0]");
             _alice.Until(() => Regex.Matches(_harness.ServerLog, "GET /leaderboard/global -> ok").Count >= 2, "the empty pages");
-            See(_alice, "TournamentLeaderboardViewModel");
+            // Its buddies' page is empty too: nobody on it and nobody to invite.
+            _alice.Tap("TournamentLeaderboardViewModel", "ShowGlobalList", "false");
+            _alice.Until(() => _harness.ServerLog.Contains("GET /leaderboard/buddies -> ok"), "the empty buddies' page");
+            Assert.Contains("InviteEntries = [0]", Seen(_alice, "TournamentLeaderboardViewModel", "IsGlobalList = False"));
             Assert.DoesNotContain("/Tournament.cs:line", _alice.Errors);
+            // The board opens on the list last shown.
+            _alice.Tap("TournamentLeaderboardViewModel", "ShowGlobalList", "true");
+            Seen(_alice, "TournamentLeaderboardViewModel", "IsGlobalList = True");
             Home(_alice);
             Open(_alice, "deeplink dice://game/tournament/open?tournamentid=no-such-cup", "TournamentLobbyViewModel", "Name = High Roller");
             _alice.Until("Tournament id free-daily = Free Daily Dice", "logtournaments");
@@ -172,7 +178,7 @@ namespace Dice.Tests
             See(_alice, "TournamentLeaderboardViewModel");
             Assert.Equal(pages, Regex.Matches(_harness.ServerLog, "GET /leaderboard/global").Count);
             _alice.Tap("TournamentLeaderboardViewModel", "ShowGlobalList", "false");
-            _alice.Until(() => _harness.ServerLog.Contains("GET /leaderboard/buddies -> ok"), "the buddies' leaderboard");
+            _alice.Until(() => Regex.Matches(_harness.ServerLog, "GET /leaderboard/buddies -> ok").Count >= 2, "the buddies' leaderboard");
             See(_alice, "TournamentLeaderboardViewModel");
             Assert.DoesNotContain("/Tournament.cs:line", _alice.Errors);
         }
