@@ -395,7 +395,7 @@ namespace GameServer
             {
                 StartTowerGame(tower, run);
             }
-            return run.Match == null ? (object)Errors.MasterShowdown.ChallengeExpired : TowerState<GameResponse>(call.Account, tower, run);
+            return run.Match == null || run.Match.Over && status.MasterChallengeStatus == MasterChallengeStatus.Expired ? (object)Errors.MasterShowdown.ChallengeExpired : TowerState<GameResponse>(call.Account, tower, run);
         }
 
         private void StartTowerGame(TowerInfoModel tower, TowerRun run)

@@ -116,7 +116,8 @@ namespace Dice.Tests
 
         // 50: on the Blitz Tower, a fresh start during a game and after a loss, each refused without its Bonus Roll and
         // then paid; starting over from the bottom; on the Classic Tower, paying ahead of the wait, refused and then
-        // paid; the Blitz Tower expired, on the app's next start, saved for its price.
+        // paid; the Blitz Tower expired: its challenge can't be opened, and on the app's next start it is saved for its
+        // price.
         [Fact]
         public void SaveAFailedRun()
         {
@@ -178,6 +179,11 @@ namespace Dice.Tests
             Assert.Contains("POST /me/towers/101/pay-ahead -> ok", Since(mark));
 
             Thread.Sleep(expiry > DateTime.UtcNow ? expiry - DateTime.UtcNow : TimeSpan.Zero);
+            player.Tap(PrePost, "Back");
+            player.Send("deeplink dice://game/diceMaster/open?towerid=102");
+            Shows(player, Tower, "MastersDefeatedString = 1/2");
+            Taps(player, Tower, "IssueChallenge", Tower, "Message = The game could not be opened.");
+            Assert.Contains("GET /me/towers/102 -> Error 9001 (410)", Since(mark));
             mark = _harness.ServerLog.Length;
             player.Dispose();
             player = _harness.Start(player.DataPath);
