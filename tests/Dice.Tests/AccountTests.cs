@@ -448,8 +448,10 @@ namespace Dice.Tests
         }
 
         // Opens Settings from the main menu and gives what it shows once loaded.
+        // The header opens Settings only for a logged-in user, which a restored session is once it starts opening.
         private static string Settings(Player player)
         {
+            player.Until(() => player.Log.Contains("Opening session"), "the session");
             player.Tap("HeaderViewModel", "ShowSettings");
             string settings = null;
             player.Until(() => (settings = player.Look("SettingsViewModel")).Contains("IsLoading = False"), "Settings");
