@@ -1,5 +1,3 @@
-using TorneVik.Client.Services;
-using TorneVik.Common;
 using TorneVik.Dice.Common;
 
 public static class GameInfoDtoExtensions
