@@ -222,11 +222,16 @@ namespace Dice.Tests
         }
 
         // Waits for the main menu to be in, with no screen coming or going: the header's buttons and deep links act then.
+        // A level reached in a game just played brings its overlay over the menu when the awards come in, which closes it.
         internal static void MainMenu(Player player)
         {
             player.Until(() =>
             {
                 var shown = player.Look();
+                if (shown.StartsWith("== LevelUpOverlayViewModel\n"))
+                {
+                    player.Send("tap LevelUpOverlayViewModel Continue");
+                }
                 return shown.StartsWith("== ApplicationRootViewModel") && shown.Contains("CurrentViewTransitioning = False");
             }, "the main menu");
         }

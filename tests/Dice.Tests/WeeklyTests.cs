@@ -81,7 +81,7 @@ namespace Dice.Tests
             _bob.Tap(Board, "NavigateBack");
             SocialTests.MainMenu(_bob);
             _bob.Send("deeplink dice://game/weeklychallenge");
-            See(_bob, null, "GoalMet = True");
+            See(_bob, "WeeklyChallengeLobbyViewModel", "GoalMet = True");
             Holds(_bob, "VanityDice.Ocean", n => n == 1, "the goal's Ocean dice");
             _bob.Tap("WeeklyChallengeLobbyViewModel", "NavigateBack");
 
