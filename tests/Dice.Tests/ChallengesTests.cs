@@ -81,16 +81,14 @@ namespace Dice.Tests
             Shows(player, Board, "TurnsRemaining = 12");
             Assert.Contains("POST /me/towers/101/turns -> ok", Since(mark));
 
-            player.Send("credit BonusRoll 2");
-            player.Until("Inventory adjusted");
+            Credit(player, "BonusRoll", 2);
             Turn(player, Board, 4);
             Shows(player, Board, "RollState = TripleReplay");
             player.Tap(Board, "Roll");
             Lacks(player, "1");
             Assert.Contains("CurrentRollSequenceNumber = 3", Shows(player, Board, "RollState = TripleReplay"));
             Assert.DoesNotContain("do-over", Since(mark));
-            player.Send("credit BonusRoll 1");
-            player.Until("Inventory adjusted");
+            Credit(player, "BonusRoll", 1);
             player.Tap(Board, "Roll");
             Shows(player, Board, "CurrentRollSequenceNumber = -1");
             Assert.Contains("POST /me/towers/101/do-over -> ok", Since(mark));
@@ -136,8 +134,7 @@ namespace Dice.Tests
             Shows(player, Board, "CanRewind = True");
             player.Tap(Board, "RequestRewindDMSGame");
             Lacks(player, "1");
-            player.Send("credit BonusRoll 1");
-            player.Until("Inventory adjusted");
+            Credit(player, "BonusRoll", 1);
             Assert.DoesNotContain("/rewind", Since(mark));
             player.Tap(Board, "RequestRewindDMSGame");
             Shows(player, Board, "TurnsRemaining = 13");
@@ -147,8 +144,7 @@ namespace Dice.Tests
             NoneLeft(player, "BonusRoll");
             player.Tap(PrePost, "RequestDmsFreshStart");
             Lacks(player, "1");
-            player.Send("credit BonusRoll 1");
-            player.Until("Inventory adjusted");
+            Credit(player, "BonusRoll", 1);
             Assert.DoesNotContain("/resurrect", Since(mark));
             player.Tap(PrePost, "RequestDmsFreshStart");
             Assert.Contains("StreakLength = 1", Shows(player, PrePost, "DisplayState = -4"));
@@ -170,8 +166,7 @@ namespace Dice.Tests
             Assert.Contains("PayAheadText = Use 2", Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = -1"));
             player.Tap(PrePost, "PayAhead");
             Lacks(player, "2");
-            player.Send("credit DiamondDice 2");
-            player.Until("Inventory adjusted");
+            Credit(player, "DiamondDice", 2);
             Assert.DoesNotContain("/pay-ahead", Since(mark));
             Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = -1");
             player.Tap(PrePost, "PayAhead");
@@ -190,8 +185,7 @@ namespace Dice.Tests
             player.Until("SaveProgressText = Save Progress 1", "look TowerExpiredPromptViewModel", 60);
             player.Tap("TowerExpiredPromptViewModel", "SaveProgress");
             Lacks(player, "1");
-            player.Send("credit BonusRoll 1");
-            player.Until("Inventory adjusted");
+            Credit(player, "BonusRoll", 1);
             Assert.DoesNotContain("/reset", Since(mark));
             player.Tap("TowerExpiredPromptViewModel", "SaveProgress");
             player.Until(() => Since(mark).Contains("POST /me/towers/102/reset -> ok"), "the progress saved");
@@ -221,8 +215,7 @@ namespace Dice.Tests
             Shows(player, "LuckyDiceConfirmDialogViewModel", "NumDice = 3");
             player.Tap("LuckyDiceConfirmDialogViewModel", "Ok");
             player.Until(() => Since(mark).Contains("/retry -> Error 6001"), "the retry refused");
-            player.Send("credit BonusRoll 6");
-            player.Until("Inventory adjusted");
+            Credit(player, "BonusRoll", 6);
             player.Send("deeplink dice://game/luckydiceevent");
             Shows(player, "LuckyDiceConfirmDialogViewModel", "NumDice = 3");
             player.Tap("LuckyDiceConfirmDialogViewModel", "Ok");
@@ -296,11 +289,17 @@ namespace Dice.Tests
             var held = Held(player, key);
             if (held > 0)
             {
-                var mark = _harness.ServerLog.Length;
-                player.Send("credit " + key + " -" + held);
-                player.Until(() => Since(mark).Contains("POST /inventory/adjust -> ok"), "the " + key + " spent");
+                Credit(player, key, -held);
                 player.Until(key + ": 0", "inventory");
             }
+        }
+
+        // Credits (or debits) the commodity, and waits until the server has taken it: the player queues the request.
+        private void Credit(Player player, string key, int amount)
+        {
+            var mark = _harness.ServerLog.Length;
+            player.Send("credit " + key + " " + amount);
+            player.Until(() => Since(mark).Contains("POST /inventory/adjust -> ok"), "the " + key + " credited");
         }
 
         // What the server logged from the mark on.
