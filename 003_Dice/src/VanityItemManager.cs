@@ -170,7 +170,7 @@ public class VanityItemManager : PropertyNotifyingMonoBehaviour
 
     public VanityItem GetEquippedVanityItemForSuggestedUser(SuggestedUser user, string domain)
     {
-        var key = domain == VanityDiceDomain ? user.EquippedVanityItems.GetCommodityKeyForVanityDice() : user.EquippedVanityItems.GetCommodityKeyForVanityFrame();
+        var key = user == null ? null : domain == VanityDiceDomain ? user.EquippedVanityItems.GetCommodityKeyForVanityDice() : user.EquippedVanityItems.GetCommodityKeyForVanityFrame();
         return GetVanityItem(domain, key) ?? (domain == VanityDiceDomain ? ClassicDie : ClassicFrame);
     }
 

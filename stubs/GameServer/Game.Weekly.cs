@@ -201,12 +201,20 @@ namespace GameServer
             if (dto.Player2Gift != null && dto.Player2Gift.CommodityKey != null && dto.Status != GameStatus.Rejected && game.Player2 != null
                 && Count(game.Player1, dto.Player2Gift.CommodityKey) > 0)
             {
-                Adjust(game.Player1, dto.Player2Gift.CommodityKey, -1);
-                Adjust(game.Player2, dto.Player2Gift.CommodityKey, 1);
-                dto.Player1Gift.PrizeBox = PrizeBox("GiftingGame");
-                foreach (var content in dto.Player1Gift.PrizeBox.Contents)
+                // The player who forfeits gets no prize of his own: the recipient no die, the sender no box.
+                var forfeiter = dto.Status == GameStatus.Resigned ? dto.ResigningPlayerId : null;
+                if (forfeiter != game.Player2.Id)
                 {
-                    Adjust(game.Player1, content.CommodityKey, content.Quantity);
+                    Adjust(game.Player1, dto.Player2Gift.CommodityKey, -1);
+                    Adjust(game.Player2, dto.Player2Gift.CommodityKey, 1);
+                }
+                if (forfeiter != game.Player1.Id)
+                {
+                    dto.Player1Gift.PrizeBox = PrizeBox("GiftingGame");
+                    foreach (var content in dto.Player1Gift.PrizeBox.Contents)
+                    {
+                        Adjust(game.Player1, content.CommodityKey, content.Quantity);
+                    }
                 }
             }
             var tier = dto.PvPWageringTier;

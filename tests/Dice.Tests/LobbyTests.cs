@@ -363,6 +363,9 @@ namespace Dice.Tests
             var deck = TwoPlayers.LookAt(_two, "RecommendedGamesModuleViewModel");
             Assert.Contains("CardTitleColor = {}", deck);
             Assert.DoesNotContain("CardTitleColor = (", deck);
+            // The Dice Masters card, which has no suggested player, names the classic dice.
+            Assert.Contains("IsDms = True", deck);
+            Assert.DoesNotContain("VanityDiceName = (", deck);
             TwoPlayers.Open(_two, "RecommendedGamesModuleViewModel", "PlayCurrent", TwoPlayers.Board);
         }
 

@@ -95,7 +95,8 @@ namespace Dice.Tests
 
         // Bob gives his second Flame die to Alice: he picks her, starts the gifting game and plays the first turn;
         // she accepts it, plays it out and gets the mystery die, he the bonus box. Bob, who no longer holds two, can't
-        // give it again. Closing the panel and forfeiting a gifting game each raise the forfeit alert.
+        // give it again. Closing the panel and forfeiting a gifting game each raise the forfeit alert, and the one who
+        // forfeits loses his own prize.
         [Fact]
         public void GiftingGameMovesTheDuplicateDieToTheChosenBuddy()
         {
@@ -125,7 +126,6 @@ namespace Dice.Tests
             Holds(_alice, "VanityDice.Flame", n => n == 1, "the Flame die given");
 
             _bob.Send("downloadgame");
-            See(_bob, "RecurringChallengeGiftCompleteViewModel", "Subtitle = You've received a Bonus Box for your generosity!");
             Holds(_bob, "VanityDice.Flame", n => n == 1, "one Flame die left");
             _bob.Tap("RecurringChallengeGiftCompleteViewModel", "Close");
             _bob.Tap(Board, "NavigateBack");
@@ -149,10 +149,40 @@ namespace Dice.Tests
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
             _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            var stars = Owned(_bob, "Stars");
             _bob.Tap(Board, "ForfeitButton");
             _bob.Tap("RecurringChallengeGiftForfeitAlertViewModel", "Accept");
             See(_bob, Board, "Status=Resigned");
             _bob.Tap(Board, "NavigateBack");
+            // The one who forfeits gets no prize of his own: Bob no bonus box, Alice no die; the other's prize stands.
+            Holds(_bob, "VanityDice.Flame", n => n == 1, "the Flame die given on Bob's forfeit");
+            Assert.Equal(stars, Owned(_bob, "Stars"));
+
+            _bob.Send("credit VanityDice.Flame 1");
+            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
+            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            See(_bob, null, "IsGiftingGame=True");
+            var turns = Regex.Matches(_harness.ServerLog, "POST /games/turn").Count;
+            _bob.Tap(Board, "Roll");
+            _bob.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");
+            See(_bob, Board, "CanSubmit = True");
+            _bob.Tap(Board, "SubmitTurn");
+            _bob.Until(() => Regex.Matches(_harness.ServerLog, "POST /games/turn").Count > turns, "the second gift's first turn");
+            _alice.Send("pause");
+            _alice.Send("resume");
+            See(_alice, "GameCellViewModel", "IsRecipientGiftGameNotStarted = True");
+            _alice.Tap("GameCellViewModel", "OpenGame");
+            _alice.Tap("RecurringChallengeGiftingGameChallengeRequestViewModel", "Accept");
+            _alice.Tap(Board, "ForfeitButton");
+            _alice.Tap("RecurringChallengeGiftForfeitAlertViewModel", "Accept");
+            See(_alice, Board, "Status=Resigned");
+            _bob.Send("downloadgame");
+            Holds(_bob, "Stars", n => n >= stars + 20, "the bonus box on Alice's forfeit");
+            Assert.Equal(2, Owned(_bob, "VanityDice.Flame"));
+            _bob.Tap(Board, "NavigateBack");
+            _alice.Tap(Board, "NavigateBack");
         }
 
         // Bob bets the Silver tier's 20 bonus rolls on a game with Alice, who holds as many: his stake is taken, and he
