@@ -109,12 +109,7 @@ namespace Dice.Tests
             _bob.Until(() => _harness.ServerLog.Contains("GET /content-packages/VanityDice.Flame -> ok"), "the Flame dice's package");
             Assert.DoesNotContain("at GiftDuplicateManager", _bob.Errors);
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
-            See(_bob, null, "IsGiftingGame=True");
-            _bob.Tap(Board, "Roll");
-            _bob.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");
-            See(_bob, Board, "CanSubmit = True");
-            _bob.Tap(Board, "SubmitTurn");
-            _bob.Until(() => _harness.ServerLog.Contains("POST /games/turn"), "the first turn");
+            FirstGiftTurn();
 
             _alice.Send("pause");
             _alice.Send("resume");
@@ -126,6 +121,7 @@ namespace Dice.Tests
             Holds(_alice, "VanityDice.Flame", n => n == 1, "the Flame die given");
 
             _bob.Send("downloadgame");
+            See(_bob, "RecurringChallengeGiftCompleteViewModel", "Subtitle = You've received a Bonus Box for your generosity!");
             Holds(_bob, "VanityDice.Flame", n => n == 1, "one Flame die left");
             _bob.Tap("RecurringChallengeGiftCompleteViewModel", "Close");
             _bob.Tap(Board, "NavigateBack");
@@ -163,13 +159,7 @@ namespace Dice.Tests
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
             _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
-            See(_bob, null, "IsGiftingGame=True");
-            var turns = Regex.Matches(_harness.ServerLog, "POST /games/turn").Count;
-            _bob.Tap(Board, "Roll");
-            _bob.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");
-            See(_bob, Board, "CanSubmit = True");
-            _bob.Tap(Board, "SubmitTurn");
-            _bob.Until(() => Regex.Matches(_harness.ServerLog, "POST /games/turn").Count > turns, "the second gift's first turn");
+            FirstGiftTurn();
             _alice.Send("pause");
             _alice.Send("resume");
             See(_alice, "GameCellViewModel", "IsRecipientGiftGameNotStarted = True");
@@ -266,6 +256,18 @@ namespace Dice.Tests
             player.Send("look NothingMore");
             player.Until("Nothing shown: no NothingMore");
             return player.Log.Substring(start);
+        }
+
+        // Bob's gifting game has started: he plays its first turn, and the server takes it.
+        private void FirstGiftTurn()
+        {
+            See(_bob, null, "IsGiftingGame=True");
+            var turns = Regex.Matches(_harness.ServerLog, "POST /games/turn").Count;
+            _bob.Tap(Board, "Roll");
+            _bob.Tap("GameBoardCellViewModel:(Chance)", "PlayDice");
+            See(_bob, Board, "CanSubmit = True");
+            _bob.Tap(Board, "SubmitTurn");
+            _bob.Until(() => Regex.Matches(_harness.ServerLog, "POST /games/turn").Count > turns, "the gift's first turn");
         }
 
         // How many of the commodity the player holds, as the server last told the game.
