@@ -429,7 +429,7 @@ namespace GameServer
         // A player as a leaderboard shows it: UserInfo, or DiceUserInfo where the board's entries hold that.
         private static T ArenaPlayer<T>(Account account) where T : UserInfo, new()
         {
-            return new T { UserId = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = new UserPicture(), Level = 1, StarLevel = 1 };
+            return new T { UserId = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = new UserPicture(), Level = 1, StarLevel = 1, EquippedVanityItems = Equipped(account) };
         }
 
         // The page a leaderboard query asks for, of a board ranked best first: pageSize places around the user

@@ -791,7 +791,7 @@ namespace GameServer
                 UserId = a.Id,
                 Rank = i + 1,
                 Score = History(a, season).Count,
-                Player = new DiceUserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName }
+                Player = new DiceUserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, EquippedVanityItems = Equipped(a) }
             }).ToList();
         }
 
@@ -1340,7 +1340,7 @@ namespace GameServer
                     UserId = a.Id,
                     Rank = i + 1,
                     Score = a.DuelRecords[season].Rank.Wins,
-                    Player = new DiceUserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, RankedPlayRank = a.DuelRecords[season].Rank }
+                    Player = new DiceUserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, RankedPlayRank = a.DuelRecords[season].Rank, EquippedVanityItems = Equipped(a) }
                 }).ToList();
         }
 

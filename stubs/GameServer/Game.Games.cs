@@ -195,7 +195,7 @@ namespace GameServer
                 RolledDice = Roll(),
                 GameBonusRollCount = _catalog.Get<GamesSettings>("games.settings").BonusRollsPerGame,
                 Level = Level(account),
-                EquippedVanityItems = new EquippedVanityItems { Items = new Dictionary<string, string> { { "VanityDice", "VanityDice.Classic" }, { "VanityFrames", "VanityFrames.Classic" } } }
+                EquippedVanityItems = Equipped(account)
             };
         }
 
@@ -288,6 +288,7 @@ namespace GameServer
                 {
                     seat.Name = account.Name;
                     seat.DisplayName = account.DisplayName;
+                    seat.EquippedVanityItems = Equipped(account);
                     seat.DoOverStatus = DoOverStatus(game, account);
                 }
                 if (account != viewer)
@@ -566,6 +567,7 @@ namespace GameServer
                 DisplayName = account.DisplayName,
                 LastLoginDate = account.LastLoginDate,
                 StarLevel = Level(account),
+                EquippedVanityItems = Equipped(account),
                 Type = type
             };
         }
@@ -630,6 +632,7 @@ namespace GameServer
                     Name = group.Key.Name,
                     DisplayName = group.Key.DisplayName,
                     Level = Level(group.Key),
+                    EquippedVanityItems = Equipped(group.Key),
                     LastPlayed = group.Key.LastLoginDate,
                     LastPlayedTogether = group.Max(g => g.Dto.LastMoveDate ?? g.Dto.CreatedDate)
                 })
@@ -644,7 +647,7 @@ namespace GameServer
                 Rivals = _games.Values.Where(g => g.IsOver && g.Has(call.Account) && g.Opponent(call.Account) != null && g.Dto.Status != GameStatus.Rejected)
                     .GroupBy(g => g.Opponent(call.Account))
                     .OrderByDescending(group => group.Count())
-                    .Select(group => new UserInfo { UserId = group.Key.Id, Name = group.Key.Name, DisplayName = group.Key.DisplayName, Level = Level(group.Key) })
+                    .Select(group => new UserInfo { UserId = group.Key.Id, Name = group.Key.Name, DisplayName = group.Key.DisplayName, Level = Level(group.Key), EquippedVanityItems = Equipped(group.Key) })
                     .ToList()
             };
         }

@@ -157,7 +157,7 @@ namespace GameServer
                     UserId = s.Account.Id,
                     Rank = i + 1,
                     Score = s.Score,
-                    Player = new DiceUserInfo { UserId = s.Account.Id, Name = s.Account.Name, DisplayName = s.Account.DisplayName, StarLevel = AwardLevel(s.Account) }
+                    Player = new DiceUserInfo { UserId = s.Account.Id, Name = s.Account.Name, DisplayName = s.Account.DisplayName, StarLevel = AwardLevel(s.Account), EquippedVanityItems = Equipped(s.Account) }
                 }).ToList();
         }
 

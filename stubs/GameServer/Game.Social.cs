@@ -51,6 +51,7 @@ namespace GameServer
                     Name = a.Name,
                     DisplayName = a.DisplayName,
                     LastLoginDate = a.LastLoginDate,
+                    EquippedVanityItems = Equipped(a),
                     Type = SuggestedUserType.SuggestedUser
                 }).ToList(),
                 InvitableSuggestions = new List<InvitableFriendDto>()
@@ -211,7 +212,7 @@ namespace GameServer
                 UserId = a.Id,
                 Rank = i + 1,
                 Score = a.Results.Xp,
-                Player = new UserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, TotalStarsEarned = a.Results.Xp, StarLevel = Level(a), Level = Level(a) }
+                Player = new UserInfo { UserId = a.Id, Name = a.Name, DisplayName = a.DisplayName, TotalStarsEarned = a.Results.Xp, StarLevel = Level(a), Level = Level(a), EquippedVanityItems = Equipped(a) }
             });
         }
 

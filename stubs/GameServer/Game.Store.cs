@@ -315,9 +315,11 @@ namespace GameServer
             return _catalog.Get<List<ContentItem>>("store.content");
         }
 
-        private EquippedVanityItems Equipped(Account account)
+        // The item equipped in each domain, the classic one where none is, which the client reads by its key (a
+        // compliment on another player's dice names the item).
+        private static EquippedVanityItems Equipped(Account account)
         {
-            return new EquippedVanityItems { UserId = account.Id, Items = new Dictionary<string, string>(account.VanityItems) };
+            return new EquippedVanityItems { UserId = account.Id, Items = VanityDomains.ToDictionary(domain => domain, domain => account.VanityItems.ContainsKey(domain) ? account.VanityItems[domain] : domain + ".Classic") };
         }
 
         // Equips a vanity item of the domain that the account owns, or the domain's classic one.

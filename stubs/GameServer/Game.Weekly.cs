@@ -301,7 +301,7 @@ namespace GameServer
 
         private static UserInfo UserInfo(Account account)
         {
-            return new UserInfo { UserId = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = new UserPicture(), EquippedVanityItems = new EquippedVanityItems() };
+            return new UserInfo { UserId = account.Id, Name = account.Name, DisplayName = account.DisplayName, UserPicture = new UserPicture(), EquippedVanityItems = Equipped(account) };
         }
 
         // The players to give the die to: the other players, those who don't own it first, then those played most.
@@ -335,7 +335,7 @@ namespace GameServer
                     LastPlayed = a.LastLoginDate,
                     PlayerType = PlayerType.Human,
                     PvPWageringInvitesEnabled = true,
-                    EquippedVanityItems = new EquippedVanityItems(),
+                    EquippedVanityItems = Equipped(a),
                     BonusRollCount = Count(a, "BonusRoll")
                 }).ToList(),
                 TierKey = tiers.Where(t => t.MinBonusRoll <= rolls).Select(t => t.TierKey).LastOrDefault()

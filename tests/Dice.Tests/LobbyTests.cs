@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Dice.Tests
 {
-    // One server (DiceUXV5, RecurringChallenges) and two guests who have left onboarding, shared by the lobby and play
-    // tests; each test starts its own games.
+    // One server (DiceUXV5, RecurringChallenges) and two guests who have left onboarding, the first with the Ocean dice
+    // equipped, shared by the lobby and play tests; each test starts its own games.
     public sealed class TwoPlayers : IDisposable
     {
         public const string Board = "PVPGameboardSingleScreenViewModel";
@@ -23,12 +23,18 @@ namespace Dice.Tests
         {
             Harness = new Harness(features);
             One = Harness.Guest();
+            One.Send("completeOnboarding");
+            ClearAlerts(One);
+            // Before the second logs in, whose lobby's cards of the first name them (job 20).
+            One.Send("credit VanityDice.Ocean 1");
+            One.Until("Inventory adjusted");
+            One.Send("deeplink dice://game/vanityDice");
+            One.Tap("VanityCollectionCellViewModel:Ocean", "OnEquipDetailedView");
+            One.Until(() => Harness.ServerLog.Contains("PUT /me/vanity-items/VanityDice -> ok"), "the Ocean dice equipped");
+            One.Tap("SubMenuHeaderViewModel", "NavigateBack");
             Two = Harness.Guest();
-            foreach (var player in new[] { One, Two })
-            {
-                player.Send("completeOnboarding");
-                ClearAlerts(player);
-            }
+            Two.Send("completeOnboarding");
+            ClearAlerts(Two);
         }
 
         // A property of what "look" prints for the view, or null.
@@ -353,7 +359,9 @@ namespace Dice.Tests
         {
             TwoPlayers.Leave(_two);
             TwoPlayers.Shows(_two, "RecommendedGamesModuleViewModel", "TopContentText = Start a game with <b> Player1</b>");
-            Assert.Contains("BottomContentText = Earn 2<sprite name=\"BonusRolls\"> for playing!", TwoPlayers.LookAt(_two, "RecommendedGamesModuleViewModel"));
+            var cards = TwoPlayers.LookAt(_two, "RecommendedGamesModuleViewModel");
+            Assert.Contains("BottomContentText = Earn 2<sprite name=\"BonusRolls\"> for playing!", cards);
+            Assert.Contains("VanityDiceName = Ocean Dice", cards);
             _two.Tap("RecommendedGamesModuleViewModel", "PlayCurrent");
             _two.Until(() => TwoPlayers.Top(_two).StartsWith("== " + TwoPlayers.Board), "the match of the day's board");
             Assert.Contains("POST /games/motd -> ok", _players.Harness.ServerLog);
