@@ -127,10 +127,7 @@ namespace Dice.Tests
             _bob.Tap(Board, "NavigateBack");
             _alice.Tap(Board, "NavigateBack");
 
-            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
-            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            StartGift();
             Alert(_bob, "Message = The game could not be opened.");
             // The console's own command outlives the panel's command of the same name.
             _bob.Send("startgiftgame 1 Flame");
@@ -141,10 +138,7 @@ namespace Dice.Tests
             _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "Close");
             _bob.Tap("RecurringChallengeGiftForfeitAlertViewModel", "Accept");
             See(_bob, "RecurringChallengeGiftDuplicateViewModel", "Nothing shown");
-            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
-            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            StartGift();
             var stars = Owned(_bob, "Stars");
             _bob.Tap(Board, "ForfeitButton");
             _bob.Tap("RecurringChallengeGiftForfeitAlertViewModel", "Accept");
@@ -155,10 +149,7 @@ namespace Dice.Tests
             Assert.Equal(stars, Owned(_bob, "Stars"));
 
             _bob.Send("credit VanityDice.Flame 1");
-            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
-            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
-            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
+            StartGift();
             FirstGiftTurn();
             _alice.Send("pause");
             _alice.Send("resume");
@@ -256,6 +247,15 @@ namespace Dice.Tests
             player.Send("look NothingMore");
             player.Until("Nothing shown: no NothingMore");
             return player.Log.Substring(start);
+        }
+
+        // Bob opens the panel of his duplicate Flame die and asks to start a gifting game with the buddy he picks.
+        private void StartGift()
+        {
+            _bob.Send("loadgiftduplicatepanel VanityDice.Flame");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "CallSelectFriend");
+            _bob.Tap("SelectGiftDuplicateBuddyCellChallengeViewModel", "SelectBuddy");
+            _bob.Tap("RecurringChallengeGiftDuplicateViewModel", "StartGiftGame");
         }
 
         // Bob's gifting game has started: he plays its first turn, and the server takes it.
