@@ -33,11 +33,11 @@ public class ActivateChildrenWithDelay : MonoBehaviour
     {
         yield return new WaitForSeconds(delaySeconds);
 
-        // Children whose binding is disabled are not reactivated here.
+        // Children whose binding is disabled are reactivated like unbound children.
         for (int i = transform.childCount - 1; i >= 0; i--)
         {
             ActiveBinding actBinding = transform.GetChild(i).GetComponent<ActiveBinding>();
-            if (actBinding == null)
+            if (actBinding == null || !actBinding.enabled)
 				transform.GetChild(i).gameObject.SetActive(true);
 			else 
 				actBinding.ForceUpdate();
