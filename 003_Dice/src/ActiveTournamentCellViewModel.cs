@@ -63,8 +63,8 @@ public class ActiveTournamentCellViewModel : ViewModel
         if(_tournamentRank != null)
         {
             var images = CommonServiceFactory.GetService<StaticImages>();
-            // Only thresholds 1 to 3 get a trophy. For any other threshold, or null data,
-            // _rankImage keeps whatever it held before.
+            // Only thresholds 1 to 3 get a trophy; any other threshold clears _rankImage.
+            // With null data, _rankImage keeps whatever it held before.
             if(_tournamentRank.RankThreshold == 1)
             {
                 _rankImage = images.DefaultGoldTrophySprite;
@@ -76,6 +76,10 @@ public class ActiveTournamentCellViewModel : ViewModel
             else if(_tournamentRank.RankThreshold == 3)
             {
                 _rankImage = images.DefaultBronzeTrophySprite;
+            }
+            else
+            {
+                _rankImage = null;
             }
         }
     }
