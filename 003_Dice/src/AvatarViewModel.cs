@@ -59,6 +59,8 @@ public class AvatarViewModel : ViewModel {
 
 		if(isActiveAndEnabled) {
 			PopulateAvatar();
+		} else {
+			_isDirty = true;
 		}
 	}
 
@@ -67,6 +69,8 @@ public class AvatarViewModel : ViewModel {
 		// Placeholder sprites shown until the async loads replace them.
 		_playerAvatar = CommonServiceFactory.GetService<StaticImages>().AlternateProfilePictureSprite;
 		_playerVanityFrame = CommonServiceFactory.GetService<StaticImages>().DefaultVanityFrameSprite;
+		_loadedPlayerVanityFrameCommodityKey = null;
+		_isDirty = true;
 		StartCoroutine(Init());
 	}
 
@@ -76,7 +80,21 @@ public class AvatarViewModel : ViewModel {
 		yield return new WaitWhile(() => !Singleton<UserService>.Instance.IsLoggedIn);
 		yield return new WaitWhile(() => CommonServiceFactory.GetService<VanityItemManager>().IsUpdating);
 
-		CommonServiceFactory.GetService<AwardsManager> ().OnPropertyChanged += propertyName => {
+		CommonServiceFactory.GetService<AwardsManager> ().OnPropertyChanged -= OnAwardsPropertyChanged;
+		CommonServiceFactory.GetService<AwardsManager> ().OnPropertyChanged += OnAwardsPropertyChanged;
+
+		if(_isDirty) {
+			PopulateAvatar();
+			_isDirty = false;
+		}
+	}
+
+	private void OnAwardsPropertyChanged(string propertyName) {
+		if (this == null) {
+			CommonServiceFactory.GetService<AwardsManager> ().OnPropertyChanged -= OnAwardsPropertyChanged;
+			return;
+		}
+		{
 			if (propertyName == "Awards" && _playerDto != null && _playerDto.UserId == Singleton<UserService>.Instance.User.Id) {
 				if(isActiveAndEnabled){
 					PopulateAvatar();
@@ -84,11 +102,6 @@ public class AvatarViewModel : ViewModel {
 					_isDirty = true;
 				}
 			}
-		};
-
-		if(_isDirty) {
-			PopulateAvatar();
-			_isDirty = false;
 		}
 	}
 
@@ -184,7 +197,8 @@ public class AvatarViewModel : ViewModel {
 	protected virtual IEnumerator LoadPlayerProfilePicture(Action<Sprite> handler) {
 		var pictureUrl = GetPictureUrl();
 		if (string.IsNullOrEmpty(pictureUrl)) {
-			yield return CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_playerDto.UserId);
+			handler(CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_playerDto.UserId));
+			yield break;
 		} else {
 			yield return StartCoroutine(CommonServiceFactory.GetService<TextureManager>().GetSprite(pictureUrl, true, (sprite) => {
 				handler(sprite);
