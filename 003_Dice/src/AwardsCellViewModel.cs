@@ -73,6 +73,10 @@ public class AwardsCellViewModel : ViewModel
     public override void SetData(System.Object data)
     {
         Achievement = (AchievementWithProgress)data;
+        hasClaimed = false;
+        _group = default;
+        _hasGroup = false;
+        _isDummyAchievement = false;
 
         if (Achievement != null && Achievement.Metadata != null && Achievement.GetIsDummy() == false)
         {
@@ -99,7 +103,7 @@ public class AwardsCellViewModel : ViewModel
                 hasClaimed = true;
             }
         }
-        else if(Achievement.GetIsDummy() == true)
+        else if(Achievement != null && Achievement.GetIsDummy() == true)
         {
             _isDummyAchievement = true;
             RaisePropertyChanged("IsDummyAchievement", IsDummyAchievement);
