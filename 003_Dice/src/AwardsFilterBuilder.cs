@@ -102,6 +102,9 @@ public class AwardsFilterBuilder {
 			}
 		} else {
 			foreach (Dictionary<AchievementType, List<AchievementWithProgress>> aByType2 in achievements1.Values.NullSafeEnumerable()) {
+				if (null == aByType2) {
+					continue;
+				}
 				foreach (List<AchievementWithProgress> achievements2 in aByType2.Values.NullSafeEnumerable()) {
 					if (null != achievements2)
 					{
