@@ -118,7 +118,7 @@ public class AwardsHeaderViewModel : ViewModel
     {
         get
         {
-            return _userService == null ? string.Empty : _userService.User.Name;
+            return _userService == null || _userService.User == null ? string.Empty : _userService.User.Name;
         }
     }
 
