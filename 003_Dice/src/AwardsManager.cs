@@ -95,7 +95,7 @@ public class AwardsManager : PropertyNotifyingMonoBehaviour
     {
         var cacheTime = LocalStorage.GetObject<DateTime>(DailyAchievementCacheFileName);
         // Returns true only when a time was stored earlier. It then saves the current server time.
-        if (cacheTime != DateTime.MinValue && cacheTime.Date != NetworkService.ApproximateServerTime)
+        if (cacheTime != DateTime.MinValue && cacheTime.Date != NetworkService.ApproximateServerTime.Date)
         {
             CacheDailyAchievementSeen(NetworkService.ApproximateServerTime);
             return true;
@@ -183,7 +183,7 @@ public class AwardsManager : PropertyNotifyingMonoBehaviour
     {
         get
         {
-            return new AwardsFilterBuilder().SetType(AchievementType.Daily).Filter(this._cache);
+            return new AwardsFilterBuilder().SetType(AchievementType.Meta).Filter(this._cache);
         }
     }
 
