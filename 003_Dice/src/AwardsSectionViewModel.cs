@@ -84,6 +84,7 @@ public class AwardsSectionViewModel : ViewModel
                 // no toggle.
                 if (_achievements[0].Scope == AchievementScope.Permanent)
                 {
+                    RaisePropertyChanged("GroupName", GroupName);
                     _showToggle = false;
                 }
                 else
