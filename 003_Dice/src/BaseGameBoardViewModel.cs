@@ -742,8 +742,8 @@ public class BaseGameBoardViewModel : ViewModel
             commodityKey = _game.OpponentPlayer.EquippedVanityItems.GetCommodityKeyForVanityDice();
             StartCoroutine(CommonServiceFactory.GetService<CommodityAssetManager>().GetDiceSkinSprite(commodityKey, true, delegate (Sprite[] textures)
             {
-                bool textureValid = false;
-                foreach (Sprite texture in textures)
+                bool textureValid = textures == null;
+                foreach (Sprite texture in textures ?? new Sprite[0])
                 {
                     if (texture != null && texture.texture != null && texture.texture.height == 8 && texture.texture.width == 8)
                     {
@@ -1506,7 +1506,7 @@ public class BaseGameBoardViewModel : ViewModel
         get
         {
             var builder = new System.Text.StringBuilder();
-            if(_game != null && !_game.IsLocalGame())
+            if(_game != null && !_game.IsLocalGame() && _game.DevicePlayer.DoOverStatus != null)
             {
                 string costText = HasFreeTripleReplay ? LocalizationManager.GetString("FreeCaps", "FREE", "Shown as the cost on a button when the cost is free should be capitalized") : _game.DevicePlayer.DoOverStatus.Cost.ToString() + CommodityStringHelper.GetSprite(_game.DevicePlayer.DoOverStatus.CostCommodityKey);
 
@@ -2073,6 +2073,7 @@ public class BaseGameBoardViewModel : ViewModel
     /// </summary>
     protected virtual void OnDisable()
     {
+        _waitingForOpponentRollAnim = false;
         if (_waitingForPlayerRollAnim)
         {
             _waitingForPlayerRollAnim = false;
@@ -2533,8 +2534,12 @@ public class BaseGameBoardViewModel : ViewModel
 
     public virtual void SubmitTurn()
     {
+        bool hasScore = _scoreType.HasValue;
         ScoreTurn();
-        StartCoroutine(PostSubmitTurnEffects());
+        if (hasScore)
+        {
+            StartCoroutine(PostSubmitTurnEffects());
+        }
     }
 
     public bool HandleUseAllRollsContextualPrompt()
@@ -2670,7 +2675,8 @@ public class BaseGameBoardViewModel : ViewModel
     {
         get
         {
-            int quantity = CommonServiceFactory.GetService<InventoryService>().Inventory.GetQuantity("BonusRoll");
+            InventoryService inventoryService = CommonServiceFactory.GetService<InventoryService>();
+            int quantity = inventoryService.Inventory == null ? 0 : inventoryService.Inventory.GetQuantity("BonusRoll");
             return "~~".LeanFormat(quantity, CommodityStringHelper.GetSprite("BonusRoll"));
         }
     }
