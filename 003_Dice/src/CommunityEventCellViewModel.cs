@@ -32,23 +32,41 @@ public class CommunityEventCellViewModel : ViewModel
             return;
         }
 
+        if (cManager != null)
+        {
+            cManager.OnPropertyChanged -= OnManagerPropertyChanged;
+        }
+
         cManager = CommonServiceFactory.GetService<CommunityEventManager>();
 
         // Event content can arrive after the cell is bound, so the icon is re-read whenever the
         // manager's event list changes.
-        cManager.OnPropertyChanged += propertyName =>
-        {
-            if(propertyName == "CommunityEvents")
-            {
-                UpdateImage();
-            }
-        };
+        cManager.OnPropertyChanged += OnManagerPropertyChanged;
 
         UpdateImage();
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        if (cManager != null)
+        {
+            cManager.OnPropertyChanged -= OnManagerPropertyChanged;
+        }
+    }
+
+    private void OnManagerPropertyChanged(string propertyName)
+    {
+        if(propertyName == "CommunityEvents")
+        {
+            UpdateImage();
+        }
+    }
+
     public void UpdateImage()
     {
+        _eventIcon = null;
+
         if (cManager != null)
         {
             CommunityEventContent content = cManager.GetEventContent(_communityEvent.Key);
