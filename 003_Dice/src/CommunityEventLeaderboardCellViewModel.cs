@@ -37,7 +37,8 @@ public class CommunityEventLeaderboardCellViewModel : ViewModel
         _leaderboardEntry = data as LeaderboardDiceUserInfoEntry;
         _deviceUser = CommonServiceFactory.GetService<CommunityEventLeaderboardViewModel>().DeviceUser;
 
-        // Both entries must be present. The flag is only ever set true here, never cleared.
+        // Both entries must be present. The flag is cleared first, so a reused cell drops it.
+        _isDeviceUser = false;
         if(_leaderboardEntry != null && _deviceUser != null && _leaderboardEntry.UserId == _deviceUser.UserId)
         {
             _isDeviceUser = true;
@@ -64,7 +65,7 @@ public class CommunityEventLeaderboardCellViewModel : ViewModel
         if (_profileImage == null)
         {
             // If we have a facebook picture, use it
-            if (_leaderboardEntry != null && _leaderboardEntry.Player.UserPicture != null && !String.IsNullOrEmpty(_leaderboardEntry.Player.UserPicture.Medium))
+            if (_leaderboardEntry != null && _leaderboardEntry.Player != null && _leaderboardEntry.Player.UserPicture != null && !String.IsNullOrEmpty(_leaderboardEntry.Player.UserPicture.Medium))
             {
                 CommonServiceFactory.GetService<TextureManager>().GetSpriteAsync(_leaderboardEntry.Player.UserPicture.Medium, (texture) =>
                 {
@@ -88,7 +89,7 @@ public class CommunityEventLeaderboardCellViewModel : ViewModel
         {
             // With no entry the frame stays null, and UserVanityFrame falls back to the default
             // sprite.
-            if (_leaderboardEntry != null)
+            if (_leaderboardEntry != null && _leaderboardEntry.Player != null)
             {
                 string commodityKey = _leaderboardEntry.Player.EquippedVanityItems.GetCommodityKeyForVanityFrame();
 
@@ -112,7 +113,7 @@ public class CommunityEventLeaderboardCellViewModel : ViewModel
         // If we haven't loaded the level badge yet, create it
         if(_levelBadge == null)
         {
-            if(_leaderboardEntry != null)
+            if(_leaderboardEntry != null && _leaderboardEntry.Player != null)
             {
                 _levelBadge = CommonServiceFactory.GetService<StaticImages>().LevelBadgeImageSprite(_leaderboardEntry.Player.StarLevel);
                 _levelBadgeLevel = _leaderboardEntry.Player.StarLevel;
