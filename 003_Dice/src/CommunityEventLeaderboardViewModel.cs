@@ -53,6 +53,7 @@ public class CommunityEventLeaderboardViewModel : ViewModel
     bool _isLoading = false;
     bool _isGlobalList = true;
     bool _showNearbyUsers = true;
+    IDomainEventHandler<FacebookConnectedEvent> _facebookConnectedHandler;
 
     Color32 _activeListTextColor = new Color32(46, 101, 138, 255);
     Color32 _inactiveListTextColor = new Color32(240, 231, 231, 255);
@@ -213,10 +214,20 @@ public class CommunityEventLeaderboardViewModel : ViewModel
 
             // LoadBuddies does nothing while Facebook is disconnected, so buddies are reloaded
             // once a connection event arrives.
-            DomainEvents.RegisterDomainEventHandler<FacebookConnectedEvent>(e=>{               
+            _facebookConnectedHandler = DomainEvents.RegisterDomainEventHandler<FacebookConnectedEvent>(e=>{               
                 LoadBuddies();             
             });
 
+        }
+    }
+
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        if(_facebookConnectedHandler != null)
+        {
+            DomainEvents.UnregisterDomainEventHandler(_facebookConnectedHandler);
+            _facebookConnectedHandler = null;
         }
     }
 
