@@ -67,6 +67,9 @@ public class CompletedGameCellViewModel : ViewModel {
             // cell and is then reused.
             defaultProfilePicture = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_gameInfo.OpponentUserId);
         }
+        if(_opponentPicture != null && _opponentPicture != defaultProfilePicture) {
+            CommonServiceFactory.GetService<TextureManager>().ReleaseTexture(_opponentPicture.texture);
+        }
         _opponentPicture = defaultProfilePicture;
 
 		if(!string.IsNullOrEmpty(_gameInfo.OpponentPictureUrlMedium)){
@@ -206,6 +209,7 @@ public class CompletedGameCellViewModel : ViewModel {
 		if (IsLoading) {
 			return;
 		}		
+		IsLoading = true;
 		DownloadAndTransitionToGame(_gameInfo.GameId);
 	}
 
