@@ -240,7 +240,7 @@ public class DMSCellViewModel : ViewModel
             {
                 // Worked example: 5 master challenges at index 0 read as level 5, and the last
                 // master reads as level 1.
-                return string.Format(LocalizationManager.GetString("MasterLevel"), _tower.Tower.Tiers[_tierIndex].Name, _tower.Tower.Tiers[_tierIndex].MasterChallenges.Length - _tower.Status.MasterChallengeIndex); //level - number of master challenges minus current index = current level
+                return string.Format(LocalizationManager.GetString("MasterLevel"), _tower.Tower.Tiers[_tierIndex].Name, _tower.Tower.Tiers[_tierIndex].MasterChallenges.Length - _diceMasterIndex); //level - number of master challenges minus current index = current level
             }
             else
             {
@@ -512,8 +512,8 @@ public class DMSCellViewModel : ViewModel
             if (_tower == null||_tower.Tower == null) {
                 return null;
             }
-			var tierIndex = _tower.Status.TierIndex;
-			var masterIndex = _tower.Status.MasterChallengeIndex;
+			var tierIndex = _tierIndex;
+			var masterIndex = _diceMasterIndex;
 			var tier = _tower.Tower.Tiers[tierIndex];
 			var master = tier.MasterChallenges[masterIndex];
 			if (master == null || master.Rewards.Length == 0)
