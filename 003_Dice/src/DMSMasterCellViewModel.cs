@@ -144,9 +144,9 @@ public class DMSMasterCellViewModel : RentaFen.ViewModel
                 return false;    
             }
 
-            // Both conditions must hold: the tier is at or before the current tier, and the index
-            // is before the current index.
-            return _masterTierIndex <= _tower.Status.TierIndex && _masterIndex < _tower.Status.MasterChallengeIndex;
+            // Complete when the tier is before the current tier, or the tier is the current tier
+            // and the index is before the current index.
+            return _masterTierIndex < _tower.Status.TierIndex || (_masterTierIndex == _tower.Status.TierIndex && _masterIndex < _tower.Status.MasterChallengeIndex);
         }
     }
 
@@ -525,6 +525,11 @@ public class DMSMasterCellViewModel : RentaFen.ViewModel
                     {
                         // check to see if the challenge actually ENDED, not just past time for next start time;
                         // no need to display "next challenge X" if the whole tower ended!
+                        return nextMatchTimeText;
+                    }
+
+                    if (_tower.Status.EntryStartTime == null)
+                    {
                         return nextMatchTimeText;
                     }
 
