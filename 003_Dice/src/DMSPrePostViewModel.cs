@@ -387,7 +387,7 @@ public class DMSPrePostViewModel : ViewModel
             _playerAvater = DynamicImages.PlayerTempProfileSprite;
 
         }
-        else if (user.UserPicture != null && user.UserPicture.Large != null)
+        else if (user != null && user.UserPicture != null && user.UserPicture.Large != null)
         {
             textureManager.GetSpriteAsync(user.UserPicture.Large, true, tex =>
             {
@@ -755,7 +755,7 @@ public class DMSPrePostViewModel : ViewModel
             {
                 // Tier rewards are split. Non-vanity items are listed here, and vanity items go
                 // through VanityItemRewards.
-                return _data.tier.TierRewards.Where(reward => !StorefrontConstants.Credits.IsVanityItem(reward.CommodityKey)).GetRewardString(null, -5);
+                return _data.tier.TierRewards.NullSafeEnumerable().Where(reward => !StorefrontConstants.Credits.IsVanityItem(reward.CommodityKey)).GetRewardString(null, -5);
             }
             if (_data.state == DMSPrePostDto.DisplayState.PostWinTower)
             {
@@ -1084,7 +1084,7 @@ public class DMSPrePostViewModel : ViewModel
             {
                 // Vanity rewards appear only on the tier prize step. They are returned as
                 // commodity keys.
-                return _data.tier.TierRewards.Where(reward => StorefrontConstants.Credits.IsVanityItem(reward.CommodityKey)).Select(reward => reward.CommodityKey);
+                return _data.tier.TierRewards.NullSafeEnumerable().Where(reward => StorefrontConstants.Credits.IsVanityItem(reward.CommodityKey)).Select(reward => reward.CommodityKey);
             }
             return Enumerable.Empty<string>();
         }
