@@ -29,10 +29,11 @@ public class DMSRewardCellViewModel : ViewModel
         // Cleared before the async load so a reused cell shows the spinner rather than the
         // previous master's portrait.
         _diceMasterIcon = null;
+        var requested = _data;
         CommonServiceFactory.GetService<TextureManager>().GetSpriteAsync(_data.Master.AvatarPath, tex =>
         {
             // A failed load leaves the spinner showing.
-            if (tex)
+            if (tex && _data == requested)
             {
                 _diceMasterIcon = tex;
                 RaisePropertyChanged("DiceMasterIcon", DiceMasterIcon);
