@@ -844,7 +844,7 @@ public class DMSTowerViewModel : ViewModel
     {
         // The button stays usable during the wait when a pay-ahead cost exists, since
         // IssueDMSChallenge then offers to skip the wait.
-        get { return !IsLoading && (CanPlay || _tower.Status.PayAheadCost.HasValue); }
+        get { return !IsLoading && (CanPlay || CanPayAhead); }
     }
 
     public void OpenGame()
