@@ -17,13 +17,21 @@ public class DailyGoalCellViewModel : AwardsCellViewModel
 
         // Refreshes every binding whenever the manager's Awards property changes, so progress and
         // claim state follow server updates.
-        CommonServiceFactory.GetService<AwardsManager>().OnPropertyChanged += (propertyName) =>
-            {
-                if (propertyName == "Awards")
-                {
-                    RaisePropertyChanged();
-                }
-            };
+        CommonServiceFactory.GetService<AwardsManager>().OnPropertyChanged += OnAwardsPropertyChanged;
+    }
+
+    private void OnAwardsPropertyChanged(string propertyName)
+    {
+        if (propertyName == "Awards")
+        {
+            RaisePropertyChanged();
+        }
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        CommonServiceFactory.GetService<AwardsManager>().OnPropertyChanged -= OnAwardsPropertyChanged;
     }
 
     public override void ClaimAward()
