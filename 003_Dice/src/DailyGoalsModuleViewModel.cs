@@ -18,6 +18,7 @@ public class DailyGoalsModuleViewModel : ViewModel
     public int numDailyGoalsCardSlots = 3;
     IDomainEventHandler<AwardsUpdatedEvent> _awardsUpdateHandler;
     IDomainEventHandler<AchievementClaimedEvent> _achievementClaimedHandler;
+    IDomainEventHandler<DailyGoalTappedEvent> _dailyGoalTappedHandler;
     bool _tooltipVisible;
     bool _hasDailyGoals = false;
     AwardsManager _awardsManager;
@@ -49,7 +50,6 @@ public class DailyGoalsModuleViewModel : ViewModel
         // here.
         _hasDailyGoals = DailyGoalsList.Any();
         RaiseAllPropertiesChanged();
-        DomainEvents.RegisterDomainEventHandler<DailyGoalTappedEvent>(UpdateTooltip);
     }
 
     private void UpdateTooltip(DailyGoalTappedEvent evt)
@@ -171,6 +171,8 @@ public class DailyGoalsModuleViewModel : ViewModel
             RaisePropertyChanged("DailyGoalsList", DailyGoalsList);
         });
 
+        _dailyGoalTappedHandler = TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<DailyGoalTappedEvent>(UpdateTooltip);
+
         StartCoroutine(Setup());
     }
 
@@ -178,6 +180,7 @@ public class DailyGoalsModuleViewModel : ViewModel
     {
         TorneVik.Client.Services.DomainEvents.UnregisterDomainEventHandler(_awardsUpdateHandler);
         TorneVik.Client.Services.DomainEvents.UnregisterDomainEventHandler(_achievementClaimedHandler);
+        TorneVik.Client.Services.DomainEvents.UnregisterDomainEventHandler(_dailyGoalTappedHandler);
 
         if (_updateTimerCoroutine != null)
         {
