@@ -20,19 +20,25 @@ public class DailyTournamentCellViewModel : ViewModel
             return;
         }
 
+        if (_tournamentManager != null)
+            _tournamentManager.OnPropertyChanged -= OnTournamentManagerPropertyChanged;
+
         _tournamentManager = CommonServiceFactory.GetService<TournamentManager>();
         _freeDaily = _tournamentManager.GetFreeDaily();
 
         if (_freeDaily != null)
             RaisePropertyChanged();
 
-        _tournamentManager.OnPropertyChanged += propertyName => {
-            if (propertyName == "Tournaments")
-            {
-                _freeDaily = _tournamentManager.GetFreeDaily();
-                RaisePropertyChanged();
-            }
-        };
+        _tournamentManager.OnPropertyChanged += OnTournamentManagerPropertyChanged;
+    }
+
+    private void OnTournamentManagerPropertyChanged(string propertyName)
+    {
+        if (propertyName == "Tournaments")
+        {
+            _freeDaily = _tournamentManager.GetFreeDaily();
+            RaisePropertyChanged();
+        }
     }
 
     public string TimeRemaining
