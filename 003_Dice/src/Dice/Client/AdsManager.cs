@@ -854,7 +854,7 @@ namespace Dice.Client
       }
 
       // A context with no schedule entry never shows an interstitial.
-      return ShouldShowInterstitialAds && _turnsToShowInterstitialAds.TryGetValue(context, out turns) && turns.Contains(zeroIndexedTurnNumber);
+      return ShouldShowInterstitialAds && _turnsToShowInterstitialAds.TryGetValue(context, out turns) && turns.Contains(zeroIndexedTurnNumber + 1);
     }
 
     private void LoadInterstitial()
