@@ -276,6 +276,7 @@ namespace Dice.Client
             IsMakingRequest = true;
             CommonServiceFactory.GetService<TowersManager>().RequestResetDMSGame(tower, false, (success) =>
             {
+                IsMakingRequest = false;
                 if (success == true)
                 {
                     // Set before TransitionOut so HandleSegueComplete sees it and pops the view
