@@ -1,5 +1,6 @@
 using UnityEngine;
 using TorneVik.Client.Services;
+using TorneVik.Common;
 
 namespace Dice.Client
 {
@@ -15,6 +16,7 @@ namespace Dice.Client
 
 		private RectTransform _rectTransform;
 		private bool _isLandscape;
+		private IDomainEventHandler<ScreenLayoutChangedEvent> _layoutChangedHandler;
 
 		void Start()
 		{
@@ -23,10 +25,15 @@ namespace Dice.Client
 			_anchorMinPortrait = _rectTransform.anchorMin;
 			_anchorMaxPortrait = _rectTransform.anchorMax;
 
-			DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>( ( evt ) =>
+			_layoutChangedHandler = DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>( ( evt ) =>
 			{
 				Layout( evt.IsLandscape );
 			} );
+		}
+
+		void OnDestroy()
+		{
+			DomainEvents.UnregisterDomainEventHandler( _layoutChangedHandler );
 		}
 
 		void Layout( bool isLandscape )
