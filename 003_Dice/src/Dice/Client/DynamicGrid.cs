@@ -31,11 +31,11 @@ namespace Dice.Client
 				{
 				case GridLayoutGroup.Constraint.FixedColumnCount:
 					// For example, a 300x200 rect with 6 active children in 3 columns gives
-					// 100x100 cells. Rows use integer division, so 7 children count as 2 rows.
-					_grid.cellSize = new Vector2( _rectTransform.rect.width / _grid.constraintCount, _rectTransform.rect.height / ( transform.ActiveChildCount() / _grid.constraintCount ) );
+					// 100x100 cells. Rows round up, so 7 children count as 3 rows.
+					_grid.cellSize = new Vector2( _rectTransform.rect.width / _grid.constraintCount, _rectTransform.rect.height / Mathf.Max( 1, ( transform.ActiveChildCount() + _grid.constraintCount - 1 ) / _grid.constraintCount ) );
 					break;
 				case GridLayoutGroup.Constraint.FixedRowCount:
-					_grid.cellSize = new Vector2( _rectTransform.rect.width / ( transform.ActiveChildCount() / _grid.constraintCount ), _rectTransform.rect.height / _grid.constraintCount );
+					_grid.cellSize = new Vector2( _rectTransform.rect.width / Mathf.Max( 1, ( transform.ActiveChildCount() + _grid.constraintCount - 1 ) / _grid.constraintCount ), _rectTransform.rect.height / _grid.constraintCount );
 					break;
 				}
 
