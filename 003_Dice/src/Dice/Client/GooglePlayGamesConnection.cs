@@ -78,6 +78,7 @@ namespace Dice.Client
 			{
 				// The work delegate writes authCode and the completion delegate reads it, passing
 				// null on if nothing was returned.
+				AndroidJNI.AttachCurrentThread();
 				authCode = _authenticator.Call<string>("getAuthCode");
 			}, () =>
 			{
