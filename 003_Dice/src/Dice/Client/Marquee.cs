@@ -79,6 +79,11 @@ namespace Dice.Client
 			{
 				StartCoroutine(ComputeCellSize());
 			}
+			// A rescan pending when disabled was stopped with the object; schedule it again.
+			if (_itemsAddedRoutine != null)
+			{
+				_itemsAddedRoutine = StartCoroutine(HandleItemsUpdated());
+			}
             if (_autoAdvanceSeconds > 0)
             {
                 StartCoroutine(AutoAdvance());
