@@ -330,6 +330,19 @@ namespace Dice.Client.Modules.DownloadableContent
             catch (Exception ex)
             {
                 Debug.LogError("Failed to extract downloadable contents to directory [" + deploymentDirectory + "]: " + ex);
+
+                // Removes any partial directory so a later Deploy does not treat it as finished.
+                if (Directory.Exists(deploymentDirectory))
+                {
+                    try
+                    {
+                        FileUtility.DeleteDirectory(deploymentDirectory);
+                    }
+                    catch (Exception ex2)
+                    {
+                        Debug.LogError("Failed to cleanup download directory after extraction failed: " + ex2.Message);
+                    }
+                }
             }
 
             callback(success);
@@ -350,6 +363,8 @@ namespace Dice.Client.Modules.DownloadableContent
                     // replies.
                     if(cachedContent != null)
                         HandleGetContentResponse(cachedContent);
+                    else
+                        _cachedContentManifestVersion = null;
 
                     UpdateContent();
                 });
