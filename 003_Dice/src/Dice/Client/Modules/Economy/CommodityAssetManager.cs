@@ -164,6 +164,7 @@ namespace Dice.Client.Modules.Economy
             else
             {
                 handler(null);
+                yield break;
             }
 
             handler(images);
@@ -204,6 +205,7 @@ namespace Dice.Client.Modules.Economy
             else
             {
                 handler(null);
+                yield break;
             }
 
             // wait until all images have been loaded
