@@ -83,7 +83,7 @@ namespace Dice.Client.Modules.Game
 					{
 	                    this.DownloadGame (evt.Message.GameId, (err, game) =>
 	                    {
-	                        if (evt.IsFromAppOpen)
+	                        if (evt.IsFromAppOpen && game != null)
 	                        {
 	                            this.OpenGame(game, evt.Message.Type == PushMessageType.MessageNew);
 	                        }
@@ -463,7 +463,7 @@ namespace Dice.Client.Modules.Game
             else
             {
                 // If the cache is not read yet, the game is stored once it is.
-                StartCoroutine(AddLocalGameDeferred(localGame));
+                StartCoroutine(AddLocalGameDeferred(localGame, didForfeit, removeLocalGame));
             }
         }
 
@@ -475,6 +475,16 @@ namespace Dice.Client.Modules.Game
             }
 
             this.UpdateCachedLocalGame(localGame, false, false);
+        }
+
+        private IEnumerator AddLocalGameDeferred(Game localGame, bool didForfeit, bool removeLocalGame)
+        {
+            while (_localGamesLoaded == false)
+            {
+                yield return null;
+            }
+
+            this.UpdateCachedLocalGame(localGame, didForfeit, removeLocalGame);
         }
 
 		public void UpdateCachedGameRolls(GameRollData gameRollData)
@@ -595,7 +605,7 @@ namespace Dice.Client.Modules.Game
 									gameSummary.MemberwiseCloneTo(newFields);
 								}
                                 
-								gameSummary.FetchClientFields();
+								newFields.FetchClientFields();
                             }
                             foreach (var game in response.Data.HideGames.NullSafeEnumerable())
                             {
