@@ -258,7 +258,8 @@ namespace Dice.Client.Modules.Game
 						var newTowerIds = new HashSet<string>();
 						foreach(TowerInfoModel tower in response.Data.Towers)
 						{
-							newTowerIds.Add(tower.Tower.Id);
+							if (tower.Tower != null)
+								newTowerIds.Add(tower.Tower.Id);
 						}
 
 						var towersToRemove = new HashSet<TowerInfoModel>();
@@ -464,6 +465,7 @@ namespace Dice.Client.Modules.Game
 			if (currentTowerStatus.Status != null && currentTowerStatus.Status.MasterChallengeStatus == MasterChallengeStatus.Expired)
 				DomainEvents.Raise(new TowerExpiredEvent(){ Tower = currentTowerStatus });
 			// Tier events come from the received model's tiers.
+			if (tower.Tower.Tiers != null)
 			foreach (var tourney in tower.Tower.Tiers) {
 				DomainEvents.Raise(new DomainEntityReceivedEvent<TierModel>(){ Entity = tourney });
 			}
@@ -482,11 +484,11 @@ namespace Dice.Client.Modules.Game
 				GameModel model = null;
 				// Status is replaced only when a game comes back. On error the handler gets a null
 				// model.
-				if (response.Error == null && response.Data.Game != null) {
+				if (response != null && response.Error == null && response.Data.Game != null) {
 					model = response.Data.Game;
 					tower.Status = response.Data.TowerStatus;
 				}
-				handler(response.Error, model);
+				handler(response != null ? response.Error : null, model);
 			});
 			NetworkService.QueueNetworkRequest(request);
 		}
