@@ -16,6 +16,7 @@ namespace Dice.Client.Modules.Localization
         public string ImageNameFormat { get { return imageNameFormat; } }
         [SerializeField]
         private Sprite DefaultImage = null;
+        private IDomainEventHandler<LocalizationsUpdatedEvent> _localizationsUpdatedHandler;
 
         /// <summary>
         /// Subscribes so the sprite follows later language changes.
@@ -23,7 +24,12 @@ namespace Dice.Client.Modules.Localization
         void Start()
         {
             UpdateImage();
-            DomainEvents.RegisterDomainEventHandler<LocalizationsUpdatedEvent>(_ => UpdateImage());
+            _localizationsUpdatedHandler = DomainEvents.RegisterDomainEventHandler<LocalizationsUpdatedEvent>(_ => UpdateImage());
+        }
+
+        void OnDestroy()
+        {
+            DomainEvents.UnregisterDomainEventHandler(_localizationsUpdatedHandler);
         }
 
         void UpdateImage()
