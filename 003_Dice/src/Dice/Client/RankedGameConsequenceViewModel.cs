@@ -254,7 +254,7 @@ namespace Dice.Client
                 CommodityAndQuantityModel opponentReward;
                 // Same rules as the left side, but for the opponent: ante cost while waiting, and
                 // the win prize only if the opponent won.
-                if (_game != null && _game.Status == GameStatus.RANKED_PLAY_AWAITING_OPPONENT)
+                if (_game != null && _game.Status == GameStatus.RANKED_PLAY_AWAITING_OPPONENT && _game.OpponentPlayer != null && _game.PlayerCreatedRankedPlayAnteRewards != null)
                 {
                     opponentReward = (_game.OpponentPlayer.UserId == _game.Player1.UserId) 
                         ? _game.PlayerCreatedRankedPlayAnteRewards.AnteCost 
@@ -262,7 +262,9 @@ namespace Dice.Client
                 }
                 else if ( _game != null &&
                            _game.WinningPlayerId != null &&  
-                           _game.WinningPlayerId == _game.OpponentPlayer.UserId)
+                           _game.OpponentPlayer != null &&
+                           _game.WinningPlayerId == _game.OpponentPlayer.UserId &&
+                           _game.PlayerCreatedRankedPlayAnteRewards != null)
                 {
                     opponentReward = (_game.WinningPlayerId == _game.Player1.UserId)
                         ? _game.PlayerCreatedRankedPlayAnteRewards.WinRewards[0]
