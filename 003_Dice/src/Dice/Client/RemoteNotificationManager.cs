@@ -94,7 +94,7 @@ namespace Dice.Client
                 }
                 if (shouldQueue)
                 {
-                    _pendingMessages[evt.Message.Uuid] = evt;
+                    _pendingMessages[evt.Message.Uuid ?? System.Guid.NewGuid().ToString()] = evt;
                 }
             }
             else
@@ -122,7 +122,7 @@ namespace Dice.Client
         {
             // Stops a Uuid being raised twice across flushes. The set is wiped once it holds more
             // than 1000, after which an earlier Uuid can be raised again.
-            if (!_handledMessageUuids.Contains(evt.Message.Uuid))
+            if (evt.Message.Uuid == null || !_handledMessageUuids.Contains(evt.Message.Uuid))
             {
                 // Free memory out here once we are up to 1000 uuids
                 if (_handledMessageUuids.Count > 1000)
