@@ -85,7 +85,7 @@ namespace Dice.Client
             if (debitCommodity != null && debitCommodity.Key == "USP")
             {
                 var creditCommodity = this.FirstCreditCommodity;
-                if (creditCommodity.Key == "BonusRoll") 
+                if (creditCommodity != null && creditCommodity.Key == "BonusRoll") 
                 {
                     // Debit amount is in cents but it's been translated for gameplay so that 1 cent = 1 star point so we treat it as such. 
                     retVal = (float)Debit.Adjustments[0].Quantity / (float)Credit.Adjustments[0].Quantity;
