@@ -325,7 +325,7 @@ namespace Dice.Client
                         foreach (var adjustment in _listing.Credit.Adjustments)
                         {
                             commodity = CommonServiceFactory.GetService<TorneVik.Client.Services.CommodityService<DiceCommodityDto>>().CommodityManifest.GetCommodity(adjustment.CommodityKey);
-                            if (commodity.CategoryKey == "Scratchers")
+                            if (commodity != null && commodity.CategoryKey == "Scratchers")
                             {
                                 quantity += adjustment.Quantity;
                             }
