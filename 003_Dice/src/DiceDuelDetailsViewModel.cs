@@ -122,7 +122,7 @@ public class DiceDuelDetailsViewModel : ViewModel
             });
         }));
 
-        _opponentProfilePicture = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_game.OpponentPlayer.UserId);
+        _opponentProfilePicture = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_game.OpponentPlayer != null ? _game.OpponentPlayer.UserId : -1);
         RaisePropertyChanged("OpponentProfilePicture", OpponentProfilePicture);
 
         _opponentVanityFrame = CommonServiceFactory.GetService<StaticImages>().DefaultVanityFrameSprite;
