@@ -31,6 +31,7 @@ public class DiceDuelsMainTabViewModel : ViewModel
     /// it on its next read. Zero or more is the number of seconds left.
     /// </summary>
     private int _nextFreeTimeRemaining = -1;
+    private Coroutine _nextFreeTimeCoroutine;
 
     public DiceDuelsMainTabViewModel()
     {
@@ -339,7 +340,9 @@ public class DiceDuelsMainTabViewModel : ViewModel
                     // Unity cannot start a coroutine on an inactive object.
                     if (isActiveAndEnabled)
                     {
-                        StartCoroutine(UpdateNextFreeTime(60));
+                        if (_nextFreeTimeCoroutine != null)
+                            StopCoroutine(_nextFreeTimeCoroutine);
+                        _nextFreeTimeCoroutine = StartCoroutine(UpdateNextFreeTime(60));
                     }
                 }
                 else
@@ -348,7 +351,9 @@ public class DiceDuelsMainTabViewModel : ViewModel
                     displayTime += timeSpan.Seconds > 0 ? timeSpan.Seconds.ToString("00") + "s" : string.Empty;
                     if (isActiveAndEnabled)
                     {
-                        StartCoroutine(UpdateNextFreeTime(1));
+                        if (_nextFreeTimeCoroutine != null)
+                            StopCoroutine(_nextFreeTimeCoroutine);
+                        _nextFreeTimeCoroutine = StartCoroutine(UpdateNextFreeTime(1));
                     }
                 }
             }
