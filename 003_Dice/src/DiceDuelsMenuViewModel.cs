@@ -224,16 +224,16 @@ public class DiceDuelsMenuViewModel : ViewModel
             return ((int)_menuState);
         }
 
-        // Out-of-range values are clamped to 0 to 3 before the cast.
+        // Out-of-range values are clamped to 0 to 2 before the cast.
         set
         {
             if (value < 0)
             {
                 value = 0;
             }
-            if (value > 3)
+            if (value > (int)DiceDuelsMenuState.Prizes)
             {
-                value = 3;
+                value = (int)DiceDuelsMenuState.Prizes;
             }
             _menuState = (DiceDuelsMenuState)value;
             RaisePropertyChanged("MenuState", MenuState);
