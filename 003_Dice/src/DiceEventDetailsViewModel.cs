@@ -94,6 +94,11 @@ public class DiceEventDetailsViewModel : ViewModel
 
     public void GoToEvent()
     {
+        if (_eventData == null)
+        {
+            return;
+        }
+
         CommonServiceFactory.GetService<DeepLinkManager>().RaiseDeepLink(_eventData.DetailsPageButtonDeepLinkUrl);
     }
 }
