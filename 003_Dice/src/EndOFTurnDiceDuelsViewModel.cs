@@ -25,16 +25,27 @@ public class EndOFTurnDiceDuelsViewModel : ViewModel
 	{
 		base.Start();
 		_rankedPlayManager = CommonServiceFactory.GetService<RankedPlayManager>();
-		_rankedPlayManager.OnPropertyChanged += propertyName =>
+		_rankedPlayManager.OnPropertyChanged += OnRankedPlayManagerPropertyChanged;
+	}
+
+	private void OnRankedPlayManagerPropertyChanged(string propertyName)
+	{
+		// A seasons update can change both the rewards and the end date, so all bindings are
+		// raised and the one-second timer restarts.
+		if (propertyName == "SeasonsUpdated")
 		{
-			// A seasons update can change both the rewards and the end date, so all bindings are
-			// raised and the one-second timer restarts.
-			if (propertyName == "SeasonsUpdated")
-			{
-				RaisePropertyChanged();
-				this.StartOrRestartCoroutine(ref _updateTimerRoutine, UpdateTimer());
-			}
-		};
+			RaisePropertyChanged();
+			this.StartOrRestartCoroutine(ref _updateTimerRoutine, UpdateTimer());
+		}
+	}
+
+	protected override void OnDestroy()
+	{
+		if (_rankedPlayManager != null)
+		{
+			_rankedPlayManager.OnPropertyChanged -= OnRankedPlayManagerPropertyChanged;
+		}
+		base.OnDestroy();
 	}
 	protected override void OnEnable()
 	{
