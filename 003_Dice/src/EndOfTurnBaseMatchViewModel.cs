@@ -72,11 +72,14 @@ public class EndOfTurnBaseMatchViewModel : ViewModel
 		_opponentVanityFrame = staticImages.DefaultVanityFrameSprite;
 		RaisePropertyChanged("OpponentVanityFrame", OpponentVanityFrame);
 
-		CommonServiceFactory.GetService<VanityItemManager>().LoadVanityFrameSprite(_matchUser.EquippedVanityItems, (Sprite texture) =>
+		if (_matchUser != null)
 		{
-			_opponentVanityFrame = texture;
-			RaisePropertyChanged("OpponentVanityFrame", OpponentVanityFrame);
-		});
+			CommonServiceFactory.GetService<VanityItemManager>().LoadVanityFrameSprite(_matchUser.EquippedVanityItems, (Sprite texture) =>
+			{
+				_opponentVanityFrame = texture;
+				RaisePropertyChanged("OpponentVanityFrame", OpponentVanityFrame);
+			});
+		}
 	}
 
 	public SuggestedUser MatchUser
