@@ -30,6 +30,10 @@ public class EndOfTurnRematchViewModel : EndOfTurnBaseMatchViewModel
 
 	public void OnClickPlay()
 	{
+		if (IsLoading || MatchUser == null)
+		{
+			return;
+		}
 		IsLoading = true;
 		GamesManager gamesManager = CommonServiceFactory.GetService<GamesManager>();
 		gamesManager.CreateGame(MatchUser.Id, StartContext.EotoNewGame, (error, game) =>
