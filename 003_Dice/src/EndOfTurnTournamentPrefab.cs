@@ -170,7 +170,7 @@ public class EndOfTurnTournamentPrefab : ViewModel
     {
         get
         {
-            if (_freeDaily == null || _freeDaily.Standings.NullSafeCount() == 0 || _freeDaily.Standings[0].Rewards.NullSafeCount() < 2)
+            if (_freeDaily == null || _freeDaily.Standings.NullSafeCount() == 0 || _freeDaily.Standings[0].Rewards.NullSafeCount() < 2 || _freeDaily.Standings[0].Rewards[1].CategoryKey == null)
             {
                 return null;
             }  
