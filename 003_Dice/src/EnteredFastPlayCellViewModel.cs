@@ -49,6 +49,11 @@ public class EnteredFastPlayCellViewModel : ViewModel
                 return null;
             }
 
+            if (_history.SitAndGoTier == null)
+            {
+                return null;
+            }
+
             // For example, 7 entries in an 8-player tier shows "Players Completed: 7/8".
             return string.Format(LocalizationManager.GetString("EnteredFastPlayPlayers", "Players Completed: {0}/{1}", "Shown on entered fast play cell"), _history.NumEntries, _history.SitAndGoTier.MaxPlayers);
         }
