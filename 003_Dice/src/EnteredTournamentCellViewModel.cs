@@ -23,18 +23,23 @@ public class EnteredTournamentCellViewModel : ViewModel
     {
         _tournament = data as ClientTournamentDto;
 
-        if (_tournament == null)
+        if (_tournament != null)
         {
             // The callback replaces the DTO, then refreshes the images and all bindings.
             CommonServiceFactory.GetService<TournamentManager>().GetDto(_tournament.TournamentMetadata.Id, dto =>
                 {
+                    // A tournament not yet fetched answers at once with no DTO; the fetched one
+                    // follows.
+                    if (dto == null)
+                    {
+                        return;
+                    }
                     _tournament = dto;
                     SetImages();
                     RaisePropertyChanged();
                 });
+            SetImages();
         }
-
-        SetImages();
     }
 
     /// <summary>
@@ -59,9 +64,12 @@ public class EnteredTournamentCellViewModel : ViewModel
         else
         {
             var textureManager = CommonServiceFactory.GetService<TextureManager>();
-            // The callback only stores the sprite and raises nothing. The Image raise below fires
-            // before a slow download lands.
-            textureManager.GetSpriteAsync(_tournament.TournamentMetadata.IconUrl, texture => _tournamentIcon = texture);
+            // The callback stores the sprite and raises Image again once the download lands.
+            textureManager.GetSpriteAsync(_tournament.TournamentMetadata.IconUrl, texture =>
+                {
+                    _tournamentIcon = texture;
+                    RaisePropertyChanged("Image", Image);
+                });
         }
 
         RaisePropertyChanged("Image", Image);
