@@ -82,6 +82,7 @@ public class EventManager : PropertyNotifyingMonoBehaviour {
         DomainEvents.RegisterDomainEventHandler<DomainEntityReceivedEvent<BossChallengeDto>>((evt) => {
             // Reference comparison, so only the instance the manager currently holds triggers a
             // marquee refresh.
+            if (_luckyDiceManager == null) return;
             if (evt.Entity == _luckyDiceManager.LuckyDiceChallengeDto) {                    
                 HandleLuckyDiceMarquee();
                 RaisePropertyChanged("Marquees");
