@@ -22,6 +22,7 @@ public class FacebookAlbumCellViewModel : ViewModel
 	private FacebookPhotoSelectViewModel _parentViewModel;
 	private Sprite _coverImage;
 	private bool _isLoadingImage;
+	private int _imageRequestId;
 	#endregion //data fields
 	
 	#region init
@@ -88,6 +89,7 @@ public class FacebookAlbumCellViewModel : ViewModel
 	private void FetchImage()
 	{
 		IsLoading = true;
+		int requestId = ++_imageRequestId;
 
 		string url = null;
 
@@ -95,7 +97,7 @@ public class FacebookAlbumCellViewModel : ViewModel
 		{
 			// The cover is found by matching cover_photo.id among the album's listed photos. If it
 			// is not among them, there is no URL and the default image is used.
-			FacebookAlbumResponseDtos.FacebookPhotoDto coverPhoto = _albumData.photos.data.NullSafeEnumerable().Where(photo => photo.id == _albumData.cover_photo.id).FirstOrDefault();
+			FacebookAlbumResponseDtos.FacebookPhotoDto coverPhoto = (_albumData.photos == null || _albumData.cover_photo == null) ? null : _albumData.photos.data.NullSafeEnumerable().Where(photo => photo.id == _albumData.cover_photo.id).FirstOrDefault();
 			if(coverPhoto != null)
 			{
 				url = coverPhoto.picture;
@@ -131,6 +133,7 @@ public class FacebookAlbumCellViewModel : ViewModel
 
 		StartCoroutine(textureManager.GetSprite(url, texture =>
 		{
+			if (requestId != _imageRequestId) return;
 			IsLoading = false;
 			_coverImage = texture;
 			RaisePropertyChanged("Image", Image);
