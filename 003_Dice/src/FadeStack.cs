@@ -47,6 +47,8 @@ public class FadeStack : RentaFen.PropertyBinding
     private bool _hasValuesRemaining;
     private bool _hasReceivedData;
     private bool _animatingFloatFrameBackToFront;
+    private bool _floatLayoutRunning;
+    private bool _floatMoveStarted;
 
     private bool _allowInternalLayout = true;
     private const float SwipeAfterEffectAnimationDuration = .2f;
@@ -133,8 +135,8 @@ public class FadeStack : RentaFen.PropertyBinding
             return;
 
         _pushElementAmount = 0f;
-        // Set before the coroutine starts; a later MoveTransition clears it, and clearing it sends
-        // the completion message.
+        // Set before the coroutine starts; the float's final layout or the move it starts clears
+        // it, and clearing it sends the completion message.
         AnimatingFloatFrameBackToFront = true;
         StartCoroutine(FloatRoutine());
     }
@@ -174,7 +176,13 @@ public class FadeStack : RentaFen.PropertyBinding
         }
 
         _allowInternalLayout = true;
+        _floatLayoutRunning = true;
+        _floatMoveStarted = false;
         Layout();
+        _floatLayoutRunning = false;
+
+        if (!_floatMoveStarted)
+            AnimatingFloatFrameBackToFront = false;
     }
 
     public float PushElementAmount
@@ -282,6 +290,10 @@ public class FadeStack : RentaFen.PropertyBinding
 
     public IEnumerator MoveTransition(Transform thisTransform, Vector3 startPosition, Vector3 endPosition, float value)
     {
+        bool endsFloat = _floatLayoutRunning;
+        if (endsFloat)
+            _floatMoveStarted = true;
+
         var rate = 1.0f / value;
         var t = 0f;
 
@@ -294,8 +306,8 @@ public class FadeStack : RentaFen.PropertyBinding
             yield return null;
         }
 
-        // Any move that ends during a float reports the float as finished.
-        if (AnimatingFloatFrameBackToFront)
+        // The move started by a float's final layout reports the float as finished.
+        if (endsFloat && AnimatingFloatFrameBackToFront)
             AnimatingFloatFrameBackToFront = false;
     }
 
