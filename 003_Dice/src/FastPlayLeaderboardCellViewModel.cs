@@ -49,6 +49,7 @@ public class FastPlayLeaderboardCellViewModel : RentaFen.ViewModel
 		// DeviceUser is read when the cell is bound. If the leaderboard response has not set it
 		// yet, no device-user or rank-1 registration happens for this cell.
 		_deviceUser = CommonServiceFactory.GetService<FastPlayLeaderboardViewModel>().DeviceUser;
+		_isDeviceUser = false;
 		if (_leaderboardEntry != null && _deviceUser != null) {
 			//If the cell is this users, set the leaderboard view to reference this cell as somewhere to scroll to.
 			if (_leaderboardEntry.UserId == _deviceUser.UserId) {
@@ -65,7 +66,7 @@ public class FastPlayLeaderboardCellViewModel : RentaFen.ViewModel
 		}
 		//Set the avatar.
 		if (_avatar = this.GetComponentInChildren<AvatarViewModel>()) {
-			if (_avatar.gameObject.activeSelf) {
+			if (_avatar.gameObject.activeSelf && _leaderboardEntry != null) {
 				_avatar.SetPlayer(_leaderboardEntry.Player.UserInfoToPlayerDto());
 			}
 		}
