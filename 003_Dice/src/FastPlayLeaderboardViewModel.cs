@@ -337,7 +337,7 @@ public class FastPlayLeaderboardViewModel : RentaFen.ViewModel
 			foreach (var entry in _nearbyEntries) {
 				if (entry.UserId == CommonServiceFactory.GetService<TorneVik.Client.Services.UserService>().User.Id) {
 					_deviceUser = entry;
-					_viewNearbyActive = true; //Since we have nearbyusers, that means we aren't in the tournament.
+					_viewNearbyActive = _showNearbyUsers; //Since we have nearbyusers, that means we aren't in the tournament.
 				}
 			}
 
