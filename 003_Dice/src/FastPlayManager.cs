@@ -249,7 +249,7 @@ public class FastPlayManager : PropertyNotifyingMonoBehaviour
         {
             foreach (var tier in tiers)
             {
-                if (lowestTier == null || lowestTier.TierMetadata.GetGrandPrizeQuantity() < tier.TierMetadata.GetGrandPrizeQuantity())
+                if (lowestTier == null || lowestTier.TierMetadata.GetGrandPrizeQuantity() > tier.TierMetadata.GetGrandPrizeQuantity())
                     lowestTier = tier;
             }
         }
