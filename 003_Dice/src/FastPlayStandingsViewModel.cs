@@ -209,6 +209,10 @@ public class FastPlayStandingsViewModel : ViewModel
 		get
 		{
 			// Ranks 2 and 3 share the silver trophy; any other rank has no image.
+			if (_fastPlay == null)
+			{
+				return null;
+			}
 			switch (_fastPlay.Rank)
 			{
 			case 1 :
