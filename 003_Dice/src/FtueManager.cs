@@ -49,9 +49,12 @@ public class FtueManager : PropertyNotifyingMonoBehaviour
 			DateTime dt = DateTime.Parse(text2, null, DateTimeStyles.RoundtripKind);
 			_daysSinceInstall = (NetworkService.ApproximateServerTime - dt).Days;
 		}
-		// The stored time is rewritten on every launch, so the next launch counts days from this
-		// one. Days truncates, so 47 hours gives 1, and with no stored value the count stays 0.
-		PlayerPrefs.SetString(text, NetworkService.ApproximateServerTime.ToString("o"));
+		else
+		{
+			// The stored time is written only on the first launch, so later launches count days from
+			// it. Days truncates, so 47 hours gives 1, and with no stored value the count stays 0.
+			PlayerPrefs.SetString(text, NetworkService.ApproximateServerTime.ToString("o"));
+		}
 	}
 
 	private IEnumerator Start()
