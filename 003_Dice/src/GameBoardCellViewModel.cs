@@ -385,7 +385,8 @@ public class GameBoardCellViewModel : ViewModel
     {
         // A category counts as filled only when the board is long enough to hold it and its value
         // is zero or more. Negative values mark it as unfilled.
-        return (player.State != null
+        return (player != null
+            && player.State != null
             && player.State.GameBoard != null
             && player.State.GameBoard.Length > (int)_rollCategory
             && player.State.GameBoard[(int)_rollCategory] >= 0);
