@@ -46,6 +46,10 @@ public class GoalsViewModel : ViewModel
 		_onboardingManager = CommonServiceFactory.GetService<OnboardingManager>();
 		_onboardingManager.OnPropertyChanged += propertyName =>
 		{
+			if (this == null)
+			{
+				return;
+			}
 			if(_onboardingGoalsView != null && propertyName == OnboardingManager.OnboardingGoalsFirstOpen)
 			{
 				_showOnboardOverlay = true;
@@ -62,6 +66,10 @@ public class GoalsViewModel : ViewModel
 		RaisePropertyChanged("IsLoadingAwards", IsLoadingAwards);
 		CommonServiceFactory.GetService<AwardsManager>().OnPropertyChanged += propertyName =>
 		{
+			if (this == null)
+			{
+				return;
+			}
 			if (propertyName == "Awards" || propertyName == "AwardCompleted")
 			{
 				RaisePropertyChanged("GoalsNotificationCount", GoalsNotificationCount);
@@ -109,11 +117,15 @@ public class GoalsViewModel : ViewModel
 		{
 			TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<DeepLinkRequestedEvent>(evt =>
 			{
+				if (this == null)
+				{
+					return;
+				}
 				// Requires host "game"; the path is compared case-insensitively.
 				if (evt.Uri.Host == "game" && evt.Uri.AbsolutePath.Equals("/goals/achievements", StringComparison.InvariantCultureIgnoreCase))
 				{
-					SendMessageUpwards("OpenGoals");
 					_pendingTabTransitionToAchievement = true;
+					SendMessageUpwards("OpenGoals");
 				}
 			});
 		}
