@@ -176,6 +176,9 @@ public class HorizontalPageSnapScrollRect : ScrollRect {
 
 	protected override void OnDisable(){
 		base.OnDisable();
+		// Deactivation halts any snap coroutine, so its state is cleared here.
+		_isSnapping = false;
+		snapRoutine = null;
 		if (_resetPageOnDisable){
 			// Uses the same position formula as SnapPageLerp, so the default page is restored
 			// without animation.
@@ -370,7 +373,7 @@ public class HorizontalPageSnapScrollRect : ScrollRect {
 		_isSnapping = true;
 		// Inactive objects jump to the page directly, because a coroutine can't be started on
 		// them.
-		if (gameObject.activeSelf){
+		if (gameObject.activeInHierarchy){
 			snapRoutine = StartCoroutine( SnapPageLerp(page, fireEvent) );
 		}
 		else{
