@@ -24,13 +24,14 @@ public class InstantiateIfFeature : MonoBehaviour
     }
 
     bool _haveFeaturesChanged;
+    bool _hasInstantiated;
     IDomainEventHandler<FeaturesUpdatedEvent> _featuresUpdatedHandler;
 
     void Awake()
     {
         Instantiate();
 
-        // The update handler is registered only when prefabs are configured, and it is removed in
+        // The update handler is registered only when prefabs are configured and not yet instantiated, and it is removed in
         // OnDestroy.
         if (!HasInstantiatedAll)
         {
@@ -50,11 +51,11 @@ public class InstantiateIfFeature : MonoBehaviour
     }
 
     /// <summary>
-    /// True only when no prefabs are configured.
+    /// True when no prefabs are configured or they have already been instantiated.
     /// </summary>
     protected bool HasInstantiatedAll
     {
-        get { return _featurePrefabs.Count == 0; }
+        get { return _featurePrefabs.Count == 0 || _hasInstantiated; }
     }
 
     void OnEnable()
@@ -91,6 +92,7 @@ public class InstantiateIfFeature : MonoBehaviour
                     gameObject.transform.SetSiblingIndex(prefab.ChildIndex);
                 }
             }
+            _hasInstantiated = true;
         }
 
         // Cleared even when the feature is off, so OnEnable does not retry until another update
