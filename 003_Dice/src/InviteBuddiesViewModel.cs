@@ -71,17 +71,26 @@ public class InviteBuddiesViewModel : ViewModel
         _facebookManager = CommonServiceFactory.GetService<FacebookManager>();
         // The list and the connect prompt are refreshed through these notifications, not through
         // the UpdateFriends callback.
-        _facebookManager.OnPropertyChanged += (property) =>
-        {
-            if (property == "Friends" || property == "InvitableFriends")
-            {
-                RaisePropertyChanged("RecommendedBuddies", RecommendedBuddies);
-                RaisePropertyChanged("ShowFacebookConnect", ShowFacebookConnect);
-            }
-        };
+        _facebookManager.OnPropertyChanged -= HandleFacebookPropertyChanged;
+        _facebookManager.OnPropertyChanged += HandleFacebookPropertyChanged;
         
         RefreshBuddiesList();
         RaisePropertyChanged("IsFacebookConnected", IsFacebookConnected);
+    }
+
+    private void HandleFacebookPropertyChanged(string property)
+    {
+        if (this == null)
+        {
+            _facebookManager.OnPropertyChanged -= HandleFacebookPropertyChanged;
+            return;
+        }
+
+        if (property == "Friends" || property == "InvitableFriends")
+        {
+            RaisePropertyChanged("RecommendedBuddies", RecommendedBuddies);
+            RaisePropertyChanged("ShowFacebookConnect", ShowFacebookConnect);
+        }
     }
     #endregion
 
