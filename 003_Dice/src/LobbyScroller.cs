@@ -146,9 +146,8 @@ public abstract class LobbyScroller<T, U, V> : MonoBehaviour
             }
             
             transform.Translate(0, _velocity, 0, Space.World);
-            // The scrollbar is moved only while it is not pinned at either end.
-            if (!Mathf.Approximately(_lobby.Scrollrect.verticalNormalizedPosition, 0) &&
-                !Mathf.Approximately(_lobby.Scrollrect.verticalNormalizedPosition, 1))
+            // The scrollbar is moved only while it is not pinned at the top.
+            if (!Mathf.Approximately(_lobby.Scrollrect.verticalNormalizedPosition, 1))
             {
                 _lobby.Scrollrect.verticalNormalizedPosition +=_velocity * _scrollBarVelocityModifier;
             }
