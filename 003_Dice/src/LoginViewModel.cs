@@ -1200,6 +1200,14 @@ public class LoginViewModel : ViewModel
                     var message = LocalizationManager.GetString("UsernameInUseMessage", "This username is already in use.\nPlease pick a different\nusername and try again.", "The message of an alert dialog for username in use.");
                     DomainEvents.Raise(new AlertEvent { Title = title, Message = message });
                 }
+                else
+                {
+                    op.CurrentStatus = IndeterminateOperation.Status.Complete;
+                    DomainEvents.Raise(new IndeterminateOperationChangedEvent(op));
+
+                    var title = LocalizationManager.GetString("LoginErrorTitle", "Oooops...", "The title of an alert dialog that shows a login error to the user");
+                    DomainEvents.Raise(new AlertEvent { Title = title, Message = error.Message });
+                }
 
                 RaisePropertyChanged(null, null);
             });
@@ -1247,6 +1255,14 @@ public class LoginViewModel : ViewModel
                     var title = LocalizationManager.GetString("UsernameInUseTitle", "Oooops...", "The title of an alert dialog for username in use.");
                     var message = LocalizationManager.GetString("UsernameInUseMessage", "This username is already in use.\nPlease pick a different\nusername and try again.", "The message of an alert dialog for username in use.");
                     DomainEvents.Raise(new AlertEvent { Title = title, Message = message });
+                }
+                else
+                {
+                    op.CurrentStatus = IndeterminateOperation.Status.Complete;
+                    DomainEvents.Raise(new IndeterminateOperationChangedEvent(op));
+
+                    var title = LocalizationManager.GetString("LoginErrorTitle", "Oooops...", "The title of an alert dialog that shows a login error to the user");
+                    DomainEvents.Raise(new AlertEvent { Title = title, Message = error.Message });
                 }
 
                 RaisePropertyChanged(null, null);
