@@ -417,11 +417,11 @@ public class LuckyDiceChallengeManager : PropertyNotifyingMonoBehaviour
                 TimeSpan? timespan = LuckyDiceChallengeDto.NextChallengeAvailable - NetworkService.ApproximateServerTime;
                 if(timespan.Value.TotalSeconds <= 0)
                 {
-                    UpdateChallengeInfo((error, game) =>
+                    UpdateChallenges(null, () => UpdateChallengeInfo((error, game) =>
                     {
                         if (error == null && game != null && game.Status == PvEGameStatus.Available)
                             OpenConfirmationDialog(StartGame);
-                    });
+                    }));
                 }
                 else
                 {
@@ -724,12 +724,16 @@ public class LuckyDiceChallengeManager : PropertyNotifyingMonoBehaviour
         });
     }
 
+#endif
+#if !DICE_PROD
     [CommandHandler(Name = "start_luckydicegame", Description = "Start the lucky dice game.")]
+#endif
     public void StartLuckyDiceGame()
     {
         OpenLuckyDiceGame();
     }
 
+#if !DICE_PROD
     [CommandHandler(Name = "toggleluckydicebuff", Description = "Toggle visiblity of the Lucky dice buff (Regardless of u owning it)")]
     public void SetLuckyDiceBuffTemp()
     {
@@ -737,6 +741,7 @@ public class LuckyDiceChallengeManager : PropertyNotifyingMonoBehaviour
         DomainEvents.Raise(new LuckyDiceBuffsChangedEvent { UserBuffs = _userBuffsActive });
     }
 
+#endif
     /// <summary>
     /// Start the lucky dice game with retry.
     /// </summary>
@@ -745,6 +750,7 @@ public class LuckyDiceChallengeManager : PropertyNotifyingMonoBehaviour
         DownloadLuckyDiceGameWithFees(bossKey, callback);
     }
 
+#if !DICE_PROD
     [CommandHandler(Name = "reset_luckydicegame", Description = "Reset the lucky dice game.")]
     public void ResetLuckyDiceGame()
     {
