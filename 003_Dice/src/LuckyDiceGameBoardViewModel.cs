@@ -280,8 +280,8 @@ public class LuckyDiceGameBoardViewModel : BasePvEGameBoardViewModel
 			}
 			else
 			{
-				// The roll sequence restarts for each accepted turn. The challenge status comes
-				// from the last state, and the game from index 1.
+				// The roll sequence restarts for each accepted turn. The challenge status and the
+				// game come from the last state.
 				_currentRollSequenceNumber = 0;
 				
 				// update the current lucky dice challenge, this will determine if the user has more turns left or not
@@ -297,7 +297,7 @@ public class LuckyDiceGameBoardViewModel : BasePvEGameBoardViewModel
 					// set the current game of play
 
 					//PlayTurn on the server returns: [0] = current player state, [1] = Boss/Opponent state
-					var luckyDiceGame = playTurnResponse.Data.States[1].Game;
+					var luckyDiceGame = playTurnResponse.Data.States[playTurnResponse.Data.States.Length-1].Game;
 					
 					// set the server state, which force syncs up the game and tower info objects which are what the
 					// view model use to display data to the user.
