@@ -25,16 +25,25 @@ public class MarqueeContainerViewModel : ViewModel
         base.Start();
 
         _eventManager = CommonServiceFactory.GetService<EventManager>();
-        _eventManager.OnPropertyChanged += propertyName =>
+        _eventManager.OnPropertyChanged += OnEventManagerPropertyChanged;
+    }
+
+    private void OnEventManagerPropertyChanged(string propertyName)
+    {
+        if (propertyName == "Marquees")
         {
-            if (propertyName == "Marquees")
-            {
-                // Clearing the cache makes the next Marquees read rebuild it.
-                _marquees.Clear();
-                RaisePropertyChanged("HasMarquees", HasMarquees);
-                RaisePropertyChanged("Marquees", Marquees);
-            }
-        };
+            // Clearing the cache makes the next Marquees read rebuild it.
+            _marquees.Clear();
+            RaisePropertyChanged("HasMarquees", HasMarquees);
+            RaisePropertyChanged("Marquees", Marquees);
+        }
+    }
+
+    protected override void OnDestroy()
+    {
+        if (_eventManager != null)
+            _eventManager.OnPropertyChanged -= OnEventManagerPropertyChanged;
+        base.OnDestroy();
     }
 
     /// <summary>
