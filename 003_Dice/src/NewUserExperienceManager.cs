@@ -319,10 +319,13 @@ public class NewUserExperienceManager : PropertyNotifyingMonoBehaviour
             {
                 _instance._NUXVM = CommonServiceFactory.GetService<NewUserExperienceOverlayViewModel>();
             }
-            _instance._NUXVM.HideShadesAndPopups();
-            if (popView)
+            if (_instance._NUXVM != null)
             {
-                _instance._NUXVM.TransitionOut(false);
+                _instance._NUXVM.HideShadesAndPopups();
+                if (popView)
+                {
+                    _instance._NUXVM.TransitionOut(false);
+                }
             }
         }
     }
