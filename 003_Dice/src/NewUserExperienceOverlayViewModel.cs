@@ -374,7 +374,17 @@ public class NewUserExperienceOverlayViewModel : RentaFen.ViewModel
 			}
 		}
 		
+		if(_showHeader)
+		{
+			ScrollRect tierScrollView = _NUXManager.GetHighlightTargetScrollRect("DMSChallengeButton");
+			if(tierScrollView != null)
+			{
+				tierScrollView.enabled = true;
+			}
+		}
+		
 		ClearShades();
+		HighlightRectTransform(null);
 		ShowNewGameDialog = false;
 		ShowBonusRollPopup = false;
 		ShowUpperShadeDialog = false;
@@ -385,6 +395,7 @@ public class NewUserExperienceOverlayViewModel : RentaFen.ViewModel
 		// A null or empty link anywhere in this chain leaves the message and the image unchanged.
 		if(tower != null && tower.Tower != null && tower.Tower.Tiers != null && tower.Tower.Tiers.Length > 0 && tower.Tower.Tiers[0].MasterChallenges != null && tower.Tower.Tiers[0].MasterChallenges.Length > 0 && tower.Tower.Tiers[0].MasterChallenges[0].Master != null)
 		{
+			_firstDMSMasterName = tower.Tower.Tiers[0].MasterChallenges[0].Master.Name;
 			DMSPopupMessage = string.Format(LocalizationManager.GetString("NUXDMSTowerDialogMessage", null, null), tower.Tower.Tiers[0].MasterChallenges[0].Master.Name);
 			
 			string masterUrl = tower.Tower.Tiers[0].MasterChallenges[0].Master.AvatarPathLarge;
@@ -454,6 +465,11 @@ public class NewUserExperienceOverlayViewModel : RentaFen.ViewModel
 	{
 		// Passing null stops the tracking; the strips keep their last sizes.
 		_currentHighlightedRectTransform = transformTarget;
+		if(transformTarget != null)
+		{
+			_upperShade.gameObject.SetActive(true);
+			_lowerShade.gameObject.SetActive(true);
+		}
 	}
 	
 	public void ShadeEntireScreen()
