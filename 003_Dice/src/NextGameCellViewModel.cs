@@ -45,6 +45,7 @@ public class NextGameCellViewModel : ViewModel
 	{
 		_userService = ServiceFactory.GetService<UserService>();
 		_gameInfo = (GameInfoDto)data;
+		_userVanityFrame = null;
 		
 		// With no picture URL, a default picture chosen from the opponent's user id is used, and
 		// nothing is downloaded.
