@@ -667,6 +667,17 @@ public class PVPGameBoardViewModel : BaseGameBoardViewModel
 			Dice.Client.Modules.Game.Game backupGame = Game;
 
 			ClientGameState newState = _game.DevicePlayer.State;
+			var backupNeedsToPlay = newState.NeedsToPlay;
+			var backupTurnOver = newState.TurnOver;
+			var backupTurnCount = newState.TurnCount;
+			var backupTimestamp = newState.Timestamp;
+			var backupBoardScore = newState.GameBoard[(int)_scoreType.Value];
+			var backupCurrentTurn = newState.CurrentTurn;
+			var backupIsGameAccepted = Game.IsGameAccepted;
+			var backupLastMoveDate = Game.LastMoveDate;
+			var backupScore = Game.DevicePlayer.Score;
+			var backupRolls = Game.DevicePlayer.Rolls;
+			int backupBoardIndex = (int)_scoreType.Value;
 			newState.NeedsToPlay = true;
 			newState.TurnOver = true;
 			newState.TurnCount++;
@@ -804,6 +815,16 @@ public class PVPGameBoardViewModel : BaseGameBoardViewModel
 				{
 					// Restores the pre-submit game so the player can retry the same turn.
 					_game = backupGame;
+					newState.NeedsToPlay = backupNeedsToPlay;
+					newState.TurnOver = backupTurnOver;
+					newState.TurnCount = backupTurnCount;
+					newState.Timestamp = backupTimestamp;
+					newState.GameBoard[backupBoardIndex] = backupBoardScore;
+					newState.CurrentTurn = backupCurrentTurn;
+					_game.IsGameAccepted = backupIsGameAccepted;
+					_game.LastMoveDate = backupLastMoveDate;
+					_game.DevicePlayer.Score = backupScore;
+					_game.DevicePlayer.Rolls = backupRolls;
 					ClearAllScores();
 					IsSubmittingTurn = false;
 					
