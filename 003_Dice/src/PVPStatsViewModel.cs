@@ -1124,6 +1124,8 @@ public class PVPStatsViewModel : PlayerStatsViewModel
                 {
                     _opponentProfilePicture = texture;
                 }
+
+                RaisePropertyChanged("OpponentProfilePicture", OpponentProfilePicture);
             });
         }
         else
