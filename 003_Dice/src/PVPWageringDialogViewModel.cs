@@ -438,7 +438,7 @@ public class PVPWageringDialogViewModel : ViewModel
                 // Fills the two ~ placeholders in order with the opponent name and the localized
                 // tier name. The tier key is built from the enum name, e.g. "Tier_Gold", with
                 // "Tier_Bronze" as the fallback text.
-                return LocalizationManager.GetString("WageringChallengeConfirmation", "~ wants to challenge you to a ~ Wagering Game!", "Confirmation text when challenged to a new High Roller game.").LeanFormat(_opponentInfo.DisplayName, LocalizationManager.GetString("Tier_" + _tier.ToString(), "Tier_Bronze"));
+                return LocalizationManager.GetString("WageringChallengeReceived", "~ wants to challenge you to a ~ Wagering Game!", "Confirmation text when challenged to a new High Roller game.").LeanFormat(_opponentInfo.DisplayName, LocalizationManager.GetString("Tier_" + _tier.ToString(), "Tier_Bronze"));
             }
             return string.Empty;
         }
@@ -644,11 +644,13 @@ public class PVPWageringDialogViewModel : ViewModel
             vanityManager.LoadVanityFrameSprite(_opponentInfo.EquippedVanityItems, (Sprite texture) =>
             {
                 _opponentVanityFrame = texture;
+                RaisePropertyChanged("OpponentVanityFrame", OpponentVanityFrame);
             });
 
             texManager.GetSpriteAsync(_opponentInfo.PictureUrlLarge, true, (Sprite texture) =>
             {
                 _opponentPicture = texture;
+                RaisePropertyChanged("OpponentPicture", OpponentPicture);
             });
         }
 
