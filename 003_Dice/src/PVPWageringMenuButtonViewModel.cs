@@ -212,27 +212,39 @@ public class PVPWageringMenuButtonViewModel : ViewModel
             _opponentInfo = _gameInfo.GetOpponentPlayerInfo();
         }
 
-        _pvpWageringManager.OnPropertyChanged += delegate (string propertyName)
-        {
-            if (propertyName == "GameStarted")
-            {
-                RaisePropertyChanged("GameStarted", GameStarted);
-            }
-        };
+        _pvpWageringManager.OnPropertyChanged += OnManagerGameStarted;
 
-        _pvpWageringManager.OnPropertyChanged += delegate (string propertyName)
-        {
-            if (propertyName == "GameCompleted")
-            {
-                RaisePropertyChanged("PVPWageringChallengeCompleted", PVPWageringChallengeCompleted);
-            }
-        };
+        _pvpWageringManager.OnPropertyChanged += OnManagerGameCompleted;
 
         Refresh();
+    }
+
+    protected override void OnDestroy()
+    {
+        _pvpWageringManager.OnPropertyChanged -= OnManagerGameStarted;
+        _pvpWageringManager.OnPropertyChanged -= OnManagerGameCompleted;
+        base.OnDestroy();
     }
     #endregion Unity Event Functions
 
     #region Private Methods
+
+    private void OnManagerGameStarted(string propertyName)
+    {
+        if (propertyName == "GameStarted")
+        {
+            RaisePropertyChanged("GameStarted", GameStarted);
+        }
+    }
+
+    private void OnManagerGameCompleted(string propertyName)
+    {
+        if (propertyName == "GameCompleted")
+        {
+            _pvpWageringChallengeCompleted = true;
+            RaisePropertyChanged("PVPWageringChallengeCompleted", PVPWageringChallengeCompleted);
+        }
+    }
 
     /// <summary>
     /// All properties are raised first with their current values. The vanity frames and buddy
@@ -299,7 +311,7 @@ public class PVPWageringMenuButtonViewModel : ViewModel
             TextureManager texManager = CommonServiceFactory.GetService<TextureManager>();
             if (_selectBuddydata.buddy != null && _selectBuddydata.buddy.User != null)
             {
-                StartCoroutine(texManager.GetSprite(_pvpWageringManager.UserService.User.UserPicture.Small, (Sprite texture) =>
+                StartCoroutine(texManager.GetSprite(_selectBuddydata.buddy.User.UserPicture.Small, (Sprite texture) =>
                 {
                     _buddyPicture = texture;
                     RaisePropertyChanged("BuddyPicture", _buddyPicture);
