@@ -315,7 +315,9 @@ public class PlayerRollsViewModel : ViewModel
 		get {
 			Sprite result = null;
 			if(_diceHeld != null && _dieSkin != null) {
-				result = _diceHeld[5] ? _dieSkin.GetHeldDieTexture(_rolls[5]) : _dieSkin.GetDieTexture(_rolls[5]);
+				if(_diceHeld.Length > 5 && _rolls.Length > 5) {
+					result = _diceHeld[5] ? _dieSkin.GetHeldDieTexture(_rolls[5]) : _dieSkin.GetDieTexture(_rolls[5]);
+				}
 			}
 			return result;
 		}
