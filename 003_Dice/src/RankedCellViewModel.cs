@@ -27,15 +27,24 @@ public class RankedCellViewModel : ViewModel
         _rankedPlayManager = CommonServiceFactory.GetService<RankedPlayManager>();
         // A seasons update refreshes every binding and restarts the countdown so it reads the new
         // season.
-        _rankedPlayManager.OnPropertyChanged += propertyName =>
-        {
-            if (propertyName == "SeasonsUpdated")
-            {
-                RaisePropertyChanged();
-                this.StartOrRestartCoroutine(ref _updateTimerRoutine, UpdateTimer());
-            }
-        };
+        _rankedPlayManager.OnPropertyChanged += OnRankedPropertyChanged;
         
+    }
+
+    private void OnRankedPropertyChanged(string propertyName)
+    {
+        if (propertyName == "SeasonsUpdated")
+        {
+            RaisePropertyChanged();
+            this.StartOrRestartCoroutine(ref _updateTimerRoutine, UpdateTimer());
+        }
+    }
+
+    protected override void OnDestroy()
+    {
+        if (_rankedPlayManager != null)
+            _rankedPlayManager.OnPropertyChanged -= OnRankedPropertyChanged;
+        base.OnDestroy();
     }
 
     protected override void OnEnable()
