@@ -51,8 +51,8 @@ public class RecentGameCellViewModel : ViewModel
 
     private void Update()
     {
-        // While the game is live, Result follows the turn countdown every frame.
-        if (_inProgress)
+        // While the opponent is taking a turn, Result follows the turn countdown every frame.
+        if (_inProgress && (_gameInfo == null || _gameInfo.Status == GameStatus.OpponentTurn))
         {
             _result = TurnClock;
         }
@@ -76,6 +76,10 @@ public class RecentGameCellViewModel : ViewModel
         // The timer loop stops when the object goes inactive, so it has to be restarted on every
         // enable.
         this.StartOrRestartCoroutine(ref _updateTimerRoutine, UpdateTimer());    
+        if (_gameInfo != null)
+        {
+            this.StartOrRestartCoroutine(ref _setupCellCor, Setup(_gameInfo));
+        }
     }
 
     private System.Collections.IEnumerator UpdateTimer()
