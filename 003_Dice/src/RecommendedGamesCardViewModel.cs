@@ -25,6 +25,8 @@ public class RecommendedGamesCardViewModel : ViewModel
     private bool _fullContextTextActive;
     private bool _topContextTextActive;
     private bool _isCardDestroyed = false;
+    private bool _cardImageIsDefault;
+    private IDomainEventHandler<DMSGameOverEvent> _gameOverHandler;
 
     /// <summary>
     /// One event object is shared by every click on this card. CardType is set per assigned card,
@@ -87,25 +89,31 @@ public class RecommendedGamesCardViewModel : ViewModel
 
         // A "VanityMaps" change rebinds everything, so frame, dice and names pick up the new
         // vanity data.
-        CommonServiceFactory.GetService<VanityItemManager>().OnPropertyChanged += (property) =>
-        {
-            if (property == "VanityMaps")
-            {
-                RaiseAllPropertiesChanged();
-            }
-        };
+        _vanityItemManager.OnPropertyChanged -= OnVanityItemPropertyChanged;
+        _vanityItemManager.OnPropertyChanged += OnVanityItemPropertyChanged;
 
         // When the local user wins a game, the card image and vanity sprites are loaded again and
         // all bindings are refreshed.
-        DomainEvents.RegisterDomainEventHandler<DMSGameOverEvent>(evt =>
+        if (_gameOverHandler == null)
         {
-            var winningPlayer = evt.Game.WinningPlayerId;
-            if (winningPlayer == UserService.Instance.User.Id && winningPlayer!=null)
+            _gameOverHandler = DomainEvents.RegisterDomainEventHandler<DMSGameOverEvent>(evt =>
             {
-                LoadImage();
-                RaiseAllPropertiesChanged();
-            }
-        });
+                var winningPlayer = evt.Game.WinningPlayerId;
+                if (winningPlayer == UserService.Instance.User.Id && winningPlayer!=null)
+                {
+                    LoadImage();
+                    RaiseAllPropertiesChanged();
+                }
+            });
+        }
+    }
+
+    private void OnVanityItemPropertyChanged(string property)
+    {
+        if (property == "VanityMaps")
+        {
+            RaiseAllPropertiesChanged();
+        }
     }
 
     /// <summary>
@@ -353,14 +361,16 @@ public class RecommendedGamesCardViewModel : ViewModel
         set
         {
             var oldSprite = _cardImage;
+            var oldSpriteIsDefault = _cardImageIsDefault;
             _cardImage = value;
+            _cardImageIsDefault = value == DefaultCardImage;
             RaisePropertyChanged("CardImage", CardImage);
 
             // The old sprite's texture is released only after listeners have been told about the
             // new sprite. A default sprite is never released, because it comes from the shared
             // static images rather than the texture manager. This comparison reads
             // DefaultCardImage, so it needs an assigned card.
-            if (oldSprite != null && oldSprite != DefaultCardImage)
+            if (oldSprite != null && !oldSpriteIsDefault)
             {
                 _textureManager.ReleaseTexture(oldSprite.texture);
             }
@@ -759,6 +769,14 @@ public class RecommendedGamesCardViewModel : ViewModel
     {
         // Set before base.OnDestroy, so any image callback still pending sees the flag.
         _isCardDestroyed = true;
+        if (_vanityItemManager != null)
+        {
+            _vanityItemManager.OnPropertyChanged -= OnVanityItemPropertyChanged;
+        }
+        if (_gameOverHandler != null)
+        {
+            DomainEvents.UnregisterDomainEventHandler(_gameOverHandler);
+        }
         base.OnDestroy();
     }
 }
