@@ -237,6 +237,7 @@ public class RecommendedGamesModuleViewModel : RentaFen.ViewModel
         {
             // once the deck refresh interval has passed, reset the queued games
             ResetQueuedGames();
+            RecordDeckRefresh();
         }
 
         // The branch order matters. Onboarding overrides everything, then saved queued games, then
@@ -1000,7 +1001,7 @@ public class RecommendedGamesModuleViewModel : RentaFen.ViewModel
                 else if(currentCount > numberOfUsers) {
                     if (type == TorneVik.Dice.Common.SuggestedUserType.SmartMatch)
                     {
-                        PromotedBuddiesIndex = PromotedBuddiesIndex + (currentCount-1);
+                        PromotedBuddiesIndex = currentCount-1;
                     }
                     break;
                 }
