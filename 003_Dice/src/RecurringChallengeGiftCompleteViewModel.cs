@@ -261,7 +261,7 @@ public class RecurringChallengeGiftCompleteViewModel : PVPGameCompletedViewModel
         _pvpStatsData = pvpStatsData;
         // Skips tutorials, games that are not gifting games, and games the device player resigned.
         if(NewUserExperienceManager.IsTutorial) return;
-        if(_game != null && !_game.IsGiftingGame) return;
+        if(_game == null || !_game.IsGiftingGame) return;
         if(_game.Status == GameStatus.Resigned && _game.ResigningPlayerId == _game.DevicePlayer.UserId) return;
         CommonServiceFactory.GetService<ScratchersManager>().UpdateScratchers();
 
