@@ -24,6 +24,7 @@ public class RecurringChallengeGiftingGameChallengeRequestViewModel : ViewModel
     /// Decides which path Accept takes. It is reset after Accept or Dismiss.
     /// </summary>
     private bool _isOpenedFromPushNotification;
+    private bool _startGameWhenDownloaded;
 
 	public RecurringChallengeGiftingGameChallengeRequestViewModel()
 	{
@@ -60,6 +61,7 @@ public class RecurringChallengeGiftingGameChallengeRequestViewModel : ViewModel
     public void SetDataVM(GameInfoDto gameInfo, Action<string> startGame, bool isOpenedFromPushNotification = false)
     {
         _isOpenedFromPushNotification = isOpenedFromPushNotification;
+        _startGameWhenDownloaded = false;
         // The in-app path keeps the start callback and loads the gifter's picture and frame. The
         // push path ignores startGame and downloads the game instead.
         if (isOpenedFromPushNotification == false)
@@ -112,6 +114,11 @@ public class RecurringChallengeGiftingGameChallengeRequestViewModel : ViewModel
                         return;
                     }
                     _recurringGame = response;
+                    if (_startGameWhenDownloaded)
+                    {
+                        _startGameWhenDownloaded = false;
+                        StartGameFromPN();
+                    }
                 });
 
             RaisePropertyChanged("SubTitle", SubTitle);
@@ -142,6 +149,7 @@ public class RecurringChallengeGiftingGameChallengeRequestViewModel : ViewModel
         }
         else
         {
+            _startGameWhenDownloaded = _recurringGame == null;
             StartGameFromPN();
             _isOpenedFromPushNotification = false;
         }
@@ -150,7 +158,7 @@ public class RecurringChallengeGiftingGameChallengeRequestViewModel : ViewModel
     [CommandHandler]
     public void StartGameFromPN()
     {
-        // If Accept comes before the download finishes, the game is still null and nothing starts.
+        // If Accept comes before the download finishes, the game is still null here and it is started once the download completes.
         if (_recurringGame != null)
         {
             CommonServiceFactory.GetService<GameboardsLoader>().GetPVPGameboardViewModel(delegate(PVPGameBoardViewModel gameboardView)
