@@ -428,6 +428,9 @@ public class RematchBuddyListCellViewModel : ViewModel
     {
         get
         {
+            if (_rawInfo == null)
+                return null;
+
             if (_cellType == CellType.Buddy)
                 return _buddyInfo.Id;
 
