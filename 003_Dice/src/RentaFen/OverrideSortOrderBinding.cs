@@ -19,6 +19,7 @@ namespace RentaFen
 		private float _activateDelaySeconds;
 
 		[Tooltip("When the binding deactivates the overriding of sorting order, should a delay occur before the change?")]
+		[SerializeField]
 		private float _deactivateDelaySeconds;
 
 		protected ViewModel _targetViewModel;
@@ -114,7 +115,10 @@ namespace RentaFen
 		private IEnumerator ChangeOverrideSortOrderDeferred(bool newState, float seconds)
 		{
 			yield return new WaitForSeconds(seconds);
-			ChangeOverrideSortOrder(newState);
+			if (_previousValue == newState)
+			{
+				ChangeOverrideSortOrder(newState);
+			}
 		}
 
 		private void ChangeOverrideSortOrder(bool newActiveState)
