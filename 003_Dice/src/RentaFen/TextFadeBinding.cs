@@ -32,8 +32,8 @@ namespace RentaFen
 				return;
 			}
 
-            // Only strings fade; any other value becomes null here and leaves the text unchanged.
-            StartCoroutine(FadeTextSwap(val as string));
+            // Every value fades; the base binding applies it, including null, once faded out.
+            StartCoroutine(FadeTextSwap(val));
 		}
 
 		public void OnDisable()
@@ -46,10 +46,8 @@ namespace RentaFen
 			_fadeAnimationTime = Mathf.Max(_fadeAnimationTime, 0f);
 		}
 
-		private IEnumerator FadeTextSwap(string newText)
+		private IEnumerator FadeTextSwap(object newText)
 		{
-			if (newText == null) yield break;
-
 			var dt = 0f;
 			while((dt += Time.deltaTime) <= _fadeAnimationTime)
 			{
