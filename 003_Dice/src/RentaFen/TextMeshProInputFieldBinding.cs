@@ -35,7 +35,7 @@ namespace RentaFen
 			if(val != null) {
 				//Format
 				if (!string.IsNullOrEmpty(format))
-	                modifiedVal = string.Format("{0:" + format + "}", val.ToString());
+	                modifiedVal = string.Format("{0:" + format + "}", val);
 	            else
 	                modifiedVal = val.ToString();
 	        }
