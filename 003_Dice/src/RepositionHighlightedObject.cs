@@ -58,6 +58,7 @@ public class RepositionHighlightedObject : MonoBehaviour
 			}
 			previousParent = null;
 			previousLocalPosition = Vector3.zero;
+			previouslyMovedObject = null;
 		}
 	}
 }
