@@ -53,6 +53,7 @@ public class ScratchController : MonoBehaviour
         // With a mouse present, touches are never read.
         if (Input.mousePresent)
         {
+            _isScratching = false;
             if (image != null && Input.GetMouseButton(0))
             {
                 //Ask the image for the mouse position local to it.
