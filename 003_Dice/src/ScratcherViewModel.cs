@@ -383,7 +383,7 @@ public class ScratcherViewModel : ViewModel
 			
 			var winningAmount = (int)_commodityValue;
 
-			var winningIndex = Random.Range(0, 5);
+			var winningIndex = Random.Range(0, 6);
 			_cellValue[winningIndex] = winningAmount;
 			_cellCommodity[winningIndex] = _commodityDisplayName;
 			_cellWinner[winningIndex] = true;
@@ -392,7 +392,7 @@ public class ScratcherViewModel : ViewModel
 			// that is still empty. The three winning cells therefore differ.
 			while (_cellValue[winningIndex] != 0)
 			{
-				winningIndex = Random.Range(0, 5);
+				winningIndex = Random.Range(0, 6);
 			}
 
 			_cellValue[winningIndex] = winningAmount;
@@ -401,7 +401,7 @@ public class ScratcherViewModel : ViewModel
 
 			while (_cellValue[winningIndex] != 0)
 			{
-				winningIndex = Random.Range(0, 5);
+				winningIndex = Random.Range(0, 6);
 			}
 
 			_cellValue[winningIndex] = winningAmount;
