@@ -57,8 +57,12 @@ public class SeasonsTournamentLeaderboardCellViewModel : ViewModel
         _isTopFive = _leaderboardEntry != null && !(_leaderboardEntry.Rank > 5);
         _isRankOne = _leaderboardEntry != null && _leaderboardEntry.Rank == 1 ? true : false;
 
-        // Each image is fetched only while its field is still null. A later SetData on the same
-        // cell keeps images that are already set.
+        // Each image is fetched only while its field is still null. Every SetData clears the
+        // images first, so they are fetched again for the new entry.
+        _profileImage = null;
+        _vanityFrame = null;
+        _levelBadge = null;
+        _rankImage = null;
         LoadImages();
         RaisePropertyChanged();
     }
