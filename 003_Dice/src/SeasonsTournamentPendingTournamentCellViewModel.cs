@@ -27,6 +27,7 @@ public class SeasonsTournamentPendingTournamentCellViewModel : ViewModel
 		_tournament = data as ClientTournamentDto;
 		if (_tournament == null)
 		{
+			CalcNextStanding();
 			return;
 		}
 
@@ -47,6 +48,7 @@ public class SeasonsTournamentPendingTournamentCellViewModel : ViewModel
 			CommonServiceFactory.GetService<TextureManager>().GetSpriteAsync(_tournament.TournamentMetadata.IconUrl, texture =>
 			{
 				_tournamentIcon = texture;
+				RaisePropertyChanged(nameof(Image), Image);
 			});
 		}
 
@@ -149,9 +151,9 @@ public class SeasonsTournamentPendingTournamentCellViewModel : ViewModel
 	/// </summary>
 	void CalcNextStanding()
 	{
+		_nextStanding = null;
 		if (_tournament != null && _tournament.Standings != null)
 		{
-			_nextStanding = null;
 			foreach (TournamentRankStanding cutoff in _tournament.Standings)
 			{
 				if (_tournament.PlayerData.HighScore == null || _tournament.PlayerData.HighScore >= cutoff.RankScore)
