@@ -154,7 +154,7 @@ public class SketchPad : MonoBehaviour
 
 				float pt = 0;
 				while(pt < inputDistance.magnitude) {
-					CheckTargets((_strokeStartInputPos + strokeEndPos) * pt);
+					CheckTargets(_strokeStartInputPos + inputDistance.normalized * pt);
 					pt += 0.1f;
 				}
 
