@@ -59,9 +59,9 @@ public class SplashScreenShower : MonoBehaviour
         // Get device aspect ratio (which is width:height).
         float aspect = _splashScreenCamera.aspect;
         // Aspect is width over height. For example, 0.6 is 0.15 from 0.75 and about 0.04 from
-        // 0.5625, so the tablet list is returned.
-        float tipDeltaPhone = Mathf.Abs(3f / 4f - aspect); // 3:4 ratio.
-        float tipDeltaTablet = Mathf.Abs(9f / 16f - aspect); // 9:16 ratio.
+        // 0.5625, so the phone list is returned.
+        float tipDeltaPhone = Mathf.Abs(9f / 16f - aspect); // 9:16 ratio.
+        float tipDeltaTablet = Mathf.Abs(3f / 4f - aspect); // 3:4 ratio.
         return tipDeltaPhone > tipDeltaTablet ? _splashScreenLists.SplashScreensTablet : _splashScreenLists.SplashScreensPhone;
     }
 
