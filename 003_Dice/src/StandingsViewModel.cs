@@ -83,11 +83,11 @@ public class StandingsViewModel : ViewModel
 		
         if (_tournamentDto != null && _tournamentDto.TournamentMetadata != null && _tournamentDto.TournamentMetadata.IconUrl != null)
         {
-            CommonServiceFactory.GetService<TextureManager>().GetSprite(_tournamentDto.TournamentMetadata.IconUrl, texture =>
+            CommonServiceFactory.GetService<TextureManager>().GetSpriteAsync(_tournamentDto.TournamentMetadata.IconUrl, texture =>
             {
-                // No change is raised from this callback. TrophyImage is picked up on a later
-                // property refresh.
+                // The sprite may arrive after Initialize, so TrophyImage is raised here.
                 _trophyImage = texture;
+                RaisePropertyChanged(nameof(TrophyImage), TrophyImage);
             });
         }
 
@@ -282,7 +282,7 @@ public class StandingsViewModel : ViewModel
 				    if(TournamentAvailable)
 				    {
 				        int index = 0;
-                        if (QualifyForHonorableMentionPrize)
+                        if (!QualifyForGrandPrize && QualifyForHonorableMentionPrize)
                         {
                             index = 1;
                         }
@@ -298,7 +298,7 @@ public class StandingsViewModel : ViewModel
 				    else
 				    {
                         int index = 0;
-                        if (QualifyForHonorableMentionPrize)
+                        if (!QualifyForGrandPrize && QualifyForHonorableMentionPrize)
                         {
                             index = 1;
                         }
@@ -328,7 +328,7 @@ public class StandingsViewModel : ViewModel
     {
         get
         {
-            if (_tournamentDto != null && _tournamentDto.TournamentMetadata != null)
+            if (_tournamentDto != null && _tournamentDto.TournamentMetadata != null && !_tournamentDto.TournamentMetadata.EntryCost.IsNullOrEmpty())
             {
                 // Only the first entry cost is shown.
                 return GetCommodityString((int)_tournamentDto.TournamentMetadata.EntryCost[0].Quantity, _tournamentDto.TournamentMetadata.EntryCost[0].Key);
@@ -371,7 +371,7 @@ public class StandingsViewModel : ViewModel
             // Qualification uses the better of this game's score and the stored high score.
             // Example: best 2000 against a cutoff of 1800 qualifies.
             int score = _game.Player1.Score > _tournamentDto.PlayerData.HighScore.GetValueOrDefault() ? _game.Player1.Score : (int)_tournamentDto.PlayerData.HighScore.GetValueOrDefault();
-            return score >= _tournamentDto.Standings[0].RankScore;
+            return !_tournamentDto.Standings.IsNullOrEmpty() && score >= _tournamentDto.Standings[0].RankScore;
         }
     }
 
@@ -384,7 +384,7 @@ public class StandingsViewModel : ViewModel
                 return false;
             }
             int score = _game.Player1.Score > _tournamentDto.PlayerData.HighScore.GetValueOrDefault() ? _game.Player1.Score : (int)_tournamentDto.PlayerData.HighScore.GetValueOrDefault();
-            return score >= _tournamentDto.Standings[1].RankScore;
+            return _tournamentDto.Standings.NullSafeCount() > 1 && score >= _tournamentDto.Standings[1].RankScore;
         }
     }
 
