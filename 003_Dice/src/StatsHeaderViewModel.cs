@@ -466,10 +466,15 @@ public class StatsHeaderViewModel : ViewModel
 	{
 		yield return null; // Wait a frame for the view to be available.
 		ChangeStatsPage(_defaultToPage, true);
-		// Relies on the ChangeStatsPage call above having resolved both stats view models through
-		// RefreshStatsViewModel.
-		_playerStatsVM.Refresh();
-		_pvpStatsVM.Refresh();
+		// The stats view models are set only once RefreshStatsViewModel has resolved them.
+		if (_playerStatsVM != null)
+		{
+			_playerStatsVM.Refresh();
+		}
+		if (_pvpStatsVM != null)
+		{
+			_pvpStatsVM.Refresh();
+		}
 	}
 
     
