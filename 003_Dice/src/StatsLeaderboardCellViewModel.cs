@@ -51,13 +51,18 @@ public class StatsLeaderboardCellViewModel : ViewModel
         // the user's own.
         _deviceUser = CommonServiceFactory.GetService<StatsLeaderboardViewModel>().DeviceUser;
 
-        // This is the only place _isDeviceUser is set, and it is never cleared.
+        // This is the only place _isDeviceUser is set; a reused cell clears it first.
+        _isDeviceUser = false;
         if (_leaderboardEntry != null && _deviceUser != null && _leaderboardEntry.UserId == _deviceUser.UserId)
         {
             _isDeviceUser = true;
             RaisePropertyChanged("IsDeviceUser", IsDeviceUser);
         }
 
+        // Every SetData clears the images first, so they are fetched again for the new entry.
+        _profileImage = null;
+        _vanityFrame = null;
+        _levelBadge = null;
         LoadImages();
         RaisePropertyChanged();
     }
@@ -192,12 +197,17 @@ public class StatsLeaderboardCellViewModel : ViewModel
             // leaves this empty.
             if (_leaderboardEntry != null && _leaderboardEntry.Rank < 100)
             {
+                if (!_showRank)
+                {
+                    _showRank = true;
+                    RaisePropertyChanged("ShowRank", ShowRank);
+                }
                 return _leaderboardEntry.Rank.ToString("n0");
             }
             else
             {
                 // Reading this property for rank 100 or more, or with no entry, hides the rank
-                // column. Nothing in this class shows it again.
+                // column. Reading it again with a rank below 100 shows the column again.
                 _showRank = false;
                 RaisePropertyChanged("ShowRank", ShowRank);
                 return string.Empty;
