@@ -17,10 +17,11 @@ public class SuggestedUserViewModel : ViewModel
 	private SuggestedUser _suggestedUser;
 	private TextureManager _textureManager;
 	/// <summary>
-	/// The default picture is static and shared by all cards. It is overwritten with a per-user
-	/// default when a user has no picture.
+	/// The default picture is static and shared by all cards. The per-user default used when a
+	/// user has no picture is kept per card.
 	/// </summary>
 	private static Sprite _defaultProfilePicture;
+	private Sprite _userDefaultProfilePicture;
 	private bool _loadImagePending;
 	
 	[SerializeField]
@@ -90,8 +91,9 @@ public class SuggestedUserViewModel : ViewModel
 			}
 			else
 			{
-				_defaultProfilePicture = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_suggestedUser.Id);
-				ProfilePicture = _defaultProfilePicture;
+				Sprite userDefault = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_suggestedUser.Id);
+				ProfilePicture = userDefault;
+				_userDefaultProfilePicture = userDefault;
 			}
 		}
 
@@ -160,8 +162,9 @@ public class SuggestedUserViewModel : ViewModel
 		}
 		else
 		{
-			_defaultProfilePicture = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_suggestedUser.Id);
-			ProfilePicture = _defaultProfilePicture;
+			Sprite userDefault = CommonServiceFactory.GetService<StaticImages>().GetDefaultProfilePicture(_suggestedUser.Id);
+			ProfilePicture = userDefault;
+			_userDefaultProfilePicture = userDefault;
 		}
 
 		LoadVanityFrame();
@@ -210,8 +213,8 @@ public class SuggestedUserViewModel : ViewModel
 			RaisePropertyChanged("ProfilePicture", ProfilePicture);
 
 			// The old texture is released only after bindings have the new sprite. The shared
-			// default picture is never released.
-			if (oldSprite != null && oldSprite != _defaultProfilePicture)
+			// default pictures are never released.
+			if (oldSprite != null && oldSprite != _defaultProfilePicture && oldSprite != _userDefaultProfilePicture)
 			{
 				_textureManager.ReleaseTexture (oldSprite.texture);
 			}
