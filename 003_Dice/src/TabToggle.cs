@@ -36,7 +36,7 @@ public class TabToggle : MonoBehaviour
         {
             this.background.sprite = this.selectedTabBackground;
         }
-        else if (activeColorKeys.Length > 0)
+        else if (activeColorKeys.Length > 1)
         {
             var colorDatabase = ActiveColorDatabase.Instance.ColorDatabase;
             gradient.SetGradient(colorDatabase.GetEntry(activeColorKeys[0]).colorValue, colorDatabase.GetEntry(activeColorKeys[1]).colorValue);
@@ -55,7 +55,7 @@ public class TabToggle : MonoBehaviour
         {
             this.background.sprite = this.unSelectedTabBackground;
         }
-        else if (inactiveColorKeys.Length > 0)
+        else if (inactiveColorKeys.Length > 1)
         {
             var colorDatabase = ActiveColorDatabase.Instance.ColorDatabase;
             gradient.SetGradient(colorDatabase.GetEntry(inactiveColorKeys[0]).colorValue, colorDatabase.GetEntry(inactiveColorKeys[1]).colorValue);
