@@ -24,6 +24,7 @@ public class ThemeColorDatabaseAccessorVerticalGradient : TaskOnBuild
     protected UIVerticalGradientEffect _verticalGradient;
     protected ColorDatabaseEntry _topColorEntry;
     protected ColorDatabaseEntry _bottomColorEntry;
+    private bool _isBuilding;
 
     [Header( "Top" )]
     [SerializeField]
@@ -38,6 +39,7 @@ public class ThemeColorDatabaseAccessorVerticalGradient : TaskOnBuild
         // colour update.
         Awake();
         OnEnable();
+        _isBuilding = true;
         DestroyImmediate( this, true );
     }
 
@@ -50,6 +52,7 @@ public class ThemeColorDatabaseAccessorVerticalGradient : TaskOnBuild
     void OnDisable()
     {
         // Disabling removes both overrides; OnEnable applies them again.
+        if ( _isBuilding ) return;
         _verticalGradient.ColorTopOverride = null;
         _verticalGradient.ColorBottomOverride = null;
     }
