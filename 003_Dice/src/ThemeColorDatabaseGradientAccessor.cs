@@ -58,7 +58,7 @@ public class ThemeColorDatabaseGradientAccessor : TaskOnBuild
     [ContextMenu( "Force Update Graphic Color" )]
     public override void ForceUpdateColor()
     {
-        // ForceInit re-reads the originals first, so after one update they hold the themed
+        // ForceInit re-reads the originals first, unless the gradient already shows the themed
         // colours.
         ForceInit();
 
@@ -100,8 +100,11 @@ public class ThemeColorDatabaseGradientAccessor : TaskOnBuild
         {
             // Originals come from the bottom corners only. Reset also writes them to the top
             // corners, so different top colours are not restored.
-            _originalColor1Value = _gradient.ColorBottomLeft;
-            _originalColor2Value = _gradient.ColorBottomRight;
+            if ( _gradient.ColorBottomLeft != _color1Value || _gradient.ColorBottomRight != _color2Value )
+            {
+                _originalColor1Value = _gradient.ColorBottomLeft;
+                _originalColor2Value = _gradient.ColorBottomRight;
+            }
         }
     }
 
