@@ -19,6 +19,8 @@ public class ToasterManager : MonoBehaviour
 	
 	private Coroutine _dismissCoroutine;
 	
+	private Coroutine _expireCoroutine;
+	
 	private bool _showing;
 	
 	private Toast _currentToast;
@@ -103,10 +105,10 @@ public class ToasterManager : MonoBehaviour
 			var toast = Instantiate(_toastPrefab);
 			toast.transform.parent = ToastGameObject.transform;
 			_activeToast = toast.GetComponent<AchievementToastViewModel>();
-			StartCoroutine(TimedExpire());
+			_expireCoroutine = StartCoroutine(TimedExpire());
 		} else {
 			_activeToast.Transition();
-			StartCoroutine(TimedExpire());
+			_expireCoroutine = StartCoroutine(TimedExpire());
 		}
 			
 	}
@@ -120,10 +122,10 @@ public class ToasterManager : MonoBehaviour
 			toast.transform.SetParent(ToastGameObject.transform, false);
 			_activeToast = toast.GetComponent<AchievementToastViewModel>();
 			_activeToast.Transition(null, false);
-			StartCoroutine(TimedExpire());
+			_expireCoroutine = StartCoroutine(TimedExpire());
 		} else {
 			_activeToast.Transition();
-			StartCoroutine(TimedExpire());
+			_expireCoroutine = StartCoroutine(TimedExpire());
 		}
 	}
 
@@ -143,11 +145,15 @@ public class ToasterManager : MonoBehaviour
 	{
 		// Each toast stays up for _toastTime seconds (5) before it is dismissed automatically.
 		yield return new WaitForSeconds(_toastTime);
+		_expireCoroutine = null;
 		_dismissCoroutine = StartCoroutine(Dismiss());
 	}
 
 	public void DismissToast()
 	{
+		if (_expireCoroutine != null)
+			StopCoroutine(_expireCoroutine);
+		_expireCoroutine = null;
 		StartCoroutine(Dismiss());
 	}
 
