@@ -78,7 +78,7 @@ public class TournamentCellViewModel : RentaFen.ViewModel
         get
         {
             // Only the first standing's rewards, that is the top prize, are shown.
-            if (_tournament == null || _tournament.Standings == null || _tournament.Standings[0].Rewards.NullSafeCount() == 0)
+            if (_tournament == null || _tournament.Standings.NullSafeCount() == 0 || _tournament.Standings[0].Rewards.NullSafeCount() == 0)
             {
                 return null;
             }
@@ -159,7 +159,7 @@ public class TournamentCellViewModel : RentaFen.ViewModel
                 return LocalizationManager.GetString("FastPlayFreeText", "FREE", "Cost text on Fast play cell - FREE");
             }
             // With two or more costs only the first two are shown, joined by a space.
-            if (_tournament.TournamentMetadata.EntryCost.NullSafeCount() > 1)
+            if (_tournament != null && _tournament.TournamentMetadata != null && _tournament.TournamentMetadata.EntryCost.NullSafeCount() > 1)
             {
                 return EntryCostOne + " " + EntryCostTwo;
             }
