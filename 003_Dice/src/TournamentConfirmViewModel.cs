@@ -313,7 +313,7 @@ public class TournamentConfirmViewModel : ViewModel
 
 			if (_tournament != null && _tournament.GetMyEntryCost() != null)
 			{
-				return LocalizationManager.GetString("TournamentConfirmButton", "Enter ~~", "Button text on tournament confirm dialog").LeanFormat(_tournament.GetMyEntryCost().Quantity, CommodityStringHelper.GetSprite(_tournament.GetMyEntryCost().CategoryKey));
+				return LocalizationManager.GetString("TournamentConfirmButton", "Enter ~~", "Button text on tournament confirm dialog").LeanFormat(_tournament.GetMyEntryCost().Quantity, CommodityStringHelper.GetSprite(_tournament.GetMyEntryCost().Key));
 			}
 			return null;
 		} 
