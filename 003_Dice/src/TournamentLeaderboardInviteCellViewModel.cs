@@ -21,7 +21,14 @@ public class TournamentLeaderboardInviteCellViewModel : ViewModel {
   public override void SetData(object data) {
     // Data that is not a PlayerEntry becomes null here. The code below then falls back to the
     // loading name, default images and a level 1 badge.
-    _playerEntry = data as PlayerEntry;
+    PlayerEntry entry = data as PlayerEntry;
+    if (entry != _playerEntry)
+    {
+        _profileImage = null;
+        _vanityFrame = null;
+        _levelBadge = null;
+    }
+    _playerEntry = entry;
     LoadImages();
     // A null name refreshes every binding. Images that load later raise their own property changes
     // from their callbacks.
@@ -30,8 +37,8 @@ public class TournamentLeaderboardInviteCellViewModel : ViewModel {
 
   private void LoadImages()
   {
-      // Each image is fetched only while its field is still null, so a later SetData keeps any
-      // image already loaded for an earlier entry.
+      // Each image is fetched only while its field is still null. SetData clears the fields
+      // when the entry changes.
       if (_profileImage == null && _playerEntry != null)
       {
           if (_playerEntry.Player.UserPicture != null && !string.IsNullOrEmpty(_playerEntry.Player.UserPicture.Medium))
