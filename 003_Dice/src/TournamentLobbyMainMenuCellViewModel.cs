@@ -13,13 +13,25 @@ public class TournamentLobbyMainMenuCellViewModel : ViewModel
 	protected override void Start() 
 	{
 		_tournamentManager = CommonServiceFactory.GetService<TournamentManager>();
-		_tournamentManager.OnPropertyChanged += delegate(string propertyName) {
-			if (propertyName == "Seasons")
-			{
-				RaisePropertyChanged("SeasonsTournamentName", SeasonsTournamentName);
-				RaisePropertyChanged("SeasonsTournamentSubtitle", SeasonsTournamentSubtitle);
-			}
-		};
+		_tournamentManager.OnPropertyChanged += HandleTournamentManagerPropertyChanged;
+	}
+
+	private void HandleTournamentManagerPropertyChanged(string propertyName)
+	{
+		if (propertyName == "Seasons")
+		{
+			RaisePropertyChanged("SeasonsTournamentName", SeasonsTournamentName);
+			RaisePropertyChanged("SeasonsTournamentSubtitle", SeasonsTournamentSubtitle);
+		}
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		if (_tournamentManager != null)
+		{
+			_tournamentManager.OnPropertyChanged -= HandleTournamentManagerPropertyChanged;
+		}
 	}
 
 	public string SeasonsTournamentName
