@@ -86,7 +86,7 @@ public class TournamentLobbyViewModel : ViewModel
             if (propertyName == "FastPlayTiers" || propertyName == "RecentEntries")
             {
                 RaisePropertyChanged("FastPlay", FastPlay);
-                RaisePropertyChanged("CompletedTournaments", CompletedTournaments);
+                RaisePropertyChanged("CompletedFastPlays", CompletedFastPlays);
                 RaisePropertyChanged("EnteredFastPlays", EnteredFastPlays);
             }
         };
