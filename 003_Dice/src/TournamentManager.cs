@@ -86,7 +86,8 @@ public class TournamentManager : PropertyNotifyingMonoBehaviour
                         if (tournamentType == ((int)TournamentType.FreeDaily).ToString())
                         {
                             var tournamentDto = GetFreeDaily();
-                            EnterTournament(tournamentDto.TournamentMetadata.Id, StartContext.DailyTournamentDeepLink);
+                            if (tournamentDto != null)
+                                EnterTournament(tournamentDto.TournamentMetadata.Id, StartContext.DailyTournamentDeepLink);
                         }
                     }
                 }
@@ -142,7 +143,6 @@ public class TournamentManager : PropertyNotifyingMonoBehaviour
     /// </summary>
     public void UpdateTournaments(bool force)
     {
-        _tournamentsReady = false;
         if (ActiveTournaments != null && !force)
         {
             var diff = NetworkService.ApproximateServerTime - _lastUpdated;
@@ -154,6 +154,7 @@ public class TournamentManager : PropertyNotifyingMonoBehaviour
 
         // The timestamp is taken when the request is sent, so the 30-minute window counts from the
         // send, not from the response.
+        _tournamentsReady = false;
         _lastUpdated = NetworkService.ApproximateServerTime;
         _isUpdating = true;
 
