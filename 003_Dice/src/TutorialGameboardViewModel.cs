@@ -931,7 +931,7 @@ public class TutorialGameboardViewModel : DMSGameBoardViewModel
 			}
 		}
 		else {
-			for(var i=0; i<_animtedCells.Length;i++) {
+			for(var i=0; _animtedCells != null && i<_animtedCells.Length;i++) {
 				RaiseTrigger(_animtedCells[i].ToString() + "Normal", null);
 			}
 			_animtedCells = new RollCategory[0];
@@ -1192,12 +1192,14 @@ public class TutorialGameboardViewModel : DMSGameBoardViewModel
 	/// Advances the delayed action by triggering it immediately.
 	/// </summary>
 	public void AdvanceDelayedAction() {
-		// Runs the callback now and then stops the coroutine so it does not fire a second time.
-		// Because the callback runs before the clear, any delayed action it starts is stopped as
-		// well.
+		// Stops the coroutine and then runs the callback now so it does not fire a second time.
+		// Because the clear happens before the callback, any delayed action it starts keeps
+		// running.
 		if(_delayedCallback != null) {
-			_delayedCallback();
+			var callback = _delayedCallback;
 			ClearDelayedAction();
+			_delayedCallback = null;
+			callback();
 		}
 	}
 
@@ -1221,10 +1223,13 @@ public class TutorialGameboardViewModel : DMSGameBoardViewModel
 	public override void SubmitTurn () {
 		// Scores before submitting. The submit also progresses the tutorial, so the next step
 		// begins before the OpponentTurn trigger.
+		bool hasScore = _scoreType.HasValue;
 		ScoreTurn();
 		SubmitTurnWithFlag(true, null);
 		
-		StartCoroutine(PostSubmitTurnEffects(true));
+		if (hasScore) {
+			StartCoroutine(PostSubmitTurnEffects(true));
+		}
 		RaiseTrigger("OpponentTurn", null);
 	}
 
