@@ -19,11 +19,12 @@ public class VanityItemIcon : ViewModel
 				ContentItem item = CommonServiceFactory.GetService<DownloadableContentManager>().GetContentManifestItem(_data);
 		  if (item != null)
 		  {
+		    string requestedKey = _data;
 		    CommonServiceFactory.GetService<TextureManager>().GetSpriteAsync(item.ThumbnailLargeUrl, (texture) =>
 		    {
 		      // When the load fails or returns no sprite, the spinner remains and no change is
 		      // raised.
-		      if (texture)
+		      if (texture && requestedKey == _data)
 		      {
 		        _texture = texture;
 		        RaisePropertyChanged("Texture", Texture);
