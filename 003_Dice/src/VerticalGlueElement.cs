@@ -30,6 +30,8 @@ public class VerticalGlueElement : MonoBehaviour {
     private float _lastDelta;
 
 		private bool _goalCompleted;
+
+    private OrientationListener _orientation;
     
     private IEnumerator Start() {
         if (_grabGluedElement != null) {
@@ -78,10 +80,19 @@ public class VerticalGlueElement : MonoBehaviour {
 			
 			//Update sticky position when orientation is changed
 			OrientationListener orientation = CommonServiceFactory.GetService<OrientationListener>();
-			orientation.OnOrientationChanged += (DeviceOrientation newOrientation) => 
-			{
-				CenterGrabbedGameobject();
-			};
+			_orientation = orientation;
+			orientation.OnOrientationChanged += _onOrientationChanged;
+    }
+
+    private void _onOrientationChanged(DeviceOrientation newOrientation) {
+        CenterGrabbedGameobject();
+    }
+
+    private void OnDestroy() {
+        if (_orientation != null) {
+            _orientation.OnOrientationChanged -= _onOrientationChanged;
+            _orientation = null;
+        }
     }
     
     private IEnumerator _forceGlueDelayed() {
