@@ -41,7 +41,20 @@ public class WeeklyChallengeGoalsEntryCellViewModel : ViewModel
     {
         // Score and challenge updates recompute the completion state. Time-left updates refresh
         // the clock text and the warning colour.
-        _weeklyChallengeManager.OnPropertyChanged += propertyName =>
+        _weeklyChallengeManager.OnPropertyChanged += OnWCManagerPropertyChanged;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        if (_weeklyChallengeManager != null)
+        {
+            _weeklyChallengeManager.OnPropertyChanged -= OnWCManagerPropertyChanged;
+        }
+    }
+
+    private void OnWCManagerPropertyChanged(string propertyName)
+    {
         {
             if (propertyName == "WeeklyChallengeUpdate" || propertyName == "WeeklyChallengeScoreUpdate")
             {
@@ -52,7 +65,7 @@ public class WeeklyChallengeGoalsEntryCellViewModel : ViewModel
                 RaisePropertyChanged("WeeklyChallengeTimeLeft", WeeklyChallengeTimeLeft);
                 UpdateWarningDate();
             }
-        };
+        }
     }
 
     private void SetChallengeScore()
