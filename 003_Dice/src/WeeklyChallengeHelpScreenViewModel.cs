@@ -42,14 +42,23 @@ public class WeeklyChallengeHelpScreenViewModel : ViewModel
 
 	private void InitWCManagerPropertyChangedHandler()
 	{
-		_weeklyChallengeManager.OnPropertyChanged += (propertyName) =>
+		_weeklyChallengeManager.OnPropertyChanged += OnWCManagerPropertyChanged;
+	}
+
+	private void OnWCManagerPropertyChanged(string propertyName)
+	{
+		// The thumbnail reloads when the challenge becomes ready or changes.
+		if (propertyName == "WeeklyChallengeReady" || propertyName == "WeeklyChallengeUpdate")
 		{
-			// The thumbnail reloads when the challenge becomes ready or changes.
-			if (propertyName == "WeeklyChallengeReady" || propertyName == "WeeklyChallengeUpdate")
-			{
-				SetChallengeRewardDice();
-			}
-		};
+			SetChallengeRewardDice();
+		}
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		if (_weeklyChallengeManager != null)
+			_weeklyChallengeManager.OnPropertyChanged -= OnWCManagerPropertyChanged;
 	}
 
 	private void SetChallengeRewardDice()
