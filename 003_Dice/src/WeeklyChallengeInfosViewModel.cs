@@ -126,11 +126,12 @@ public class WeeklyChallengeInfosViewModel : ViewModel
     }
     
     /// <summary>
-    /// Has no null guard on Challenge or FeaturedItem; Start's Challenge check is the only one in
-    /// front of it.
+    /// Has no null guard on Challenge; Start's Challenge check is the only one in front of it.
+    /// Without a featured item the name stays as it is.
     /// </summary>
     void SetDiceName()
     {
+        if (Challenge.FeaturedItem == null) return;
         _diceName = ((CommodityDto)CommonServiceFactory.GetService<CommodityService<DiceCommodityDto>>().CommodityManifest.GetCommodity(Challenge.FeaturedItem.CommodityKey)).Name;
         RaisePropertyChanged("Dicename", DiceName);
     }
@@ -141,6 +142,7 @@ public class WeeklyChallengeInfosViewModel : ViewModel
     /// </summary>
     void SetRarity()
     {
+        if (Challenge.FeaturedItem == null) return;
         int? rarity = CommonServiceFactory.GetService<CommodityService<DiceCommodityDto>>().CommodityManifest.GetCommodity(Challenge.FeaturedItem.CommodityKey).StoreRarity;
         if (rarity != null)
         {
@@ -178,16 +180,7 @@ public class WeeklyChallengeInfosViewModel : ViewModel
 
         if (Challenge != null)
         {
-            _weeklyChallengeManager.OnPropertyChanged += delegate(string propertyName) {
-                if(propertyName == "WeeklyChallengeTimeLeftUpdate")
-                {
-                    RaisePropertyChanged("WeeklyChallengeTimeLeft", WeeklyChallengeTimeLeft);
-                }
-                else if (propertyName == "WeeklyChallengeUpdate")
-                {
-                    SetChallengeScore();
-                }
-            };
+            _weeklyChallengeManager.OnPropertyChanged += OnWeeklyChallengeManagerPropertyChanged;
             
             // Keep this order: SetUnlockText depends on the values set by the calls before it.
             SetChallengeScore();
@@ -220,6 +213,27 @@ public class WeeklyChallengeInfosViewModel : ViewModel
     public void OnDisable()
     {
         WeeklyChallengeLobbyCellViewModel.MilestonePressed = false;
+    }
+
+    private void OnWeeklyChallengeManagerPropertyChanged(string propertyName)
+    {
+        if(propertyName == "WeeklyChallengeTimeLeftUpdate")
+        {
+            RaisePropertyChanged("WeeklyChallengeTimeLeft", WeeklyChallengeTimeLeft);
+        }
+        else if (propertyName == "WeeklyChallengeUpdate")
+        {
+            SetChallengeScore();
+        }
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        if (_weeklyChallengeManager != null)
+        {
+            _weeklyChallengeManager.OnPropertyChanged -= OnWeeklyChallengeManagerPropertyChanged;
+        }
     }
 
     #endregion Events
