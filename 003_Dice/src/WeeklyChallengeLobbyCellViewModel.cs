@@ -64,6 +64,7 @@ public class WeeklyChallengeLobbyCellViewModel : ScrollableLobbyCellViewModel
                 RaisePropertyChanged("IsMegaBox", IsMegaBox);
                 RaisePropertyChanged("IsPrizeBox", IsPrizeBox);
                 RaisePropertyChanged("IsOpenedBox", IsOpenedBox);
+                RaisePropertyChanged("IsOpenedMegaBox", IsOpenedMegaBox);
                 break;
             case WeeklyChallengeLobbyCellModel.CellType.Me:
                 RaisePropertyChanged("Score", Score);
@@ -108,6 +109,7 @@ public class WeeklyChallengeLobbyCellViewModel : ScrollableLobbyCellViewModel
 		}
 
 		_buddyPicture = staticImages.DefaultProfilePictureSprite;
+		RaisePropertyChanged("BuddyPicture", _buddyPicture);
 
 		// Unity cannot start a coroutine on an inactive object. An inactive cell or an empty URL
 		// keeps the default picture.
