@@ -46,7 +46,10 @@ public class WeeklyChallengeLobbyScroller : LobbyScroller<WeeklyChallengeLobbyVi
         if (_stickyClouds != null)
         {
             var stickyCloudsGlueElement = FindStickyCloudGlueElement(_lobbyCells);
-            stickyCloudsGlueElement.CenterGrabbedGameobject();
+            if (stickyCloudsGlueElement != null)
+            {
+                stickyCloudsGlueElement.CenterGrabbedGameobject();
+            }
         }
     }
 }
