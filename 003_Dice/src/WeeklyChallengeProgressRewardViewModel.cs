@@ -80,6 +80,7 @@ public class WeeklyChallengeProgressRewardViewModel : ViewModel
         {
             _wcStaticImages = weeklyChallengeStaticImages;
             _playerRank = _wcStaticImages.GetWeeklyChallengeRank(rankedBuddies.IndexOf(_weeklyChallengeManager.RealTimeScore));
+            RaisePropertyChanged("PlayerRankSprite", PlayerRankSprite);
         });
     }
 
