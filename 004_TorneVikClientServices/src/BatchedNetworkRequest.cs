@@ -117,9 +117,9 @@ namespace TorneVik.Client.Services
 							Logger.Warn("BatchedNetworkRequest failed to deserialize [" + Encoding.UTF8.GetString(data, 0, length) + "]");
 						}
 					}
-					// Always overwrites error, even after a vanilla error response supplied one;
-					// all requests then fail with a serialization error.
-					error = new Error(Errors.General.SerializationError.ErrorCode, e.Message, System.Net.HttpStatusCode.BadRequest, e.StackTrace);
+					// Unless a vanilla error response supplied an error, all requests fail with a
+					// serialization error.
+					if (vanillaResponse?.Error == null) error = new Error(Errors.General.SerializationError.ErrorCode, e.Message, System.Net.HttpStatusCode.BadRequest, e.StackTrace);
 				}
 			},
 			() =>
