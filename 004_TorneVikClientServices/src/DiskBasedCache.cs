@@ -148,14 +148,13 @@ namespace TorneVik.Client.Services
                                  if (null == obj)
                                  {
                                      // BeginInvoke runs creator on a thread-pool thread. The value
-                                     // comes from the AsyncState passed as null here, not from
-                                     // creator's return value, and Set and callback then run on
-                                     // that thread.
+                                     // comes from the AsyncState of the IAsyncResult that creator
+                                     // returns, and Set and callback then run on that thread.
                                      creator.BeginInvoke(
                                          delegate(IAsyncResult asyncResult)
                                          {
-                                             obj = (T)(asyncResult.AsyncState);
-                                             creator.EndInvoke(asyncResult);
+                                             var created = creator.EndInvoke(asyncResult);
+                                             obj = (T)(created.AsyncState);
                                              Set(key, obj);
                                              callback(obj);
                                          }, null
