@@ -98,7 +98,6 @@ namespace TorneVik.Client.Services
                                 {
                                     _featureRollout.Add(feature);
                                 }
-                                DiskBasedCache.Set(CacheKeys.FeatureManifestResponseKey, _featureRollout);
                                 DomainEvents.Raise(new FeaturesUpdatedEvent());
                             }
                         }
