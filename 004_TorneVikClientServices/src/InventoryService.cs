@@ -127,8 +127,8 @@ namespace TorneVik.Client.Services
                     action = error => onComplete?.Invoke(responseError ?? error);
                 }
 
-                // Only the final request in the batch is flagged as part of a batch.
-                lastRequest = AdjustInventory(commodityKey, quantity, LedgerEntryType.Unknown, ReferenceType.Game, action, lastRequest, priority, priority == NetworkRequestPriority.Low);
+                // All but the final request in the batch are flagged as part of a batch.
+                lastRequest = AdjustInventory(commodityKey, quantity, LedgerEntryType.Unknown, ReferenceType.Game, action, lastRequest, priority, priority != NetworkRequestPriority.Low);
             }
 
             return lastRequest;
@@ -198,7 +198,7 @@ namespace TorneVik.Client.Services
                     }
                 }
 
-                onComplete?.Invoke(response.Error);
+                onComplete?.Invoke(response == null ? Errors.General.SerializationError : response.Error);
             }, priority);
 
             // The request is returned unqueued; the caller queues it.
@@ -254,13 +254,13 @@ namespace TorneVik.Client.Services
 
             var netRequest = CommonServiceFactory.GetService<NetworkRequestFactory>().AllPossibleInventory(response =>
             {
-                // Throws if the response is null.
-                if ((response.Data != null) && (LastRequestTime < requestTime))
+                // A null response is reported as a serialization error.
+                if ((response != null) && (response.Data != null) && (LastRequestTime < requestTime))
                 {
                     Inventory = response.Data.Inventory;
                     LastRequestTime = requestTime;
                 }
-                onComplete?.Invoke(response.Error);
+                onComplete?.Invoke(response == null ? Errors.General.SerializationError : response.Error);
             }, priority);
 
             NetworkService.QueueNetworkRequest(netRequest);
