@@ -62,14 +62,17 @@ namespace TorneVik.Client.Services
             if (null == creator)
                 throw new ArgumentNullException("creator");
 
-            var obj = Get<T>(key);
-            // For value types a default value is never null, so creator is not called for them and
-            // nothing is stored.
-            if (null == obj)
+            var cached = Get(key);
+            // The untyped lookup is checked for null, so creator is called for value types too and
+            // the result is stored.
+            T obj;
+            if (null == cached)
             {
                 obj = creator();
                 Set(key, obj, validFor);
             }
+            else
+                obj = (T) cached;
             return obj;
         }
 
