@@ -31,10 +31,21 @@ namespace TorneVik.Client.Services
             _events = new Queue<Action>();
             _hasEvents = false;
 
+            if (coroutineRunner == null)
+            {
+                var runnerObject = new GameObject("PusherService");
+                UnityEngine.Object.DontDestroyOnLoad(runnerObject);
+                coroutineRunner = runnerObject.AddComponent<CoroutineRunner>();
+            }
+
             // Both loops run for the lifetime of the runner object.
             coroutineRunner.StartCoroutine(EnsureConnection());
             coroutineRunner.StartCoroutine(PumpEvents());
             Pusher.ConnectionStateChanged += Pusher_ConnectionStateChanged;
+        }
+
+        private sealed class CoroutineRunner : MonoBehaviour
+        {
         }
 
         internal Pusher Pusher { get; }
