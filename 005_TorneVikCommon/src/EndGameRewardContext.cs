@@ -60,8 +60,8 @@ namespace TorneVik.Common
             {
                 // Integer division drops partial thresholds: 149 points at threshold 50, amount
                 // 10, multiplier 1 gives 20, plus WinningBonus on a win. A Threshold of zero
-                // throws here, including after SetScratchersInfo.
-                this.EndGameReward = ((points / this.Threshold) * this.RewardAmount) * this.Multiplier + (playerWon ? this.WinningBonus : 0);
+                // counts no thresholds, including after SetScratchersInfo.
+                this.EndGameReward = (((this.Threshold == 0 ? 0 : points / this.Threshold)) * this.RewardAmount) * this.Multiplier + (playerWon ? this.WinningBonus : 0);
                 this.Scratchers = scratchers;
                 this.PvPAdditionalRewards = this.CalculateThresholdRewards(thresholdRewards, points);
             }
