@@ -155,9 +155,10 @@ namespace TorneVik.Common
                 if (instance is string)
                 {
                     // Enum.Parse accepts member names and numeric strings; a non-string value
-                    // falls through to the later steps.
+                    // is converted from its numeric value.
                     return Enum.Parse(targetType, (string)instance);
                 }
+                return Enum.ToObject(targetType, instance);
             }
             // Exception for nullable types
             if (IsOpenGeneric(targetType, typeof(Nullable<>)))
@@ -185,11 +186,11 @@ namespace TorneVik.Common
                 return TimeSpan.Parse(instance as string);
             }
             // If this is an IEnumerable of any kind, we need to convert each item out of the IEnumerable
-            if (HasInterface(targetType, typeof(IEnumerable<>)) && HasInterface(instance.GetType(), typeof(IEnumerable<>)))
+            if (IsOpenGeneric(targetType, typeof(IEnumerable<>)) && HasInterface(instance.GetType(), typeof(IEnumerable<>)))
             {
-                // The result is always a List<T> of the target item type, so a target such as an
-                // array or another collection class is not matched by type.
-                Type typeOfItem = GetGenericInterfaceArguments(targetType, typeof(IEnumerable<>))[0];
+                // The result is a List<T> of the target item type, or an array when the target is
+                // an array, so another collection class is not matched by type.
+                Type typeOfItem = destInfo.IsGenericType && targetType.GetGenericTypeDefinition() == typeof(IEnumerable<>) ? destInfo.GetGenericArguments()[0] : GetGenericInterfaceArguments(targetType, typeof(IEnumerable<>))[0];
                 IList newEnumerable = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(typeOfItem));
                 
                 // Each item is converted recursively, so nested collections and nullable items are
@@ -197,6 +198,12 @@ namespace TorneVik.Common
                 foreach (object item in (IEnumerable)instance)
                     newEnumerable.Add(TypeUtility.ChangeType(item, typeOfItem));
 
+                if (destInfo.IsArray)
+                {
+                    Array array = Array.CreateInstance(typeOfItem, newEnumerable.Count);
+                    newEnumerable.CopyTo(array, 0);
+                    return array;
+                }
                 return newEnumerable;
             }
             // IFormatProvider needed for exceptions
