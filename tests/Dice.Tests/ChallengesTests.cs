@@ -110,6 +110,18 @@ namespace Dice.Tests
             Play(player, Tower, "pveautoplaylose", PrePost, "DisplayState = 1");
             player.Tap(PrePost, "PostContinue");
             Shows(player, Tower, "MastersDefeatedString = 0/2");
+
+            // The next master paid for and beaten ends the first tier: both of its masters show complete.
+            player.Send("deeplink dice://game/diceMaster/open?towerid=101");
+            Shows(player, Tower, "MastersDefeatedString = 1/5");
+            Credit(player, "DiamondDice", 2);
+            Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = -1");
+            player.Tap(PrePost, "PayAhead");
+            Shows(player, PrePost, "DisplayState = 0");
+            player.Tap(PrePost, "PreContinue");
+            Play(player, Board, "pveautoplaywin", PrePost, "DisplayState = 2");
+            Taps(player, PrePost, "PostContinue", Tower, "MastersDefeatedString = 2/5");
+            player.Until(() => Regex.Matches(player.Look(), "MasterComplete = True").Count == 2, "the first tier's two masters complete");
         }
 
         // 50: on the Blitz Tower, a fresh start during a game and after a loss, each refused without its Bonus Roll and
