@@ -236,9 +236,14 @@ namespace Dice.Tests
             var standings = Seen(_bob, "FastPlayStandingsViewModel", "of 2");
             var score = Score(standings);
             var winner = standings.Contains("Rank = 1 of 2") ? _bob : _alice;
+            var mark = _harness.ServerLog.Length;
             var board = Open(_bob, "tap FastPlayStandingsViewModel EnterLeaderboards", "FastPlayLeaderboardViewModel", "ScoreText = " + score);
             Assert.Contains("UserNameText = Player1", board);
             Assert.Contains("UserNameText = Player2", board);
+            // Bob is among the top entries, so the page around him, which comes after them, leaves its button off.
+            _bob.Until(() => Regex.Matches(_harness.ServerLog.Substring(mark), "GET /sit-and-go/rooms/room1/leaderboard -> ok").Count >= 2, "the page around Bob");
+            System.Threading.Thread.Sleep(1000);
+            Assert.Contains("ViewNearbyActive = False", See(_bob, "FastPlayLeaderboardViewModel"));
             Home(_bob);
             Open(_bob, "deeplink dice://game/tournament/lobby/open", "TournamentLobbyViewModel", "CompletedFastPlays = [1]");
             Home(_alice);
