@@ -167,7 +167,8 @@ namespace Dice.Tests
         }
 
         // Bob bets the Silver tier's 20 bonus rolls on a game with Alice, who holds as many: his stake is taken, and he
-        // loses the game, which pays him nothing. A tier above what he holds is refused.
+        // loses the game, which pays him nothing; the wagering button shows the game completed. A tier above what he
+        // holds is refused.
         [Fact]
         public void WageringTakesTheStakeOfTheTierChosen()
         {
@@ -185,6 +186,7 @@ namespace Dice.Tests
             Autoplay(_bob, "AutoplayPvp 10 20 100 120");
             Holds(_bob, "BonusRoll", n => n == rolls - 20, "the stake taken");
             _bob.Tap(Board, "NavigateBack");
+            See(_bob, "PVPWageringMenuButtonViewModel", "PVPWageringChallengeCompleted = True");
 
             _bob.Tap("PVPWageringMenuButtonViewModel", "OnPVPWageringButtonClick");
             _bob.Tap("TierCardViewModel:Gold", "OnSelectOpponentButtonClick");
