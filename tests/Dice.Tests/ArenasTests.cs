@@ -150,7 +150,8 @@ namespace Dice.Tests
             _bob.Send("credit BonusRoll 3");
             _bob.Until("BonusRoll: 3", "inventory");
             _bob.Tap("TournamentViewModel", "EnterTournament");
-            Seen(_bob, "TournamentConfirmViewModel", "Tournament buy-in: 3");
+            // The button shows the fee's own sprite, as the buy-in line does.
+            Assert.Contains("EntryPriceText = Enter 3<sprite name=\"BonusRolls\">", Seen(_bob, "TournamentConfirmViewModel", "Tournament buy-in: 3"));
             Once(_bob, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
             _bob.Until("BonusRoll: 0", "inventory");
             Play(_bob);
