@@ -155,7 +155,10 @@ namespace Dice.Tests
             Once(_bob, "tap TournamentConfirmViewModel OnOK", "Tapped OnOK");
             _bob.Until("BonusRoll: 0", "inventory");
             Play(_bob);
-            Assert.True(Score(Seen(_bob, "StandingsViewModel", "EventName = High Roller")) > 0);
+            var standings = Seen(_bob, "StandingsViewModel", "EventName = High Roller");
+            Assert.True(Score(standings) > 0);
+            // Alone on the board, Bob holds the grand prize: both of its rewards are listed.
+            Assert.Contains("HighScorePrizeText = You could win 20<sprite name=\"BonusRolls\"> + 50", standings);
             Once(_bob, "tap StandingsViewModel WatchVideo", "Tapped WatchVideo");
             Seen(_bob, "StandingsViewModel", "EventName = High Roller");
             // The lobby's cell enters Star Sprint, which ends while the server runs (its prize: job 45's test).
