@@ -42,9 +42,13 @@ public class BasePvEGameBoardViewModel : BaseGameBoardViewModel
         }
 
         // Scoring has to come first, because SubmitTurnWithFlag writes _score into the board.
+        bool hasScore = _scoreType.HasValue;
         ScoreTurn(); //implemented in sections
         SubmitTurnWithFlag(false, null);
-        StartCoroutine(PostSubmitTurnEffects(false));
+        if (hasScore)
+        {
+            StartCoroutine(PostSubmitTurnEffects(false));
+        }
 
         UpdateRollPopupVisibility();
     }
