@@ -53,6 +53,7 @@ public class TournamentLeaderboardCellViewModel : ViewModel
 		_tournamentVM = CommonServiceFactory.GetService<TournamentLeaderboardViewModel>();
 		_deviceUser = _tournamentVM.DeviceUser;
 		_hasPlayed = _tournamentVM.HasPlayed;
+		_isDeviceUser = false;
 		if (_leaderboardEntry != null && _deviceUser != null)
 		{
 			// The device user's row in the global list is handed to the parent and returns early.
@@ -71,13 +72,17 @@ public class TournamentLeaderboardCellViewModel : ViewModel
 				SendMessageUpwards("SetFirstUserCell", this);
 			}
 		}
+		// Every SetData clears the images first, so they are fetched again for the new entry.
+		_profileImage = null;
+		_vanityFrame = null;
+		_levelBadge = null;
 		LoadImages();
 		RaisePropertyChanged(null, null);
 	}
 
 	private void LoadImages()
 	{
-		// Each sprite loads only while its field is null. SetData never resets these fields.
+		// Each sprite loads only while its field is null. SetData clears these fields first.
 		if (_profileImage == null && _leaderboardEntry != null)
 		{
 			if (_leaderboardEntry.Player.UserPicture != null && string.IsNullOrEmpty(_leaderboardEntry.Player.UserPicture.Medium) == false)
