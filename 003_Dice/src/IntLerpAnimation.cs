@@ -24,9 +24,9 @@ public class IntLerpAnimation : PropertyBinding
 	protected override void ReceiveValue(object data) {
 		base.ReceiveValue(data);
 		
-		// The value must be a boxed int. Unboxing any other primitive type, such as float or long,
-		// throws.
-		if (data != null && data.GetType().IsPrimitive)
+		// The value must be a boxed int. Any other type, such as float or long,
+		// clears the target.
+		if (data is int)
 		{
 			_targetNumber = (int)data;
 		}
