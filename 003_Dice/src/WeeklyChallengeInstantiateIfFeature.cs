@@ -5,13 +5,14 @@ using TorneVik.Client.Services;
 public class WeeklyChallengeInstantiateIfFeature : InstantiateIfFeature
 {
     private WeeklyChallengeManager _wcManager;
+    private bool _hasInstantiated;
 
     [SerializeField]
     private GameObject _wcPositionDriver;
 
     protected override void Instantiate()
     {
-        if (Singleton<FeatureService>.Instance.HasFeature(featureName))
+        if (!_hasInstantiated && Singleton<FeatureService>.Instance.HasFeature(featureName))
         {
             // The position driver stays hidden until the prefabs are created or no challenge is
             // reported.
@@ -34,8 +35,9 @@ public class WeeklyChallengeInstantiateIfFeature : InstantiateIfFeature
     {
         // This is skipped once all prefabs exist, so repeated ready notifications do not create
         // duplicates.
-        if (propertyName == "WeeklyChallengeReady" && !HasInstantiatedAll)
+        if (propertyName == "WeeklyChallengeReady" && !HasInstantiatedAll && !_hasInstantiated)
         {
+            _hasInstantiated = true;
             foreach (var prefabResource in FeaturePrefabs)
             {
                  var go = Instantiate(Resources.Load<GameObject>(prefabResource.prefabPath));
