@@ -82,9 +82,11 @@ public class ThemeColorDatabaseAccessor : TaskOnBuild
         }
         else
         {
-            // Captured on every ForceInit. ForceUpdateColor calls ForceInit first, so this holds
-            // the colour from just before the latest update.
-            _originalColorValue = _graphic.color;
+            // Captured on every ForceInit, unless the graphic already shows the themed colour.
+            if ( _colorValue == Color.clear || _graphic.color != new Color( _colorValue.r, _colorValue.g, _colorValue.b, _graphic.color.a ) )
+            {
+                _originalColorValue = _graphic.color;
+            }
         }
     }
     

@@ -78,7 +78,10 @@ public class ThemeColorDatabaseAccessorTMP : ThemeColorDatabaseAccessor
         }
         else
         {
-            _originalColorValue = _text.color;
+            if ( _colorValue == Color.clear || _text.color != new Color( _colorValue.r, _colorValue.g, _colorValue.b, _text.color.a ) )
+            {
+                _originalColorValue = _text.color;
+            }
         }
     }
 

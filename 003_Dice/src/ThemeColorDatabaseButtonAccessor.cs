@@ -55,8 +55,11 @@ public class ThemeColorDatabaseButtonAccessor : TaskOnBuild
         }
         else
         {
-            // Re-read on every init, so this is the colour from just before the latest update.
-            _originalIdleColorValue = _graphic.color;
+            // Re-read on every init, unless the graphic already shows the themed colour.
+            if ( _idleColorValue == Color.clear || _graphic.color != new Color( _idleColorValue.r, _idleColorValue.g, _idleColorValue.b, _graphic.color.a ) )
+            {
+                _originalIdleColorValue = _graphic.color;
+            }
         }
 
         _colorer = GetComponent<PressedGraphicColorer>();
@@ -66,7 +69,10 @@ public class ThemeColorDatabaseButtonAccessor : TaskOnBuild
         }
         else
         {
-            _originalPressedColorValue = _colorer.PressedColor;
+            if ( _pressedColorValue == Color.clear || _colorer.PressedColor != new Color( _pressedColorValue.r, _pressedColorValue.g, _pressedColorValue.b, _colorer.PressedColor.a ) )
+            {
+                _originalPressedColorValue = _colorer.PressedColor;
+            }
         }
     }
 

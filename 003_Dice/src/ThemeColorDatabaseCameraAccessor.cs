@@ -60,7 +60,10 @@ public class ThemeColorDatabaseCameraAccessor : TaskOnBuild
         {
             // The original is recorded only when the camera clears to a solid colour.
             // ForceUpdateColor still sets backgroundColor in other cases.
-            _originalColorValue = _camera.backgroundColor;
+            if ( _colorValue == Color.clear || _camera.backgroundColor != new Color( _colorValue.r, _colorValue.g, _colorValue.b, _camera.backgroundColor.a ) )
+            {
+                _originalColorValue = _camera.backgroundColor;
+            }
         }
     }
 
