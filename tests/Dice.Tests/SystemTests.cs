@@ -211,7 +211,7 @@ namespace Dice.Tests
         }
 
         // RemoteNotificationManager raises a notification's guid once, and a chat push that the user didn't open the
-        // game from downloads no game; other game pushes (a nudge) do.
+        // game from downloads no game; other game pushes (a nudge) do, and so does each push that has no guid.
         [Fact]
         public void APushIsHandledOnceAndAChatPushOnlyWhenOpened()
         {
@@ -227,6 +227,11 @@ namespace Dice.Tests
             guest.Send("push " + Push("Invite", game, GuestId, "invite-" + game));
             guest.Until(() => Downloads(game) == before + 3, "the invite's download");
             Assert.Equal(before + 3, Downloads(game));
+            var noGuid = "push {\"Message\":{\"Type\":\"Turn\",\"GameId\":\"" + game + "\",\"RecipientId\":" + GuestId + "}}";
+            guest.Send(noGuid);
+            guest.Until(() => Downloads(game) == before + 4, "the download of a push with no guid");
+            guest.Send(noGuid);
+            guest.Until(() => Downloads(game) == before + 5, "the download of a second push with no guid");
             guest.Tap("PVPGameboardSingleScreenViewModel", "NavigateBack");
         }
 
