@@ -19,6 +19,7 @@ namespace Dice.Client
 		/// Null until the first call, so the first orientation is always applied.
 		/// </summary>
 		private bool? _isLandscape;
+		private TorneVik.Common.IDomainEventHandler<ScreenLayoutChangedEvent> _layoutChangedHandler;
 
 		#endregion
 
@@ -28,7 +29,12 @@ namespace Dice.Client
 		{
 			ChangeActivation(TorneVik.Common.CommonServiceFactory.GetService<ScreenManager>().IsLandscape);
 
-			TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => ChangeActivation(evt.IsLandscape));
+			_layoutChangedHandler = TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => ChangeActivation(evt.IsLandscape));
+		}
+
+		private void OnDestroy ()
+		{
+			TorneVik.Client.Services.DomainEvents.UnregisterDomainEventHandler(_layoutChangedHandler);
 		}
 
 		#endregion

@@ -17,6 +17,7 @@ namespace Dice.Client
 		private float _origHeight;
 		private bool _isLandscape;
 		private LayoutElement _layoutElement;
+		private TorneVik.Common.IDomainEventHandler<ScreenLayoutChangedEvent> _layoutChangedHandler;
 
 		#endregion
 
@@ -31,7 +32,12 @@ namespace Dice.Client
 			var sm = TorneVik.Common.CommonServiceFactory.GetService<ScreenManager>();
 			ChangeHeight(sm.IsLandscape);
 
-			TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => ChangeHeight(evt.IsLandscape));
+			_layoutChangedHandler = TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => ChangeHeight(evt.IsLandscape));
+		}
+
+		private void OnDestroy ()
+		{
+			TorneVik.Client.Services.DomainEvents.UnregisterDomainEventHandler(_layoutChangedHandler);
 		}
 
 		#endregion

@@ -18,6 +18,7 @@ namespace Dice.Client
 		private Vector3 _origScale;
 
 		private bool _isLandscape;
+		private TorneVik.Common.IDomainEventHandler<ScreenLayoutChangedEvent> _layoutChangedHandler;
 
 		#endregion
 
@@ -31,7 +32,12 @@ namespace Dice.Client
 			var sm = TorneVik.Common.CommonServiceFactory.GetService<ScreenManager>();
 			ChangeScale(sm.IsLandscape);
 
-			TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => ChangeScale(evt.IsLandscape));
+			_layoutChangedHandler = TorneVik.Client.Services.DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => ChangeScale(evt.IsLandscape));
+		}
+
+		private void OnDestroy ()
+		{
+			TorneVik.Client.Services.DomainEvents.UnregisterDomainEventHandler(_layoutChangedHandler);
 		}
 
 		#endregion

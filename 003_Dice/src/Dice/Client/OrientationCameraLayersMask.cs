@@ -14,6 +14,7 @@ namespace Dice.Client
 		[SerializeField] LayerMask _portraitMask;
 		[SerializeField] LayerMask _landscapeMask;
 		private Camera _camera;
+		private IDomainEventHandler<ScreenLayoutChangedEvent> _layoutChangedHandler;
 
 		// Use this for initialization
 		void Start ()
@@ -22,10 +23,15 @@ namespace Dice.Client
 			// orientation, then again on every layout change.
 			_camera = GetComponent<Camera>();
 			this.UpdateMask();
-			DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>((evt) => 
+			_layoutChangedHandler = DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>((evt) => 
 			{
 				this.UpdateMask();
 			});
+		}
+
+		void OnDestroy ()
+		{
+			DomainEvents.UnregisterDomainEventHandler(_layoutChangedHandler);
 		}
 		
 		private void UpdateMask()

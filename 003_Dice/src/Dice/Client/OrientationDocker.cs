@@ -32,13 +32,19 @@ namespace Dice.Client
 		/// object where it is.
 		/// </summary>
 		private bool _isLandscape;
+		private IDomainEventHandler<ScreenLayoutChangedEvent> _layoutChangedHandler;
 
 		private void Start()
 		{
 			_rectTransform = GetComponent<RectTransform>();
 			Dock();
 
-			DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => Dock());
+			_layoutChangedHandler = DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt => Dock());
+		}
+
+		private void OnDestroy()
+		{
+			DomainEvents.UnregisterDomainEventHandler(_layoutChangedHandler);
 		}
 
 		/// <summary>

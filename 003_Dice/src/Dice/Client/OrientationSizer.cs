@@ -14,15 +14,21 @@ namespace Dice.Client
 		private Vector2 _offsetMinLandscape;
 		[SerializeField]
 		private Vector2 _offsetMaxLandscape;
+		private IDomainEventHandler<ScreenLayoutChangedEvent> _layoutChangedHandler;
 		
 
 		private void Start()
 		{
 			UpdateSizeDelta();
-			DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt =>
+			_layoutChangedHandler = DomainEvents.RegisterDomainEventHandler<ScreenLayoutChangedEvent>(evt =>
 			{
 				UpdateSizeDelta();
 			});
+		}
+
+		private void OnDestroy()
+		{
+			DomainEvents.UnregisterDomainEventHandler(_layoutChangedHandler);
 		}
 
 		/// <summary>

@@ -15,6 +15,7 @@ namespace Dice.Client.Modules.Localization
         private string localizationKey;
         [SerializeField]
         private string localizationContext;
+        private IDomainEventHandler<LocalizationsUpdatedEvent> _localizationsUpdatedHandler;
         public string LocalizationKey
         {
             get { return localizationKey; }
@@ -35,7 +36,12 @@ namespace Dice.Client.Modules.Localization
         {
             _text = GetComponent<Text>();
             UpdateText();
-            DomainEvents.RegisterDomainEventHandler<LocalizationsUpdatedEvent>(_ => UpdateText());
+            _localizationsUpdatedHandler = DomainEvents.RegisterDomainEventHandler<LocalizationsUpdatedEvent>(_ => UpdateText());
+        }
+
+        void OnDestroy()
+        {
+            DomainEvents.UnregisterDomainEventHandler(_localizationsUpdatedHandler);
         }
 
         void UpdateText()

@@ -29,6 +29,7 @@ namespace Dice.Client.Modules.Localization
 		}
 
 		private TextMeshProUGUI _text;
+		private IDomainEventHandler<LocalizationsUpdatedEvent> _localizationsUpdatedHandler;
 
 		/// <summary>
 		/// The component is fetched once; if it is added later, updates keep being skipped.
@@ -36,7 +37,11 @@ namespace Dice.Client.Modules.Localization
 		void Start() {
 			_text = GetComponent<TextMeshProUGUI>();
 			UpdateText();
-			DomainEvents.RegisterDomainEventHandler<LocalizationsUpdatedEvent>(_ => UpdateText());
+			_localizationsUpdatedHandler = DomainEvents.RegisterDomainEventHandler<LocalizationsUpdatedEvent>(_ => UpdateText());
+		}
+
+		void OnDestroy() {
+			DomainEvents.UnregisterDomainEventHandler(_localizationsUpdatedHandler);
 		}
 
 		void UpdateText() {
