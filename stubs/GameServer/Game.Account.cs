@@ -1,4 +1,4 @@
-// Stands in for the game's server: the routes of accounts, sessions and profiles (jobs 1-13).
+// Stands in for the game's server: the routes of accounts, sessions and profiles.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stands in for the game's server: the routes of tournaments and Fast Play (jobs 40-45). The tournaments, their seasons
+// Stands in for the game's server: the routes of tournaments and Fast Play. The tournaments, their seasons
 // and the Fast Play tiers are the catalog's ("arenas"), read once when the server starts, so that their times count
 // from then and a tournament ends while the server runs. Entries, scores, leaderboards, rooms and prizes are computed
 // from the requests: an entry pays its fee from the inventory, a Fast Play entry goes into an open room of its tier, a

@@ -1,4 +1,4 @@
-// Stands in for the game's server: the routes of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51).
+// Stands in for the game's server: the routes of Dice Duels, Dice Masters and Lucky Dice.
 // A Dice Duel is a PvP game of the game store (Game.Games.cs) between two accounts, ranked in a season of the catalog
 // ("challenges.rankedSeasons"): its fee, a free duel now and then ("challenges.rankedPlay"), and at its end the rank,
 // the prizes and the leaderboards move by the result.
@@ -286,7 +286,7 @@ namespace GameServer
             AddLuckyDiceRoutes();
         }
 
-        // Dice Masters (jobs 48-50): the catalog's towers ("challenges.towers", each a tower and, as its status, the
+        // Dice Masters: the catalog's towers ("challenges.towers", each a tower and, as its status, the
         // terms of its runs: when the next master opens and closes after a game, read at the game's end, and what a
         // pay-ahead, a save after expiry and a fresh start cost) and seasons ("challenges.dmsSeasons").
         private void AddDiceMastersRoutes()
@@ -795,7 +795,7 @@ namespace GameServer
             }).ToList();
         }
 
-        // Lucky Dice (job 51): the catalog's boss challenges ("challenges.bossChallenges", each the challenge with
+        // Lucky Dice: the catalog's boss challenges ("challenges.bossChallenges", each the challenge with
         // its retry fee, rewards and the time a won challenge opens again, the boss, and the buff a win gives).
         private void AddLuckyDiceRoutes()
         {
@@ -1085,7 +1085,7 @@ namespace GameServer
         // The season of each duel, by game id.
         private readonly Dictionary<string, string> _duelSeasons = new Dictionary<string, string>();
 
-        // Dice Duels (jobs 46-47): the catalog's seasons with their tiers and levels, each with its fee, its prizes for
+        // Dice Duels: the catalog's seasons with their tiers and levels, each with its fee, its prizes for
         // a win and for a finished duel, and the thresholds (wins, win streak) and prizes of its ranks.
         private void AddDuelsRoutes()
         {

@@ -1,4 +1,4 @@
-// Stands in for the game's server: the routes of the lobby, starting and playing PvP games (jobs 14-34), and the
+// Stands in for the game's server: the routes of the lobby, starting and playing PvP games, and the
 // store of games that every kind of game shares.
 //
 // How another area adds a game and hears of its end:

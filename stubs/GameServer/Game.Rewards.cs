@@ -1,4 +1,4 @@
-// Stands in for the game's server: the routes of the reward inbox, events, community events, goals and onboarding (jobs 55-57, 63-65).
+// Stands in for the game's server: the routes of the reward inbox, events, community events, goals and onboarding.
 // Events, marquees, community events, achievements and lessons are the catalog's ("rewards" part). What a user has
 // earned is computed from what the account did: achievement progress from its finished games and from what it claimed,
 // a reward in the inbox from an achievement, level or daily goals it completed, and community event scores from the

@@ -1,5 +1,5 @@
 // Stands in for the game's server: the routes of the store, commodities and inventory, videos, scratchers and vanity
-// items (jobs 58-62). Store listings, storefronts, scratcher prize tables and video rewards are the catalog's
+// items. Store listings, storefronts, scratcher prize tables and video rewards are the catalog's
 // ("store"); purchases, redemptions, prizes and equipped items are computed from the requests and kept per account.
 using System;
 using System.Collections.Generic;

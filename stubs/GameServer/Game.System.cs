@@ -1,5 +1,5 @@
 // Stands in for the game's server: the routes of features, settings, content, the realtime service's signatures and
-// app updates (jobs 1, 66-69). The settings, the content manifest, the content packages' files and the newest client
+// app updates. The settings, the content manifest, the content packages' files and the newest client
 // version are the catalog's "system" part; a command-line word clientversion=X names a newer client version. A game's
 // end sends each player, over the realtime channel, an XpChangedEvent and the achievements now ready to complete.
 using System;

@@ -1,4 +1,4 @@
-// Stands in for the game's server: the routes of the weekly challenge, gifting game and PvP wagering (jobs 52-54). The
+// Stands in for the game's server: the routes of the weekly challenge, gifting game and PvP wagering. The
 // challenge (its period, goal, featured dice, milestones and the rules of its points), the prize-box types and the
 // wagering tiers are the catalog's "weekly" part; each account's points, prize boxes, gifts and wagers are computed
 // from the requests.

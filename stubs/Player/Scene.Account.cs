@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of account, session and settings (jobs 1-13).
+// Stands in for the Unity player's scenes: the screens of account, session and settings.
 using System;
 using System.Collections.Generic;
 using System.Linq;

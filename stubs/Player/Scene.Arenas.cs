@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of tournaments and Fast Play (jobs 40-45).
+// Stands in for the Unity player's scenes: the screens of tournaments and Fast Play.
 using System;
 using System.Collections.Generic;
 using System.Linq;

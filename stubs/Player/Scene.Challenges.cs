@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of Dice Duels, Dice Masters and Lucky Dice (jobs 46-51).
+// Stands in for the Unity player's scenes: the screens of Dice Duels, Dice Masters and Lucky Dice.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of the lobby, starting and playing PvP games (jobs 14-34).
+// Stands in for the Unity player's scenes: the screens of the lobby, starting and playing PvP games.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of the reward inbox, events, community events, goals, help and onboarding (jobs 55-57, 63-65).
+// Stands in for the Unity player's scenes: the screens of the reward inbox, events, community events, goals, help and onboarding.
 using System;
 using System.Collections.Generic;
 using Dice.Client;

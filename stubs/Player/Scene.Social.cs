@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of buddies, blocking, gifts and leaderboards (jobs 35-39).
+// Stands in for the Unity player's scenes: the screens of buddies, blocking, gifts and leaderboards.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of the store, videos, scratchers and vanity items (jobs 58-62),
+// Stands in for the Unity player's scenes: the screens of the store, videos, scratchers and vanity items,
 // and the finger that scratches a scratcher card ("scratch").
 using System;
 using System.Collections.Generic;
@@ -66,7 +66,7 @@ namespace Player
         // The awards menu (Views.AwardsView), under a sub-menu header, with a page for the vanity dice and one for the
         // vanity frames, side by side, its menu state telling which is chosen; prewarmed, and kept active while out, so
         // that its pages hear it come in and the inventory manager can refresh them. The awards menu is also the rewards
-        // area's screen (job 63): this builds what the vanity items need of it, to be joined with what Scene.Rewards.cs
+        // area's screen: this builds what the vanity items need of it, to be joined with what Scene.Rewards.cs
         // builds of it.
         private static void AwardsMenuScreen()
         {

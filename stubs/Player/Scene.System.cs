@@ -1,4 +1,4 @@
-// Stands in for the Unity player's scenes: the screens of alerts, popups, push approval and app update (jobs 66-69),
+// Stands in for the Unity player's scenes: the screens of alerts, popups, push approval and app update,
 // and the device's part in them: the OS delivering a notification ("push", "openpush") and a new push token
 // ("pushtoken").
 using System;
