@@ -89,7 +89,7 @@ public class ConfirmDiceDuelDialogViewModel : ViewModel {
         {
             if (!HasFreeBuyIn)
             {
-                var rankedManager = (RankedPlayManager)CommonServiceFactory.GetService<RankedPlayManager>();
+                var rankedManager = CommonServiceFactory.GetService<RankedPlayManager>();
                 var tier = rankedManager.GetCurrentTier();
                 var cost = tier.AnteCost;
                 // Example: an AnteCost quantity of 100 fills the two ~ with "100" and the
@@ -110,7 +110,7 @@ public class ConfirmDiceDuelDialogViewModel : ViewModel {
     {
         get
         {
-            var rankedManager = (RankedPlayManager)CommonServiceFactory.GetService<RankedPlayManager>();
+            var rankedManager = CommonServiceFactory.GetService<RankedPlayManager>();
             var tier = rankedManager.GetCurrentTier();
             var rewardsString = string.Empty;
             // Rewards are joined with " + ", e.g. two rewards give "10<sprite> + 5<sprite>". An
@@ -135,7 +135,7 @@ public class ConfirmDiceDuelDialogViewModel : ViewModel {
             {
                 return LocalizationManager.GetString("ConfirmDiceDuelButtonFree", "Confirm - <b>FREE!</b>", "Button text on confirm dice duel dialog when free");
             }
-            var rankedManager = (RankedPlayManager)CommonServiceFactory.GetService<RankedPlayManager>();
+            var rankedManager = CommonServiceFactory.GetService<RankedPlayManager>();
             var tier = rankedManager.GetCurrentTier();
             return LocalizationManager.GetString("ConfirmDiceDuelButton", "Confirm: ~~", "Button text on confirm dice duel dialog").LeanFormat(tier.AnteCost.Quantity, CommodityStringHelper.GetSprite(tier.AnteCost.CommodityKey));
         }

@@ -30,8 +30,8 @@ public class DiceDuelsLeaderboardTabViewModel : ViewModel
     
     protected override void Start()
     {
-        _staticImages = (StaticImages)CommonServiceFactory.GetService<StaticImages>();
-        _rankedPlayManager = (RankedPlayManager)CommonServiceFactory.GetService<RankedPlayManager>();
+        _staticImages = CommonServiceFactory.GetService<StaticImages>();
+        _rankedPlayManager = CommonServiceFactory.GetService<RankedPlayManager>();
         // Only "SeasonsUpdated" refreshes the cached season. The direct call seeds it with
         // whatever the manager already holds.
         _rankedPlayManager.OnPropertyChanged += GetActiveSeason;
@@ -63,7 +63,7 @@ public class DiceDuelsLeaderboardTabViewModel : ViewModel
     public IEnumerator GetFrames()
     {
         //wait for the item manager to load
-        var itemManager = (VanityItemManager)CommonServiceFactory.GetService<VanityItemManager>();
+        var itemManager = CommonServiceFactory.GetService<VanityItemManager>();
         bool hasLoadedItems = itemManager.HasFinishedLoadingItems;
         // Polls once per frame until the item manager reports its items are loaded.
         while(!hasLoadedItems)
@@ -82,7 +82,7 @@ public class DiceDuelsLeaderboardTabViewModel : ViewModel
         //-----------------------
         //start with the Champion's Frame
         //-----------------------
-        var item = itemManager.GetVanityItem(VanityItemManager.VanityFrameDomain, (string)_activeSeason.Season.TopRankFrameCommodityKey);
+        var item = itemManager.GetVanityItem(VanityItemManager.VanityFrameDomain, _activeSeason.Season.TopRankFrameCommodityKey);
 
         if(item != null)
         {
@@ -114,7 +114,7 @@ public class DiceDuelsLeaderboardTabViewModel : ViewModel
                 masterFrameKey = reward.CommodityKey;
 
                 //get the item so we can show the name
-                item = itemManager.GetVanityItem(VanityItemManager.VanityFrameDomain, (string)masterFrameKey);
+                item = itemManager.GetVanityItem(VanityItemManager.VanityFrameDomain, masterFrameKey);
 
                 if(item != null)
                 {
@@ -176,10 +176,10 @@ public class DiceDuelsLeaderboardTabViewModel : ViewModel
     {
         // The flag is set before the scene starts loading.
         TorneVik.Common.CommonServiceFactory.GetService<TournamentManager>().HasOpenedRankedPlayLeaderboardMenu = true;
-        var sceneLoader = (Dice.Client.SceneLoader)CommonServiceFactory.GetService<Dice.Client.SceneLoader>();
+        var sceneLoader = CommonServiceFactory.GetService<Dice.Client.SceneLoader>();
         sceneLoader.LoadSceneForViewModel<RankedPlayLeaderboardViewModel>((System.Action<RankedPlayLeaderboardViewModel>)delegate(RankedPlayLeaderboardViewModel rankedPlayLeaderboard)
             {
-                var rootViewStack = ((RootViewStack)CommonServiceFactory.GetService<RootViewStack>());
+                var rootViewStack = CommonServiceFactory.GetService<RootViewStack>();
                 rootViewStack.Push(rankedPlayLeaderboard, false);
             });
     }

@@ -39,7 +39,7 @@ public class NewGameOverlayViewModel : ViewModel
 		_onboardingManager = CommonServiceFactory.GetService<OnboardingManager>();
 		_onboardingManager.OnPropertyChanged += delegate(string propertyName)
 		{
-			if(propertyName == (string)OnboardingManager.OnboardingStartNextStep)
+			if(propertyName == OnboardingManager.OnboardingStartNextStep)
 			{
 				if(_onboardingNewGameOverlayView != null)
 				{
@@ -51,7 +51,7 @@ public class NewGameOverlayViewModel : ViewModel
 						MojoApplication.StartApplicationCoroutine(OnboardingManager.ShowInactiveIndicator(delegate
 						{
 							_onboardingManager.MakeInactiveIndicatorShowable(true, OnboardingManager.OnboardingStep.SmartMatchShowStartGameOverlay);
-							RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", (object)ShowNewGameOverlayInactiveIndicator);
+							RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", ShowNewGameOverlayInactiveIndicator);
 						}));
 						_onboardingNewGameOverlayView.DisplayOnboardingPopup(OnboardingManager.OnboardingStep.SmartMatchShowStartGameOverlay);
 					}
@@ -64,30 +64,30 @@ public class NewGameOverlayViewModel : ViewModel
 						MojoApplication.StartApplicationCoroutine(OnboardingManager.ShowInactiveIndicator(delegate
 						{
 							_onboardingManager.MakeInactiveIndicatorShowable(true, OnboardingManager.OnboardingStep.SmartMatchShowStartGameOverlay);
-							RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", (object)ShowNewGameOverlayInactiveIndicator);
+							RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", ShowNewGameOverlayInactiveIndicator);
 						}));
 					}
 					else
 					{
 						_onboardingNewGameOverlayView.Deactivate();
-						RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", (object)ShowNewGameOverlayInactiveIndicator);
+						RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", ShowNewGameOverlayInactiveIndicator);
 					}
 				}
 			}
-			else if(propertyName == (string)OnboardingManager.OnboardingCompleted)
+			else if(propertyName == OnboardingManager.OnboardingCompleted)
 			{
 				if(_onboardingNewGameOverlayView != null)
 				{
 					_onboardingNewGameOverlayView.Deactivate();
-					RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", (object)ShowNewGameOverlayInactiveIndicator);
+					RaisePropertyChanged("ShowNewGameOverlayInactiveIndicator", ShowNewGameOverlayInactiveIndicator);
 				}
 			}
 			// Raised for every manager property change, so the button locks refresh even when no
 			// onboarding step starts.
-			RaisePropertyChanged("RematchButtonInteractiveEnabled", (object)RematchButtonInteractiveEnabled);
-			RaisePropertyChanged("UsernameButtonInteractiveEnabled", (object)UsernameButtonInteractiveEnabled);
-			RaisePropertyChanged("InviteButtonInteractiveEnabled", (object)InviteButtonInteractiveEnabled);
-			RaisePropertyChanged("LocalPlayButtonInteractiveEnabled", (object)LocalPlayButtonInteractiveEnabled);
+			RaisePropertyChanged("RematchButtonInteractiveEnabled", RematchButtonInteractiveEnabled);
+			RaisePropertyChanged("UsernameButtonInteractiveEnabled", UsernameButtonInteractiveEnabled);
+			RaisePropertyChanged("InviteButtonInteractiveEnabled", InviteButtonInteractiveEnabled);
+			RaisePropertyChanged("LocalPlayButtonInteractiveEnabled", LocalPlayButtonInteractiveEnabled);
 		};
 		// Start runs only once, so the overlay registers itself and subscribes to onboarding
 		// before hiding, and the handler keeps working while hidden.
@@ -224,7 +224,7 @@ public class NewGameOverlayViewModel : ViewModel
 		if(rematchBuddies != null)
 		{
 			rematchBuddies.InvokedFrom = InvokedFrom;
-			CommonServiceFactory.GetService<RootViewStack>().Push((ViewModel)rematchBuddies);
+			CommonServiceFactory.GetService<RootViewStack>().Push(rematchBuddies);
 		}
 	}
 
@@ -250,7 +250,7 @@ public class NewGameOverlayViewModel : ViewModel
 			{
 				vm.StartContext = StartContext.StartGamesCardBuddyContactsHubNewGameOverlayButton;
 			}
-			CommonServiceFactory.GetService<RootViewStack>().Push((ViewModel)vm);
+			CommonServiceFactory.GetService<RootViewStack>().Push(vm);
 		}
 	}
 

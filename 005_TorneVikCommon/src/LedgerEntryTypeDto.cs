@@ -36,7 +36,7 @@ namespace TorneVik.Common
     public static implicit operator LedgerEntryTypeDto(LedgerEntryType value)
     {
       if (value == null)
-        return (LedgerEntryTypeDto) null;
+        return null;
       return new LedgerEntryTypeDto()
       {
         InternalValue = value.InternalValue,

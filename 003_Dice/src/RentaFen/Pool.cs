@@ -11,7 +11,7 @@ namespace RentaFen
 			if (instances.Count > 0) {
 				t = instances.Pop();
 			}else{
-				t = (T)(new T());
+				t = new T();
 			}
 			return t;
 		}

@@ -21,7 +21,7 @@ namespace RentaFen
 			// Convert.ToBoolean accepts bools, numbers (non-zero is true) and "True"/"False"
 			// strings; null means off.
 			var modifiedVal = val == null ? false : Convert.ToBoolean(val);
-			toggle.isOn = (bool)modifiedVal;
+			toggle.isOn = modifiedVal;
 		}
 
 		public override void CommitChanges()
