@@ -32,7 +32,7 @@ namespace Dice.Client
         }
 
         static Action<string> _permissionDeniedAction;
-        static Action<string> _permissionNeedRationaleTodo;
+        static Action<string> _permissionNeedRationaleAction;
         static Action<string> _permissonGrantedAction;
         /// <summary>
         /// Each call replaces all three stored callbacks before making the request.
@@ -46,7 +46,7 @@ namespace Dice.Client
             };
 
             // Rationale and denial show the same localized alert and do not ask again.
-            _permissionNeedRationaleTodo = (callback) =>
+            _permissionNeedRationaleAction = (callback) =>
             {
                 UnityEngine.Debug.Log(callback + " permission needs to show rationale ....");
                 DomainEvents.Raise<Dice.Client.Modules.UI.AlertEvent>(new Dice.Client.Modules.UI.AlertEvent
@@ -66,7 +66,7 @@ namespace Dice.Client
                 });
             };
 
-            Cymetec.CymetecPlatform.Instance.RequestPermission(Cymetec.DangerousAndroidPermission.WRITE_EXTERNAL_STORAGE, _permissonGrantedAction, _permissionNeedRationaleTodo, _permissionDeniedAction);
+            Cymetec.CymetecPlatform.Instance.RequestPermission(Cymetec.DangerousAndroidPermission.WRITE_EXTERNAL_STORAGE, _permissonGrantedAction, _permissionNeedRationaleAction, _permissionDeniedAction);
         }
     }
 }
