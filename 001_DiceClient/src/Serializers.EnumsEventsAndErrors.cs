@@ -4,7 +4,6 @@ namespace Dice.Client
 	using ProtoBuf.Meta;
 	using System;
 	using System.Collections.Generic;
-	using System.Collections.Generic;
 	using TorneVik.Common;
 	using TorneVik.Common.Enums;
 

@@ -12,7 +12,6 @@ using Dice.Client.Modules.UI;
 using RentaFen;
 using TorneVik.Common;
 using TorneVik.Client.Services;
-using TorneVik.Common;
 using TorneVik.Dice.Common;
 using TorneVik.Common.Presence;
 using Dice.Client.Modules.Localization;

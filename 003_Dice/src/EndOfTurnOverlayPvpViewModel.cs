@@ -5,7 +5,6 @@ using Dice.Client;
 using Dice.Client.Modules.Game;
 using TorneVik.Common;
 using Dice.Client.Modules;
-using Dice.Client.Modules.Game;
 using Dice.Client.Modules.Localization;
 using TorneVik.Client.Services;
 using RentaFen;
