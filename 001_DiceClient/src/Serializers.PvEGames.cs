@@ -284,7 +284,6 @@ namespace Dice.Client
 						newArr = new global::TorneVik.Common.AchievementWithProgress[oldLen + list.Count];
 						if (oldLen != 0) oldArr.CopyTo(newArr, 0);
 						list.CopyTo(newArr, oldLen);
-						newArr = newArr;
 						if(newArr != null)obj.CompletedAchievements = newArr;
 					}
 					break;
