@@ -137,7 +137,7 @@ public class AwardsManager : PropertyNotifyingMonoBehaviour
                 return awardWithProgress.MetricQuantity;
             }
 
-            return (int)0;
+            return 0;
         }
     }
 

@@ -1487,7 +1487,7 @@ public class BaseGameBoardViewModel : ViewModel
     /// </value>
     public virtual int PlayerUpperTotal
     {
-        get { return (_game != null && _game.DevicePlayer.State != null) ? (int) (_game.DevicePlayer.State.GetUpperScore()) + PlayerUpperBonus : 0; }
+        get { return (_game != null && _game.DevicePlayer.State != null) ? _game.DevicePlayer.State.GetUpperScore() + PlayerUpperBonus : 0; }
     }
 
     /// <summary>

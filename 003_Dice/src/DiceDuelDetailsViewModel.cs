@@ -27,7 +27,7 @@ public class DiceDuelDetailsViewModel : ViewModel
     protected override void Start()
     {
         base.Start();
-        _rankedPlayManager = (RankedPlayManager)CommonServiceFactory.GetService<RankedPlayManager>();
+        _rankedPlayManager = CommonServiceFactory.GetService<RankedPlayManager>();
         // Re-raises OpponentName on every version update so the bound label rereads the presence
         // prefix and name.
         RegisterVersionChangeHandler((VersionUpdatedEvent evt) =>
@@ -92,7 +92,7 @@ public class DiceDuelDetailsViewModel : ViewModel
             return;
         }
 
-        var texManager = (Dice.Client.TextureManager)CommonServiceFactory.GetService<Dice.Client.TextureManager>();
+        var texManager = CommonServiceFactory.GetService<Dice.Client.TextureManager>();
 
         // Profile pictures and frames start at defaults and are replaced when the async loads
         // return, so they are never unset while loading.
@@ -110,7 +110,7 @@ public class DiceDuelDetailsViewModel : ViewModel
         _playerVanityFrame = CommonServiceFactory.GetService<StaticImages>().DefaultVanityFrameSprite;
         RaisePropertyChanged("PlayerVanityFrame", PlayerVanityFrame);
 
-        VanityItemManager vim = (VanityItemManager)CommonServiceFactory.GetService<VanityItemManager>();
+        VanityItemManager vim = CommonServiceFactory.GetService<VanityItemManager>();
         // The device player's frame comes from the equipped key in the VanityFrames domain, which
         // is looked up in a coroutine.
         StartCoroutine(vim.GetEquippedCommodityKeyFromDomain("VanityFrames", delegate(string key)
@@ -132,7 +132,7 @@ public class DiceDuelDetailsViewModel : ViewModel
         // missing.
         if (_rankedPlayManager == null)
         {
-            _rankedPlayManager = (RankedPlayManager)CommonServiceFactory.GetService<RankedPlayManager>();
+            _rankedPlayManager = CommonServiceFactory.GetService<RankedPlayManager>();
         }
 
         // Without an opponent, the opponent keeps the default picture and frame and gets no rank
@@ -148,7 +148,7 @@ public class DiceDuelDetailsViewModel : ViewModel
                 });
             }
 
-            var vanityItemManger = (VanityItemManager)CommonServiceFactory.GetService<VanityItemManager>();
+            var vanityItemManger = CommonServiceFactory.GetService<VanityItemManager>();
             vanityItemManger.LoadVanityFrameSprite(_game.OpponentPlayer.EquippedVanityItems, delegate(Sprite texture)
             {
                 _opponentVanityFrame = texture;
@@ -164,7 +164,7 @@ public class DiceDuelDetailsViewModel : ViewModel
     {
         get
         {
-            var userSrv = (UserService)CommonServiceFactory.GetService<UserService>();
+            var userSrv = CommonServiceFactory.GetService<UserService>();
             // The logged-in account name takes precedence over the display name stored on the
             // game.
             return userSrv != null && userSrv.IsLoggedIn ? userSrv.User.Name : _game.DevicePlayer.DisplayName;

@@ -71,7 +71,7 @@ public class EndOFTurnDiceDuelsViewModel : ViewModel
 			}
 			else
 			{
-				return ((string)"~").LeanFormat(_rankedPlayManager.GetCurrentTier().WinRewards[0].Quantity + CommodityStringHelper.GetSprite(_rankedPlayManager.GetCurrentTier().WinRewards[0].CommodityKey));
+				return "~".LeanFormat(_rankedPlayManager.GetCurrentTier().WinRewards[0].Quantity + CommodityStringHelper.GetSprite(_rankedPlayManager.GetCurrentTier().WinRewards[0].CommodityKey));
 			}
 		}
 	}

@@ -381,7 +381,7 @@ public class ScratcherViewModel : ViewModel
 			// winning cells use them.
 			GeneratePrizeData();
 			
-			var winningAmount = (int)_commodityValue;
+			var winningAmount = _commodityValue;
 
 			var winningIndex = Random.Range(0, 6);
 			_cellValue[winningIndex] = winningAmount;

@@ -238,7 +238,7 @@ namespace TorneVik.Client.Services
                             }
                             catch (Exception ex)
                             {
-                                var exception = ex as Exception;
+                                var exception = ex;
                                 var baseException = ex.GetBaseException();
                                 if (baseException != null)
                                 {
