@@ -1977,7 +1977,7 @@ public class BaseGameBoardViewModel : ViewModel
         // Every roll row starts with all dice kept. The next roll revises this row in the block
         // below.
         List<Roll> currentRoll = new List<Roll>(NumDice);
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < NumDice; i++)
         {
            currentRoll.Add(new Roll { Die = _currentValues[i], Kept = true });
         }

@@ -66,7 +66,7 @@ public class FtueManager : PropertyNotifyingMonoBehaviour
 		{
 			// The first refresh comes from LoadCachedLessons, so the loop waits before each
 			// request.
-			yield return new WaitForSeconds(3600f);
+			yield return new WaitForSeconds(refreshLessonsPeriodSeconds);
 			UpdateLessons();
 		}
 	}
