@@ -55,7 +55,7 @@ public class FastPlayStandingsViewModel : ViewModel
 	{
 		get
 		{
-			return (_fastPlay == null || _fastPlay == null) ? 0 : (int)_fastPlay.Score;
+			return _fastPlay == null ? 0 : (int)_fastPlay.Score;
 		}
 	}
 
