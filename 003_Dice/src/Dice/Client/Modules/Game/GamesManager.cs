@@ -467,16 +467,6 @@ namespace Dice.Client.Modules.Game
             }
         }
 
-        private IEnumerator AddLocalGameDeferred(Game localGame)
-        {
-            while (_localGamesLoaded == false)
-            {
-                yield return null;
-            }
-
-            this.UpdateCachedLocalGame(localGame, false, false);
-        }
-
         private IEnumerator AddLocalGameDeferred(Game localGame, bool didForfeit, bool removeLocalGame)
         {
             while (_localGamesLoaded == false)
