@@ -340,9 +340,7 @@ public class DiceDuelsMainTabViewModel : ViewModel
                     // Unity cannot start a coroutine on an inactive object.
                     if (isActiveAndEnabled)
                     {
-                        if (_nextFreeTimeCoroutine != null)
-                            StopCoroutine(_nextFreeTimeCoroutine);
-                        _nextFreeTimeCoroutine = StartCoroutine(UpdateNextFreeTime(60));
+                        this.StartOrRestartCoroutine(ref _nextFreeTimeCoroutine, UpdateNextFreeTime(60));
                     }
                 }
                 else
@@ -351,9 +349,7 @@ public class DiceDuelsMainTabViewModel : ViewModel
                     displayTime += timeSpan.Seconds > 0 ? timeSpan.Seconds.ToString("00") + "s" : string.Empty;
                     if (isActiveAndEnabled)
                     {
-                        if (_nextFreeTimeCoroutine != null)
-                            StopCoroutine(_nextFreeTimeCoroutine);
-                        _nextFreeTimeCoroutine = StartCoroutine(UpdateNextFreeTime(1));
+                        this.StartOrRestartCoroutine(ref _nextFreeTimeCoroutine, UpdateNextFreeTime(1));
                     }
                 }
             }

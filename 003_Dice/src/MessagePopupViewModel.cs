@@ -1,3 +1,4 @@
+using Dice.Client;
 using TorneVik.Client.Services;
 using Dice.Client.Modules.UI;
 using System.Collections;
@@ -79,17 +80,9 @@ public class MessagePopupViewModel : RentaFen.ViewModel
         // Each show restarts the 1 s lock, even while a previous popup is still open.
         IsDismissAllowed = false;
         StartCoroutine(DismissAllowDeferred());
-        if (_dismissCoroutine != null)
-        {
-            StopCoroutine(_dismissCoroutine);
-            _dismissCoroutine = null;
-        }
         // Auto-dismiss starts only when the event asked for it and the delay is above zero.
         // Otherwise the popup stays until dismissed.
-        if(_autoDismiss && _dismissAfter > 0)
-        {
-            _dismissCoroutine = StartCoroutine(DeactivateDeferred(_dismissAfter));
-        }
+        this.StartOrRestartCoroutine(ref _dismissCoroutine, DeactivateDeferred(_dismissAfter), () => _autoDismiss && _dismissAfter > 0);
     }
 
     public bool ShowDialog
