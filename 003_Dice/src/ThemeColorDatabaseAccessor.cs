@@ -83,7 +83,7 @@ public class ThemeColorDatabaseAccessor : TaskOnBuild
         else
         {
             // Captured on every ForceInit, unless the graphic already shows the themed colour.
-            if ( _colorValue == Color.clear || _graphic.color != new Color( _colorValue.r, _colorValue.g, _colorValue.b, _graphic.color.a ) )
+            if ( !ShowsThemedColor( _graphic.color, _colorValue ) )
             {
                 _originalColorValue = _graphic.color;
             }
@@ -97,6 +97,15 @@ public class ThemeColorDatabaseAccessor : TaskOnBuild
     {
         _colorKey = key;
         ForceUpdateColor();
+    }
+
+    /// <summary>
+    /// Whether a colour already shows the themed one, alpha aside. A themed colour still at its
+    /// default (clear) has not been read yet, so it counts as not shown.
+    /// </summary>
+    public static bool ShowsThemedColor( Color current, Color themed )
+    {
+        return themed != Color.clear && current == new Color( themed.r, themed.g, themed.b, current.a );
     }
 
     public Color GetOriginalColor()

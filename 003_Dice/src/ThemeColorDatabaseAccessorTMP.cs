@@ -78,7 +78,7 @@ public class ThemeColorDatabaseAccessorTMP : ThemeColorDatabaseAccessor
         }
         else
         {
-            if ( _colorValue == Color.clear || _text.color != new Color( _colorValue.r, _colorValue.g, _colorValue.b, _text.color.a ) )
+            if ( !ShowsThemedColor( _text.color, _colorValue ) )
             {
                 _originalColorValue = _text.color;
             }

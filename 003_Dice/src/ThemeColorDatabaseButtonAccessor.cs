@@ -56,7 +56,7 @@ public class ThemeColorDatabaseButtonAccessor : TaskOnBuild
         else
         {
             // Re-read on every init, unless the graphic already shows the themed colour.
-            if ( _idleColorValue == Color.clear || _graphic.color != new Color( _idleColorValue.r, _idleColorValue.g, _idleColorValue.b, _graphic.color.a ) )
+            if ( !ThemeColorDatabaseAccessor.ShowsThemedColor( _graphic.color, _idleColorValue ) )
             {
                 _originalIdleColorValue = _graphic.color;
             }
@@ -69,7 +69,7 @@ public class ThemeColorDatabaseButtonAccessor : TaskOnBuild
         }
         else
         {
-            if ( _pressedColorValue == Color.clear || _colorer.PressedColor != new Color( _pressedColorValue.r, _pressedColorValue.g, _pressedColorValue.b, _colorer.PressedColor.a ) )
+            if ( !ThemeColorDatabaseAccessor.ShowsThemedColor( _colorer.PressedColor, _pressedColorValue ) )
             {
                 _originalPressedColorValue = _colorer.PressedColor;
             }

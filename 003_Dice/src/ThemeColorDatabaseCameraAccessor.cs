@@ -60,7 +60,7 @@ public class ThemeColorDatabaseCameraAccessor : TaskOnBuild
         {
             // The original is recorded only when the camera clears to a solid colour.
             // ForceUpdateColor still sets backgroundColor in other cases.
-            if ( _colorValue == Color.clear || _camera.backgroundColor != new Color( _colorValue.r, _colorValue.g, _colorValue.b, _camera.backgroundColor.a ) )
+            if ( !ThemeColorDatabaseAccessor.ShowsThemedColor( _camera.backgroundColor, _colorValue ) )
             {
                 _originalColorValue = _camera.backgroundColor;
             }
