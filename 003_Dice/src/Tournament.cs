@@ -187,8 +187,8 @@ public class Tournament
                     });
 
                     // Inventory on the device is lowered by the same quantity that was sent with
-                    // the request.
-                    if (entryCost != null)
+                    // the request, unless the entry was free or a video paid for it.
+                    if (entryCost != null && !incentivizedVideoOverrideCost && !dto.HasFreeEntry())
                     {
                         CommonServiceFactory.GetService<InventoryService>().AdjustInventoryLocally(entryCost.Key, -1*(int)entryCost.Quantity);
                     }

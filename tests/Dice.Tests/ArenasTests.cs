@@ -138,7 +138,7 @@ namespace Dice.Tests
 
         // Too few bonus rolls for the fee show the code's insufficient-inventory popup; with enough, the confirm
         // dialog's OK pays it and starts the tournament's game, played to the end on the tournament gameboard, whose
-        // standings show the score; a video to enter again finds no ad.
+        // standings show the score; a video to enter again finds no ad. The free daily's free entry takes nothing.
         [Fact]
         public void Job41TournamentEntryIsPaidAndPlayedToTheStandings()
         {
@@ -163,6 +163,15 @@ namespace Dice.Tests
             Seen(_bob, "StandingsViewModel", "EventName = High Roller");
             // The lobby's cell enters Star Sprint, which ends while the server runs (its prize: job 45's test).
             FromTheLobby(_bob, "Stars 10", "Star Sprint", "10");
+            Home(_bob);
+            var held = int.Parse(Regex.Match(_bob.Until("BonusRoll: ", "inventory"), "^BonusRoll: (\\d+)").Groups[1].Value) + 2;
+            _bob.Send("credit BonusRoll 2");
+            _bob.Until("BonusRoll: " + held, "inventory");
+            Open(_bob, "deeplink dice://game/tournament/open?tournamentid=free-daily", "TournamentViewModel", "EnterTournamentText = Enter FREE!");
+            _bob.Tap("TournamentViewModel", "EnterTournament");
+            Assert.Contains("BonusRollInventory = " + held + "<sprite", Seen(_bob, "TournamentGameBoardSingleScreenViewModel", "CanRoll = True"));
+            Play(_bob);
+            Seen(_bob, "StandingsViewModel", "EventName = Free Daily Dice");
         }
 
         // A second player's game puts both scores on the tournament's leaderboard, best first; both are on its first
