@@ -126,9 +126,8 @@ public class WeeklyChallengeManager : PropertyNotifyingMonoBehaviour
         // used.
         if (response.Challenges.NullSafeCount() > 0)
         {
-            RaisePropertyChanged("WeeklyChallengeReady");
-
             _currentChallenge = response.Challenges[0];
+            RaisePropertyChanged("WeeklyChallengeReady");
 
             // check weekly time limit and update time if required
             StartCoroutine(UpdateChallengeRemainingTime());
