@@ -28,8 +28,7 @@ public class WeeklyChallengeHelpScreenViewModel : ViewModel
     {
 		base.Start();
 		_vanityItemLoaded = false;
-		// SetChallengeRewardDice reads CurrentChallenge directly, so a current challenge must
-		// exist when Start runs.
+		// With no current challenge yet, the thumbnail waits for the manager's ready notification.
 		_weeklyChallengeManager = CommonServiceFactory.GetService<WeeklyChallengeManager>();
         InitWCManagerPropertyChangedHandler();
         SetChallengeRewardDice();
@@ -63,7 +62,7 @@ public class WeeklyChallengeHelpScreenViewModel : ViewModel
 
 	private void SetChallengeRewardDice()
     {
-        if (_weeklyChallengeManager.CurrentChallenge.FeaturedItem != null)
+        if (_weeklyChallengeManager.CurrentChallenge != null && _weeklyChallengeManager.CurrentChallenge.FeaturedItem != null)
             CommonServiceFactory.GetService<CommodityAssetManager>().StartGetDiceThumbnailSprite(_weeklyChallengeManager.CurrentChallenge.FeaturedItem.CommodityKey, (texture) =>
             {
                 _diceReward = texture;
