@@ -8,10 +8,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Extensions.Logging;
 using ProtoBuf.Meta;
 using TorneVik.Client.Services;
@@ -23,6 +25,14 @@ namespace GameServer
     {
         // NetworkService.SessionTokenHeaderKey: the signed-in user's SecretKey.
         private const string SessionTokenHeader = "X-TorneVik-SessionToken";
+
+        // NetworkService checks each answer against this header: RequestSigningUtility's signature of the request's
+        // method, route, query and obfuscated flag and of the answer's bytes, keyed by the caller's session token.
+        private const string SignatureHeader = "X-TorneVik-Signature";
+
+        // What the client's HTTP stack escapes (spaces and the like) in the route and query that the client signed
+        // unescaped, as it built them; they are read back before signing.
+        private static readonly Regex Escaped = new Regex("(%(20|22|3C|3E|5C|5E|60|7B|7C|7D|[89A-F][0-9A-F]))+", RegexOptions.IgnoreCase);
 
         internal static readonly TypeModel Model = new Dice.Client.Serializers();
 
@@ -117,12 +127,29 @@ namespace GameServer
             return bytes;
         }
 
+        // The client's own query follows the last '?', as a route may carry a query of its own; with no session token the
+        // client signs with the default one. BuildMessageString reuses one builder, so answers are signed one at a time.
+        private static string Sign(HttpContext context, byte[] bytes)
+        {
+            var target = Escaped.Replace(new Uri(new Uri("http://localhost"), context.Features.Get<IHttpRequestFeature>().RawTarget).PathAndQuery, m => Uri.UnescapeDataString(m.Value));
+            var split = target.Contains('?') ? target.LastIndexOf('?') : target.Length;
+            bool obfuscated;
+            bool.TryParse(context.Request.Headers[CommonConstants.Api.EncryptedHeaderKey], out obfuscated);
+            string token = context.Request.Headers[SessionTokenHeader];
+            lock (Escaped)
+            {
+                var message = RequestSigningUtility.BuildMessageString(context.Request.Method, target.Substring(0, split), target.Substring(Math.Min(split + 1, target.Length)), obfuscated, bytes, 0, bytes.Length);
+                return RequestSigningUtility.ComputeSignature(RequestSigningUtility.DeriveSigningKey(string.IsNullOrEmpty(token) ? RequestSigningUtility.GetDefaultSessionToken() : token), message);
+            }
+        }
+
         private static async Task Send(HttpContext context, Response response, bool obfuscated = false)
         {
             var bytes = Encode(response, obfuscated);
             Console.WriteLine(context.Request.Method + " " + context.Request.Path + " -> " + (response.Error == null ? "ok" : response.Error.ToString()));
             context.Response.StatusCode = response.IsSuccess ? 200 : (int)response.Error.StatusCode;
             context.Response.ContentType = "application/x-protobuf";
+            context.Response.Headers[SignatureHeader] = Sign(context, bytes);
             await context.Response.Body.WriteAsync(bytes, 0, bytes.Length);
         }
     }

@@ -33,7 +33,7 @@ namespace Dice.Tests
                 server.Start();
                 string path = null;
                 PusherAuthRequest sent = null;
-                // The first request is signed; the second one is refused with an error.
+                // The first request is signed; the second one is refused with an error. Each answer carries the server's signature.
                 var serving = Task.Run(() =>
                 {
                     for (var i = 0; i < 2; i++)
@@ -45,6 +45,9 @@ namespace Dice.Tests
                         model.Serialize(body, i == 0
                             ? Response.Success(new PusherAuthResponse { Auth = "signed:" + sent.SocketId })
                             : Response.Failure<PusherAuthResponse>(new Error(4001, "Not a member of " + sent.ChannelName)));
+                        var query = context.Request.RawUrl.Split('?');
+                        context.Response.Headers["X-TorneVik-Signature"] = RequestSigningUtility.ComputeSignature(RequestSigningUtility.DeriveSigningKey(RequestSigningUtility.GetDefaultSessionToken()),
+                            RequestSigningUtility.BuildMessageString("POST", query[0], query[1], false, body.ToArray(), 0, (int)body.Length));
                         context.Response.OutputStream.Write(body.ToArray(), 0, (int)body.Length);
                         context.Response.Close();
                     }
@@ -55,7 +58,6 @@ namespace Dice.Tests
                 TorneVikServices.IsPusherEnabled = true;
                 TorneVikServices.Initialize(() => new DeviceInfo(), "http://127.0.0.1:" + port, model, host, null, 20f, null, 2);
                 NetworkService.OfflineIsError = false;
-                NetworkService.DisableResponseSignatures = true;
                 CommonServiceFactory.Register(host.GetComponent<BackgroundWork>());
 
                 PusherAuthResponse auth = null;

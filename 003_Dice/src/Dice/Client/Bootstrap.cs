@@ -190,9 +190,9 @@ namespace Dice.Client
                 migratedCurrentUser,
                 device);
 
-            NetworkService.MaxSizeToCheckSignature = 0;
+            NetworkService.MaxSizeToCheckSignature = 5000;
             NetworkService.OfflineIsError = false;
-            NetworkService.DisableResponseSignatures = true;
+            NetworkService.DisableResponseSignatures = false;
             CommonServiceFactory.Register(this.GetComponent<BackgroundWork>());
 
             var diceNetworkRequestFactory = new DiceNetworkRequestFactory();
