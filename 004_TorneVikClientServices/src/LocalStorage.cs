@@ -80,16 +80,15 @@ namespace TorneVik.Client.Services
                         );
                 else
                 {
+                    // The copy is taken here, before the work is scheduled, so changes the caller
+                    // makes to bytes afterwards are not written.
+                    var data = new byte[bytes.Length];
+                    Buffer.BlockCopy(bytes, 0, data, 0, bytes.Length);
                     _backgroundWork.ScheduleBackgroundWork(
                         () =>
                         {
                             try
                             {
-                                // The copy is taken only when the work runs on the worker, not
-                                // here, so changes the caller makes to bytes before then are still
-                                // written.
-                                var data = new byte[bytes.Length];
-                                Buffer.BlockCopy(bytes, 0, data, 0, bytes.Length);
                                 using (var stream = ObfuscatedFileStream.Write(filePath))
                                 {
                                     stream.Write(data, 0, data.Length);
