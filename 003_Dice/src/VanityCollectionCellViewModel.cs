@@ -217,10 +217,10 @@ public class VanityCollectionCellViewModel : ViewModel
             _textureManager = CommonServiceFactory.GetService<TextureManager>();
         }
 
-        LoadItemTexture();
-
         if (RawItemData != null)
         {
+            LoadItemTexture();
+
             _achievementProgress = _vanityItemManager.GetAchievementForCommodityKey(RawItemData.CommodityKey);
             // Store items count as unlocked only once purchased; all other items ask the manager.
             if (IsStoreItem)

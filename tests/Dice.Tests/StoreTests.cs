@@ -258,6 +258,18 @@ namespace Dice.Tests
             Assert.Equal("VanityFrames.Silver", Assert.Single(frames).CommodityKey);
         }
 
+        // A vanity cell handed no item, as the overlay's starting cell is when opened without one, takes it.
+        [Fact]
+        public void VanityCellTakesNoItem()
+        {
+            var cell = new UnityEngine.GameObject("Cell", typeof(UnityEngine.RectTransform));
+            cell.SetActive(false);
+            var viewModel = cell.AddComponent<VanityCollectionCellViewModel>();
+            viewModel.SetData(null);
+            Assert.Null(viewModel.RawItemData);
+            UnityEngine.Object.DestroyImmediate(cell);
+        }
+
         // What the display shows of the view, or nothing while it isn't shown.
         private static string See(Player player, string view)
         {
