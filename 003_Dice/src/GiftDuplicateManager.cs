@@ -78,10 +78,14 @@ public class GiftDuplicateManager : PropertyNotifyingMonoBehaviour
     }
 
     public void LoadPlayerVanityFramePicture() {
-        PlayerVanityFramePicture = CommonServiceFactory.GetService<StaticImages>().DefaultVanityFrameSprite;
         string playerVanityFrameCommodityKey = _vanityItemManager.GetEquippedVanityItemForCurrentPlayer(VanityItemManager.VanityFrameDomain).CommodityKey;
-        // The classic frame and an already loaded key skip the download; the default set above
-        // stays in place.
+        // The frame loaded for the equipped key stays; any other key shows the default until its
+        // frame arrives.
+        if (_playerFrameCommodityKey != playerVanityFrameCommodityKey) {
+            PlayerVanityFramePicture = CommonServiceFactory.GetService<StaticImages>().DefaultVanityFrameSprite;
+            _playerFrameCommodityKey = null;
+        }
+        // The classic frame and an already loaded key skip the download.
         if (playerVanityFrameCommodityKey != VanityItemManager.ClassicVanityFrameCommodityKey && _playerFrameCommodityKey != playerVanityFrameCommodityKey){
             // The key is cached only when a sprite arrives, so a failed load is tried again on the
             // next call.
