@@ -93,6 +93,7 @@ public class GiftDuplicateManager : PropertyNotifyingMonoBehaviour
                 if (texture != null) {
                     _playerFrameCommodityKey = playerVanityFrameCommodityKey;
                     PlayerVanityFramePicture = texture;
+                    RaisePropertyChanged("PlayerVanityFramePicture");
                 }
             });
         }
