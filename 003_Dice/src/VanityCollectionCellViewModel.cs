@@ -32,6 +32,9 @@ public class VanityCollectionCellViewModel : ViewModel
     /// </summary>
     bool _hasClaimedLocally = false;
 
+    IDomainEventHandler<VanityDetailsItemEquipChangeEvent> _itemEquipChangeHandler;
+    IDomainEventHandler<VanityItemNewEvent> _itemNewHandler;
+
     public VanityCollectionCellViewModel()
     {
 
@@ -73,7 +76,7 @@ public class VanityCollectionCellViewModel : ViewModel
         // Unpurchased store items and cells of the other domain ignore the event. A cell with no
         // item data is the classic cell, and it counts as equipped when the event names the
         // classic die or frame.
-        DomainEvents.RegisterDomainEventHandler<VanityDetailsItemEquipChangeEvent>(evt =>
+        _itemEquipChangeHandler = DomainEvents.RegisterDomainEventHandler<VanityDetailsItemEquipChangeEvent>(evt =>
         {
             if (IsStoreItemAndNotPurchased)
             {
@@ -99,7 +102,7 @@ public class VanityCollectionCellViewModel : ViewModel
 
         // Only the cell whose commodity key matches takes the new-item flag; cells without item
         // data ignore it.
-        DomainEvents.RegisterDomainEventHandler<VanityItemNewEvent>(evt =>
+        _itemNewHandler = DomainEvents.RegisterDomainEventHandler<VanityItemNewEvent>(evt =>
         {
             if (RawItemData != null)
             {
@@ -109,6 +112,14 @@ public class VanityCollectionCellViewModel : ViewModel
                 }
             }
         });
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+
+        DomainEvents.UnregisterDomainEventHandler(_itemEquipChangeHandler);
+        DomainEvents.UnregisterDomainEventHandler(_itemNewHandler);
     }
 
     /// <summary>

@@ -19,6 +19,8 @@ public class VanityFrameCollectionViewModel : VanityCollectionViewModel
 
 	private UserService _userService;
 
+	private IDomainEventHandler<VanityDetailsItemEquipChangeEvent> _itemEquipChangeHandler;
+
 	protected override void OnLoaded()
 	{
 		// Register this view model as the primary service of its kind
@@ -37,11 +39,17 @@ public class VanityFrameCollectionViewModel : VanityCollectionViewModel
 
 		RefreshImages();
 
-		DomainEvents.RegisterDomainEventHandler<VanityDetailsItemEquipChangeEvent>((VanityDetailsItemEquipChangeEvent evt) => 
+		_itemEquipChangeHandler = DomainEvents.RegisterDomainEventHandler<VanityDetailsItemEquipChangeEvent>((VanityDetailsItemEquipChangeEvent evt) => 
           {
               // Item has been equipped, so we need to update our images
               RefreshImages();
           });
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		DomainEvents.UnregisterDomainEventHandler(_itemEquipChangeHandler);
 	}
 
 	protected override void OnEnable()
