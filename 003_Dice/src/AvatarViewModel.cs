@@ -26,6 +26,7 @@ public class AvatarViewModel : ViewModel {
 	private int _loadedPlayerPictureUserId;
 	private string _loadedPlayerVanityFrameCommodityKey;
 	protected bool _isDirty;
+	private IDomainEventHandler<UserInfoUpdatedEvent> _userInfoUpdatedHandler;
 
 	public AvatarViewModel() {
 
@@ -33,7 +34,7 @@ public class AvatarViewModel : ViewModel {
 
 	protected override void Start() {
 		base.Start ();
-		DomainEvents.RegisterDomainEventHandler<UserInfoUpdatedEvent>(evt => {
+		_userInfoUpdatedHandler = DomainEvents.RegisterDomainEventHandler<UserInfoUpdatedEvent>(evt => {
 			// Only reacts to updates for the player already shown. The dirty flag makes a later
 			// enable repopulate.
 			if(evt.User != null && _playerDto != null && evt.User.Id == _playerDto.UserId) {
@@ -41,6 +42,11 @@ public class AvatarViewModel : ViewModel {
 				_isDirty = true;
 			}
 		});
+	}
+
+	protected override void OnDestroy() {
+		base.OnDestroy();
+		DomainEvents.UnregisterDomainEventHandler(_userInfoUpdatedHandler);
 	}
 
 	public void SetPlayer(PlayerDto player) {

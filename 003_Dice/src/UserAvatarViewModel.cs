@@ -7,6 +7,9 @@ using Dice.Client.Modules.Localization;
 
 public class UserAvatarViewModel : AvatarViewModel
 {
+    IDomainEventHandler<UserLoggedInEvent> _userLoggedInHandler;
+    IDomainEventHandler<UserPictureUpdatedEvent> _userPictureUpdatedHandler;
+
     public UserAvatarViewModel() : base() {
     }
 
@@ -14,7 +17,7 @@ public class UserAvatarViewModel : AvatarViewModel
     protected override void Start()
     {
         base.Start();
-        DomainEvents.RegisterDomainEventHandler<UserLoggedInEvent>(evt =>
+        _userLoggedInHandler = DomainEvents.RegisterDomainEventHandler<UserLoggedInEvent>(evt =>
         {
             // The player is swapped only when a different user logs in and a player has already
             // been set; a login by the same user id leaves the avatar as it is.
@@ -30,7 +33,7 @@ public class UserAvatarViewModel : AvatarViewModel
 
         // The new pictures are written into the shared UserDto before it is converted, so the
         // PlayerDto built from it carries the updated pictures and the avatar redraws.
-        DomainEvents.RegisterDomainEventHandler<UserPictureUpdatedEvent>(data =>
+        _userPictureUpdatedHandler = DomainEvents.RegisterDomainEventHandler<UserPictureUpdatedEvent>(data =>
         {
             if (data != null)
             {
@@ -43,5 +46,12 @@ public class UserAvatarViewModel : AvatarViewModel
                 _isDirty = true;
             }
         });
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        DomainEvents.UnregisterDomainEventHandler(_userLoggedInHandler);
+        DomainEvents.UnregisterDomainEventHandler(_userPictureUpdatedHandler);
     }
 }
