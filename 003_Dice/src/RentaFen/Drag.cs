@@ -103,7 +103,8 @@ namespace RentaFen
 
         public void OnEndDrag(PointerEventData eventData)
         {
-            // Does nothing if no drag actually began.
+            // Only raycasts come back if no drag actually began: in swipe mode OnDrag turns them
+            // off before the pointer has landed in the container.
             if (_isDragging)
             {
                 if (_sendDropRectUpward)
@@ -131,10 +132,10 @@ namespace RentaFen
                     }
                 }
 
-                GetComponent<CanvasGroup>().blocksRaycasts = true;
                 _isDragging = false;
             }
 
+            GetComponent<CanvasGroup>().blocksRaycasts = true;
         }
 
         #endregion
