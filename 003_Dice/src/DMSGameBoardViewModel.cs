@@ -374,6 +374,16 @@ public class DMSGameBoardViewModel: BasePvEGameBoardViewModel
 		_backupGame = _game;
 
 		var page = _game.DevicePlayer.State;
+		// The turn changes the game in place, so what it changes is kept to be put back.
+		var backupNeedsToPlay = page.NeedsToPlay;
+		var backupTurnOver = page.TurnOver;
+		var backupTurnCount = page.TurnCount;
+		var backupTimestamp = page.Timestamp;
+		var backupBoardScore = page.GameBoard[(int)_scoreType];
+		var backupLastMoveDate = Game.LastMoveDate;
+		var backupScore = _game.DevicePlayer.Score;
+		var backupRolls = _game.DevicePlayer.Rolls;
+		int backupBoardIndex = (int)_scoreType;
 		page.NeedsToPlay = true;
 		page.TurnOver = true;
 		page.TurnCount++;
@@ -441,6 +451,19 @@ public class DMSGameBoardViewModel: BasePvEGameBoardViewModel
 					// On error this restores the backup game, clears scores and returns before the
 					// inventory refresh and state updates.
 					_game = _backupGame;
+					page.NeedsToPlay = backupNeedsToPlay;
+					page.TurnOver = backupTurnOver;
+					page.TurnCount = backupTurnCount;
+					page.Timestamp = backupTimestamp;
+					page.GameBoard[backupBoardIndex] = backupBoardScore;
+					_game.LastMoveDate = backupLastMoveDate;
+					_game.DevicePlayer.Score = backupScore;
+					_game.DevicePlayer.Rolls = backupRolls;
+					if(_DMSGameModel != null)
+					{
+						page.GameBoard.CopyTo(_DMSGameModel.Player1.State.GameBoard, 0);
+						_DMSGameModel.Player1.State.TurnCount = page.TurnCount;
+					}
 					ClearAllScores();
 					if (playTurnResponse.Error.ErrorCode == TorneVik.Common.Errors.MasterShowdown.ChallengeExpired.ErrorCode ||
 						playTurnResponse.Error.ErrorCode == Errors.MasterShowdown.TowerExpired.ErrorCode)

@@ -186,6 +186,18 @@ public class LuckyDiceGameBoardViewModel : BasePvEGameBoardViewModel
 
 	public override void SubmitTurnWithFlag(bool isTutorial, bool? autoplay)
 	{
+		// The base submit changes the game in place, so what it changes is kept to be put back.
+		ClientGameState page = _game.DevicePlayer.State;
+		var backupNeedsToPlay = page.NeedsToPlay;
+		var backupTurnOver = page.TurnOver;
+		var backupTurnCount = page.TurnCount;
+		var backupTimestamp = page.Timestamp;
+		int backupBoardIndex = _scoreType.HasValue ? (int)_scoreType.Value : 0;
+		var backupBoardScore = page.GameBoard[backupBoardIndex];
+		var backupLastMoveDate = Game.LastMoveDate;
+		var backupScore = _game.DevicePlayer.Score;
+		var backupRolls = _game.DevicePlayer.Rolls;
+
 		// Submit the current turn to the game manager and update the view
 		base.SubmitTurnWithFlag(isTutorial, autoplay);
 
@@ -217,6 +229,19 @@ public class LuckyDiceGameBoardViewModel : BasePvEGameBoardViewModel
 			{
 				//Rallback the game to what it was before this last bad submit
 				_game = _backupGame;
+				page.NeedsToPlay = backupNeedsToPlay;
+				page.TurnOver = backupTurnOver;
+				page.TurnCount = backupTurnCount;
+				page.Timestamp = backupTimestamp;
+				page.GameBoard[backupBoardIndex] = backupBoardScore;
+				_game.LastMoveDate = backupLastMoveDate;
+				_game.DevicePlayer.Score = backupScore;
+				_game.DevicePlayer.Rolls = backupRolls;
+				if (_luckyDiceGameModel != null)
+				{
+					page.GameBoard.CopyTo(_luckyDiceGameModel.Player.State.GameBoard, 0);
+					_luckyDiceGameModel.Player.State.TurnCount = page.TurnCount;
+				}
 
 				//Remove all displayed scores from the UI game board
 				ClearAllScores();

@@ -111,6 +111,20 @@ namespace Dice.Tests
             player.Tap(PrePost, "PostContinue");
             Shows(player, Tower, "MastersDefeatedString = 0/2");
 
+            // The challenge closes while a turn is on the board: the server refuses the turn, and the board takes it
+            // back whole.
+            var closes = DateTime.UtcNow.AddSeconds(21);
+            Taps(player, Tower, "IssueChallenge", PrePost, "DisplayState = 0");
+            player.Tap(PrePost, "PreContinue");
+            Shows(player, Board, "IsSubmittingTurn = False");
+            Turn(player, Board, 3);
+            player.Tap("GameBoardCellViewModel:Chance", "PlayDice");
+            Thread.Sleep(closes > DateTime.UtcNow ? closes - DateTime.UtcNow : TimeSpan.Zero);
+            player.Tap("GameBoardCellViewModel:Chance", "Submit");
+            TwoPlayers.AlertSays(player, "no longer playable");
+            Assert.Contains("POST /me/towers/102/turns -> Error", Since(mark));
+            Shows(player, Board, "TurnsRemaining = 13");
+
             // The next master paid for and beaten ends the first tier: both of its masters show complete.
             player.Send("deeplink dice://game/diceMaster/open?towerid=101");
             Shows(player, Tower, "MastersDefeatedString = 1/5");
