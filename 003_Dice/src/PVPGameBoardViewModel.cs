@@ -705,8 +705,8 @@ public class PVPGameBoardViewModel : BaseGameBoardViewModel
 				int cellYahtzeeScore = Cells[i].HasYahtzeeBonus ? 50 : 0;
 				score += cellScore + cellYahtzeeScore;
 			}
-			// The 35 bonus applies only when the upper section sum is 64 or more.
-			score += ((newState.GetUpperScoreForBonus() > 63) ? 35 : 0);
+			// The 35 bonus applies when the upper section sum is 63 or more.
+			score += ((newState.GetUpperScoreForBonus() > 62) ? 35 : 0);
 
 			Game.DevicePlayer.Score = score;
 

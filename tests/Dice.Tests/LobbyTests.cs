@@ -401,6 +401,25 @@ namespace Dice.Tests
             _one.Tap("GameBoardCellViewModel:(Chance)", "Submit");
             _one.Until(() => TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "PlayerName") == "Local Match", "the other seat's turn");
             Assert.Matches("^Player1 played \\d+, Chance$", TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "LastTurnPlayed"));
+
+            // Three of each face in the first seat's upper section, 63, earns that seat the upper bonus in its score.
+            var played = TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "LastTurnPlayed");
+            var chance = int.Parse(Regex.Match(played, "played (\\d+)").Groups[1].Value);
+            var faces = new[] { "Chance", "Ones", "Twos", "Threes", "Fours", "Fives", "Sixes" };
+            var threes = new[] { "12341", "21342", "31243", "41234", "51235", "61236" };
+            for (var turn = 0; turn < 12; turn++)
+            {
+                var next = turn % 2 == 0 ? "Player1" : "Local Match";
+                if (next == "Local Match")
+                {
+                    _one.Send("custom_roll " + threes[turn / 2]);
+                }
+                TwoPlayers.Roll(_one, 3);
+                _one.Tap("GameBoardCellViewModel:(" + faces[turn / 2 + turn % 2] + ")", "PlayDice");
+                _one.Tap("GameBoardCellViewModel:(" + faces[turn / 2 + turn % 2] + ")", "Submit");
+                _one.Until(() => TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "PlayerName") == next, "the turn of " + next);
+            }
+            Assert.Equal((63 + 35 + chance).ToString(), TwoPlayers.Prop(_one.Look(TwoPlayers.Board), "TotalOpponentScore"));
         }
     }
 }
