@@ -264,6 +264,36 @@ namespace Dice.Tests
             Assert.Contains("POST /boss-challenges/norsavan-lucky-dice/reset -> ok", Since(mark));
         }
 
+        // The tower's scroll handler, destroyed with its screen, no longer answers the tower's events.
+        [Fact]
+        public void TowerScrollHandlerLeavesTheTowerEventsWhenDestroyed()
+        {
+            var scroll = new UnityEngine.GameObject("tower scroll");
+            scroll.AddComponent<UnityEngine.UI.ScrollRect>();
+            scroll.AddComponent<DmsTowerScrollHandler>();
+            UnityEngine.Object.DestroyImmediate(scroll);
+            var handled = new HandledCounter();
+            TorneVik.Client.Services.DomainEvents.EventObserver = handled;
+            TorneVik.Client.Services.DomainEvents.Raise(new DMSTowerViewModel.TowerViewReadyEvent());
+            TorneVik.Client.Services.DomainEvents.Raise(new DMSTowerViewModel.NewTowerSetEvent());
+            TorneVik.Client.Services.DomainEvents.EventObserver = null;
+            Assert.Equal(0, handled.Count);
+        }
+
+        private sealed class HandledCounter : TorneVik.Client.Services.IDomainEventObserver
+        {
+            public int Count;
+
+            public void OnRaise(TorneVik.Common.IDomainEvent evt)
+            {
+            }
+
+            public void OnHandle(TorneVik.Common.IDomainEventHandler handler, TorneVik.Common.IDomainEvent evt)
+            {
+                Count++;
+            }
+        }
+
         // What the screen on top shows once it is the view and shows the text.
         private static string Shows(Player player, string view, string text)
         {
