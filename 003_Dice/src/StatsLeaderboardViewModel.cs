@@ -387,11 +387,17 @@ public class StatsLeaderboardViewModel : ViewModel
 
 	public void LoadMoreNearby()
 	{
-
+		// Ignores taps while any load is pending, as LoadMoreGlobal does.
+		if (_isLoading)
+		{
+			return;
+		}
+		_isLoading = true;
 		var request = CommonServiceFactory.GetService<DiceNetworkRequestFactory>()
 			.GetAwardsLeaderboardEntries(LeaderboardLoadBehavior.SeedHeadMoreTail, _nearbyTailIndex + 1, AmountToLoad,
 				response =>
 				{
+					_isLoading = false;
 					if (response.Error == null && response.Data != null)
 					{
 						response.Data.Leaderboard = response.Data.Leaderboard ?? new List<LeaderboardUserInfoEntry>();

@@ -191,6 +191,15 @@ namespace Dice.Tests
 
             player.Tap("StatsLeaderboardViewModel", "LoadMoreGlobal");
             player.Until(() => player.Look("StatsLeaderboardViewModel").Contains("HasMoreGlobal = False"), "the end of the leaderboard");
+            // Two taps on the nearby list's "more" row before its reply ask once for the rows past it: its end leaves
+            // one placeholder more.
+            var empty = int.Parse(TwoPlayers.Prop(player.Look("StatsLeaderboardViewModel"), "EmptyGlobalCells").Trim('[', ']'));
+            var asked = _players.Harness.ServerLog.Split("GET /xp/leaderboard -> ok").Length;
+            player.Send("tap StatsLeaderboardViewModel LoadMoreNearby");
+            player.Send("tap StatsLeaderboardViewModel LoadMoreNearby");
+            player.Until(() => _players.Harness.ServerLog.Split("GET /xp/leaderboard -> ok").Length > asked, "the nearby list's next page");
+            Thread.Sleep(2000);
+            Assert.Contains("EmptyGlobalCells = [" + (empty + 1) + "]", player.Look("StatsLeaderboardViewModel"));
             player.Tap("StatsLeaderboardViewModel", "ToggleBuddyList");
             player.Until(() => (board = player.Look("StatsLeaderboardViewModel")).Contains("IsGlobalList = False"), "the buddies' list");
             Assert.Contains("BuddiesEntries = [0]\n  EmptyGlobalCells", board);
