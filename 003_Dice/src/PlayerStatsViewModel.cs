@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TorneVik.Common;
 using Dice.Client.StatsResponseExtensions;
+using Dice.Client.Modules.Achievements;
 
 public class PlayerStatsViewModel : RentaFen.ViewModel
 {
@@ -616,7 +617,10 @@ public class PlayerStatsViewModel : RentaFen.ViewModel
 		{
 			if (this.PlayerXPData != null)
 			{
-				return PlayerXPData.XpCount;
+				// The XP count is the player's total, so it is shown against the total that the
+				// player's next level asks for, as the awards header does. No next level shows full.
+				var nextLevel = _awardsManager == null || _playerDto == null ? null : _awardsManager.LevelAwards.Find(award => award.GetLevelAchievementMetadataDto().Level == (IsDevicePlayer ? _awardsManager.Level : _playerDto.Level) + 1);
+				return nextLevel == null || nextLevel.MetricQuantity == 0 ? 1.0f : (float)PlayerXPData.XpCount / (float)nextLevel.MetricQuantity;
 			}
 			if (_awardsManager != null && _userService != null && IsDevicePlayer)
 			{
@@ -642,7 +646,9 @@ public class PlayerStatsViewModel : RentaFen.ViewModel
 		{
 			if (this.PlayerXPData != null)
 			{
-				return PlayerXPData.XpCount;
+				// XP still needed: the total that the player's next level asks for, less the count.
+				var nextLevel = _awardsManager == null || _playerDto == null ? null : _awardsManager.LevelAwards.Find(award => award.GetLevelAchievementMetadataDto().Level == (IsDevicePlayer ? _awardsManager.Level : _playerDto.Level) + 1);
+				return nextLevel == null ? 0 : nextLevel.MetricQuantity - PlayerXPData.XpCount;
 			}
 			if (_awardsManager != null && _userService != null && IsDevicePlayer)
 			{

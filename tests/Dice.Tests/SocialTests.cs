@@ -224,6 +224,10 @@ namespace Dice.Tests
 
             TwoPlayers.Open(player, "HeaderViewModel", "ShowStats", "StatsHeaderViewModel");
             player.Until(() => player.Look().Contains("OfferGooglePlayAchievements = False"), "the stats screen");
+            // Player1 has scored no XP, so all of level 2's 20 are still needed.
+            var stats = "";
+            player.Until(() => (stats = TwoPlayers.LookAt(player, "PlayerStatsViewModel")).Contains("PlayerXPData = {XpCount=0,"), "Player1's XP");
+            Assert.Contains("XpUntillNextLevel = 20", stats);
             Warns(player, "Warning: Attempt to show achievements but not logged in", () => player.Tap("GoogleAchievementsCellViewModel", "ShowAchievements"));
             Warns(player, NoLeaderboard, () => player.Tap("SubMenuHeaderViewModel", "ShowLeaderboard"));
             Assert.DoesNotContain("Exception", player.Errors.Substring(start));
