@@ -1048,8 +1048,8 @@ public class GameCellViewModel : ViewModel
 
     /// <summary>
     /// Runs once a second: it waits, raises the three clock properties, then starts a fresh copy of
-    /// itself instead of looping. Ticking therefore goes on until Unity stops this component's
-    /// coroutines, for example when the GameObject is deactivated or destroyed.
+    /// itself in the clock's field instead of looping, while the game still needs its clock. A new
+    /// SetData or enable therefore replaces the running clock rather than adding another.
     /// </summary>
     private IEnumerator UpdateTurnClock()
     {
@@ -1057,7 +1057,7 @@ public class GameCellViewModel : ViewModel
         RaisePropertyChanged("TurnClock", TurnClock);
         RaisePropertyChanged("TimeRemaining", TimeRemaining);
         RaisePropertyChanged("ShortTimeRemaining", ShortTimeRemaining);
-        StartCoroutine(UpdateTurnClock());
+        this.StartOrRestartCoroutine(ref _updateTurnClockCoroutine, UpdateTurnClock(), () => (IsRanked && !IsGameOver) || IsTournament);
     }
 
     public string RankedPrizeText
