@@ -321,11 +321,12 @@ public class GameCellViewModel : ViewModel
             if (IsFastPlay && IsGameOver)
             {
                 // Finished fast-play games open standings, which need the room's model. Without it
-                // the tap ends with no screen change.
+                // the transition is closed and the tap ends with no screen change.
                 _fastPlayDto = _fastPlayManager.GetModelForRoomId(_gameInfo.SitAndGoRoomId);
 
                 if (_fastPlayDto == null)
                 {
+                    DomainEvents.Raise<FullscreenTransitionEvent>(new FullscreenTransitionEvent(FullscreenTransitionState.Out));
                     IsLoading = false;
                     return;
                 }
