@@ -126,11 +126,12 @@ public class StatsHeaderViewModel : ViewModel
 			Refresh();
 		}
 
-        // Any change of the last opponent rebuilds the header.
+        // Any change of the last opponent takes the new opponent and rebuilds the header.
         CommonServiceFactory.GetService<PlayerInfoManager>().OnPropertyChanged += (property) =>
         {
             if (property == "LastOpponentAdded")
             {
+                SetUser2PlayerDto();
                 Refresh();
             }
 
