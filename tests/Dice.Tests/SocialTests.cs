@@ -236,6 +236,7 @@ namespace Dice.Tests
 
         // Waits for the main menu to be in, with no screen coming or going: the header's buttons and deep links act then.
         // A level reached in a game just played brings its overlay over the menu when the awards come in, which closes it.
+        // A back tap on the finished game's board while that overlay slides in is not taken, so the board is left again.
         internal static void MainMenu(Player player)
         {
             player.Until(() =>
@@ -244,6 +245,10 @@ namespace Dice.Tests
                 if (shown.StartsWith("== LevelUpOverlayViewModel\n"))
                 {
                     player.Send("tap LevelUpOverlayViewModel Continue");
+                }
+                else if (shown.StartsWith("== PVPGameboardSingleScreenViewModel"))
+                {
+                    player.Send("tap PVPGameboardSingleScreenViewModel NavigateBack");
                 }
                 return shown.StartsWith("== ApplicationRootViewModel") && shown.Contains("CurrentViewTransitioning = False");
             }, "the main menu");
