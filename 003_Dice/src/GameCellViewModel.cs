@@ -915,9 +915,15 @@ public class GameCellViewModel : ViewModel
         // loaded user id stays unchanged, so the next SetData on an active cell tries again.
         if (gameObject.activeInHierarchy)
         {
+            // A download that ends after the cell took another opponent's game is dropped.
+            int opponentUserId = _gameInfo.OpponentUserId;
             StartCoroutine(textureManager.GetSprite(_gameInfo.OpponentPictureUrlMedium,
                 true, delegate(Sprite texture)
                 {
+                    if (opponentUserId != _gameInfo.OpponentUserId)
+                    {
+                        return;
+                    }
                     _opponentPicture = texture;
                     _loadedOpponentPictureUserId = _gameInfo.OpponentUserId;
                     RaisePropertyChanged("OpponentPicture", OpponentPicture);
