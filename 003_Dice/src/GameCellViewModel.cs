@@ -1196,7 +1196,7 @@ public class GameCellViewModel : ViewModel
                 return null;
             }
             SitAndGoPlayerModel model = _fastPlayManager.GetModelForRoomId(_gameInfo.SitAndGoRoomId);
-            if (model == null)
+            if (model == null || model.SitAndGoTier == null)
             {
                 return null;
             }
