@@ -21,7 +21,7 @@ namespace Dice.Client
 					var prevCount = _operations.Count;
 					if(evt.Operation.CurrentStatus == IndeterminateOperation.Status.Underway)
 					{
-						// Using a set means a repeated Ongoing event for the same operation is not
+						// Using a set means a repeated Underway event for the same operation is not
 						// counted twice, and removing an unknown operation does nothing.
 						_operations.Add(evt.Operation);
 					}
