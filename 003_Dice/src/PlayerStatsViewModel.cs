@@ -619,7 +619,7 @@ public class PlayerStatsViewModel : RentaFen.ViewModel
 			{
 				// The XP count is the player's total, so it is shown against the total that the
 				// player's next level asks for, as the awards header does. No next level shows full.
-				var nextLevel = _awardsManager == null || _playerDto == null ? null : _awardsManager.LevelAwards.Find(award => award.GetLevelAchievementMetadataDto().Level == (IsDevicePlayer ? _awardsManager.Level : _playerDto.Level) + 1);
+				var nextLevel = NextLevelAward;
 				return nextLevel == null || nextLevel.MetricQuantity == 0 ? 1.0f : (float)PlayerXPData.XpCount / (float)nextLevel.MetricQuantity;
 			}
 			if (_awardsManager != null && _userService != null && IsDevicePlayer)
@@ -638,6 +638,14 @@ public class PlayerStatsViewModel : RentaFen.ViewModel
 	}
 
 	/// <summary>
+	/// The level award after the player's level, or null without one (or without the awards).
+	/// </summary>
+	private AchievementWithProgress NextLevelAward
+	{
+		get { return _awardsManager == null || _playerDto == null ? null : _awardsManager.LevelAwards.Find(award => award.GetLevelAchievementMetadataDto().Level == (IsDevicePlayer ? _awardsManager.Level : _playerDto.Level) + 1); }
+	}
+
+	/// <summary>
 	/// What the player's xp needs to hit to next level
 	/// </summary>
 	public int XpUntillNextLevel
@@ -647,7 +655,7 @@ public class PlayerStatsViewModel : RentaFen.ViewModel
 			if (this.PlayerXPData != null)
 			{
 				// XP still needed: the total that the player's next level asks for, less the count.
-				var nextLevel = _awardsManager == null || _playerDto == null ? null : _awardsManager.LevelAwards.Find(award => award.GetLevelAchievementMetadataDto().Level == (IsDevicePlayer ? _awardsManager.Level : _playerDto.Level) + 1);
+				var nextLevel = NextLevelAward;
 				return nextLevel == null ? 0 : nextLevel.MetricQuantity - PlayerXPData.XpCount;
 			}
 			if (_awardsManager != null && _userService != null && IsDevicePlayer)
